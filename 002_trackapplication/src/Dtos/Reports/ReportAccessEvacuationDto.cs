@@ -1,0 +1,45 @@
+using static track.resources.Resources.Localization.Resx;
+
+namespace track.application.Dtos.Reports
+{
+    /// <summary>
+    /// Represents a report of evacuation for an employee.
+    /// </summary>
+    public sealed class ReportAccessEvacuationDto
+    {
+        /// <summary>
+        /// Gets or sets the unique identifier for the employee.
+        /// </summary>
+        public Guid IdEmployees { get; set; } = Guid.Empty;
+
+        /// <summary>
+        /// Gets or sets the employee number.
+        /// </summary>
+        public int Number { get; set; } = 0;
+
+        /// <summary>
+        /// Gets or sets the name of the employee.
+        /// </summary>
+        public string Name { get; set; } = "";
+
+        /// <summary>
+        /// Gets or sets the name of the department.
+        /// </summary>
+        public string DepartmentName { get; set; } = "";
+
+        /// <summary>
+        /// Gets or sets the type of the evacuation.
+        /// </summary>
+        public string type { get; set; } = "";
+
+        /// <summary>
+        /// Gets or sets the date of the movement.
+        /// </summary>
+        public DateTime Date { get; set; } = DateTime.Now;
+
+        /// <summary>
+        /// Gets or sets the name of the device.
+        /// </summary>
+        public string DeviceName { get; set; } = "";
+    }
+}
