@@ -15,9 +15,6 @@ using TimeTrackLogic;
 using track.application.Dtos.Aggregates;
 using track.domain.Enums;
 using TimeTrackLogic.Logic;
-using track.domain.Config;
-using track.domain.Models;
-using GeoCoordinatePortable;
 
 public partial class AllMovements : BasePageExtended
 {

@@ -10,7 +10,6 @@ using time.track.logic;
 using DevExpress.Web; 
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using track.domain.Config;
 using track.domain.Enums;
 
 public partial class ContactsList : BasePageExtended

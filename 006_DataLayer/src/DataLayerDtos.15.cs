@@ -3,14 +3,11 @@ using System.Linq;
 using System.Collections.Generic;
 using Microsoft.ApplicationBlocks.Data;
 using DataLayer.Repositories;
-using DataLayer.Repositories.Interfaces;
 using track.domain.Entities;
 using System.Reflection.Emit;
 using System.Runtime.Remoting.Messaging;
-using DataLayer.Repositories.Spec;
 using System.Text.RegularExpressions;
 using System.Net.WebSockets;
-using DataLayer.Util;
 
 namespace DataLayer
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using track.domain.Entities;
-using track.domain.models.Parameters;
 using Dapper;
 using DataLayer.Repositories;
 

@@ -15,9 +15,8 @@ namespace DataLayer
     /// Read-only lookups. Every query skips soft-deleted rows (deletedAt IS NULL).
     /// GenericRepository must be set before any call, or the call throws NullReferenceException.
     /// </summary>
-    public class DataLayerDtos
+    public partial class DataLayerDtos
     {  
-        public GenericRepository GenericRepository { get; set; }
 
         public List<UserCostCenterDto> GetUserCostCenterListDtoByUser(Guid idUsers)
         {

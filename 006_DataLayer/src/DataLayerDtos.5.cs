@@ -12,12 +12,8 @@ namespace DataLayer
     /// Read-only query helpers that build SQL text and run it through GenericRepository. Every
     /// query skips soft-deleted rows through deletedAt, except where noted.
     /// </summary>
-    public class DataLayerDtos
+    public partial class DataLayerDtos
     {
-        /// <summary>
-        /// Must be assigned before any method is called, because every method uses it directly.
-        /// </summary>
-        public GenericRepository GenericRepository { get; set; }
 
         /// <summary>
         /// Obtem uma lista de VisitorCardRequisitionDtos 

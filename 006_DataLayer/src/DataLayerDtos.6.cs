@@ -17,9 +17,8 @@ namespace DataLayer
     /// Classe responsável por mapear consultas DTO
     /// </summary>
 
-    public class DataLayerDtos
+    public partial class DataLayerDtos
     {
-        public GenericRepository GenericRepository { get; set; }
 
         /// <summary>
         /// Each user is returned once per live role, so a user with two roles appears twice.

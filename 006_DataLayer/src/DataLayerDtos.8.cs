@@ -11,12 +11,11 @@ using track.application.Dtos.Helpers;
 
 namespace DataLayer
 {
-    public class DataLayerDtos
+    public partial class DataLayerDtos
     {
         //-------------------------------------------------------------
         // Repositories
         //-------------------------------------------------------------
-        public GenericRepository GenericRepository { get; set; }
 
         //-------------------------------------------------------------
         // Reports

@@ -1,7 +1,8 @@
-using resources = track.resources.Resources.Localization;
-
 namespace track.application.Helpers
 {
+    // Declared inside the namespace, so that "resources" names this alias and not the namespace track.resources.
+    using resources = track.resources.Resources.Localization;
+
     /// <summary>
     /// Static class for centralized handling of weekday texts
     /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using track.application.Enums;
 using track.application.Interfaces;
 using track.domain.Enums;
 

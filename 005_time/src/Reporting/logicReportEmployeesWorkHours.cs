@@ -4,7 +4,6 @@ using System.Data;
 using track.infrastructure.logging;
 using track.domain;
 using track.domain.Entities;
-using track.domain.Extensions;
 using track.application.Dtos.Aggregates;
 
 namespace Reporting

@@ -9,7 +9,6 @@ using track.domain;
 using track.domain.Entities;
 using time.track.logic;
 using track.infrastructure.logging;
-using static track.domain.SpecialDays;
 
 namespace Reporting
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;
-using time.track_portal.Common.Database;
 using track.application.Models;
 using track.domain;
 using track.domain.Entities;

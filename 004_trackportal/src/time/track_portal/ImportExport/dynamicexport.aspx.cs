@@ -7,11 +7,9 @@ using System.Web.UI.WebControls;
 using System;
 using System.IO;
 using System.Linq;
-using time.track.framework.Views;
 using track.application.Dtos.Aggregates;
 using track.application.ReportViewModel;
 using track.domain.Entities;
-using time.track.framework;
 
 namespace time.track_portal.ImportExport
 {

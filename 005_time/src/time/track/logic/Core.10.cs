@@ -10,28 +10,12 @@ using time.track.logic;
 using track.application.Dtos.Aggregates;
 using track.domain;
 using track.domain.Entities;
-using track.domain.Exceptions;
-using track.domain.Log4NetInherit;
-using track.domain.ValueObject;
-using track.domain.ValueObject.WorkHoursCalculations;
-using track.infrastructure.apptimetable;
-using track.infrastructure.automaticWorkSubPayments;
-using track.infrastructure.erpIntegration;
-using track.infrastructure.fileStorage;
-using track.infrastructure.JsonLogics;
-using track.infrastructure.Legal;
 using track.infrastructure.logging;
-using track.infrastructure.notification;
-using track.infrastructure.scheduler;
-using track.infrastructure.scheduler.taskTypes;
-using track.resources.resEmail;
-using track.resources.tr;
 
 namespace time.track.logic
 {
-    public class Core
+    public partial class Core
     {
-        private readonly Logic _logic;
         public bool IgnoredRecalc { get; set; }
         /// <summary>
         /// Recalculates and saves one day for one employee and returns false only when an exception

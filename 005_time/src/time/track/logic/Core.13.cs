@@ -1,4 +1,3 @@
-using MDbGeneric;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Data;
 using track.application.Dtos.Aggregates;
 using track.domain;
 using track.domain.Entities;
-using track.domain.StaticInfo;
 using track.infrastructure.logging;
 using track.resources;
 using DataLayer;

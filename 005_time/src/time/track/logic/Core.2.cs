@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using time.track.logic.Dtos;
-using time.track.logic.GeneralUtilities;
-using time.track.logic.Utils;
 
 using track.application.Dtos.Helpers;
 

@@ -8,13 +8,11 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Web.SessionState;
 using DataLayer;
-using PdfSharp.Pdf;
 using track.application.Dtos.Aggregates;
 using track.application.Dtos.Helpers;
 using track.domain;
 using track.domain.Entities;
 using track.domain.Enums;
-using track.domain.Exceptions;
 using track.infrastructure.logging;
 
 namespace time.track.logic

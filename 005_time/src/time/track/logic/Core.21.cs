@@ -5,13 +5,8 @@ using System.Linq;
 using System.Security.Cryptography;
 using DataLayer;
 using track.domain;
-using track.domain.Calendar;
 using track.domain.Entities;
-using track.domain.Extensions;
-using track.domain.Models;
-using track.domain.Resources;
 using track.infrastructure.logging;
-using track.logic;
 
 namespace time.track.logic
 {

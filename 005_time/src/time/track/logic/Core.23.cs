@@ -4,21 +4,10 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO.Ports;
-using time.track.client.Helper;
-using time.track.logic.BusinessIntegration.Reclamation;
-using time.track.logic.Data.DataAccess;
-using time.track.logic.DataAccess;
-using time.track.logic.DataAccess.Authentication.UserManager;
-using time.track.logic.Helper;
-using Time.Track.logic.structure;
 using track.application;
 using track.domain;
 using track.domain.Entities;
 using track.infrastructure.logging;
-using track.infrastructure.tasks;
-using track.resources.localization;
-using Documents = track.domain.Documents;
-using MovimentsType = track.domain.Constants.MovimentsType;
 
 namespace time.track.logic {
     public partial class Core {

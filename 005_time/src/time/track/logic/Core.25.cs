@@ -3,20 +3,15 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using Newtonsoft.Json;
-using track.application.DTO;
 using track.domain;
-using track.domain.DTO;
 using track.domain.Entities;
 using track.domain.Enums;
 using track.infrastructure.logging;
-using time.track.logic.Json.GetAndUpdateAccount;
-using time.track.logic.Json.GetEmployees;
 
 namespace time.track.logic
 {
     public partial class Core
     {
-        private readonly Logic _logic;
         /// <summary>
         /// Records one terminal movement and returns the new movement id as a string, or "-1" when
         /// it is a duplicate or when any step throws. Optional absence logging runs first, then the

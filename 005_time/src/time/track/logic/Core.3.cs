@@ -12,9 +12,6 @@ using track.infrastructure.logging;
 using Microsoft.ApplicationBlocks.Data;
 using System.Data.SqlClient;
 using System.Data;
-using track.domain.Access;
-using track.domain.Helpers.Tree;
-using track.application.Helpers.Shared;
 
 namespace time.track.logic
 {

@@ -4,14 +4,9 @@ using System.Linq;
 using DevExpress.XtraEditors;
 using track.application.Dtos.Aggregates;
 using track.application.Dtos.Helpers;
-using track.application.Log;
-using track.application.Utils;
 using track.domain;
-using track.domain.AI;
 using track.domain.Entities;
-using track.domain.Scheduling;
 using track.infrastructure.logging;
-using track.resources.Properties;
 using track.application.Models;
 
 
@@ -62,7 +57,6 @@ namespace time.track.logic
         }
 
 
-        public bool IgnoredRecalc { get; set; }
 
         public Core(Logic logic)
         {

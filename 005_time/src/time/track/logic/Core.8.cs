@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Data.Filtering;
-using time.track.logic.Classes;
 using track.application.Dtos.Helpers;
 using track.application.Dtos.Aggregates;
 using track.domain;
-using track.application.Constants;
 using track.domain.Entities;
-using track.domain.Enumerations;
-using track.domain.EventsArgs;
 using track.domain.Helpers;
 using track.infrastructure.logging;
 

@@ -8,7 +8,6 @@ using track.application.Dtos.Aggregates;
 using track.domain.Entities;
 using track.domain;
 using track.application.Dtos;
-using time.track.resources;
 using track.infrastructure.logging;
 using track.application.Dtos.Helpers;
 

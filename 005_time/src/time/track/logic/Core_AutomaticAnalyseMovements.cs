@@ -5,7 +5,6 @@ using track.application;
 using track.domain;
 using track.domain.Entities;
 using track.infrastructure.logging;
-using track.infrastructure.logging.Helpers;
 using time.track.logic;
 using track.resources;
 namespace time.track.logic

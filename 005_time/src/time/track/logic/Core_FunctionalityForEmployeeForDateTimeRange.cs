@@ -4,11 +4,8 @@ using System.Data;
 using System.Linq;
 using track.domain;
 using track.domain.Entities;
-using track.application.Dtos.Helpers.AbsenceGenerationPeriod;
 using track.application.Dtos.Helpers;
 using track.application.Dtos.Enums.MovementGenerationStatus;
-using track.application.Dtos.Helpers.AbsenceGenerationPeriod.AbsenceGenerationByHour;
-using track.application.Dtos.Enums.MovementGenerationProgressStatus;
 using track.application.Dtos.Aggregates;
 
 namespace time.track.logic

@@ -6,7 +6,6 @@ using track.application.Dtos.Aggregates;
 using track.application.Dtos.Helpers;
 using track.domain;
 using track.domain.Entities;
-using track.domain.EntitiesDto;
 using track.infrastructure.logging;
 
 namespace time.track.logic

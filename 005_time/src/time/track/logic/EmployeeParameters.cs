@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using time.track.logic.Infrastructure;
 using track.application.Dtos.Helpers;
 using track.domain;
 using track.domain.Entities;

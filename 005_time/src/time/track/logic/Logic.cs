@@ -1,5 +1,4 @@
 using DataLayer;
-using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.ApplicationBlocks.Data;
 using System;
 using System.Collections.Generic;

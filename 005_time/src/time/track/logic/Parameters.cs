@@ -5,8 +5,6 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using time.track.logic.Auxiliar;
-using time.track.logic.Core;
 using track.application.Dtos.Helpers;
 using track.infrastructure.logging;
 using track.resources.Resources.Localization;
@@ -44,6 +42,8 @@ namespace time.track.logic
         #endregion
 
         #region Getters and Setters
+        public ParameterSettings ParametersDto { get; set; }
+
         public bool DbConnected { get; set; } = true;
 
         /// <summary>

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using track.domain;
 using track.domain.Entities;
-using track.domain.Models;
 using track.infrastructure.logging;
 using track.resources.Resources.Localization;
 

@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using track.application.Dtos.Aggregates;
-using track.application.Queries.UserDefinableFields.Aggregates;
 using track.domain;
 using track.domain.Entities;
 using track.domain.Enums;
@@ -12,7 +11,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using static track.domain.AppIdentifiers;
-using static track.resources.Strings;
 
 namespace time.track.logic
 {

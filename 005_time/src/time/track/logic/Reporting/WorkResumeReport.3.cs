@@ -3,14 +3,13 @@ namespace time.track.logic.Reporting;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using track.application.Dtos.Aggregates;
-using track.application.ReportViewModel;
-using track.domain.Entities;
-using track.domain.Enumerations;
-using track.resources.Resources.Localization;
-using static track.domain.AppIdentifiers;
+using global::track.application.Dtos.Aggregates;
+using global::track.application.ReportViewModel;
+using global::track.domain.Entities;
+using global::track.resources.Resources.Localization;
+using static global::track.domain.AppIdentifiers;
 
-public class WorkResumeReport : ReportBase
+public partial class WorkResumeReport : ReportBase
 {
     /// <summary>
     /// Returns a source tag for the movement whose Date exactly equals movementDate. It returns

@@ -6,10 +6,8 @@ using System.Linq;
 using System.Text;
 using track.application.Dtos.Aggregates;
 using track.application.ReportViewModel;
-using track.application.Utils;
 using track.domain.Entities;
 using time.track.logic;
-using time.track.logic.Database;
 using Resources = track.resources.Resources.Localization.Resx;
 
 

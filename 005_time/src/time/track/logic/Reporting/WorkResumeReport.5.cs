@@ -3,9 +3,7 @@ using System;
 using track.application.Dtos.Aggregates;
 using track.application.Dtos;
 using track.application.ViewModels;
-using track.domain.DomainDto.Dtos;
 using track.domain.Entities;
-using track.domain.Models;
 
 
 namespace time.track.logic.Reporting

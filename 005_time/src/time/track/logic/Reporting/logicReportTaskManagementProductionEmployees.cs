@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using track.domain.Dtos.Aggregates;
 using track.infrastructure.logging;
 using track.resources;
 

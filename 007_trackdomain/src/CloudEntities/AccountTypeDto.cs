@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Entities;
+using track.domain.Helpers;
+
+namespace track.domain.CloudEntities
+{
+    [Table("AccountTypes")]
+    public class AccountTypeDto : EntityBase
+    {
+        [Key]
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Helpers;
+
+namespace track.domain.Entities
+{
+    public class AccessScheduleConsultDto
+    {
+    }
+}

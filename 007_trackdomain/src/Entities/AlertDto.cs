@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Helpers;
+
+namespace track.domain.Entities
+{
+    [Table("Alerts")]
+    public class AlertDto : EntityBase
+    {
+        [Key]
+        public Guid IdAlerts { get; set; }
+        public string EmployeesBodyTemplate { get; set; }
+        public string EmployeesSubjectTemplate { get; set; }
+        public string MergeEmailsIntoOne { get; set; }
+        public bool SendToEmployees { get; set; }
+        public bool SendToEmployeesSMS { get; set; }
+        public bool SendToSpecificEmail { get; set; }
+        public bool SendToSpecificSMS { get; set; }
+        public bool SendToSuperior { get; set; }
+        public bool SendToSuperiorSMS { get; set; }
+        public string SuperiorBodyTemplate { get; set; }
+        public string SuperiorSubjectTemplate { get; set; }
+        public bool Active { get; set; }
+        public Guid IdAlertType { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Helpers;
+
+namespace track.domain.Entities
+{
+    [Table("Holidaies")]
+    public class HolidayDto : EntityBase
+    {
+        [Key]
+        public Guid IdHolidaies { get; set; }
+        public int Day { get; set; }
+        public bool Fixed { get; set; }
+        public string HalfDay { get; set; }
+        public string HolidayCity { get; set; }
+        public int Month { get; set; }
+        public int Year { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Helpers;
+
+namespace track.domain.Entities
+{
+    [Table("VacationConfigurations")]
+    public class VacationConfigurationDto : EntityBase
+    {
+        [Key]
+        public Guid IdVacationConfigurations { get; set; }
+        public string FirstYear { get; set; }
+        public string LastYear { get; set; }
+        public string NumberDaysToAdd { get; set; }
+        public bool OneDayForEachMonthOfWork { get; set; }
+        public bool TwoDayForEachMonthOfWork { get; set; }
+    }
+}
