@@ -100,6 +100,7 @@ namespace track.domain
         public static readonly Guid idReasonsEarlyExit = new Guid("b9a44701-9830-4cbe-bfa3-ac9691765841");
         public static readonly Guid idReasonsFault = new Guid("d35a83c0-7f00-4dd6-a722-f28c32580506");
         public static readonly Guid idReasonsFaultFixedSchedule = new Guid("796096cf-f407-47af-9d5a-51452155c957");
+        public static readonly Guid idReasonsHoursBalance = new Guid("f9eb176f-f460-4f30-a296-d485089947ee");
         public static readonly Guid idReasonsLate = new Guid("3c4fb776-7cb4-4cf4-aa5b-572f241c0500");
         public static readonly Guid idReasonsMonthAbsence = new Guid("1327e697-c681-459d-a78c-06b9a410fd09");
         public static readonly Guid idRolesAdmin = new Guid("37f3e563-9f37-4df9-9a59-27e3ac3ec220");

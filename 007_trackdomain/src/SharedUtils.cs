@@ -45,7 +45,7 @@ public static class SharedUtils
         return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }
 
-    public static string DateTimeToStringOnlyHourAbbreviated(DateTime date)
+    public static string DateTimeToStringOnlyHourAbbreviated(this DateTime date)
     {
         return date.ToString("HH:mm", CultureInfo.InvariantCulture);
     }
@@ -67,6 +67,13 @@ public static class SharedUtils
         return ignoreSeconds ? IgnoreSeconds(result) : result;
     }
 
+    /// <summary>Text, DateTime or null to a date; what cannot be read gives defaultValue.</summary>
+    public static DateTime GetDateTime(object value, DateTime defaultValue, bool ignoreSeconds)
+    {
+        DateTime result = GetDateTime(value, ignoreSeconds);
+        return result == GetMinimunDate() && !(value is DateTime) ? defaultValue : result;
+    }
+
     /// <summary>A movement's date, without its seconds when the parameter says so.</summary>
     public static DateTime GetCorrectMovementDate(bool ignoreSeconds, track.domain.Entities.MovementDto movement)
     {
@@ -77,7 +84,7 @@ public static class SharedUtils
     /// Places a time of day (stored on the minimum date) inside the working day that runs from
     /// startOfDay to endOfDay, which may cross midnight.
     /// </summary>
-    public static DateTime CorrectDate(DateTime hour, DateTime startOfDay, DateTime endOfDay)
+    public static DateTime CorrectDate(this DateTime hour, DateTime startOfDay, DateTime endOfDay)
     {
         DateTime result = startOfDay.Date.Add(hour.TimeOfDay);
         if (result < startOfDay) result = result.AddDays(1);
@@ -283,16 +290,30 @@ public static class SharedUtils
         return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(source));
     }
 
-    /// <summary>Name and new value of each readable property whose value differs between the two objects.</summary>
-    public static Dictionary<string, object> GetModifiedProperties<T>(T oldObject, T newObject)
+    /// <summary>Names of the readable properties whose values differ between the two objects.</summary>
+    public static List<string> GetModifiedProperties<T>(T oldObject, T newObject)
     {
-        var result = new Dictionary<string, object>();
+        var result = new List<string>();
         foreach (PropertyInfo prop in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance))
         {
             if (!prop.CanRead || prop.GetIndexParameters().Length > 0 || prop.IsDefined(typeof(NotMappedAttribute))) continue;
             object oldValue = oldObject == null ? null : prop.GetValue(oldObject);
             object newValue = newObject == null ? null : prop.GetValue(newObject);
-            if (!Equals(oldValue, newValue)) result[prop.Name] = newValue;
+            if (!Equals(oldValue, newValue)) result.Add(prop.Name);
+        }
+        return result;
+    }
+
+    /// <summary>A new T whose writable properties take the row's columns of the same name (any case); DBNull leaves the default.</summary>
+    public static T MapDataRowToObject<T>(System.Data.DataRow row) where T : new()
+    {
+        T result = new T();
+        foreach (PropertyInfo prop in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (!prop.CanWrite || !row.Table.Columns.Contains(prop.Name) || row[prop.Name] == DBNull.Value) continue;
+            Type target = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+            object value = row[prop.Name];
+            prop.SetValue(result, target == typeof(Guid) ? GetGuid(value) : target.IsEnum ? Enum.ToObject(target, value) : Convert.ChangeType(value, target, CultureInfo.InvariantCulture));
         }
         return result;
     }

@@ -11,7 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdAiEmployeeParameters { get; set; }
-        public bool AllowedDays { get; set; }
+        public string AllowedDays { get; set; }
         public DateTime? EndDate { get; set; }
         public Guid IdEmployee { get; set; }
         public int MaxConsecutiveOffDays { get; set; }

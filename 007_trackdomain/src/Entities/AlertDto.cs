@@ -13,11 +13,11 @@ namespace track.domain.Entities
         public Guid IdAlerts { get; set; }
         public string EmployeesBodyTemplate { get; set; }
         public string EmployeesSubjectTemplate { get; set; }
-        public string MergeEmailsIntoOne { get; set; }
+        public bool MergeEmailsIntoOne { get; set; }
         public bool SendToEmployees { get; set; }
         public bool SendToEmployeesSMS { get; set; }
-        public bool SendToSpecificEmail { get; set; }
-        public bool SendToSpecificSMS { get; set; }
+        public string SendToSpecificEmail { get; set; }
+        public string SendToSpecificSMS { get; set; }
         public bool SendToSuperior { get; set; }
         public bool SendToSuperiorSMS { get; set; }
         public string SuperiorBodyTemplate { get; set; }

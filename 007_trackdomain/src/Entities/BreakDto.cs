@@ -12,22 +12,31 @@ namespace track.domain.Entities
         [Key]
         public Guid IdBreaks { get; set; }
         public DateTime Duration { get; set; }
-        public string EntryHour { get; set; }
+        public DateTime EntryHour { get; set; }
+        [NotMapped]
         public DateTime EntryHourDate { get; set; }
-        public string ExitHour { get; set; }
+        public DateTime ExitHour { get; set; }
+        [NotMapped]
         public DateTime ExitHourDate { get; set; }
         public Guid IdSchedules { get; set; }
         public bool ProccessTimeAndMovs { get; set; }
         public DateTime StartEntryHour { get; set; }
+        [NotMapped]
         public DateTime StartEntryHourDate { get; set; }
         public DateTime StartExitHour { get; set; }
+        [NotMapped]
         public DateTime StartExitHourDate { get; set; }
         public DateTime StopEntryHour { get; set; }
+        [NotMapped]
         public DateTime StopEntryHourDate { get; set; }
         public DateTime StopExitHour { get; set; }
+        [NotMapped]
         public DateTime StopExitHourDate { get; set; }
+        [NotMapped]
         public TimeSpan TsDuration { get; set; }
-        public string TsInterval { get; set; }
+        [NotMapped]
+        public TimeSpan TsInterval { get; set; }
         public string BreakType { get; set; }
+        public bool CountToRemoveLunchHour { get; set; }
     }
 }

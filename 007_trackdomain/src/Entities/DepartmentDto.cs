@@ -13,7 +13,7 @@ namespace track.domain.Entities
         public Guid IdDepartment { get; set; }
         public string Code { get; set; }
         public string Css { get; set; }
-        public Guid IdFather { get; set; }
+        public Guid? IdFather { get; set; }
         public string Name { get; set; }
     }
 }

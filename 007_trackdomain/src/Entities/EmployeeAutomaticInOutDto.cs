@@ -19,9 +19,9 @@ namespace track.domain.Entities
         public DateTime EndDate { get; set; }
         public Guid IdEmployee { get; set; }
         public DateTime LastRun { get; set; }
-        public string MovimentType { get; set; }
+        public Guid MovimentType { get; set; }
         public bool OnlyAddIfHaveMovements { get; set; }
-        public string RandomTime { get; set; }
+        public DateTime RandomTime { get; set; }
         public string Time { get; set; }
         public bool Active { get; set; }
     }

@@ -11,7 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdEmployees { get; set; }
-        public string A1 { get; set; }
+        public DateTime? A1 { get; set; }
         public string ActiveDirName { get; set; }
         [NotMapped]
         public string AddressDecrypt { get => CryptorEngine.Decrypt(Address); set => Address = CryptorEngine.Encrypt(value); }
@@ -29,7 +29,7 @@ namespace track.domain.Entities
         public string CompanyNumber { get; set; }
         [NotMapped]
         public string CompanyPhoneDecrypt { get => CryptorEngine.Decrypt(CompanyPhone); set => CompanyPhone = CryptorEngine.Encrypt(value); }
-        public string Country { get; set; }
+        public Guid Country { get; set; }
         [NotMapped]
         public DateTime DateBirthDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(DateBirth)); set => DateBirth = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]
@@ -88,7 +88,7 @@ namespace track.domain.Entities
         public string PostalCodeDecrypt { get => CryptorEngine.Decrypt(PostalCode); set => PostalCode = CryptorEngine.Encrypt(value); }
         public string Profession { get; set; }
         [NotMapped]
-        public string PublicFunctionJoinDateDecrypt { get => CryptorEngine.Decrypt(PublicFunctionJoinDate); set => PublicFunctionJoinDate = CryptorEngine.Encrypt(value); }
+        public DateTime PublicFunctionJoinDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(PublicFunctionJoinDate)); set => PublicFunctionJoinDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         public string RhEmployeeNumber { get; set; }
         [NotMapped]
         public string SocialSecurityDecrypt { get => CryptorEngine.Decrypt(SocialSecurity); set => SocialSecurity = CryptorEngine.Encrypt(value); }
@@ -122,5 +122,8 @@ namespace track.domain.Entities
         public string PersonalHousePhone { get; set; }
         public string PersonalMobilePhone { get; set; }
         public string PublicFunctionJoinDate { get; set; }
+        public int RemoveLunchHour { get; set; }
+        public int RemoveLunchHourWithoutMoviments { get; set; }
+        public bool? IgnoreExtraHours { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdEmployeesPictures { get; set; }
-        public string ImageBytes { get; set; }
+        public byte[] ImageBytes { get; set; }
         public Guid IdEmployee { get; set; }
     }
 }

@@ -6,15 +6,15 @@ using track.domain.Helpers;
 
 namespace track.domain.Entities
 {
-    [Table("Holidaies")]
+    [Table("Holidays")]
     public class HolidayDto : EntityBase
     {
         [Key]
-        public Guid IdHolidaies { get; set; }
+        public Guid IdHolidays { get; set; }
         public int Day { get; set; }
         public bool Fixed { get; set; }
-        public string HalfDay { get; set; }
-        public string HolidayCity { get; set; }
+        public bool HalfDay { get; set; }
+        public Guid HolidayCity { get; set; }
         public int Month { get; set; }
         public int Year { get; set; }
     }

@@ -11,7 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdHoursPackageManualAdjustments { get; set; }
-        public string Balance { get; set; }
+        public int Balance { get; set; }
         public int Year { get; set; }
         public int Month { get; set; }
         public Guid IdEmployees { get; set; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
+using track.domain.Enums;
 using track.domain.Helpers;
 
 namespace track.domain.Entities
@@ -27,7 +28,7 @@ namespace track.domain.Entities
         public Guid Device { get; set; }
         public int DoorID { get; set; }
         public bool DriveMovement { get; set; }
-        public string Entry { get; set; }
+        public bool Entry { get; set; }
         public int EventType { get; set; }
         public bool Exported { get; set; }
         public Guid IdDoor { get; set; }
@@ -37,8 +38,8 @@ namespace track.domain.Entities
         public Guid IdTaskManagement { get; set; }
         public Guid IdUser { get; set; }
         public Guid? IdUserJust { get; set; }
-        public Guid IdZones { get; set; }
-        public string Ignore { get; set; }
+        public Guid? IdZones { get; set; }
+        public bool Ignore { get; set; }
         public bool IgnoreMove { get; set; }
         public bool IgnoreToBreakTime { get; set; }
         public bool Ignored { get; set; }
@@ -53,11 +54,12 @@ namespace track.domain.Entities
         public double? Longitude { get; set; }
         public bool ManualyClassified { get; set; }
         public int Month { get; set; }
-        public string MovementSource { get; set; }
+        public MovementSource MovementSource { get; set; }
         public Guid MovimentType { get; set; }
         public string Origin { get; set; }
-        public string OutOfSchedule { get; set; }
-        public string OverflowTime { get; set; }
+        public bool OutOfSchedule { get; set; }
+        [NotMapped]
+        public TimeSpan? OverflowTime { get; set; }
         public string Photo { get; set; }
         public bool SentToEticadata { get; set; }
         public string StreetName { get; set; }

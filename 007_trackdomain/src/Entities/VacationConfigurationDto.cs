@@ -13,7 +13,7 @@ namespace track.domain.Entities
         public Guid IdVacationConfigurations { get; set; }
         public string FirstYear { get; set; }
         public string LastYear { get; set; }
-        public string NumberDaysToAdd { get; set; }
+        public int NumberDaysToAdd { get; set; }
         public bool OneDayForEachMonthOfWork { get; set; }
         public bool TwoDayForEachMonthOfWork { get; set; }
     }

@@ -13,6 +13,6 @@ namespace track.domain.Entities
         public Guid IdVacationEnhancementRules { get; set; }
         public bool IsActive { get; set; }
         public decimal MaxAbsences { get; set; }
-        public string NumberDaysToAdd { get; set; }
+        public int NumberDaysToAdd { get; set; }
     }
 }

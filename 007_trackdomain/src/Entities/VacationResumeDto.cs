@@ -17,7 +17,7 @@ namespace track.domain.Entities
         public string Notes { get; set; }
         public float Older { get; set; }
         public bool OlderApproved { get; set; }
-        public double Total { get; set; }
+        public float Total { get; set; }
         public float Used { get; set; }
         public int Year { get; set; }
     }

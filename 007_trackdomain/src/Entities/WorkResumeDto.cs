@@ -19,7 +19,7 @@ namespace track.domain.Entities
         public int AbsenceMinutes { get; set; }
         public string BackColor { get; set; }
         [NotMapped]
-        public TimeSpan BreakHoursTimeSpan { get; set; }
+        public TimeSpan BreakHoursTimeSpan { get => BreakHours - SharedUtils.GetMinimunDate(); set => BreakHours = SharedUtils.GetMinimunDate().Add(value); }
         [NotMapped]
         public TimeSpan BreakHoursToRemoveTimeSpan { get; set; }
         public bool ChangedSchedule { get; set; }
@@ -128,5 +128,6 @@ namespace track.domain.Entities
         public DateTime WeeklyRequiredBreakAfter8h { get; set; }
         public DateTime WeeklyRequiredBreakUntil8h { get; set; }
         public int Year { get; set; }
+        public DateTime BreakHours { get; set; }
     }
 }

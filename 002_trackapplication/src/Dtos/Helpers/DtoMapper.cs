@@ -6,7 +6,7 @@ namespace track.application.Dtos.Helpers;
 /// Centraliza conversões entre duas entidades que descrevem o mesmo campo.
 /// Evita acumulação de código de mapeamento espalhado nos services.
 /// </summary>
-public class DtoMapper
+public static class DtoMapper
 {
   /// <summary>
   /// Copies the shared overtime fields only; IsByPeriod, StartTime and EndTime stay at their
@@ -63,7 +63,7 @@ public class DtoMapper
   /// The result is marked IsNew and is tied to the given employee, so callers can tell it apart
   /// from stored rows.
   /// </summary>
-  public static EmployeeTypeExtraHourDto ToEmployeeTypeExtraHourDto(TypeExtraHourDto source, Guid idEmployees)
+  public static EmployeeTypeExtraHourDto ToEmployeeTypeExtraHourDto(this TypeExtraHourDto source, Guid idEmployees)
   {
     return new EmployeeTypeExtraHourDto
     {

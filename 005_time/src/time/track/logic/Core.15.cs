@@ -222,7 +222,7 @@ namespace time.track.logic
                     DateTime tomorrow = date.AddDays(1);
                     // The next day's own schedule decides whether hours after midnight count, not
                     // today's schedule.
-                    EmployeeScheduleDto tomorrowSchedule = GetScheduleFromDate(idEmployees, tomorrow);
+                    ScheduleDto tomorrowSchedule = GetScheduleFromDate(idEmployees, tomorrow);
                     if (!tomorrowSchedule.EmployeeHasSchedule)
                     {
                         for (int i = todayTimeMovementsList.Count - 1; i >= 0; i--)

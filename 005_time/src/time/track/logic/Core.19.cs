@@ -25,7 +25,7 @@ namespace time.track.logic
         /// rows may already have been updated before it returns. Any exception is logged and also
         /// yields an empty string, so callers cannot tell an error from an accepted request.
         /// </summary>
-        public string CheckReasonsContingent(string idEmployee, string emplNumber, string idReasons, DateTime startDate, DateTime endDate, bool diasSeguidos, bool insert, bool reasonChanged, string idAbsences)
+        public string CheckReasonsContingent(string idEmployee, string emplNumber, string idReasons, DateTime startDate, DateTime endDate, bool diasSeguidos, bool insert = true, bool reasonChanged = false, string idAbsences = "")
         {
             try
             {
@@ -443,7 +443,7 @@ namespace time.track.logic
             return -1;
 
         }
-        public bool CheckApprovedOrNot(string type, string idGeneral, string idEmployeeMakesRequest, string idEmployeeForWichIsRequest, bool automaticApproval, bool insert, bool isToApprove)
+        public bool CheckApprovedOrNot(string type, string idGeneral, string idEmployeeMakesRequest, string idEmployeeForWichIsRequest, bool automaticApproval, bool insert, bool isToApprove = true)
         {
             // An idGeneral of "-1" becomes Guid.Empty, and a missing requester defaults to the
             // logged-in employee.
@@ -453,7 +453,7 @@ namespace time.track.logic
         /// Records one approval decision. It returns -2 when this employee already appears in the
         /// approver list, and otherwise returns 1, even when an exception was logged.
         /// </summary>
-        public int AddOrUpdateApprovals(string type, string idGeneral, string idEmployeeMakesRequest, string idEmployeeForWichIsRequest, bool approved, bool isToApprove)
+        public int AddOrUpdateApprovals(string type, string idGeneral, string idEmployeeMakesRequest, string idEmployeeForWichIsRequest, bool approved, bool isToApprove = true)
         {
             try
             {
@@ -588,7 +588,7 @@ namespace time.track.logic
         /// Creates or updates the tracking row for a request. When no approver is passed, the
         /// logged-in employee is recorded.
         /// </summary>
-        public void CheckTrackingRequests(string idGeneral, string type, string idEmployee, bool approved, bool delete, string idEmployeeApproveReject = "")
+        public void CheckTrackingRequests(string idGeneral, string type, string idEmployee, bool approved, bool delete = false, string idEmployeeApproveReject = "")
         {
             try
             {
@@ -827,7 +827,7 @@ namespace time.track.logic
                 }
             }
         }
-        public void RefreshVacationsResume(string idEmployee, int year, string notes)
+        public void RefreshVacationsResume(string idEmployee, int year, string notes = "")
         {
             RefreshVacationsResume(Guid.Parse(idEmployee), year, notes);
         }

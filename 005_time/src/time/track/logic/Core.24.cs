@@ -230,7 +230,7 @@ namespace time.track.logic
             return true;
         }
 
-        public void AddLogInformation(String text, Int32 type)
+        public void AddLogInformation(String text, Int32 type = 3)
         {
             // 0 logs as debug, 1 as warning, 2 as error with no exception, and any other value as
             // info; the client id prefixes the text when it is not empty.
@@ -281,7 +281,7 @@ namespace time.track.logic
         }
 
 
-        public bool IsDuplicatedMoviment(DateTime date, string idEmployee, bool checkAll)
+        public bool IsDuplicatedMoviment(DateTime date, string idEmployee, bool checkAll = false)
         {
             // Employee id "0" is never treated as a duplicate and no lookup is made.
             if (idEmployee == "0")

@@ -18,7 +18,7 @@ namespace time.track.logic
         /// time/access classification, then the out-of-schedule visibility check, then the insert.
         /// </summary>
         public string AddMovement(DateTime date, string idEmployee, string employeeName, string idSchedule, Guid moveType,
-                string idDevice, string photo, string infoString, string workCode, int tnaEvent, ReasonDto reasonDto, string justification = "")
+                string idDevice, string photo, string infoString, string workCode, int tnaEvent, ReasonDto reasonDto = null, string justification = "")
         {
             try
             {

@@ -18,7 +18,7 @@ namespace time.track.logic
 {
     public partial class Core
     {
-        public string UpdateMovement(DateTime movementDate, String idEmployees, Guid movementType, ScheduleDto schedule, ReasonDto reasonDto)
+        public string UpdateMovement(DateTime movementDate, String idEmployees, Guid movementType, ScheduleDto schedule, ReasonDto reasonDto = null)
         {
             // Returns "-1" when no movement exists for this employee at this date; otherwise the
             // id of the updated movement is returned.

@@ -18,7 +18,7 @@ namespace time.track.logic
         /// is approved.
         /// </summary>
         public bool CheckApprovedOrNot(string type, Guid idGeneral, Guid idEmployeeMakesRequest,
-            Guid idEmployeeForWichIsRequest, bool automaticApproval, bool insert, bool isToApprove, Guid? idReason = null)
+            Guid idEmployeeForWichIsRequest, bool automaticApproval, bool insert = true, bool isToApprove = true, Guid? idReason = null)
 
         {
             var result = false;
@@ -187,7 +187,7 @@ namespace time.track.logic
         /// only a log entry is written.
         /// </summary>
         public int AddOrUpdateApprovals(string type, Guid idGeneral, Guid idEmployeeMakesRequest,
-            Guid idEmployeeForWichIsRequest, bool approved, bool isToApprove, Guid? idReason = null)
+            Guid idEmployeeForWichIsRequest, bool approved, bool isToApprove = true, Guid? idReason = null)
         {
             try
             {
@@ -657,7 +657,7 @@ namespace time.track.logic
         /// Recalculates used days from approved vacations plus absences that count against leave in
         /// the year. The "-1" value for notes keeps the stored notes.
         /// </summary>
-        public void RefreshVacationsResume(Guid idEmployee, int year, string notes)
+        public void RefreshVacationsResume(Guid idEmployee, int year, string notes = "")
         {
             try
             {

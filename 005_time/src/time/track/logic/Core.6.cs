@@ -8,6 +8,7 @@ using track.domain.Entities;
 using track.domain.Enums;
 using track.infrastructure.logging;
 using track.resources;
+using Resources = track.resources.Resources;
 
 namespace time.track.logic
 {

@@ -34,7 +34,7 @@ namespace time.track.logic
                 }
                 if (!ignoreHolidaysEmployee.Value)
                 {
-                    var holidays = _logic.AuxiliarTables.Holidays.Where(x => x.Day.Date == date.Date).ToList();
+                    var holidays = _logic.AuxiliarTables.Holidays.Where(x => x.Day == date.Day && x.Month == date.Month && (x.Year == date.Year || x.Fixed)).ToList();
                     foreach (var holiday in holidays)
                     {
                         // A holiday tied to the default city applies to everyone, and so does one
@@ -62,7 +62,7 @@ namespace time.track.logic
         {
             _logic = logic;
         }
-        public Dictionary<DateTime, ScheduleDto> GetSchedulesDictionary(Guid idEmployees, DateTime startDate, DateTime endDate, bool recalcMovements, List<EmployeeProfileSchedulesDto>? employeesProfilesSchedules = null, EmployeeParameterSettings? employeeParameters = null, List<MovementDto>? movements = null, List<ScheduleChangeDto>? scheduleChanges = null, List<ScaleDto>? scales = null, List<AbsenceWithReasonDto>? employeeAbsences = null, List<VacationDto>? employeeVacations = null, List<ScheduleChangeRequestDto>? scheduleChangeRequests = null, List<AiEmployeeAllowedScheduleDto>? aiEmployeeAllowedSchedule = null, List<AiEmployeeParameterDto>? aiEmployeeParameter = null, List<AiScheduleDto>? aiScheduleDto = null, bool recalcAi = false, DateTime? realStartDate = null, DateTime? realEndDate = null)
+        public Dictionary<DateTime, ScheduleDto> GetSchedulesDictionary(Guid idEmployees, DateTime startDate, DateTime endDate, bool recalcMovements = false, List<EmployeeProfileSchedulesDto>? employeesProfilesSchedules = null, EmployeeParameterSettings? employeeParameters = null, List<MovementDto>? movements = null, List<ScheduleChangeDto>? scheduleChanges = null, List<ScaleDto>? scales = null, List<AbsenceWithReasonDto>? employeeAbsences = null, List<VacationDto>? employeeVacations = null, List<ScheduleChangeRequestDto>? scheduleChangeRequests = null, List<AiEmployeeAllowedScheduleDto>? aiEmployeeAllowedSchedule = null, List<AiEmployeeParameterDto>? aiEmployeeParameter = null, List<AiScheduleDto>? aiScheduleDto = null, bool recalcAi = false, DateTime? realStartDate = null, DateTime? realEndDate = null)
         {
             var idEmployeesList = new List<Guid> { idEmployees };
             if (aiScheduleDto == null)

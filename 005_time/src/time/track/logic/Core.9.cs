@@ -65,7 +65,7 @@ namespace time.track.logic
             employeeParameters.SaveEmployeeParameters(employee);
         }
 
-        public void RecalcData(DataTable dtEmployees, string idEmployees, DateTime startDate, DateTime endDate, bool recalcMovements, System.Collections.ArrayList selectedIdEmployees, List<Guid> idEmployeesList = null)
+        public void RecalcData(DataTable dtEmployees, string idEmployees, DateTime startDate, DateTime endDate, bool recalcMovements = false, System.Collections.ArrayList selectedIdEmployees = null, List<Guid> idEmployeesList = null)
         {
             // The explicit list takes priority; otherwise the table is used first, then the single
             // id, then the selection, and the first non-empty source wins.
@@ -90,12 +90,12 @@ namespace time.track.logic
             RecalcData(idEmployeesList, startDate, endDate, recalcMovements);
         }
 
-        public void RecalcData(Guid idEmployee, DateTime date, bool recalcMovements)
+        public void RecalcData(Guid idEmployee, DateTime date, bool recalcMovements = false)
         {
             RecalcData(new List<Guid>{ idEmployee }, date, date, recalcMovements);
         }
 
-        public void RecalcData(Guid idEmployee, DateTime startDate, DateTime endDate, bool recalcMovements)
+        public void RecalcData(Guid idEmployee, DateTime startDate, DateTime endDate, bool recalcMovements = false)
         {
             RecalcData(new List<Guid> { idEmployee }, startDate, endDate, recalcMovements);
         }

@@ -98,7 +98,7 @@ namespace time.track.logic
 			return zoneName;
 		}
 
-		public ResultDto<ZoneDto> GetZoneDtoByCoordinates(EmployeeDto employee, string latitude, string longitude, bool checkHour)
+		public ResultDto<ZoneDto> GetZoneDtoByCoordinates(EmployeeDto employee, string latitude, string longitude, bool checkHour = true)
 		{
 			// This error is returned when no zone contains the point and also when an exception is
 			// caught.

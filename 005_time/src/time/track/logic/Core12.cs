@@ -472,7 +472,7 @@ namespace time.track.logic
 
 			// The search window is one day wider on each side, so absences that cross midnight
 			// into the requested range are also checked.
-			var absences = _logic.Database.GetAbsencesWithReasonListDto(new List<Guid> { idEmployee }, dateStart: startDate.Date.AddDays(-1), dateEnd: endDate.AddDays(1));
+			var absences = _logic.Database.GetAbsencesWithReasonListDto(new List<Guid> { idEmployee }, startDate: startDate.Date.AddDays(-1), endDate: endDate.AddDays(1));
 			foreach (var absencesExcl in absences)
 			{
 				if (SharedUtils.IsSystemFault(absencesExcl.Reason.IdReasons, true))
@@ -498,7 +498,7 @@ namespace time.track.logic
 
 			// When the reason deletes vacation days, vacations are never loaded and stay null.
 			// Both the check here and the per-day processing below get null in that case.
-			var vacations = !reason.DeleteVacationDay ? _logic.Database.GetVacationListDto(employeeIdList: new List<Guid> { idEmployee }, dateStart: startDate, dateEnd: endDate) : null;
+			var vacations = !reason.DeleteVacationDay ? _logic.Database.GetVacationListDto(idEmployeesList: new List<Guid> { idEmployee }, startDate: startDate, endDate: endDate) : null;
 			if (!reason.DeleteVacationDay && vacations != null && vacations.Count > 0)
 			{
 				return new ResultDto<List<AbsenceDto>>()

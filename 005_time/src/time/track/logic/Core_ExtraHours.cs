@@ -528,7 +528,7 @@ namespace time.track.logic
                 // day, so today is added separately from workResume.
                 DateTime dateStart = new DateTime(date.Year, date.Month, 1, 0, 0, 0);
                 DateTime dateEnd = date.Date.AddSeconds(-1);
-                var lstWorkResumePreviewsDay = _logic.Database.GetWorkResumeAggregate(employeesList: new List<Guid>() { idEmployees }, dateStart: dateStart, dateEnd: dateEnd);
+                var lstWorkResumePreviewsDay = _logic.Database.GetWorkResumeAggregate(idEmployeesList: new List<Guid>() { idEmployees }, startDate: dateStart, endDate: dateEnd);
                 double CountMinutesLateUntilPreviewsDay = lstWorkResumePreviewsDay.Sum(x => x.WorkResume.LateTimeTimeSpan.TotalMinutes);
                 double totalMinutesLate = CountMinutesLateUntilPreviewsDay + workResume.LateTimeTimeSpan.TotalMinutes;
                 if (totalMinutesLate > _logic.Parameters.ParametersDto.MaxLateMonth)
@@ -557,7 +557,7 @@ namespace time.track.logic
                                 {
                                     break;
                                 }
-                                CheckIfCanAddAbsence(idEmployees, schedule.EntryHourDate, dateMoviment, idReasonsLate, true, schedule: schedule, listAbsencesOfDay: listAbsencesOfDay, tsTotalAbsences: ref tsTotalAbsences);
+                                CheckIfCanAddAbsence(idEmployees, schedule.EntryHourDate, dateMoviment, idReasonsLate, true, false, schedule: schedule, listAbsencesOfDay: listAbsencesOfDay, tsTotalAbsences: ref tsTotalAbsences);
                                 break;
                             }
                         }
@@ -599,7 +599,7 @@ namespace time.track.logic
                                             // tolerance counts toward lateness, otherwise from
                                             // StopEntryHourDate. The returned time updates the
                                             // lateness only if it was not already set.
-                                            TimeSpan ts = CheckIfCanAddAbsence(idEmployee, _logic.Parameters.ParametersDto.ToleranceCountToLateEntry ? schedule.EntryHourDate : schedule.StopEntryHourDate, dateMoviment, idReasonsLate, true, schedule: schedule, listAbsencesOfDay: listAbsencesOfDay, tsTotalAbsences: ref tsTotalAbsences);
+                                            TimeSpan ts = CheckIfCanAddAbsence(idEmployee, _logic.Parameters.ParametersDto.ToleranceCountToLateEntry ? schedule.EntryHourDate : schedule.StopEntryHourDate, dateMoviment, idReasonsLate, true, false, schedule: schedule, listAbsencesOfDay: listAbsencesOfDay, tsTotalAbsences: ref tsTotalAbsences);
                                             if (!workResume.Late && ts.TotalMinutes > 0)
                                             {
                                                 workResume.Late = true;

@@ -125,7 +125,7 @@ namespace time.track.logic
         {
             var employees = new List<Guid>() { idEmployees };
             var listMovementsToApprove = _logic.Database.GetMovementListDtoNotApproved(employees, workResume.StartOfDay, workResume.EndOfDay);
-            var listAbsencesToApprove = _logic.Database.GetAbsencesWithReasonListDto(employees, workResume.StartOfDay, workResume.EndOfDay, approvedStatus: MovementGenerationStatus.ToApprove);
+            var listAbsencesToApprove = _logic.Database.GetAbsencesWithReasonListDto(employees, workResume.StartOfDay, workResume.EndOfDay, approvedFilter: MovementGenerationStatus.ToApprove);
             var listVacationsToApprove = _logic.Database.GetVacationListDto(employees, workResume.StartOfDay, workResume.EndOfDay, MovementGenerationStatus.ToApprove);
             var listHourPackagesToApprove = _logic.Database.GetHourPackageResumeListDtoNotApproved(employees, date.Date, SharedUtils.GetEndDay(date));
 

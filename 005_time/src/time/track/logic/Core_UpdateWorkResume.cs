@@ -66,6 +66,90 @@ namespace time.track.logic
             return SharedUtils.GetDayOhWeek(!_logic.Parameters.ParametersDto.HolidayAsNormalDayIfEmployeeHasSchedule && VerifyHolidays(date, idEmployees), date);
         }
 
+        /// <summary>
+        /// Keeps the hour package after a day is recalculated. A schedule kept by week or by month
+        /// is summed over that period; otherwise the day's record holds the minutes worked beyond
+        /// the expected hours (or missing from them), within the day limits of the parameters.
+        /// Returns false when the employee has no hour package.
+        /// </summary>
+        public bool ResumePackageHours(DateTime date, EmployeeDto employee, ScheduleDto schedule, WorkResumeDto workResume, EmployeeParameterSettings employeeParameters, List<AbsenceWithReasonDto> absences)
+        {
+            if (employee == null || schedule == null || workResume == null || employeeParameters == null || !employeeParameters.HoursPackage)
+                return false;
+
+            if (schedule.MonthIsento)
+                return ResumePackageHoursMonth(employee, date, schedule, employeeParameters);
+            if (schedule.WeekSchedule)
+                return ResumePackageHoursWeek(employee, date, schedule, employeeParameters);
+
+            int total = 0;
+            if (employeeParameters.PackageHourDay)
+            {
+                TimeSpan worked = workResume.FullEfectiveWorkHoursTimeSpan;
+                if (employeeParameters.HourPackageNotCountNightWork)
+                    worked -= workResume.NightWorkTimeSpan;
+
+                // Absences that are not system faults excuse their time, unless the package is
+                // to pay for them.
+                TimeSpan expected = workResume.MinWorkHoursTimeSpan;
+                if (!employeeParameters.HourPackageUseAutomaticallyAbsences && absences != null)
+                {
+                    foreach (var absence in absences.Where(x => !SharedUtils.IsSystemFault(x.Reason.IdReasons, true)))
+                        expected -= new TimeSpan(absence.Absence.Hours, absence.Absence.Minutes, 0);
+                }
+
+                total = (int)(worked - expected).TotalMinutes;
+                if (total > 0)
+                {
+                    if (total < employeeParameters.HourPackageMinDayMinutes)
+                        total = 0;
+                    if (employeeParameters.HourPackageMaxDayMinutes > 0 && total > employeeParameters.HourPackageMaxDayMinutes)
+                        total = employeeParameters.HourPackageMaxDayMinutes;
+                    if (employeeParameters.HoursPackagePercent > 0)
+                        total = total * employeeParameters.HoursPackagePercent / 100;
+                }
+                else if (total < 0)
+                {
+                    // Missing time is taken from the package only when negative values are allowed;
+                    // a negative day limit is a floor.
+                    if (!employeeParameters.HoursPackageNegativeValues || !employeeParameters.HourPackagePermitDiscountEffectiveWorkLessThanExpectedWork)
+                        total = 0;
+                    else if (employeeParameters.HourPackageMaxDayMinutesNegative < 0 && total < employeeParameters.HourPackageMaxDayMinutesNegative)
+                        total = employeeParameters.HourPackageMaxDayMinutesNegative;
+                }
+            }
+
+            // As for a week or a month: a record is added only for a non-zero total, and an existing
+            // one is updated even back to zero.
+            var hourPackageResume = _logic.Database.GetHourPackageResumeListDto(new List<Guid> { employee.IdEmployees }, date.Date, date.Date.AddDays(1).AddSeconds(-1)).FirstOrDefault();
+            if (hourPackageResume == null)
+            {
+                if (total != 0)
+                {
+                    _logic.Database.AddHourPackageResumeDto(new HourPackageResumeDto
+                    {
+                        IdEmployee = employee.IdEmployees,
+                        Total = total,
+                        Date = date.Date,
+                        Day = date.Day,
+                        Month = date.Month,
+                        Year = date.Year,
+                        Approved = employeeParameters.HoursPackageAutomaticallyApproved,
+                        IdTypeHourPackageReal = AppIdentifiers.idTypeHoursPackageRealPackageHours,
+                        JustificationByEmployee = !employeeParameters.HourPackageNeedEmployeeJustification
+                    });
+                }
+            }
+            else if (hourPackageResume.Total != total)
+            {
+                hourPackageResume.Total = total;
+                _logic.Database.UpdateHourPackageResumeDto(hourPackageResume);
+            }
+
+            UpdateHoursPackageTable(employee, date, employeeParameters);
+            return true;
+        }
+
         public bool ResumePackageHoursWeek(EmployeeDto employee, DateTime date, ScheduleDto schedule, EmployeeParameterSettings employeeParameters)
         {
             // The week runs Monday 00:00:00 to Sunday 23:59:59. The switch below moves both ends

@@ -167,7 +167,7 @@ namespace time.track.logic
         /// </summary>
         public void LoadEmployeeDetails(string appName, UserDto userDto = null, Guid? idUsers = null, bool portal = false)
         {
-            if (userDto == null) userDto = Database.GetUserDto(idUsers: idUsers, searchUsername: "");
+            if (userDto == null) userDto = Database.GetUserDto(idUsers: idUsers, login: "");
             if (userDto != null)
             {
                 // These repository fields identify the acting employee, machine, app, browser and
@@ -459,7 +459,7 @@ namespace time.track.logic
             employeeAggregateDto.AiEmployeeAllowedScheduleList = new BindingList<AiEmployeeAllowedScheduleDto>(Database.GetAiEmployeeAllowedSchedulesByEmployee(idEmployeesList));
             employeeAggregateDto.AiEmployeeParameterList = new BindingList<AiEmployeeParameterDto>(Database.GetAiEmployeeParametersByEmployee(idEmployeesList));
 
-            employeeAggregateDto.User = Database.GetUserDto(searchIdEmployees: idEmployees);
+            employeeAggregateDto.User = Database.GetUserDto(idEmployee: idEmployees);
             // For each per-user restriction list, an empty list is stored when the user has
             // everything available, or has no restriction for that area. A non-empty list holds
             // only the assigned rows.

@@ -59,7 +59,7 @@ namespace time.track.logic
                 _quantUsersLimit = usersLimit;
                 // DEMO is set first so the type is defined even if the switch throws.
                 _versionType = VersionType.DEMO;
-                track.infrastructure.logging.AppLog.Log.Debug("versionName: " + versionName);
+                global::track.infrastructure.logging.AppLog.Log.Debug("versionName: " + versionName);
                 switch (versionName)
                 {
                     case "TIME_EXPRESS":
@@ -154,7 +154,7 @@ namespace time.track.logic
                 _versionType = VersionType.DEMO;
                 _quantDevicesLimit = 1;
                 _quantUsersLimit = 15;
-                track.infrastructure.logging.AppLog.Log.Error("Error Geting version!", exc);
+                global::track.infrastructure.logging.AppLog.Log.Error("Error Geting version!", exc);
             }
 
         }

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using track.application.Dtos.Aggregates;
+using track.application.Dtos.Helpers;
+using track.domain.Entities;
+
+namespace time.track.logic
+{
+    /// <summary>
+    /// Everything the day calculation needs about one employee over a period, loaded at once: the
+    /// schedule of each day, the parameters and the period's absences, vacations, movements, work
+    /// resumes and contingents.
+    /// </summary>
+    public class EmployeesWorkResumeInformation
+    {
+        public EmployeeDto Employee { get; set; }
+        public Dictionary<DateTime, ScheduleDto> SchedulesDictionary { get; set; }
+        public EmployeeParameterSettings EmployeeParameters { get; set; }
+        public List<AbsenceWithReasonDto> AbsencesList { get; set; }
+        public List<VacationDto> VacationsList { get; set; }
+        public List<MovementDto> MovementsList { get; set; }
+        public List<WorkResumeDto> WorkResumesList { get; set; }
+        public List<EmployeeContingentDto> EmployeeContingentList { get; set; }
+    }
+}
