@@ -45,8 +45,10 @@ public static class SharedUtils
         return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }
 
-    public static string DateTimeToStringOnlyHourAbbreviated(this DateTime date)
+    /// <summary>"HH:mm"; the minimum date (no value) gives an empty text unless fillEmptyValues asks for "00:00".</summary>
+    public static string DateTimeToStringOnlyHourAbbreviated(this DateTime date, bool fillEmptyValues = false)
     {
+        if (date == GetMinimunDate() && !fillEmptyValues) return "";
         return date.ToString("HH:mm", CultureInfo.InvariantCulture);
     }
 

@@ -56,10 +56,10 @@ namespace track.domain.Entities
         public int Gender { get; set; }
         public string HoursPackage { get; set; }
         public Guid Id { get; set; }
-        public Guid IdCostCenter { get; set; }
+        public Guid? IdCostCenter { get; set; }
         public Guid IdDepartment { get; set; }
         public Guid IdEmployee { get; set; }
-        public string IdentityTicketCity { get; set; }
+        public Guid? IdentityTicketCity { get; set; }
         [NotMapped]
         public DateTime IdentityTicketDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(IdentityTicketDate)); set => IdentityTicketDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]
@@ -69,11 +69,11 @@ namespace track.domain.Entities
         [NotMapped]
         public DateTime JoinDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(JoinDate)); set => JoinDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         public string Name { get; set; }
-        public string Nationality { get; set; }
+        public Guid? Nationality { get; set; }
         [NotMapped]
         public string NotesDecrypt { get => CryptorEngine.Decrypt(Notes); set => Notes = CryptorEngine.Encrypt(value); }
         public int Number { get; set; }
-        public string PassportCountry { get; set; }
+        public Guid? PassportCountry { get; set; }
         [NotMapped]
         public string PassportNumberDecrypt { get => CryptorEngine.Decrypt(PassportNumber); set => PassportNumber = CryptorEngine.Encrypt(value); }
         public string Password { get; set; }
@@ -122,8 +122,8 @@ namespace track.domain.Entities
         public string PersonalHousePhone { get; set; }
         public string PersonalMobilePhone { get; set; }
         public string PublicFunctionJoinDate { get; set; }
-        public int RemoveLunchHour { get; set; }
-        public int RemoveLunchHourWithoutMoviments { get; set; }
+        public int? RemoveLunchHour { get; set; }
+        public int? RemoveLunchHourWithoutMoviments { get; set; }
         public bool? IgnoreExtraHours { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdEmployeeWorkRegime { get; set; }
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
         public int NumberDays { get; set; }
         public int PeriodType { get; set; }
         public DateTime StartDate { get; set; }

@@ -14,11 +14,11 @@ namespace track.domain.Entities
         public string DefaultValue { get; set; }
         public string FieldKey { get; set; }
         public int FieldOrder { get; set; }
-        public string FixedWidth { get; set; }
+        public int? FixedWidth { get; set; }
         public string FormatString { get; set; }
         public string HeaderText { get; set; }
-        public string MaxLength { get; set; }
-        public string MinLength { get; set; }
+        public int? MaxLength { get; set; }
+        public int? MinLength { get; set; }
         public string PadChar { get; set; }
         public string PadDirection { get; set; }
         public bool Trim { get; set; }

@@ -35,7 +35,7 @@ namespace track.domain.Entities
         public Guid IdEmployee { get; set; }
         public Guid IdMovimentsDirection { get; set; }
         public Guid IdPresenceType { get; set; }
-        public Guid IdTaskManagement { get; set; }
+        public Guid? IdTaskManagement { get; set; }
         public Guid IdUser { get; set; }
         public Guid? IdUserJust { get; set; }
         public Guid? IdZones { get; set; }

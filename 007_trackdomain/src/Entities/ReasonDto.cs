@@ -44,5 +44,6 @@ namespace track.domain.Entities
         public string TextColor { get; set; }
         public string TextColorWhenMovements { get; set; }
         public bool IsExported { get; set; }
+        public bool CountAsDayOff { get; set; }
     }
 }

@@ -11,8 +11,8 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdVacationConfigurations { get; set; }
-        public string FirstYear { get; set; }
-        public string LastYear { get; set; }
+        public int FirstYear { get; set; }
+        public int LastYear { get; set; }
         public int NumberDaysToAdd { get; set; }
         public bool OneDayForEachMonthOfWork { get; set; }
         public bool TwoDayForEachMonthOfWork { get; set; }

@@ -38,7 +38,7 @@ namespace track.domain.Entities
         public TimeSpan EfectiveWorkHoursTimeSpan { get => EfectiveWorkHours - SharedUtils.GetMinimunDate(); set => EfectiveWorkHours = SharedUtils.GetMinimunDate().Add(value); }
         public DateTime EndOfDay { get; set; }
         [NotMapped]
-        public TimeSpan ExpectedBreakHoursTimeSpan { get; set; }
+        public TimeSpan ExpectedBreakHoursTimeSpan { get => ExpectedBreakHours - SharedUtils.GetMinimunDate(); set => ExpectedBreakHours = SharedUtils.GetMinimunDate().Add(value); }
         public DateTime ExtraDiurnal { get; set; }
         [NotMapped]
         public TimeSpan ExtraDiurnalTimeSpan { get => ExtraDiurnal - SharedUtils.GetMinimunDate(); set => ExtraDiurnal = SharedUtils.GetMinimunDate().Add(value); }
@@ -129,5 +129,7 @@ namespace track.domain.Entities
         public DateTime WeeklyRequiredBreakUntil8h { get; set; }
         public int Year { get; set; }
         public DateTime BreakHours { get; set; }
+        public DateTime ExpectedBreakHours { get; set; }
+        public float FullEfectiveWorkHoursValue { get; set; }
     }
 }

@@ -60,9 +60,13 @@ namespace track.domain.Enums
         SourceManual,
     }
 
+    /// <summary>Kind of a node of the selection trees.</summary>
     public enum TreeChildType
     {
-        Department
+        Department,
+        Employee,
+        CostCenter,
+        Task
     }
 
     /// <summary>Approval state of movements, as stored in their approved column.</summary>
