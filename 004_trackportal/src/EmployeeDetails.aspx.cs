@@ -12,7 +12,6 @@ using track.resources.Resources.Localization;
 using TimeTrackLogic;
 using TimeTrackLogic.Logic;
 using track.domain.Enums;
-using DevExpress.XtraRichEdit.Model;
 using System.Web;
 
 public partial class EmployeeDetails : BasePageExtended

@@ -12,7 +12,6 @@ using track.domain;
 using track.infrastructure.logging;
 using System.IO;
 using track.resources.Resources.Localization;
-using DevExpress.Data.Helpers;
 
 namespace time.track_portal.ImportExport
 {

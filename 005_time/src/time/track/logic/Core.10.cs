@@ -1,5 +1,3 @@
-using DevExpress.Data;
-using DevExpress.Data.Filtering;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -14,7 +14,6 @@ using track.domain;
 using DataLayer;
 using track.application.Dtos;
 using System.Net.Http;
-using DevExpress.XtraEditors;
 using track.application.Dtos.Aggregates;
 using track.resources;
 using ClosedXML.Excel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.XtraEditors;
 using track.application.Dtos.Aggregates;
 using track.application.Dtos.Helpers;
 using track.domain;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.Data.Filtering;
 using track.application.Dtos.Helpers;
 using track.application.Dtos.Aggregates;
 using track.domain;

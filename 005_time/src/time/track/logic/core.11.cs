@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors;
 using track.application.Dtos.Aggregates;
 using track.domain;
 using track.domain.Entities;
