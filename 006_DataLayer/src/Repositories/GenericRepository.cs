@@ -32,6 +32,13 @@ namespace DataLayer.Repositories
         public string DeviceInfo { get; set; }
         public bool SendToCloud { get; set; }
 
+        static GenericRepository()
+        {
+            // Entities leave dates they do not use at DateTime.MinValue, which only datetime2 holds.
+            SqlMapper.AddTypeMap(typeof(DateTime), DbType.DateTime2);
+            SqlMapper.AddTypeMap(typeof(DateTime?), DbType.DateTime2);
+        }
+
         public GenericRepository(string connectionString)
         {
             _connectionString = connectionString;

@@ -11,5 +11,7 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdAccessSchedules { get; set; }
+        public string Name { get; set; }
+        public bool Enable { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace track.domain.Entities
         [Key]
         public Guid IdAccessZones { get; set; }
         public string Name { get; set; }
+        public bool Enable { get; set; }
     }
 }

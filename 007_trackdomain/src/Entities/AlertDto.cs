@@ -24,5 +24,6 @@ namespace track.domain.Entities
         public string SuperiorSubjectTemplate { get; set; }
         public bool Active { get; set; }
         public Guid IdAlertType { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -11,5 +11,6 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdAlertsEmailTemplates { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -6,11 +6,10 @@ using track.domain.Helpers;
 
 namespace track.domain.Entities
 {
-    [Table("AlertsTypes")]
+    [Table("AlertsType")]
     public class AlertsTypeDto : EntityBase
     {
         [Key]
-        public Guid IdAlertsTypes { get; set; }
         public Guid IdAlertsType { get; set; }
         public bool IsTime { get; set; }
         public string Name { get; set; }

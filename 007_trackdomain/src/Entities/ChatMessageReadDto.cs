@@ -10,7 +10,6 @@ namespace track.domain.Entities
     public class ChatMessageReadDto : EntityBase
     {
         [Key]
-        public Guid IdChatMessageReads { get; set; }
         public Guid Id { get; set; }
         public Guid IdChatMessages { get; set; }
         public Guid IdEmployee { get; set; }

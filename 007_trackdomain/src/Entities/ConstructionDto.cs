@@ -11,5 +11,6 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdConstructions { get; set; }
+        public string Name { get; set; }
     }
 }

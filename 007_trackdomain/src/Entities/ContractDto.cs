@@ -10,7 +10,6 @@ namespace track.domain.Entities
     public class ContractDto : EntityBase
     {
         [Key]
-        public Guid IdContracts { get; set; }
         public Guid IdContract { get; set; }
         public string Name { get; set; }
     }

@@ -10,7 +10,6 @@ namespace track.domain.Entities
     public class DocumentTypeDto : EntityBase
     {
         [Key]
-        public Guid IdDocumentsType { get; set; }
         public Guid Id { get; set; }
         public string Name { get; set; }
     }

@@ -55,10 +55,12 @@ namespace track.domain.Entities
         public bool FixedCostCenter { get; set; }
         public int Gender { get; set; }
         public string HoursPackage { get; set; }
-        public Guid Id { get; set; }
+        [NotMapped]
+        public Guid Id { get => IdEmployees; set => IdEmployees = value; }
         public Guid? IdCostCenter { get; set; }
         public Guid IdDepartment { get; set; }
-        public Guid IdEmployee { get; set; }
+        [NotMapped]
+        public Guid IdEmployee { get => IdEmployees; set => IdEmployees = value; }
         public Guid? IdentityTicketCity { get; set; }
         [NotMapped]
         public DateTime IdentityTicketDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(IdentityTicketDate)); set => IdentityTicketDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }

@@ -10,10 +10,9 @@ namespace track.domain.Entities
     public class ExpenseDto : EntityBase
     {
         [Key]
-        public Guid IdExpenses { get; set; }
+        public Guid Id { get; set; }
         public Guid IdEmployees { get; set; }
         public int Status { get; set; }
-        public Guid Id { get; set; }
         public Guid IdExpenseTypes { get; set; }
         public string Paid { get; set; }
         public DateTime RequestDate { get; set; }

@@ -10,8 +10,8 @@ namespace track.domain.Entities
     public class ExpenseTypeDto : EntityBase
     {
         [Key]
-        public Guid IdExpenseTypes { get; set; }
         public Guid Id { get; set; }
+        public Guid IdExpenseTypes { get; set; }
         public string Name { get; set; }
     }
 }

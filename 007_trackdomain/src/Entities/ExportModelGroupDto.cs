@@ -10,8 +10,8 @@ namespace track.domain.Entities
     public class ExportModelGroupDto : EntityBase
     {
         [Key]
-        public Guid IdExportModelGroups { get; set; }
         public Guid Id { get; set; }
         public string Name { get; set; }
+        public bool IsActive { get; set; }
     }
 }

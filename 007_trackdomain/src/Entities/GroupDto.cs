@@ -13,5 +13,6 @@ namespace track.domain.Entities
         public Guid IdGroups { get; set; }
         public string Name { get; set; }
         public string Code { get; set; }
+        public bool Enable { get; set; }
     }
 }

@@ -13,5 +13,6 @@ namespace track.domain.Entities
         public Guid IdRoles { get; set; }
         public bool IsAdmin { get; set; }
         public bool OnlyIsDataBool { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -12,5 +12,6 @@ namespace track.domain.Entities
         [Key]
         public Guid IdSectors { get; set; }
         public string Name { get; set; }
+        public int Number { get; set; }
     }
 }

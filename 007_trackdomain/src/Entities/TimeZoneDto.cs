@@ -12,5 +12,6 @@ namespace track.domain.Entities
         [Key]
         public Guid IdTimeZones { get; set; }
         public string Name { get; set; }
+        public bool Active { get; set; }
     }
 }

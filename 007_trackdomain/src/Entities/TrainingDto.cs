@@ -14,5 +14,6 @@ namespace track.domain.Entities
         public Guid IdEmployee { get; set; }
         public string NumberOfHours { get; set; }
         public DateTime DateTraining { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -11,5 +11,6 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdVacationTypes { get; set; }
+        public string VacationsDescription { get; set; }
     }
 }
