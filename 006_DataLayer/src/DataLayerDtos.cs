@@ -226,7 +226,8 @@ namespace DataLayer
             bool onlyTimeMovements = true,
             bool onlyAccessMovements = false,
             int approvedFilter = 1,
-            bool onlyDrive = false)
+            bool onlyDrive = false,
+            bool ignoreSecondsOfMovements = false)
         {
             if (idEmployeesList == null || !idEmployeesList.Any())
             {
@@ -281,7 +282,10 @@ namespace DataLayer
                     {driveMovementFilter}
                 ORDER BY m.date ASC";
 
-            return GenericRepository.QueryCustom<MovementDto>(query).ToList();
+            var movements = GenericRepository.QueryCustom<MovementDto>(query).ToList();
+            // The dates are given without their seconds when the caller asks, as the parameter of that name does.
+            if (ignoreSecondsOfMovements) movements.ForEach(m => m.Date = SharedUtils.IgnoreSeconds(m.Date));
+            return movements;
         }
 
         public List<MovementDto> GetMovementListByWorkCodes(

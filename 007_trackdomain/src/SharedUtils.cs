@@ -40,7 +40,7 @@ public static class SharedUtils
         return (withSeconds ? now : IgnoreSeconds(now)).ToString(format, CultureInfo.InvariantCulture);
     }
 
-    public static string DateTimeToStringOnlyDate(DateTime date)
+    public static string DateTimeToStringOnlyDate(this DateTime date)
     {
         return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System.Linq;
-using System.Windows.Forms;
 using track.application;
 using track.domain.Entities;
 using track.domain.Enums;

@@ -57,7 +57,7 @@ namespace time.track.logic
 			return new ScheduleDto();
         }
 
-        public string GetZoneName(MovementDto movementDto, EmployeeDto employeeDto)
+        public string GetZoneName(MovementDto movementDto, EmployeeDto employeeDto = null)
 		{
 			string zoneName = string.Empty;
 			ZoneDto zoneFound = null;

@@ -203,7 +203,7 @@ namespace time.track.logic
             if (employee == null) return dtResult;
 
             var absencesWithReasons =
-                _logic.Database.GetAbsencesWithReasonListDto(idsEmployees, startDate, endDate, overlap: 0, status: 1);
+                _logic.Database.GetAbsencesWithReasonListDto(idsEmployees, startDate, endDate, countAbsenteeismOption: 0, approvedFilter: 1);
 
             if (absencesWithReasons != null)
             {
@@ -219,7 +219,7 @@ namespace time.track.logic
                 }
             }
 
-            var vacations = _logic.Database.GetVacationListDto(idsEmployees, startDate, endDate, status: 1);
+            var vacations = _logic.Database.GetVacationListDto(idsEmployees, startDate, endDate, approvedFilter: 1);
 
             if (vacations != null)
             {
@@ -237,7 +237,7 @@ namespace time.track.logic
             if (extraHours != null && extraHours.Count > 0)
             {
                 var lstApprovedWrs = _logic.Database.GetWorkResumeAggregate(idsEmployees, startDate: startDate,
-                    endDate: endDate, showExtraHours: true, approved: true);
+                    endDate: endDate, onlyExtraHoursGreaterThan0: true, onlyExtraHoursApproved: true);
 
                 var minToExport = _logic.Core.GetMinExtraHoursToExport(employee);
 

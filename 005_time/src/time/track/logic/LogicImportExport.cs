@@ -60,7 +60,7 @@ namespace time.track.logic
             if (absences)
             {
                 var absencesWithReasons =
-                    _logic.Database.GetAbsencesWithReasonListDto(idsEmployees, startDate, endDate, overlap: 0, status: 1);
+                    _logic.Database.GetAbsencesWithReasonListDto(idsEmployees, startDate, endDate, countAbsenteeismOption: 0, approvedFilter: 1);
 
                 if (absencesWithReasons != null)
                 {
@@ -77,7 +77,7 @@ namespace time.track.logic
 
             if (vacations)
             {
-                var vacationList = _logic.Database.GetVacationListDto(idsEmployees, startDate, endDate, status: 1);
+                var vacationList = _logic.Database.GetVacationListDto(idsEmployees, startDate, endDate, approvedFilter: 1);
 
                 if (vacationList != null)
                 {

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Windows.Forms;
 using static track.domain.AppIdentifiers;
 
 namespace time.track.logic

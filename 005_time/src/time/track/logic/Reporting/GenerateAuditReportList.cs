@@ -173,10 +173,10 @@ namespace time.track.logic.Reporting
             // four return null.
             var knowTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
             {
-                { "Employees", typeof(track.domain.Entities.EmployeeDto) },
-                { "AuditLogs", typeof(track.domain.Entities.AuditLogDto) },
-                { "Absences", typeof(track.domain.Entities.AbsenceDto) },
-                { "Schedules", typeof(track.domain.Entities.ScheduleDto) }
+                { "Employees", typeof(global::track.domain.Entities.EmployeeDto) },
+                { "AuditLogs", typeof(global::track.domain.Entities.AuditLogDto) },
+                { "Absences", typeof(global::track.domain.Entities.AbsenceDto) },
+                { "Schedules", typeof(global::track.domain.Entities.ScheduleDto) }
             };
             return knowTypes.TryGetValue(tableName, out var type) ? type : null;
         }

@@ -12,6 +12,10 @@ namespace time.track.logic.Reporting
 {
     public partial class WorkResumeReport : ReportBase
     {
+        public WorkResumeReport(Logic logic) : base(logic)
+        {
+        }
+
         /// <summary>
         /// Retrieves employee treatment view model.
         /// </summary>
