@@ -105,7 +105,7 @@ namespace time.track.logic
                             minutes = min.Minutes;
                         }
 
-                        dtResult.Rows.Add(employee.RhEmployeeNumber, employee.Name, dtVac, "", _logic.Parameters.ParametersDto.VacationsCode,
+                        dtResult.Rows.Add(employee.RhEmployeeNumber, employee.Name, dtVac, "F", _logic.Parameters.ParametersDto.VacationsCode,
                             "1", hours, minutes, employee.CompanyNumber, 0);
                     }
                 }

@@ -4466,10 +4466,13 @@ namespace time.track.logic
             DataTable dtEmployees = new DataTable();
             DataTable dtHoliday = new DataTable();
 
+            // Built once the report logic (Reporting.logicReportGeneral) is in the build; until then dtResumes stays empty.
+#if REPORTING
             global::Reporting.logicReportGeneral.ConsultData(this._logic, ids, startDate, endDate,
                this._logic.Parameters.ParametersDto.ShowAbsencesColor, false, false, true, false,
                false, ref dtResumes, ref dtMovs1, ref dtMovs, ref dtHasMov, ref dtHasMovNotJust, ref dtMovsNotJust, ref dtSchedule,
                 ref dtEmpSuper, ref dtHasAmov, ref dtEmployees, ref dtHoliday, false, false, false, false, false, false, false, false);
+#endif
 
 
             foreach(DataRow dr in dtResumes.Rows)
