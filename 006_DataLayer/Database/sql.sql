@@ -1392,6 +1392,7 @@ CREATE TABLE [dbo].[ExportFieldCatalog] (
     [EntityType] nvarchar(max) NULL,
     [FieldKey] nvarchar(max) NULL,
     [DataType] nvarchar(max) NULL,
+    [IsActive] bit NULL,
     [createdAt] datetime2 NULL,
     [updatedAt] datetime2 NULL,
     [deletedAt] datetime2 NULL
@@ -1408,7 +1409,10 @@ CREATE TABLE [dbo].[ExportModel] (
     [QuoteMode] nvarchar(max) NULL,
     [SheetName] nvarchar(max) NULL,
     [IdExportModelGroup] uniqueidentifier NULL,
-    [OutputFormat] datetime2 NULL,
+    [OutputFormat] nvarchar(max) NULL,
+    [FileNamePattern] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [IsActive] bit NULL,
     [createdAt] datetime2 NULL,
     [updatedAt] datetime2 NULL,
     [deletedAt] datetime2 NULL

@@ -302,7 +302,13 @@ namespace Program.Tests
         {
             var employee = NewEmployee("6001");
             AddAbsence(employee, "60", new DateTime(2025, 7, 2, 14, 0, 0), 2, 30);
-            var model = new ExportModelDto { EntityType = "absences", Delimiter = ";", NewLine = "CRLF", HasHeader = true, Encoding = "iso-8859-1", DecimalSeparator = ",", SheetName = "Faltas" };
+            var group = new ExportModelGroupDto { Name = "Payroll", IsActive = true };
+            Assert.True(_dtos.AddExportModelGroupDto(group));
+            var model = new ExportModelDto
+            {
+                IdExportModelGroup = group.Id, EntityType = "absences", OutputFormat = "txt", IsActive = true, Delimiter = ";", NewLine = "CRLF", HasHeader = true,
+                Encoding = "iso-8859-1", DecimalSeparator = ",", SheetName = "Faltas"
+            };
             Assert.True(_dtos.AddExportModelDto(model));
             var fields = new[]
             {
@@ -314,7 +320,7 @@ namespace Program.Tests
             for (int i = 0; i < fields.Length; i++)
             {
                 // The field key lives in the catalogue; the model's field points at it.
-                var catalog = new ExportFieldCatalogDto { EntityType = "absences", FieldKey = fields[i].FieldKey, DataType = "string" };
+                var catalog = new ExportFieldCatalogDto { EntityType = "absences", FieldKey = fields[i].FieldKey, DataType = "string", IsActive = true };
                 Assert.True(_dtos.AddExportFieldCatalogDto(catalog));
                 fields[i].FieldKey = null;
                 fields[i].IdExportFieldCatalog = catalog.Id;
@@ -327,7 +333,8 @@ namespace Program.Tests
             var engine = new DynamicExportEngine(logic);
             DateTime start = new DateTime(2025, 7, 1), end = new DateTime(2025, 7, 31, 23, 59, 59);
             var rows = engine.BuildAbsenceRows(new List<Guid> { employee.IdEmployees }, logic.EmployeeDetails.EmployeeList.Where(e => e.IdEmployees == employee.IdEmployees).ToDictionary(e => e.IdEmployees), start, end, false);
-            var lines = rows.Select(r => (model.Id, DynamicExportEngine.BuildValuesForExport(r))).ToList();
+            // The model of each row is found by group, entity type and format, as the export page finds it.
+            var lines = rows.Select(r => (logic.Database.GetExportModelDto(group.Id, r.EntityType, "txt").Id, DynamicExportEngine.BuildValuesForExport(r))).ToList();
             string txt = TempFile(".txt"), xlsx = TempFile(".xlsx");
 
             engine.GenerateTxtFromModels(lines, txt);

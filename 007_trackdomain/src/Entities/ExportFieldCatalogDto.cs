@@ -14,5 +14,6 @@ namespace track.domain.Entities
         public string EntityType { get; set; }
         public string FieldKey { get; set; }
         public string DataType { get; set; }
+        public bool IsActive { get; set; }
     }
 }

@@ -20,6 +20,9 @@ namespace track.domain.Entities
         public string QuoteMode { get; set; }
         public string SheetName { get; set; }
         public Guid IdExportModelGroup { get; set; }
-        public DateTime OutputFormat { get; set; }
+        public string OutputFormat { get; set; }
+        public string FileNamePattern { get; set; }
+        public string Name { get; set; }
+        public bool IsActive { get; set; }
     }
 }
