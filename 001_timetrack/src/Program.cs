@@ -24,8 +24,9 @@ namespace time.track
         static void Main()
         {
             // Started by the service control manager the process runs as a Windows service; run
-            // from a console it runs the same loop in the foreground.
-            if (!Environment.UserInteractive)
+            // from a console it runs the same loop in the foreground. Mono answers UserInteractive
+            // with false in every process, so under Mono it always runs in the foreground.
+            if (!Environment.UserInteractive && Type.GetType("Mono.Runtime") == null)
             {
                 // running as service
                 using (var service = new Service())

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using time.track.logic;
 using track.domain;
 using track.domain.Entities;
@@ -17,7 +18,7 @@ namespace time.track
         /// employee is matched by number or HR id, then added or updated. Failures of one employee
         /// are logged and the loop goes on with the next.
         /// </summary>
-        private async void uManImportEmployees(string apiUrl, string login, string pass)
+        private async Task uManImportEmployees(string apiUrl, string login, string pass)
         {
             uManWS uManApi = new uManWS(apiUrl, login, pass);
             var testConnection = await uManApi.TestConnection();

@@ -16,5 +16,7 @@ namespace track.domain.CloudEntities
         public string AccountType_id { get; set; }
         public DateTime ExpirationDate { get; set; }
         public string State { get; set; }
+        /// <summary>The service runs the minute cycle for this account; without it only its database is kept up to date.</summary>
+        public bool HasService { get; set; }
     }
 }
