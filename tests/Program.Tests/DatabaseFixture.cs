@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace Program.Tests
@@ -24,23 +22,9 @@ namespace Program.Tests
 
         public DatabaseFixture()
         {
-            string repo = RootPath;
-            while (!File.Exists(Path.Combine(repo, "Program.sln")))
-                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
             string data = Path.Combine(Path.GetTempPath(), "tt-db-" + Guid.NewGuid().ToString("N") + ".sqlite");
-            _server = Process.Start(new ProcessStartInfo("dotnet",
-                $"\"{Path.Combine(repo, "stubs", "SqlServer", "bin", "Debug", "net10.0", "SqlServer.dll")}\" --port {port} --data \"{data}\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            string line;
-            while ((line = _server.StandardOutput.ReadLine()) != null && !line.Contains("listening")) { }
-            ConnectionString = $"Data Source=127.0.0.1,{port};Initial Catalog=timetrack;User ID=sa;Password=stand-in";
+            _server = StandIns.Start("SqlServer", data, out int port);
+            ConnectionString = StandIns.SqlConnectionString(port);
             new DataLayer.DataLayer("", RootPath, ConnectionString, false, "").CheckDatabaseVersion(RootPath, "PT", AppVersion);
         }
 

@@ -6,18 +6,25 @@ namespace Program.Tests
     /// <summary>
     /// Runs a static method in a fresh AppDomain whose base folder is a new temporary folder holding
     /// copies of the test's assemblies, so that run-once static set-up (AppLog) starts anew and its
-    /// files land in a folder of the test's own.
+    /// files land in a folder of the test's own. A config, when given, is the domain's configuration
+    /// file (what ConfigurationManager reads there).
     /// </summary>
     public static class Isolated
     {
-        public static string Run(Action<string> body, string argument = "")
+        public static string Run(Action<string> body, string argument = "", string config = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), "tt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
-                if (file.EndsWith(".dll") || file.EndsWith(".config"))
+                if (file.EndsWith(".dll") || file.EndsWith(".exe") || file.EndsWith(".config"))
                     File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            var domain = AppDomain.CreateDomain(folder, null, new AppDomainSetup { ApplicationBase = folder });
+            var setup = new AppDomainSetup { ApplicationBase = folder };
+            if (config != null)
+            {
+                setup.ConfigurationFile = Path.Combine(folder, "isolated.config");
+                File.WriteAllText(setup.ConfigurationFile, config);
+            }
+            var domain = AppDomain.CreateDomain(folder, null, setup);
             try
             {
                 domain.SetData("argument", argument);
