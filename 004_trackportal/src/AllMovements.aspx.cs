@@ -14,6 +14,7 @@ using time.track.logic;
 using TimeTrackLogic;
 using track.application.Dtos.Aggregates;
 using track.domain.Enums;
+using track.infrastructure.logging;
 using TimeTrackLogic.Logic;
 
 public partial class AllMovements : BasePageExtended
@@ -96,8 +97,8 @@ public partial class AllMovements : BasePageExtended
 
         // Reloads the selected employees' movements in ascending order, sorted by the database
         // call, and stores them in session so postbacks and callbacks can rebind without querying
-        // again.
-        AllMovementsList = ViewModelFactory.CreateMany(Database.GetMovementAggregateListDto(employeesList, ASPxDateEditStartDate.Date, ASPxDateEditEndDate.Date, "ASC"));
+        // again. The end date counts up to the end of its day.
+        AllMovementsList = ViewModelFactory.CreateMany(Database.GetMovementAggregateListDto(employeesList, ASPxDateEditStartDate.Date, SharedUtils.GetEndDay(ASPxDateEditEndDate.Date), "ASC"));
         MergeEmployee(AllMovementsList);
         // When BrandConfig is set, no street names are looked up. Otherwise only movements with no
         // street name and non-zero coordinates are candidates, since 0/0 or null coordinates give

@@ -147,9 +147,9 @@ namespace time.track_portal.Employees
 
                 // The query window is the schedule's day when one exists, otherwise the calendar
                 // date up to SharedUtils.GetEndDay, so a shift that crosses midnight keeps its
-                // late entries on the day it started. The exception argument is the inverse of the
-                // access-movements checkbox, so ticking that box passes false.
-                PanelEditMovimentsList = Database.GetMovementListDto(new List<Guid> { IdEmployeeToPanel }, startDate, endDate, exception: !ASPxCheckBoxAccessMovements.Checked);
+                // late entries on the day it started. Only time movements are listed unless the
+                // access-movements checkbox is ticked.
+                PanelEditMovimentsList = Database.GetMovementListDto(new List<Guid> { IdEmployeeToPanel }, startDate, endDate, onlyTimeMovements: !ASPxCheckBoxAccessMovements.Checked);
               
                 // Task mode keeps only work-code movements and normal mode drops them, so one
                 // panel never mixes the two kinds. The session list is replaced, so Save and

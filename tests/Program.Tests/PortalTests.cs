@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataLayer;
+using time.track.logic;
+using track.domain;
+using track.domain.Entities;
+using track.domain.Enums;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The portal's jobs, used through the site as a user uses them.</summary>
+    [Collection("portal")]
+    public class PortalTests
+    {
+        private readonly PortalFixture _portal;
+        private readonly DataLayerDtos _dtos;
+
+        public PortalTests(PortalFixture portal)
+        {
+            _portal = portal;
+            _dtos = new DataLayerDtos(false, "", portal.ConnectionString);
+        }
+
+        private static int _number = 9000;
+
+        private EmployeeDto NewEmployee(DepartmentDto department, bool enable = true)
+        {
+            int number = ++_number;
+            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, Enable = enable, City = AppIdentifiers.idCity.ToString(), CompanyPhoneDecrypt = "21000" + number };
+            Assert.True(_dtos.AddEmployeeDto(employee));
+            return employee;
+        }
+
+        private DepartmentDto NewDepartment()
+        {
+            var department = new DepartmentDto { Name = "Department " + ++_number, Code = "D" + _number, IdFather = AppIdentifiers.idDepartment };
+            Assert.True(_dtos.AddDepartmentDto(department));
+            return department;
+        }
+
+        /// <summary>A punch as the program stores one, through the logic's Core.</summary>
+        private MovementDto NewMovement(EmployeeDto employee, DateTime date, Guid type, double latitude = 0, double longitude = 0)
+        {
+            var added = new Logic("", _portal.RootPath, _portal.ConnectionString, false, _portal.RootPath, "PT", DatabaseFixture.AppVersion, false).Core.AddMovementDto(date, employee.IdEmployees, MovementSource.Device, type, latitude: latitude, longitude: longitude);
+            Assert.True(added.Success, added.ErrorMessage);
+            return added.Data;
+        }
+
+        private Logic OpenLogic()
+        {
+            var logic = new Logic("", _portal.RootPath, _portal.ConnectionString, false, _portal.RootPath, "PT", DatabaseFixture.AppVersion, false);
+            logic.LoadParameters(_portal.RootPath);
+            logic.LoadEmployeeDetails("tests", idUsers: AppIdentifiers.idUsers);
+            logic.LoadDetails();
+            return logic;
+        }
+
+        /// <summary>Stores a parameter row as Logic.LoadParameters reads it.</summary>
+        private void SetParameter(string name, object value)
+        {
+            var row = _dtos.GetAllParameterDto().FirstOrDefault(p => p.Name == name);
+            if (row == null)
+                Assert.True(_dtos.AddParameterDto(new ParameterDto { Name = name, Value = value.ToString() }));
+            else
+            {
+                row.Value = value.ToString();
+                Assert.True(_dtos.UpdateParameterDto(row));
+            }
+        }
+
+        [Fact]
+        public void A_user_signs_in_with_the_password_and_is_refused_with_a_wrong_one()
+        {
+            var refused = new Browser(_portal.Url).SignIn(password: "wrong");
+            Assert.EndsWith("/Login.aspx", refused.Url.AbsolutePath);
+            Assert.Contains("Wrong user name or password.", refused.Html);
+
+            var page = new Browser(_portal.Url).SignIn();
+            Assert.EndsWith("/Default.aspx", page.Url.AbsolutePath);
+            Assert.Contains("/Attendance/AllMovements.aspx", page.Html);
+        }
+
+        [Fact]
+        public void A_page_opened_without_signing_in_goes_to_sign_in_and_back_after_it()
+        {
+            var browser = new Browser(_portal.Url);
+            var page = browser.Get("/Employees/Contacts.aspx");
+            Assert.Equal("/Login.aspx", page.Url.AbsolutePath);
+
+            page = browser.Submit(page, "ButtonSignIn", new Dictionary<string, string> { { "TextBoxUser", "admin" }, { "TextBoxPassword", "admin" } });
+            Assert.Equal("/Employees/Contacts.aspx", page.Url.AbsolutePath);
+        }
+    
+        [Fact]
+        public void AllMovements_lists_the_punches_of_the_chosen_employees_between_two_dates_and_deleting_one_marks_it_ignored()
+        {
+            var department = NewDepartment();
+            var chosen = NewEmployee(department);
+            var other = NewEmployee(department);
+            var entry = NewMovement(chosen, new DateTime(2024, 3, 4, 8, 58, 0), AppIdentifiers.idMovimentsTypeEntryWork, 38.7101, -9.1371);
+            var exit = NewMovement(chosen, new DateTime(2024, 3, 5, 17, 2, 0), AppIdentifiers.idMovimentsTypeExitWork);
+            var later = NewMovement(chosen, new DateTime(2024, 3, 6, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
+            var others = NewMovement(other, new DateTime(2024, 3, 4, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
+            var browser = new Browser(_portal.Url);
+            browser.SignIn();
+
+            var page = browser.Submit(browser.Get("/Attendance/AllMovements.aspx"), "ASPxButtonConsult", new Dictionary<string, string>
+            {
+                { "SelectionTree$TreeDeps", chosen.IdEmployees.ToString() },
+                { "ASPxDateEditStartDate", "2024-03-04" },
+                { "ASPxDateEditEndDate", "2024-03-05" }
+            });
+            Assert.Equal(new[] { entry.IdMoviments, exit.IdMoviments }, Rows(page));
+            Assert.Contains(PortalFixture.Street, page.Html);
+            Assert.Equal(PortalFixture.Street, _dtos.GetMovementDto(entry.IdMoviments).StreetName);
+
+            page = browser.PostBack(page, "ASPxGridView1", "Delete|" + exit.IdMoviments);
+            Assert.Equal(new[] { entry.IdMoviments }, Rows(page));
+            Assert.True(_dtos.GetMovementDto(exit.IdMoviments).Ignored);
+            Assert.False(_dtos.GetMovementDto(entry.IdMoviments).Ignored);
+        }
+
+        [Fact]
+        public void Contacts_lists_the_enabled_employees_of_a_department()
+        {
+            var department = NewDepartment();
+            var enabled = NewEmployee(department);
+            var disabled = NewEmployee(department, enable: false);
+            var elsewhere = NewEmployee(NewDepartment());
+            var browser = new Browser(_portal.Url);
+            browser.SignIn();
+
+            var page = browser.Submit(browser.Get("/Employees/Contacts.aspx"), "ASPxButtonConsult", new Dictionary<string, string>
+            {
+                { "SelectionTree$TreeDeps", department.IdDepartment.ToString() }
+            });
+            Assert.Contains("<td>" + enabled.Name + "</td>", page.Html);
+            Assert.Contains("<td>" + enabled.CompanyPhoneDecrypt + "</td>", page.Html);
+            Assert.DoesNotContain(disabled.Name, page.Html.Substring(page.Html.IndexOf("<table")));
+            Assert.DoesNotContain(elsewhere.Name, page.Html.Substring(page.Html.IndexOf("<table")));
+        }
+
+        /// <summary>The movements a grid lists, by the keys of its delete links.</summary>
+        private static List<Guid> Rows(Page page)
+        {
+            return System.Text.RegularExpressions.Regex.Matches(page.Html, "Delete\\|([0-9a-f-]{36})").Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => Guid.Parse(m.Groups[1].Value)).ToList();
+        }
+    }
+}
