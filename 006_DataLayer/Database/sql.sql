@@ -626,10 +626,10 @@ CREATE TABLE [dbo].[Devices] (
     [updatedAt] datetime2 NULL,
     [deletedAt] datetime2 NULL,
     [ip] nvarchar(max) NULL,
-    [exclusiveTaskDevice] bit NULL,
-    [isTimeDevice] bit NULL,
-    [isAccessDevice] bit NULL,
-    [allMovsTimeAndAccess] bit NULL
+    [exclusiveTaskDevice] bit NOT NULL DEFAULT 0,
+    [isTimeDevice] bit NOT NULL DEFAULT 1,
+    [isAccessDevice] bit NOT NULL DEFAULT 1,
+    [allMovsTimeAndAccess] bit NOT NULL DEFAULT 0
 )
  GO 
 CREATE TABLE [dbo].[DeviceInbioAuthorizations] (

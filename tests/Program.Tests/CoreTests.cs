@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataLayer;
+using time.track.logic;
+using track.domain;
+using track.domain.Entities;
+using track.domain.Enums;
+using track.resources.Resources.Localization;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The jobs of the logic's core, each through Logic as the programs build it, on data made through the program's own methods.</summary>
+    [Collection("database")]
+    public class CoreTests
+    {
+        private readonly DatabaseFixture _db;
+        private readonly DataLayerDtos _dtos;
+        private static int _number = 8000;
+
+        public CoreTests(DatabaseFixture db)
+        {
+            _db = db;
+            _dtos = new DataLayerDtos(false, "", db.ConnectionString);
+        }
+
+        private EmployeeDto NewEmployee(bool enable = true)
+        {
+            int number = ++_number;
+            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = AppIdentifiers.idDepartment, Enable = enable };
+            Assert.True(_dtos.AddEmployeeDto(employee));
+            return employee;
+        }
+
+        /// <summary>Stores a parameter row as Logic.LoadParameters reads it.</summary>
+        private void SetParameter(string name, object value)
+        {
+            var row = _dtos.GetAllParameterDto().FirstOrDefault(p => p.Name == name);
+            if (row == null)
+                Assert.True(_dtos.AddParameterDto(new ParameterDto { Name = name, Value = value.ToString() }));
+            else
+            {
+                row.Value = value.ToString();
+                Assert.True(_dtos.UpdateParameterDto(row));
+            }
+        }
+
+        private static DateTime At(int hour, int minute = 0)
+        {
+            return SharedUtils.GetMinimunDate().AddHours(hour).AddMinutes(minute);
+        }
+
+        /// <summary>A 09:00-18:00 day of eight hours with a 13:00-14:00 break, entries accepted 30 minutes early and 15 late.</summary>
+        private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18)
+        {
+            var schedule = new ScheduleDto
+            {
+                Name = "Day " + entryHour + "-" + exitHour, Code = "D" + (++_number), Enabled = true, AvailableToAllDepartments = true,
+                HourToChangeDay = At(0), EntryHour = At(entryHour), ExitHour = At(exitHour),
+                StartEntryHour = At(0, 30), StopEntryHour = At(0, 15), StartExitHour = At(0, 15), StopExitHour = At(2),
+                MinWorkHours = At(8)
+            };
+            Assert.True(_dtos.AddScheduleDto(schedule));
+            Assert.True(_dtos.AddBreakDto(new BreakDto
+            {
+                IdSchedules = schedule.IdSchedules, EntryHour = At(entryHour + 4), ExitHour = At(entryHour + 5), Duration = At(1),
+                StartEntryHour = At(0, 30), StopEntryHour = At(0, 30), StartExitHour = At(0, 30), StopExitHour = At(0, 30)
+            }));
+            return schedule;
+        }
+
+        /// <summary>Gives the employee the schedule on every day of the month through a profile, as the imports do.</summary>
+        private void GiveSchedule(EmployeeDto employee, ScheduleDto schedule, DateTime month)
+        {
+            var dbMethods = new DataLayer.DataLayer("", _db.RootPath, _db.ConnectionString, false, "");
+            var profile = new ProfileDto { Name = "Profile " + schedule.Code, Code = schedule.Code, Enabled = true, AvailableToAllDepartments = true };
+            Assert.True(_dtos.AddProfileDto(profile));
+            var days = Enumerable.Repeat(schedule.IdSchedules.ToString(), 31).ToArray();
+            string idMonth = dbMethods.addMonthSchedules(days[0], days[1], days[2], days[3], days[4], days[5], days[6], days[7], days[8], days[9],
+                days[10], days[11], days[12], days[13], days[14], days[15], days[16], days[17], days[18], days[19], days[20], days[21],
+                days[22], days[23], days[24], days[25], days[26], days[27], days[28], days[29], days[30]);
+            dbMethods.addProfileMonthSchedule(month.Year, month.Month, profile.IdProfile.ToString(), idMonth);
+            dbMethods.addEmployeeProfile(employee.IdEmployees.ToString(), profile.IdProfile.ToString(), month, month.AddMonths(1).AddSeconds(-1));
+        }
+
+        private List<MovementDto> Movements(EmployeeDto employee, DateTime day)
+        {
+            return _dtos.GetMovementListDto(new List<Guid> { employee.IdEmployees }, day.Date, day.GetEndDay()).OrderBy(m => m.Date).ToList();
+        }
+
+        [Fact]
+        public void A_movement_is_added_as_the_portal_adds_it_and_refused_for_an_inactive_employee()
+        {
+            SetParameter("ValidateEmployeeEnable", true);
+            var active = NewEmployee();
+            var inactive = NewEmployee(enable: false);
+            var logic = LogicTests.OpenLogic(_db);
+            var date = new DateTime(2024, 4, 2, 8, 55, 0);
+
+            var added = logic.Core.CheckMovementToAdd(active.IdEmployees, MovementSource.Portal, date, AppIdentifiers.idMovimentsTypeEntryWork);
+            Assert.True(added.Success, added.ErrorMessage);
+            Assert.Equal(date, Assert.Single(Movements(active, date)).Date);
+
+            var refused = logic.Core.CheckMovementToAdd(inactive.IdEmployees, MovementSource.Portal, date, AppIdentifiers.idMovimentsTypeEntryWork);
+            Assert.Equal(Resx.TheEmployeeIsInactive, refused.ErrorMessage);
+            Assert.Empty(Movements(inactive, date));
+        }
+
+        [Fact]
+        public void A_raw_punch_from_a_device_is_classified_by_the_automatic_analysis_into_entry_and_exit()
+        {
+            SetParameter("AutomaticAnalyseMovs", true);
+            var employee = NewEmployee();
+            var day = new DateTime(2024, 4, 3);
+            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var logic = LogicTests.OpenLogic(_db);
+
+            foreach (var punch in new[] { day.AddHours(8).AddMinutes(57), day.AddHours(18).AddMinutes(4) })
+                Assert.True(logic.Core.NewMoviment(AppIdentifiers.idDevices.ToString(), 1, punch, employee.Number, 0, true, "0", false, 0));
+
+            Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, day).Select(m => m.MovimentType));
+        }
+    }
+}
