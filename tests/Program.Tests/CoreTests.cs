@@ -121,5 +121,63 @@ namespace Program.Tests
 
             Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, day).Select(m => m.MovimentType));
         }
+        [Fact]
+        public void A_day_is_recalculated_into_worked_hours_lateness_and_extra_hours()
+        {
+            var employee = NewEmployee();
+            var day = new DateTime(2024, 4, 4);
+            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var logic = LogicTests.OpenLogic(_db);
+            var punches = new[] { (9, 25, AppIdentifiers.idMovimentsTypeEntryWork), (13, 0, AppIdentifiers.idMovimentsTypeExitForBreak), (14, 0, AppIdentifiers.idMovimentsTypeEntryAfterBreak), (19, 30, AppIdentifiers.idMovimentsTypeExitWork) };
+            foreach (var (hour, minute, type) in punches)
+                Assert.True(logic.Core.AddMovementDto(day.AddHours(hour).AddMinutes(minute), employee.IdEmployees, MovementSource.Device, type).Success);
+
+            logic.Core.RecalcData(employee.IdEmployees, day, true);
+
+            var resume = Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
+            Assert.Equal(new TimeSpan(9, 5, 0), resume.FullEfectiveWorkHoursTimeSpan);
+            Assert.Equal(new TimeSpan(8, 0, 0), resume.EfectiveWorkHoursTimeSpan);
+            Assert.Equal(new TimeSpan(0, 25, 0), resume.LateTimeTimeSpan);
+            Assert.Equal(new TimeSpan(1, 5, 0), resume.ExtraHoursTimeSpan);
+        }
+        [Fact]
+        public void Automatic_ins_and_outs_add_the_scheduled_entry_and_exit_on_each_past_day_and_remember_the_last_run()
+        {
+            var employee = NewEmployee();
+            var yesterday = DateTime.Now.Date.AddDays(-1);
+            var schedule = NewSchedule();
+            GiveSchedule(employee, schedule, new DateTime(yesterday.Year, yesterday.Month, 1));
+            var rule = new EmployeeAutomaticInOutDto
+            {
+                IdEmployee = employee.IdEmployees, Active = true, AccordingToSchedule = 1, AddEntryExitMovements = true, DaysToRepeat = "1234567",
+                BeginDate = yesterday, LastRun = yesterday.AddDays(-2), EndDate = yesterday.AddYears(1), RandomTime = SharedUtils.GetMinimunDate(), Time = ""
+            };
+            Assert.True(_dtos.AddEmployeeAutomaticInOutDto(rule));
+            var logic = LogicTests.OpenLogic(_db);
+
+            Assert.True(logic.Core.CheckAutomaticInsOuts(employee.IdEmployees));
+
+            Assert.Equal(new[] { yesterday.AddHours(9), yesterday.AddHours(18) }, Movements(employee, yesterday).Select(m => m.Date));
+            Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, yesterday).Select(m => m.MovimentType));
+            Assert.Equal(yesterday.GetEndDay(), _dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun);
+        }
+        [Fact]
+        public void Task_scans_become_task_movements_and_a_scan_of_an_unknown_card_is_set_aside()
+        {
+            var employee = NewEmployee();
+            Assert.True(_dtos.AddRfidCardDtoByEmployee(new RfidCardDto { Number = 550000 + employee.Number }, employee.IdEmployees));
+            var day = new DateTime(2024, 4, 5);
+            var scans = new[] { (550000 + employee.Number, 10), (550000 + employee.Number, 11), (990000 + employee.Number, 12) }
+                .Select(s => new TaskManagementMovimentDto { CardNumber = s.Item1.ToString(), TaskNumber = "T-4711", Ip = "", Date = day.AddHours(s.Item2), Type = 1, State = 0 }).ToList();
+            foreach (var scan in scans) Assert.True(_dtos.AddTaskManagementMovimentDto(scan));
+            var logic = LogicTests.OpenLogic(_db);
+
+            logic.Core.processTaskMoviments();
+
+            var movements = Movements(employee, day);
+            Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeTaskStart, AppIdentifiers.idMovimentsTypeTaskStop }, movements.Select(m => m.MovimentType));
+            Assert.All(movements, m => Assert.Equal("4711", m.WorkCode));
+            Assert.Equal(new[] { 1, 1, 2 }, scans.Select(s => _dtos.GetTaskManagementMovimentDto(s.IdTaskManagementMoviments).State));
+        }
     }
 }

@@ -11,5 +11,11 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdTaskManagementMoviments { get; set; }
+        public string CardNumber { get; set; }
+        public string TaskNumber { get; set; }
+        public string Ip { get; set; }
+        public DateTime Date { get; set; }
+        public int Type { get; set; }
+        public int State { get; set; }
     }
 }
