@@ -34,15 +34,15 @@ namespace Program.Tests
         }
 
         /// <summary>Stores a parameter row as Logic.LoadParameters reads it.</summary>
-        private void SetParameter(string name, object value)
+        internal static void SetParameter(DataLayerDtos dtos, string name, object value)
         {
-            var row = _dtos.GetAllParameterDto().FirstOrDefault(p => p.Name == name);
+            var row = dtos.GetAllParameterDto().FirstOrDefault(p => p.Name == name);
             if (row == null)
-                Assert.True(_dtos.AddParameterDto(new ParameterDto { Name = name, Value = value.ToString() }));
+                Assert.True(dtos.AddParameterDto(new ParameterDto { Name = name, Value = value.ToString() }));
             else
             {
                 row.Value = value.ToString();
-                Assert.True(_dtos.UpdateParameterDto(row));
+                Assert.True(dtos.UpdateParameterDto(row));
             }
         }
 
@@ -92,7 +92,7 @@ namespace Program.Tests
         [Fact]
         public void A_movement_is_added_as_the_portal_adds_it_and_refused_for_an_inactive_employee()
         {
-            SetParameter("ValidateEmployeeEnable", true);
+            SetParameter(_dtos, "ValidateEmployeeEnable", true);
             var active = NewEmployee();
             var inactive = NewEmployee(enable: false);
             var logic = LogicTests.OpenLogic(_db);
@@ -110,7 +110,7 @@ namespace Program.Tests
         [Fact]
         public void A_raw_punch_from_a_device_is_classified_by_the_automatic_analysis_into_entry_and_exit()
         {
-            SetParameter("AutomaticAnalyseMovs", true);
+            SetParameter(_dtos, "AutomaticAnalyseMovs", true);
             var employee = NewEmployee();
             var day = new DateTime(2024, 4, 3);
             GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));

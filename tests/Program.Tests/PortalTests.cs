@@ -48,28 +48,6 @@ namespace Program.Tests
             return added.Data;
         }
 
-        private Logic OpenLogic()
-        {
-            var logic = new Logic("", _portal.RootPath, _portal.ConnectionString, false, _portal.RootPath, "PT", DatabaseFixture.AppVersion, false);
-            logic.LoadParameters(_portal.RootPath);
-            logic.LoadEmployeeDetails("tests", idUsers: AppIdentifiers.idUsers);
-            logic.LoadDetails();
-            return logic;
-        }
-
-        /// <summary>Stores a parameter row as Logic.LoadParameters reads it.</summary>
-        private void SetParameter(string name, object value)
-        {
-            var row = _dtos.GetAllParameterDto().FirstOrDefault(p => p.Name == name);
-            if (row == null)
-                Assert.True(_dtos.AddParameterDto(new ParameterDto { Name = name, Value = value.ToString() }));
-            else
-            {
-                row.Value = value.ToString();
-                Assert.True(_dtos.UpdateParameterDto(row));
-            }
-        }
-
         [Fact]
         public void A_user_signs_in_with_the_password_and_is_refused_with_a_wrong_one()
         {
@@ -92,7 +70,7 @@ namespace Program.Tests
             page = browser.Submit(page, "ButtonSignIn", new Dictionary<string, string> { { "TextBoxUser", "admin" }, { "TextBoxPassword", "admin" } });
             Assert.Equal("/Employees/Contacts.aspx", page.Url.AbsolutePath);
         }
-    
+
         [Fact]
         public void AllMovements_lists_the_punches_of_the_chosen_employees_between_two_dates_and_deleting_one_marks_it_ignored()
         {
@@ -101,8 +79,8 @@ namespace Program.Tests
             var other = NewEmployee(department);
             var entry = NewMovement(chosen, new DateTime(2024, 3, 4, 8, 58, 0), AppIdentifiers.idMovimentsTypeEntryWork, 38.7101, -9.1371);
             var exit = NewMovement(chosen, new DateTime(2024, 3, 5, 17, 2, 0), AppIdentifiers.idMovimentsTypeExitWork);
-            var later = NewMovement(chosen, new DateTime(2024, 3, 6, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
-            var others = NewMovement(other, new DateTime(2024, 3, 4, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
+            NewMovement(chosen, new DateTime(2024, 3, 6, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
+            NewMovement(other, new DateTime(2024, 3, 4, 9, 0, 0), AppIdentifiers.idMovimentsTypeEntryWork);
             var browser = new Browser(_portal.Url);
             browser.SignIn();
 
@@ -140,6 +118,44 @@ namespace Program.Tests
             Assert.Contains("<td>" + enabled.CompanyPhoneDecrypt + "</td>", page.Html);
             Assert.DoesNotContain(disabled.Name, page.Html.Substring(page.Html.IndexOf("<table")));
             Assert.DoesNotContain(elsewhere.Name, page.Html.Substring(page.Html.IndexOf("<table")));
+        }
+
+        [Fact]
+        public void PanelEditMoviments_shows_a_days_punches_saves_a_changed_and_a_new_one_recalculating_the_day_and_deletes_one()
+        {
+            CoreTests.SetParameter(_dtos, "AutomaticRecalcData", true);
+            var employee = NewEmployee(NewDepartment());
+            var day = new DateTime(2024, 4, 8);
+            var entry = NewMovement(employee, day.AddHours(8).AddMinutes(58), AppIdentifiers.idMovimentsTypeEntryWork);
+            var lunch = NewMovement(employee, day.AddHours(13), AppIdentifiers.idMovimentsTypeExitForBreak);
+            var browser = new Browser(_portal.Url);
+            browser.SignIn();
+
+            var page = browser.Get($"/Employees/PanelEditMoviments.aspx?idEmployee={employee.IdEmployees}&date=2024-04-08");
+            Assert.Contains("value=\"08:58\" name=\"ASPxTimeEdit1\"", page.Html);
+            Assert.Contains("value=\"13:00\" name=\"ASPxTimeEdit2\"", page.Html);
+            Assert.DoesNotContain("ASPxTimeEdit3", page.Html);
+            Assert.Empty(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
+
+            page = browser.Submit(page, "ButtonSave", new Dictionary<string, string> { { "ASPxComboBoxType2", AppIdentifiers.idMovimentsTypeExitWork.ToString() } });
+            Assert.Equal(AppIdentifiers.idMovimentsTypeExitWork, _dtos.GetMovementDto(lunch.IdMoviments).MovimentType);
+            var resume = Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
+            Assert.Equal(new TimeSpan(4, 2, 0), resume.FullEfectiveWorkHoursTimeSpan);
+
+            // A punch added to the day (the New button's form belongs to the page that opens the panel) is shown and saved with the others.
+            var added = NewMovement(employee, day.AddHours(17), AppIdentifiers.idMovimentsTypeEntryWork);
+            page = browser.Submit(page, "ASPxButtonConsult");
+            Assert.Contains("value=\"17:00\" name=\"ASPxTimeEdit3\"", page.Html);
+            page = browser.Submit(page, "ButtonSave", new Dictionary<string, string>
+            {
+                { "ASPxComboBoxType2", AppIdentifiers.idMovimentsTypeExitForBreak.ToString() },
+                { "ASPxComboBoxType3", AppIdentifiers.idMovimentsTypeExitWork.ToString() }
+            });
+            Assert.Equal(AppIdentifiers.idMovimentsTypeExitWork, _dtos.GetMovementDto(added.IdMoviments).MovimentType);
+
+            page = browser.Submit(page, "ASPxButtonDelete1");
+            Assert.True(_dtos.GetMovementDto(entry.IdMoviments).Ignored);
+            Assert.Contains("value=\"13:00\" name=\"ASPxTimeEdit1\"", page.Html);
         }
 
         /// <summary>The movements a grid lists, by the keys of its delete links.</summary>
