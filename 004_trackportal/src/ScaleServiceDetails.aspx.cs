@@ -8,7 +8,7 @@ using track.application.Dtos.Helpers;
 using track.domain;
 using track.domain.Entities;
 using track.infrastructure.logging;
-using track.resources;
+using Resources = track.resources.Resources;
 
 public partial class ScaleServiceDetails : BasePageExtended
 {

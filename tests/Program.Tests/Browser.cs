@@ -66,8 +66,14 @@ namespace Program.Tests
         private Page Post(Page page, Dictionary<string, string> fields)
         {
             string action = WebUtility.HtmlDecode(Regex.Match(page.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+            return Post(new Uri(page.Url, action).ToString(), fields);
+        }
+
+        /// <summary>Posts fields to a page as a postback of it, whatever the page showed.</summary>
+        public Page Post(string path, Dictionary<string, string> fields)
+        {
             var pairs = fields.Select(f => new KeyValuePair<string, string>(f.Key.Split('#')[0], f.Value));
-            var request = new HttpRequestMessage(HttpMethod.Post, new Uri(page.Url, action)) { Content = new FormUrlEncodedContent(pairs) };
+            var request = new HttpRequestMessage(HttpMethod.Post, path.StartsWith("http") ? path : _url + path) { Content = new FormUrlEncodedContent(pairs) };
             return Send(request);
         }
 

@@ -75,6 +75,9 @@ namespace track.domain.Entities
         [NotMapped]
         public string NotesDecrypt { get => CryptorEngine.Decrypt(Notes); set => Notes = CryptorEngine.Encrypt(value); }
         public int Number { get; set; }
+        public string NumberProfessionalSituation { get; set; }
+        [NotMapped]
+        public string NumberProfessionalSituationDecrypt { get => CryptorEngine.Decrypt(NumberProfessionalSituation); set => NumberProfessionalSituation = CryptorEngine.Encrypt(value); }
         public Guid? PassportCountry { get; set; }
         [NotMapped]
         public string PassportNumberDecrypt { get => CryptorEngine.Decrypt(PassportNumber); set => PassportNumber = CryptorEngine.Encrypt(value); }

@@ -12,9 +12,9 @@ namespace track.domain.Entities
         [Key]
         public Guid Id_ScalesServices { get; set; }
         public string Description { get; set; }
-        public string MaxEmpQuant { get; set; }
-        public string MinEmpQuant { get; set; }
+        public int MaxEmpQuant { get; set; }
+        public int MinEmpQuant { get; set; }
         public string Name { get; set; }
-        public string NumberOfHoursPerWorkingDay { get; set; }
+        public int NumberOfHoursPerWorkingDay { get; set; }
     }
 }

@@ -12,18 +12,18 @@ namespace track.domain.Entities
         [Key]
         public Guid IdScalesServicesSchedules { get; set; }
         public string AFer { get; set; }
-        public string Dom { get; set; }
-        public string Fer { get; set; }
+        public bool Dom { get; set; }
+        public bool Fer { get; set; }
         public Guid IdSchedules { get; set; }
         public Guid Id_ScalesServices { get; set; }
-        public string NumberOfEmpl { get; set; }
-        public string NumberOfHoursCompensation { get; set; }
-        public string Qua { get; set; }
-        public string Qui { get; set; }
-        public string Sab { get; set; }
-        public string Seg { get; set; }
-        public string Sex { get; set; }
-        public string Ter { get; set; }
+        public int NumberOfEmpl { get; set; }
+        public int NumberOfHoursCompensation { get; set; }
+        public bool Qua { get; set; }
+        public bool Qui { get; set; }
+        public bool Sab { get; set; }
+        public bool Seg { get; set; }
+        public bool Sex { get; set; }
+        public bool Ter { get; set; }
         public string VFer { get; set; }
     }
 }

@@ -116,6 +116,9 @@ namespace track.domain.Entities
         public TimeSpan NightWorkTimeSpan { get => NightWork - SharedUtils.GetMinimunDate(); set => NightWork = SharedUtils.GetMinimunDate().Add(value); }
         public bool NotTratedExceptions { get; set; }
         public string Observations { get; set; }
+        public string ValidationObs { get; set; }
+        public string Compensation { get; set; }
+        public string Fundament { get; set; }
         public bool RemoveBreakHour { get; set; }
         public DateTime StartOfDay { get; set; }
         public string TextColor { get; set; }

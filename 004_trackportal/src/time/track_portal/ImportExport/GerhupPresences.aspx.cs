@@ -17,6 +17,20 @@ namespace time.track_portal.ImportExport
 {
     public partial class GerhupPresences : BasePageExtended
     {
+        /// <summary>The rows of the last Consult, kept in the session for Create file.</summary>
+        private DataTable _finalresult34
+        {
+            get => GetSessionValue<DataTable>("GerhupPresencesTable");
+            set => SetSessionValue("GerhupPresencesTable", value);
+        }
+
+        /// <summary>The chosen employees as an SQL list ("'id1','id2'"), kept in the session.</summary>
+        private string listEmployees
+        {
+            get => GetSessionValue<string>("GerhupPresencesEmployees");
+            set => SetSessionValue("GerhupPresencesEmployees", value);
+        }
+
         protected void Page_Load(object sender, EventArgs e)
         {
 
@@ -106,7 +120,7 @@ namespace time.track_portal.ImportExport
             // Reject a reversed range before the filters are saved or any data is loaded.
             if (ASPxDateEdit2.Date < ASPxDateEdit1.Date)
             {
-                ShowAlertBox(track.resources.Resources.Localization.Resx.TheStartDateMayNotExceedTheEndDate, "Error", "");
+                ShowAlertBox(global::track.resources.Resources.Localization.Resx.TheStartDateMayNotExceedTheEndDate, "Error", "");
                 return;
             }
             // The filters are saved so the next first load restores them into the date editors.
@@ -456,7 +470,7 @@ namespace time.track_portal.ImportExport
                 string enMessage = string.Format(time.track.logic.Shared.Rm_GetString("ConsultMoviments", "EN"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "EN"), SelectionTree.DdNodes.Text, ASPxDateEdit1.Text, ASPxDateEdit2.Text);
                 string frMessage = string.Format(time.track.logic.Shared.Rm_GetString("ConsultMoviments", "FR"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "FR"), SelectionTree.DdNodes.Text, ASPxDateEdit1.Text, ASPxDateEdit2.Text);
                 string esMessage = string.Format(time.track.logic.Shared.Rm_GetString("ConsultMoviments", "ES"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "ES"), SelectionTree.DdNodes.Text, ASPxDateEdit1.Text, ASPxDateEdit2.Text);
-                TimeTrackLogic.Logic.Core.addSystemAudit(AppIdentifiers.idSystemAuditTypeAction, ptMessage, enMessage, frMessage, esMessage, TimeTrackLogic.Logic.EmployeeDetails.User.IdUsers.ToString());
+                TimeTrackLogic.Logic.Core.addSystemAudit(AppIdentifiers.idSystemAuditTypeAction, ptMessage, enMessage, frMessage, esMessage, TimeTrackLogic.Logic.EmployeeDetails.User.IdUsers.ToString(), "Portal");
 
                 // Binding happens only after both passes succeed. On an exception the error is
                 // only logged and the grid is not rebound.
@@ -480,7 +494,7 @@ namespace time.track_portal.ImportExport
             // The export uses the rows already loaded. With no rows, no file is written.
             if(_finalresult34.Rows.Count == 0)
             {
-                ShowAlertBox(track.resources.Resources.Localization.Resx.TheTableHasNoData, "Error", "");
+                ShowAlertBox(global::track.resources.Resources.Localization.Resx.TheTableHasNoData, "Error", "");
                 return;
             }
 
@@ -575,17 +589,17 @@ namespace time.track_portal.ImportExport
                 string enMessage = string.Format(time.track.logic.Shared.Rm_GetString("ExportFilesIntegration", "EN"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "EN"));
                 string frMessage = string.Format(time.track.logic.Shared.Rm_GetString("ExportFilesIntegration", "FR"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "FR"));
                 string esMessage = string.Format(time.track.logic.Shared.Rm_GetString("ExportFilesIntegration", "ES"), time.track.logic.Shared.Rm_GetString("GerhupPresences", "ES"));
-                // The export audit is tagged with the "Portal" origin. The consult audit is not.
+                // The export audit is tagged with the "Portal" origin, as the consult audit is.
                 TimeTrackLogic.Logic.Core.addSystemAudit(AppIdentifiers.idSystemAuditTypeAction, ptMessage, enMessage, frMessage, esMessage, TimeTrackLogic.Logic.EmployeeDetails.User.IdUsers.ToString(), "Portal");
 
-                ShowAlertBox(track.resources.Resources.Localization.Resx.FileCreatedSuccess, "Success", "");
+                ShowAlertBox(global::track.resources.Resources.Localization.Resx.FileCreatedSuccess, "Success", "");
 
             }
             catch (Exception ex)
             {
                 // On any failure the user is alerted and the error is logged. No audit entry is
                 // recorded.
-                ShowAlertBox(track.resources.Resources.Localization.Resx.ErrorCreatingFile, "Error", "");
+                ShowAlertBox(global::track.resources.Resources.Localization.Resx.ErrorCreatingFile, "Error", "");
                 AppLog.Log.Error("",ex);
             }
         }
