@@ -5,6 +5,7 @@
 <body>
 <%= MenuHtml %>
 <form id="form1" runat="server">
+    <asp:ScriptManager runat="server" />
     <h1><dx:ASPxLabel ID="PageHeaderLabel" runat="server" /></h1>
     <p><dx:ASPxLabel ID="ASPxLabelEmployees" runat="server" /> <uc:SelectionTree ID="SelectionTree" runat="server" /></p>
     <p>

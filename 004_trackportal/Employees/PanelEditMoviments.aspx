@@ -14,6 +14,7 @@
 <body>
 <%= MenuHtml %>
 <form id="form1" runat="server">
+    <asp:ScriptManager runat="server" />
     <h1><%= textMoviments %></h1>
     <p>
         <dx:ASPxLabel ID="ASPxLabelNumberText" runat="server" /> <dx:ASPxLabel ID="ASPxLabelNumber" runat="server" />

@@ -6,7 +6,6 @@ using DevExpress.Web;
 using DevExpress.Web.ASPxTreeList;
 using track.application.Dtos.Aggregates;
 using track.application.Dtos.Helpers;
-using track.domain;
 using track.domain.Enums;
 
 /// <summary>

@@ -140,6 +140,7 @@ namespace Program.Tests
             Assert.Empty(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
 
             page = browser.Submit(page, "ButtonSave", new Dictionary<string, string> { { "ASPxComboBoxType2", AppIdentifiers.idMovimentsTypeExitWork.ToString() } });
+            Assert.Contains("alert(\"Success: " + Resx.MovesSavedSuccessfully, page.Html);
             Assert.Equal(AppIdentifiers.idMovimentsTypeExitWork, _dtos.GetMovementDto(lunch.IdMoviments).MovimentType);
             var resume = Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
             Assert.Equal(new TimeSpan(4, 2, 0), resume.FullEfectiveWorkHoursTimeSpan);
