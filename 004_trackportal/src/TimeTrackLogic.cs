@@ -34,13 +34,13 @@ namespace TimeTrackLogic
         /// <summary>Set for a white-label brand: no street names are looked up for movements.</summary>
         public bool BrandConfig { get; }
 
-        /// <summary>The folder of the DownloadsFolder setting, where exports are written (ends with a separator).</summary>
+        /// <summary>The folder of the DownloadsFolder setting (a path of the site), where exports are written.</summary>
         public string DownloadsPath { get; }
 
         /// <summary>The URL of DownloadsPath (ends with "/").</summary>
         public string DownloadsUrl { get; }
 
-        /// <summary>The site runs on premises: one database, no cloud accounts.</summary>
+        /// <summary>True in the cloud; the site opens its logic on premises (one database, no cloud accounts).</summary>
         public bool IsCloud()
         {
             return Logic.UseCloud;
