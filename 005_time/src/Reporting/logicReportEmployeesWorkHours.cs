@@ -45,7 +45,7 @@ namespace Reporting
                         DateTime efectiveWorkHours = x.WorkResume.EfectiveWorkHours;
                         DateTime fullEfectiveWorkHours = x.WorkResume.FullEfectiveWorkHours;
                         DateTime extraHours = x.WorkResume.ExtraHours;
-                        DateTime faulttmp = x.WorkResume.Fault;
+                        bool faulttmp = x.WorkResume.Fault;
                         bool isento = x.WorkResume.Isento;
                         bool isonvacancies = x.WorkResume.IsOnVacancies;
                         //Se tiver definida a semana como o horario atribuir o mínimo para o funcionário!!

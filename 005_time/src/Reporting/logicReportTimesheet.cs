@@ -738,7 +738,7 @@ namespace Reporting
                             string absenceDescription = workResume.WorkResume.AbsenceDescription;
 
                             bool faults = false;
-                            string fault = workResume.WorkResume.Fault;
+                            bool fault = workResume.WorkResume.Fault;
 
                             if (workResume.WorkResume.HasExceptions == 1)
                             {

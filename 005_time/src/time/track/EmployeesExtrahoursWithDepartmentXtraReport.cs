@@ -7,6 +7,7 @@ using DevExpress.XtraReports.UI;
 using track.application.ReportViewModel;
 using track.domain;
 using track.resources;
+using Resources = track.resources.Resources;
 using time.track.logic;
 
 namespace time.track

@@ -2,6 +2,7 @@ using DevExpress.XtraReports.UI;
 using System;
 using System.ComponentModel;
 using track.application;
+using ReportViewModel = track.application.ReportViewModel;
 using track.infrastructure.logging;
 using Localization = track.resources.Resources.Localization;
 using time.track.logic;

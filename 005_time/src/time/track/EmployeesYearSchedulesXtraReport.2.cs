@@ -5,6 +5,7 @@ using DevExpress.XtraReports.UI;
 using track.application.ReportViewModel;
 using track.infrastructure.logging;
 using track.resources;
+using Resources = track.resources.Resources;
 
 namespace time.track
 {

@@ -287,7 +287,7 @@ namespace time.track
         /// Fills the report from the view model and binds one group per employee. It is meant to be
         /// called once per instance, because each call adds another IdEmployee group field.
         /// </summary>
-        public void AddData(track.application.ReportViewModel.ScheduleByYearReportViewModel result, bool brandConfig)
+        public void AddData(global::track.application.ReportViewModel.ScheduleByYearReportViewModel result, bool brandConfig)
         {
             // brandConfig forces the logo assignment even when no logo bytes are configured, so
             // the image bridge may then receive null or empty bytes.

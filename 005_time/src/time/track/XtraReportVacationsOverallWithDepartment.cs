@@ -200,11 +200,11 @@ namespace time.track
         /// </summary>
         public void InitializeLanguageResource()
         {
-            this.xrLabelReportTitle.Text = track.resources.Resources.Localization.Resx.VacationByGroup;
-            this.xrLabel_report.Text = track.resources.Resources.Localization.Resx.Report;
-            this.xrLabel_DateHour.Text = track.resources.Resources.Localization.Resx.DateHour;
-            this.xrLabel2.Text = track.resources.Resources.Localization.Resx.User + ":";
-            this.xrPageInfo.Format = track.resources.Resources.Localization.Resx.Page0Of1;
+            this.xrLabelReportTitle.Text = global::track.resources.Resources.Localization.Resx.VacationByGroup;
+            this.xrLabel_report.Text = global::track.resources.Resources.Localization.Resx.Report;
+            this.xrLabel_DateHour.Text = global::track.resources.Resources.Localization.Resx.DateHour;
+            this.xrLabel2.Text = global::track.resources.Resources.Localization.Resx.User + ":";
+            this.xrPageInfo.Format = global::track.resources.Resources.Localization.Resx.Page0Of1;
         }
 
         public void AddData(VacationByGroupReportResult data, bool brandConfig)

@@ -13,7 +13,7 @@ namespace time.track.logic
         /// A implemeentação desta função liberta a stream intermédia a usada para fazer o passaem de bytes para .Net bitmap
         /// usando esta abordagem é segura de uso e não vai sobrar lixo apesar de gerar warnignds do compilador
         ///</remarks>
-        public static Image ToGacImageFromBytes(byte[] bytes)
+        public static Image ToGacImageFromBytes(this byte[] bytes)
         {
             if (bytes == null || bytes.Length == 0)
                 return null;
