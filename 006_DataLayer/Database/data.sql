@@ -36,7 +36,7 @@ INSERT INTO [Country] ([IdCountry], [Name], [createdAt]) VALUES (N'9043c983-9077
  GO 
 INSERT INTO [Department] ([IdDepartment], [Name], [Code], [createdAt]) VALUES (N'7d79c88e-8535-436c-9bc8-ea4d690e2a48', N'Company', N'0', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Devices] ([IdDevices], [Name], [Enable], [Number], [createdAt]) VALUES (N'da5ba9ba-6df3-438c-810f-7b455c2fbcfc', N'System', 1, 0, N'2000-01-01 00:00:00')
+INSERT INTO [Devices] ([IdDevices], [Name], [Enable], [Number], [Type], [createdAt]) VALUES (N'da5ba9ba-6df3-438c-810f-7b455c2fbcfc', N'System', 1, 0, N'10fc3b45-89bc-4a26-b4e1-b0e9a5ab7a3f', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [DeviceTypes] ([IdDeviceTypes], [Name], [createdAt]) VALUES (N'10fc3b45-89bc-4a26-b4e1-b0e9a5ab7a3f', N'Device', N'2000-01-01 00:00:00')
  GO 

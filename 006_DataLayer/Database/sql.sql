@@ -626,10 +626,10 @@ CREATE TABLE [dbo].[Devices] (
     [updatedAt] datetime2 NULL,
     [deletedAt] datetime2 NULL,
     [ip] nvarchar(max) NULL,
-    [exclusiveTaskDevice] bit NULL,
-    [isTimeDevice] bit NULL,
-    [isAccessDevice] bit NULL,
-    [allMovsTimeAndAccess] bit NULL
+    [exclusiveTaskDevice] bit NOT NULL DEFAULT 0,
+    [isTimeDevice] bit NOT NULL DEFAULT 1,
+    [isAccessDevice] bit NOT NULL DEFAULT 1,
+    [allMovsTimeAndAccess] bit NOT NULL DEFAULT 0
 )
  GO 
 CREATE TABLE [dbo].[DeviceInbioAuthorizations] (
@@ -962,7 +962,7 @@ CREATE TABLE [dbo].[Employees] (
     [IdCostCenter] uniqueidentifier NULL,
     [IdDepartment] uniqueidentifier NULL,
     [IdentityTicketCity] uniqueidentifier NULL,
-    [IgnoreHolidays] bit NULL,
+    [IgnoreHolidays] bit NOT NULL DEFAULT 0,
     [Initials] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     [Nationality] uniqueidentifier NULL,
@@ -1004,7 +1004,7 @@ CREATE TABLE [dbo].[Employees] (
     [PublicFunctionJoinDate] nvarchar(max) NULL,
     [RemoveLunchHour] int NULL,
     [RemoveLunchHourWithoutMoviments] int NULL,
-    [IgnoreExtraHours] bit NULL,
+    [IgnoreExtraHours] bit NOT NULL DEFAULT 0,
     [createdAt] datetime2 NULL,
     [updatedAt] datetime2 NULL,
     [deletedAt] datetime2 NULL,

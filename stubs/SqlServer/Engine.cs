@@ -299,7 +299,9 @@ namespace SqlServerStandIn
                     }
                     type = type ?? Values.FromValues(rows, i);
                     string name = names[i];
-                    if (decls[i] == null && name.Any(ch => !(char.IsLetterOrDigit(ch) || ch == '_' || ch == ' ' || ch == '@' || ch == '#' || ch == '$'))) name = "";
+                    // a column shows as the query names it (its alias, or the column as spelt there), not as the table declares it
+                    if (hints != null && hints.Count == names.Count && hints.All(h => h.Key != "*") && hints[i].Key != null) name = hints[i].Key;
+                    else if (decls[i] == null && name.Any(ch => !(char.IsLetterOrDigit(ch) || ch == '_' || ch == ' ' || ch == '@' || ch == '#' || ch == '$'))) name = "";
                     list.Add(new ResultColumn { Name = name, Ordinal = i, Kind = type.Kind, Precision = type.Precision, Scale = type.Scale });
                 }
                 return list;

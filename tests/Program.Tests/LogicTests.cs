@@ -20,10 +20,10 @@ namespace Program.Tests
         }
 
         /// <summary>The logic as the programs build it: open the database, load parameters and lookup tables, then the acting user.</summary>
-        private Logic OpenLogic()
+        internal static Logic OpenLogic(DatabaseFixture db)
         {
-            var logic = new Logic("", _db.RootPath, _db.ConnectionString, false, _db.RootPath, "PT", DatabaseFixture.AppVersion, true);
-            logic.LoadParameters(_db.RootPath);
+            var logic = new Logic("", db.RootPath, db.ConnectionString, false, db.RootPath, "PT", DatabaseFixture.AppVersion, true);
+            logic.LoadParameters(db.RootPath);
             logic.LoadEmployeeDetails("tests", idUsers: AppIdentifiers.idUsers);
             logic.LoadDetails();
             return logic;
@@ -32,7 +32,7 @@ namespace Program.Tests
         [Fact]
         public void The_logic_opens_the_database_and_loads_parameters_lookup_tables_and_the_users_details()
         {
-            var logic = OpenLogic();
+            var logic = OpenLogic(_db);
             Assert.Contains(logic.AuxiliarTables.MovimentTypes, t => t.IdMovimentsType == AppIdentifiers.idMovimentsTypeEntryWork);
             Assert.Equal(AppIdentifiers.idRolesAdmin, logic.EmployeeDetails.Role.IdRoles);
             Assert.True(logic.EmployeeDetails.User.AdminApprovalBool || logic.EmployeeDetails.User.AdminApproval != -1);

@@ -66,7 +66,7 @@ namespace track.domain.Entities
         public DateTime IdentityTicketDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(IdentityTicketDate)); set => IdentityTicketDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]
         public string IdentityTicketDecrypt { get => CryptorEngine.Decrypt(IdentityTicket); set => IdentityTicket = CryptorEngine.Encrypt(value); }
-        public bool? IgnoreHolidays { get; set; }
+        public bool? IgnoreHolidays { get; set; } = false;
         public string Initials { get; set; }
         [NotMapped]
         public DateTime JoinDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(JoinDate)); set => JoinDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
@@ -126,6 +126,6 @@ namespace track.domain.Entities
         public string PublicFunctionJoinDate { get; set; }
         public int? RemoveLunchHour { get; set; }
         public int? RemoveLunchHourWithoutMoviments { get; set; }
-        public bool? IgnoreExtraHours { get; set; }
+        public bool? IgnoreExtraHours { get; set; } = false;
     }
 }

@@ -320,8 +320,8 @@ namespace time.track
                 // The cell is looked up by name, so renaming a day value cell in the designer
                 // silently stops it from being filled.
                 var xrTableCellDay = FindControl($"xrTableCellDayValue{dayNumber + 1}", true) as XRTableCell;
-                // Only days with a non-blank value are written. Other cells are not touched here,
-                // so they keep whatever text and colours they already have.
+                // Only days with a non-blank value are written. Other cells get an empty text and
+                // keep the colours they already have.
                 if (xrTableCellDay != null && !string.IsNullOrWhiteSpace(absenceReportDaysViewModel.Value))
                 {
                     xrTableCellDay.Text = absenceReportDaysViewModel.Value;
@@ -329,6 +329,10 @@ namespace time.track
                     // value FromHtml cannot parse throws from this row event.
                     xrTableCellDay.BackColor = System.Drawing.ColorTranslator.FromHtml(absenceReportDaysViewModel.BackgroundColor);
                     xrTableCellDay.ForeColor = System.Drawing.ColorTranslator.FromHtml(absenceReportDaysViewModel.ForegroundColor);
+                }
+                else if (xrTableCellDay != null)
+                {
+                    xrTableCellDay.Text = string.Empty;
                 }
             }
         }

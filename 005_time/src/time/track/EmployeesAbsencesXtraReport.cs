@@ -326,15 +326,18 @@ namespace time.track {
                 // Looks the cell up by name, searching nested controls as well. A name with no
                 // matching cell is skipped silently.
                 var cell = FindControl(string.Format("xrTableCellDayValue{0}", i + 1), true) as XRTableCell;
-                // Days with a blank value leave the cell's text and colours as they were, so
-                // weekend shading or a value from an earlier row can still show through.
-                // BackgroundColor and ForegroundColor are HTML colour strings and are only parsed
-                // for non-blank days.
+                // Days with a blank value clear the cell's text and leave its colours as they
+                // were, so weekend shading still shows through. BackgroundColor and
+                // ForegroundColor are HTML colour strings and are only parsed for non-blank days.
                 if (cell != null && !string.IsNullOrWhiteSpace(reportDay.Value))
                 {
                     cell.Text = reportDay.Value;
                     cell.BackColor = ColorTranslator.FromHtml(reportDay.BackgroundColor);
                     cell.ForeColor = ColorTranslator.FromHtml(reportDay.ForegroundColor);
+                }
+                else if (cell != null)
+                {
+                    cell.Text = string.Empty;
                 }
             }
         }

@@ -436,15 +436,20 @@ namespace time.track
             {
                 var dayData = row.Days[i];
                 // The cell is looked up by name, so renaming a DayValue cell in the designer
-                // silently drops that day. A day with a blank value leaves the cell's previous
-                // text and colours as they were.
-                if (FindControl($"xrTableCellDayValue{i + 1}", true) is XRTableCell cell && !string.IsNullOrWhiteSpace(dayData.Value))
+                // silently drops that day. A day with a blank value clears the cell's text and
+                // leaves its colours as they were.
+                var cell = FindControl($"xrTableCellDayValue{i + 1}", true) as XRTableCell;
+                if (cell != null && !string.IsNullOrWhiteSpace(dayData.Value))
                 {
                     cell.Text = dayData.Value;
                     // Both colours are parsed as HTML colour strings, so the view model must
                     // supply values ColorTranslator.FromHtml accepts.
                     cell.BackColor = System.Drawing.ColorTranslator.FromHtml(dayData.BackgroundColor);
                     cell.ForeColor = System.Drawing.ColorTranslator.FromHtml(dayData.ForegroundColor);
+                }
+                else if (cell != null)
+                {
+                    cell.Text = string.Empty;
                 }
             }
         }

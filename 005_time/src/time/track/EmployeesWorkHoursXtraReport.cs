@@ -441,8 +441,8 @@ namespace time.track
                 // designer would make the lookup return null, and that day would be silently
                 // skipped.
                 var valueCell = FindControl($"xrTableCellDayValue{i + 1}", true) as DevExpress.XtraReports.UI.XRTableCell;
-                // A day with an empty or whitespace value leaves the cell's text and colours
-                // unchanged.
+                // A day with an empty or whitespace value clears the cell's text and leaves its
+                // colours unchanged.
                 if (valueCell != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     valueCell.Text = day.Value;
@@ -450,6 +450,10 @@ namespace time.track
                     // ColorTranslator parses them.
                     valueCell.BackColor = ColorTranslator.FromHtml(day.BackgroundColor);
                     valueCell.ForeColor = ColorTranslator.FromHtml(day.ForegroundColor);
+                }
+                else if (valueCell != null)
+                {
+                    valueCell.Text = string.Empty;
                 }
             }
         }

@@ -295,8 +295,8 @@ namespace time.track
                 // return null, and that day is then skipped without an error.
                 var xrTableCellDayValue = this.FindControl($"xrTableCellDayValue{index + 1}", true) as XRTableCell;
 
-                // A null, empty or whitespace value leaves the cell's text and colours as they
-                // are. Only non-blank values set them.
+                // A null, empty or whitespace value clears the cell's text and leaves its colours
+                // as they are. Only non-blank values set them.
                 if (xrTableCellDayValue != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     xrTableCellDayValue.Text = day.Value;
@@ -304,6 +304,10 @@ namespace time.track
                     // colour strings or the row fails with an exception.
                     xrTableCellDayValue.BackColor = System.Drawing.ColorTranslator.FromHtml(day.BackgroundColor);
                     xrTableCellDayValue.ForeColor = System.Drawing.ColorTranslator.FromHtml(day.ForegroundColor);
+                }
+                else if (xrTableCellDayValue != null)
+                {
+                    xrTableCellDayValue.Text = string.Empty;
                 }
             }
         }

@@ -446,9 +446,9 @@ namespace time.track
                 // This looks the cell up by name on every row, so renaming a day-value cell in the
                 // designer makes that day silently stay empty.
                 var currentCell = FindControl($"xrTableCellDayValue{i + 1}", true) as XRTableCell;
-                // A day with an empty or blank Value leaves the cell untouched. Cells are shared
-                // across rows, so text and colours written for an earlier employee can carry over
-                // to this row when the value is blank.
+                // A day with an empty or blank Value clears the cell's text: cells are shared
+                // across rows, so the text written for an earlier employee would otherwise carry
+                // over. Its colours are left as they are.
                 if (currentCell != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     currentCell.Text = day.Value;
@@ -456,6 +456,10 @@ namespace time.track
                     // ColorTranslator.FromHtml accepts, or rendering throws for this row.
                     currentCell.BackColor = ColorTranslator.FromHtml(day.BackgroundColor);
                     currentCell.ForeColor = ColorTranslator.FromHtml(day.ForegroundColor);
+                }
+                else if (currentCell != null)
+                {
+                    currentCell.Text = string.Empty;
                 }
             }
         }
