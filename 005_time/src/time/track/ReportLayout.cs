@@ -115,7 +115,6 @@ namespace time.track
         {
             Line(band, 0f, logo, report, picture);
             Line(band, 12f, title);
-            title.Font = new DXFont("Arial", 14f, DXFontStyle.Bold);
         }
 
         /// <summary>
