@@ -52,10 +52,11 @@ namespace Program.Tests
         }
 
         /// <summary>A 09:00-18:00 day of eight hours with a 13:00-14:00 break, entries accepted 30 minutes early and 15 late.</summary>
-        private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18)
+        private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18, bool exempt = false)
         {
             var schedule = new ScheduleDto
             {
+                Isento = exempt,
                 Name = "Day " + entryHour + "-" + exitHour, Code = "D" + (++_number), Enabled = true, AvailableToAllDepartments = true,
                 HourToChangeDay = At(0), EntryHour = At(entryHour), ExitHour = At(exitHour),
                 StartEntryHour = At(0, 30), StopEntryHour = At(0, 15), StartExitHour = At(0, 15), StopExitHour = At(2),
@@ -178,6 +179,66 @@ namespace Program.Tests
             Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeTaskStart, AppIdentifiers.idMovimentsTypeTaskStop }, movements.Select(m => m.MovimentType));
             Assert.All(movements, m => Assert.Equal("4711", m.WorkCode));
             Assert.Equal(new[] { 1, 1, 2 }, scans.Select(s => _dtos.GetTaskManagementMovimentDto(s.IdTaskManagementMoviments).State));
+        }
+        [Fact]
+        public void Todays_statistics_put_each_employee_in_the_list_of_his_last_movement()
+        {
+            var now = DateTime.Now;
+            var punch = now.TimeOfDay.TotalMinutes > 2 ? now.AddMinutes(-2) : now.Date;
+            var exempt = NewEmployee();
+            GiveSchedule(exempt, NewSchedule(exempt: true), new DateTime(now.Year, now.Month, 1));
+            var onBreak = NewEmployee();
+            var notArrived = NewEmployee();
+            GiveSchedule(notArrived, NewSchedule(0, 23), new DateTime(now.Year, now.Month, 1));
+            var logic = LogicTests.OpenLogic(_db);
+            Assert.True(logic.Core.AddMovementDto(punch, exempt.IdEmployees, MovementSource.Device, AppIdentifiers.idMovimentsTypeEntryWork).Success);
+            Assert.True(logic.Core.AddMovementDto(punch, onBreak.IdEmployees, MovementSource.Device, AppIdentifiers.idMovimentsTypeExitForBreak).Success);
+
+            logic.Core.calcStatistics();
+
+            var row = logic.DbMethods.GetStatisticsFromDate(now).Rows[0];
+            Assert.Contains(exempt.IdEmployees.ToString(), row["employeesIn"].ToString().Split(';'));
+            Assert.Contains(onBreak.IdEmployees.ToString(), row["employeesOnBreak"].ToString().Split(';'));
+            // once the 00:00 entry and its 15 minutes of tolerance are past, one who has not come is missing
+            if (now.TimeOfDay > TimeSpan.FromMinutes(16))
+                Assert.Contains(notArrived.IdEmployees.ToString(), row["employeesLateOut"].ToString().Split(';'));
+        }
+        [Fact]
+        public void An_absence_is_submitted_as_the_pages_submit_it_and_a_second_one_in_the_same_hours_is_refused()
+        {
+            var employee = NewEmployee();
+            var day = new DateTime(2024, 4, 8);
+            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var reason = new ReasonDto { Name = "Medical", Code = "MED" + employee.Number, BackColor = "#00FF00", TextColor = "#000000" };
+            Assert.True(_dtos.AddReasonDto(reason));
+            var logic = LogicTests.OpenLogic(_db);
+
+            var added = logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, day.AddHours(9), day.AddHours(11), reason.IdReasons, "", false, "", "");
+            Assert.True(added.Success, added.ErrorMessage);
+            var absence = Assert.Single(_dtos.GetAbsencesWithReasonListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()).Where(a => a.Reason.IdReasons == reason.IdReasons));
+            Assert.Equal((9, 11, 2, 0), (absence.Absence.StartDate.Hour, absence.Absence.EndDate.Hour, absence.Absence.Hours, absence.Absence.Minutes));
+
+            var twice = logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, day.AddHours(10), day.AddHours(12), reason.IdReasons, "", false, "", "");
+            Assert.Equal(ErrorType.ThereIsAnAbsenceInTheSameTimePeriod, twice.ErrorType);
+        }
+        [Fact]
+        public void A_vacation_request_is_submitted_as_the_pages_submit_it_and_uses_the_years_balance()
+        {
+            SetParameter("VacationsDays", 22);
+            var employee = NewEmployee();
+            var monday = new DateTime(DateTime.Now.Year, 6, 1);
+            while (monday.DayOfWeek != DayOfWeek.Monday) monday = monday.AddDays(1);
+            GiveSchedule(employee, NewSchedule(), new DateTime(monday.Year, 6, 1));
+            var logic = LogicTests.OpenLogic(_db);
+
+            var result = logic.Core.CheckVacationsToAddOrEdit(null, employee.IdEmployees, monday, monday.AddDays(1).GetEndDay(), AppIdentifiers.idVacationsDay, "", "");
+
+            Assert.True(result.Success, result.ErrorMessage);
+            var stored = _dtos.GetVacationListDto(new List<Guid> { employee.IdEmployees }, monday, monday.AddDays(2)).OrderBy(v => v.StartDate).ToList();
+            Assert.Equal(new[] { monday.AddHours(9), monday.AddDays(1).AddHours(9) }, stored.Select(v => v.StartDate));
+            Assert.Equal(new[] { monday.AddHours(18), monday.AddDays(1).AddHours(18) }, stored.Select(v => v.EndDate));
+            var balance = logic.Core.GetVacationResumeDto(employee.IdEmployees, monday.Year);
+            Assert.Equal((22f, 2f), (balance.Total, balance.Used));
         }
     }
 }
