@@ -102,10 +102,10 @@ public static class SharedUtils
         return years < 0 ? 0 : years;
     }
 
-    /// <summary>Day code used by the day-list settings: "0" Sunday to "6" Saturday, "7" a holiday.</summary>
+    /// <summary>Day code of the day-list settings (WeekDayDto): "1" Sunday to "7" Saturday, "8" a holiday.</summary>
     public static string GetDayOhWeek(bool isHoliday, DateTime date)
     {
-        return isHoliday ? "7" : ((int)date.DayOfWeek).ToString();
+        return isHoliday ? "8" : ((int)date.DayOfWeek + 1).ToString();
     }
 
     public static bool GetBool(object value, bool defaultValue = false)

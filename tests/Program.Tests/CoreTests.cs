@@ -46,21 +46,27 @@ namespace Program.Tests
             }
         }
 
+        private static readonly Guid In = AppIdentifiers.idMovimentsTypeEntryWork, Out = AppIdentifiers.idMovimentsTypeExitWork,
+            BreakOut = AppIdentifiers.idMovimentsTypeExitForBreak, BreakIn = AppIdentifiers.idMovimentsTypeEntryAfterBreak;
+
         private static DateTime At(int hour, int minute = 0)
         {
             return SharedUtils.GetMinimunDate().AddHours(hour).AddMinutes(minute);
         }
 
-        /// <summary>A 09:00-18:00 day of eight hours with a 13:00-14:00 break, entries accepted 30 minutes early and 15 late.</summary>
-        private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18, bool exempt = false)
+        /// <summary>
+        /// By default a 09:00-18:00 day of eight hours with a 13:00-14:00 break (a one-hour break four hours after
+        /// the entry), entries accepted 30 minutes early and 15 late; the day starts at changeDayHour.
+        /// </summary>
+        private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18, bool exempt = false, int changeDayHour = 0)
         {
             var schedule = new ScheduleDto
             {
                 Isento = exempt,
                 Name = "Day " + entryHour + "-" + exitHour, Code = "D" + (++_number), Enabled = true, AvailableToAllDepartments = true,
-                HourToChangeDay = At(0), EntryHour = At(entryHour), ExitHour = At(exitHour),
+                HourToChangeDay = At(changeDayHour), EntryHour = At(entryHour), ExitHour = At(exitHour),
                 StartEntryHour = At(0, 30), StopEntryHour = At(0, 15), StartExitHour = At(0, 15), StopExitHour = At(2),
-                MinWorkHours = At(8)
+                MinWorkHours = At((exitHour - entryHour + 24) % 24 - 1)
             };
             Assert.True(_dtos.AddScheduleDto(schedule));
             Assert.True(_dtos.AddBreakDto(new BreakDto
@@ -71,9 +77,12 @@ namespace Program.Tests
             return schedule;
         }
 
-        /// <summary>Gives the employee the schedule on every day of the month through a profile, as the imports do.</summary>
-        private void GiveSchedule(EmployeeDto employee, ScheduleDto schedule, DateTime month)
+        /// <summary>A new employee who has the schedule (by default NewSchedule's) on every day of the given day's month through a profile, as the imports give it.</summary>
+        private EmployeeDto ScheduledEmployee(DateTime day, ScheduleDto schedule = null)
         {
+            var employee = NewEmployee();
+            schedule = schedule ?? NewSchedule();
+            var month = new DateTime(day.Year, day.Month, 1);
             var dbMethods = new DataLayer.DataLayer("", _db.RootPath, _db.ConnectionString, false, "");
             var profile = new ProfileDto { Name = "Profile " + schedule.Code, Code = schedule.Code, Enabled = true, AvailableToAllDepartments = true };
             Assert.True(_dtos.AddProfileDto(profile));
@@ -83,6 +92,19 @@ namespace Program.Tests
                 days[22], days[23], days[24], days[25], days[26], days[27], days[28], days[29], days[30]);
             dbMethods.addProfileMonthSchedule(month.Year, month.Month, profile.IdProfile.ToString(), idMonth);
             dbMethods.addEmployeeProfile(employee.IdEmployees.ToString(), profile.IdProfile.ToString(), month, month.AddMonths(1).AddSeconds(-1));
+            return employee;
+        }
+
+        /// <summary>Stores the punches (hour, minute, type; hours past 24 fall on the next day) as a device sends them.</summary>
+        private static void Punch(Logic logic, EmployeeDto employee, DateTime day, params (int hour, int minute, Guid type)[] punches)
+        {
+            foreach (var (hour, minute, type) in punches)
+                Assert.True(logic.Core.AddMovementDto(day.AddHours(hour).AddMinutes(minute), employee.IdEmployees, MovementSource.Device, type).Success);
+        }
+
+        private WorkResumeDto Resume(EmployeeDto employee, DateTime day)
+        {
+            return Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
         }
 
         private List<MovementDto> Movements(EmployeeDto employee, DateTime day)
@@ -112,9 +134,8 @@ namespace Program.Tests
         public void A_raw_punch_from_a_device_is_classified_by_the_automatic_analysis_into_entry_and_exit()
         {
             SetParameter("AutomaticAnalyseMovs", true);
-            var employee = NewEmployee();
             var day = new DateTime(2024, 4, 3);
-            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var employee = ScheduledEmployee(day);
             var logic = LogicTests.OpenLogic(_db);
 
             foreach (var punch in new[] { day.AddHours(8).AddMinutes(57), day.AddHours(18).AddMinutes(4) })
@@ -122,32 +143,30 @@ namespace Program.Tests
 
             Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, day).Select(m => m.MovimentType));
         }
+
         [Fact]
         public void A_day_is_recalculated_into_worked_hours_lateness_and_extra_hours()
         {
-            var employee = NewEmployee();
+            SetParameter("ToleranceCountToLateEntry", true);
             var day = new DateTime(2024, 4, 4);
-            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var employee = ScheduledEmployee(day);
             var logic = LogicTests.OpenLogic(_db);
-            var punches = new[] { (9, 25, AppIdentifiers.idMovimentsTypeEntryWork), (13, 0, AppIdentifiers.idMovimentsTypeExitForBreak), (14, 0, AppIdentifiers.idMovimentsTypeEntryAfterBreak), (19, 30, AppIdentifiers.idMovimentsTypeExitWork) };
-            foreach (var (hour, minute, type) in punches)
-                Assert.True(logic.Core.AddMovementDto(day.AddHours(hour).AddMinutes(minute), employee.IdEmployees, MovementSource.Device, type).Success);
+            Punch(logic, employee, day, (9, 25, In), (13, 0, BreakOut), (14, 0, BreakIn), (19, 30, Out));
 
             logic.Core.RecalcData(employee.IdEmployees, day, true);
 
-            var resume = Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
+            var resume = Resume(employee, day);
             Assert.Equal(new TimeSpan(9, 5, 0), resume.FullEfectiveWorkHoursTimeSpan);
             Assert.Equal(new TimeSpan(8, 0, 0), resume.EfectiveWorkHoursTimeSpan);
             Assert.Equal(new TimeSpan(0, 25, 0), resume.LateTimeTimeSpan);
             Assert.Equal(new TimeSpan(1, 5, 0), resume.ExtraHoursTimeSpan);
         }
+
         [Fact]
         public void Automatic_ins_and_outs_add_the_scheduled_entry_and_exit_on_each_past_day_and_remember_the_last_run()
         {
-            var employee = NewEmployee();
             var yesterday = DateTime.Now.Date.AddDays(-1);
-            var schedule = NewSchedule();
-            GiveSchedule(employee, schedule, new DateTime(yesterday.Year, yesterday.Month, 1));
+            var employee = ScheduledEmployee(yesterday);
             var rule = new EmployeeAutomaticInOutDto
             {
                 IdEmployee = employee.IdEmployees, Active = true, AccordingToSchedule = 1, AddEntryExitMovements = true, DaysToRepeat = "1234567",
@@ -162,6 +181,7 @@ namespace Program.Tests
             Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, yesterday).Select(m => m.MovimentType));
             Assert.Equal(yesterday.GetEndDay(), _dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun);
         }
+
         [Fact]
         public void Task_scans_become_task_movements_and_a_scan_of_an_unknown_card_is_set_aside()
         {
@@ -180,16 +200,15 @@ namespace Program.Tests
             Assert.All(movements, m => Assert.Equal("4711", m.WorkCode));
             Assert.Equal(new[] { 1, 1, 2 }, scans.Select(s => _dtos.GetTaskManagementMovimentDto(s.IdTaskManagementMoviments).State));
         }
+
         [Fact]
         public void Todays_statistics_put_each_employee_in_the_list_of_his_last_movement()
         {
             var now = DateTime.Now;
             var punch = now.TimeOfDay.TotalMinutes > 2 ? now.AddMinutes(-2) : now.Date;
-            var exempt = NewEmployee();
-            GiveSchedule(exempt, NewSchedule(exempt: true), new DateTime(now.Year, now.Month, 1));
+            var exempt = ScheduledEmployee(now, NewSchedule(exempt: true));
             var onBreak = NewEmployee();
-            var notArrived = NewEmployee();
-            GiveSchedule(notArrived, NewSchedule(0, 23), new DateTime(now.Year, now.Month, 1));
+            var notArrived = ScheduledEmployee(now, NewSchedule(0, 23));
             var logic = LogicTests.OpenLogic(_db);
             Assert.True(logic.Core.AddMovementDto(punch, exempt.IdEmployees, MovementSource.Device, AppIdentifiers.idMovimentsTypeEntryWork).Success);
             Assert.True(logic.Core.AddMovementDto(punch, onBreak.IdEmployees, MovementSource.Device, AppIdentifiers.idMovimentsTypeExitForBreak).Success);
@@ -203,12 +222,12 @@ namespace Program.Tests
             if (now.TimeOfDay > TimeSpan.FromMinutes(16))
                 Assert.Contains(notArrived.IdEmployees.ToString(), row["employeesLateOut"].ToString().Split(';'));
         }
+
         [Fact]
         public void An_absence_is_submitted_as_the_pages_submit_it_and_a_second_one_in_the_same_hours_is_refused()
         {
-            var employee = NewEmployee();
             var day = new DateTime(2024, 4, 8);
-            GiveSchedule(employee, NewSchedule(), new DateTime(2024, 4, 1));
+            var employee = ScheduledEmployee(day);
             var reason = new ReasonDto { Name = "Medical", Code = "MED" + employee.Number, BackColor = "#00FF00", TextColor = "#000000" };
             Assert.True(_dtos.AddReasonDto(reason));
             var logic = LogicTests.OpenLogic(_db);
@@ -221,14 +240,14 @@ namespace Program.Tests
             var twice = logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, day.AddHours(10), day.AddHours(12), reason.IdReasons, "", false, "", "");
             Assert.Equal(ErrorType.ThereIsAnAbsenceInTheSameTimePeriod, twice.ErrorType);
         }
+
         [Fact]
         public void A_vacation_request_is_submitted_as_the_pages_submit_it_and_uses_the_years_balance()
         {
             SetParameter("VacationsDays", 22);
-            var employee = NewEmployee();
             var monday = new DateTime(DateTime.Now.Year, 6, 1);
             while (monday.DayOfWeek != DayOfWeek.Monday) monday = monday.AddDays(1);
-            GiveSchedule(employee, NewSchedule(), new DateTime(monday.Year, 6, 1));
+            var employee = ScheduledEmployee(monday);
             var logic = LogicTests.OpenLogic(_db);
 
             var result = logic.Core.CheckVacationsToAddOrEdit(null, employee.IdEmployees, monday, monday.AddDays(1).GetEndDay(), AppIdentifiers.idVacationsDay, "", "");
@@ -239,6 +258,97 @@ namespace Program.Tests
             Assert.Equal(new[] { monday.AddHours(18), monday.AddDays(1).AddHours(18) }, stored.Select(v => v.EndDate));
             var balance = logic.Core.GetVacationResumeDto(employee.IdEmployees, monday.Year);
             Assert.Equal((22f, 2f), (balance.Total, balance.Used));
+        }
+
+        // ----- rules the jobs rest on -----
+
+        [Fact]
+        public void An_entry_inside_the_tolerance_is_not_late_and_a_later_one_is_late_from_the_end_of_the_tolerance()
+        {
+            SetParameter("ToleranceCountToLateEntry", false);
+            var monday = new DateTime(2024, 4, 15);
+            var employee = ScheduledEmployee(monday);
+            var logic = LogicTests.OpenLogic(_db);
+            Punch(logic, employee, monday, (9, 10, In), (13, 0, BreakOut), (14, 0, BreakIn), (18, 0, Out));
+            Punch(logic, employee, monday.AddDays(1), (9, 25, In), (13, 0, BreakOut), (14, 0, BreakIn), (18, 0, Out));
+
+            logic.Core.RecalcData(employee.IdEmployees, monday, monday.AddDays(1), true);
+
+            Assert.Equal((false, TimeSpan.Zero), (Resume(employee, monday).Late, Resume(employee, monday).LateTimeTimeSpan));
+            Assert.Equal((true, TimeSpan.FromMinutes(10)), (Resume(employee, monday.AddDays(1)).Late, Resume(employee, monday.AddDays(1)).LateTimeTimeSpan));
+        }
+
+        [Fact]
+        public void A_night_shift_crossing_midnight_is_one_working_day_of_night_work()
+        {
+            SetParameter("initHourNightShift", At(22).DateTimeToString());
+            SetParameter("endHourNightShift", At(7).DateTimeToString());
+            var day = new DateTime(2024, 4, 17);
+            var employee = ScheduledEmployee(day, NewSchedule(22, 6, changeDayHour: 12));
+            var logic = LogicTests.OpenLogic(_db);
+            Punch(logic, employee, day, (21, 55, In), (26, 0, BreakOut), (27, 0, BreakIn), (30, 5, Out));
+
+            logic.Core.RecalcData(employee.IdEmployees, day, true);
+
+            var resume = Resume(employee, day);
+            Assert.Equal((day.AddHours(21).AddMinutes(55), day.AddHours(30).AddMinutes(5)), (resume.M1, resume.M4));
+            Assert.Equal(new TimeSpan(7, 10, 0), resume.FullEfectiveWorkHoursTimeSpan);
+            Assert.Equal(new TimeSpan(7, 5, 0), resume.NightWorkTimeSpan);
+            Assert.False(resume.Late);
+            Assert.Empty(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day.AddDays(1), day.AddDays(1).GetEndDay()));
+        }
+
+        [Fact]
+        public void An_absence_taken_from_the_vacation_days_is_refused_beyond_the_balance()
+        {
+            var monday = new DateTime(2024, 4, 22);
+            var employee = ScheduledEmployee(monday);
+            var reason = new ReasonDto { Name = "Personal", Code = "PER" + employee.Number, DiscountFromVacations = 1 };
+            Assert.True(_dtos.AddReasonDto(reason));
+            Assert.True(_dtos.AddVacationResumeDto(new VacationResumeDto { IdEmployee = employee.IdEmployees, Year = 2024, Total = 1, ManualyClassified = true }));
+            var logic = LogicTests.OpenLogic(_db);
+
+            var refused = logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, monday.AddHours(9), monday.AddDays(1).AddHours(18), reason.IdReasons, "", false, "", "");
+
+            Assert.Equal(ErrorType.ThereAreNotEnoughHolidaysForTheEmployee, refused.ErrorType);
+            Assert.Empty(_dtos.GetAbsencesWithReasonListDto(new List<Guid> { employee.IdEmployees }, monday, monday.AddDays(1).GetEndDay()));
+            Assert.True(logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, monday.AddHours(9), monday.AddHours(18), reason.IdReasons, "", false, "", "").Success);
+        }
+
+        [Fact]
+        public void A_morning_of_vacation_is_the_first_half_of_the_scheduled_hours()
+        {
+            SetParameter("VacationsDays", 22);
+            var day = new DateTime(DateTime.Now.Year, 6, 10);
+            var employee = ScheduledEmployee(day);
+            var logic = LogicTests.OpenLogic(_db);
+
+            Assert.True(logic.Core.CheckVacationsToAddOrEdit(null, employee.IdEmployees, day, day.GetEndDay(), AppIdentifiers.idVacationsMorning, "", "").Success);
+
+            var vacation = Assert.Single(_dtos.GetVacationListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
+            Assert.Equal((day.AddHours(9), day.AddHours(13), 0.5f), (vacation.StartDate, vacation.EndDate, vacation.NumberDays));
+        }
+
+        [Fact]
+        public void On_the_days_chosen_for_the_hour_package_the_time_beyond_the_schedule_goes_to_the_package()
+        {
+            SetParameter("UseHourPackage", true);
+            SetParameter("HourPackageDayToUse", "2;3;4;5;6");
+            var thursday = new DateTime(2024, 4, 25);
+            var saturday = thursday.AddDays(2);
+            var employee = ScheduledEmployee(thursday);
+            employee.HoursPackage = "1";
+            Assert.True(_dtos.UpdateEmployeeDto(employee));
+            var logic = LogicTests.OpenLogic(_db);
+            foreach (var day in new[] { thursday, saturday })
+                Punch(logic, employee, day, (9, 0, In), (13, 0, BreakOut), (14, 0, BreakIn), (19, 5, Out));
+
+            logic.Core.RecalcData(employee.IdEmployees, thursday, saturday, true);
+
+            var package = _dtos.GetHourPackageResumeListDto(new List<Guid> { employee.IdEmployees }, thursday, saturday.GetEndDay());
+            Assert.Equal(thursday, Assert.Single(package).Date);
+            Assert.Equal(65f, package[0].Total);
+            Assert.Equal((1, 0), (Resume(employee, thursday).IsPackageHoursDay, Resume(employee, saturday).IsPackageHoursDay));
         }
     }
 }

@@ -384,7 +384,7 @@ namespace time.track.logic
                             // falls at 12:00. With MinWorkHours of 8h, a morning becomes 08:00 to
                             // 12:00 and an afternoon becomes 12:00 to 16:00.
                             var middleDate = currentDaySchedule.StartOfDay.AddTicks((startPlusOneMinute - currentDaySchedule.StartOfDay).Ticks / 2);
-                            var halfOfDay = new TimeSpan(currentDaySchedule.MinWorkHours.Ticks / 2);
+                            var halfOfDay = new TimeSpan(currentDaySchedule.MinWorkHours.TimeOfDay.Ticks / 2);
 
                             if (idTypeVac == AppIdentifiers.idVacationsMorning)
                             {
@@ -402,14 +402,14 @@ namespace time.track.logic
                             vacationStart = currentDaySchedule.EntryHourDate;
                             // The morning half starts at the schedule entry and lasts half of
                             // MinWorkHours. For example, entry 09:00 with 8h gives 09:00 to 13:00.
-                            vacationEnd = vacationStart.Add(new TimeSpan(currentDaySchedule.MinWorkHours.Ticks / 2));
+                            vacationEnd = vacationStart.Add(new TimeSpan(currentDaySchedule.MinWorkHours.TimeOfDay.Ticks / 2));
                         }
                         else if (idTypeVac == AppIdentifiers.idVacationsAfternoon)
                         {
                             vacationEnd = currentDaySchedule.ExitHourDate;
                             // The afternoon half is anchored on the schedule exit and counted
                             // backwards. For example, exit 18:00 with 8h gives 14:00 to 18:00.
-                            vacationStart = vacationEnd.Add(-new TimeSpan(currentDaySchedule.MinWorkHours.Ticks / 2));
+                            vacationStart = vacationEnd.Add(-new TimeSpan(currentDaySchedule.MinWorkHours.TimeOfDay.Ticks / 2));
                         }
                     }
                     else
