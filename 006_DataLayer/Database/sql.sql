@@ -628,7 +628,7 @@ CREATE TABLE [dbo].[Devices] (
     [ip] nvarchar(max) NULL,
     [exclusiveTaskDevice] bit NOT NULL DEFAULT 0,
     [isTimeDevice] bit NOT NULL DEFAULT 1,
-    [isAccessDevice] bit NOT NULL DEFAULT 1,
+    [isAccessDevice] bit NOT NULL DEFAULT 0,
     [allMovsTimeAndAccess] bit NOT NULL DEFAULT 0
 )
  GO 

@@ -192,32 +192,34 @@ public static class SharedUtils
         return TimeSpan.FromMinutes(blocks * minMinutes);
     }
 
-    /// <summary>Entries: to work, after a break, after exterior work, and (unless told not to) for extra hours.</summary>
-    public static bool IsEntryMovement(Guid movimentType, bool includeExtraHours = true)
+    /// <summary>Entries: to work, after a break, after exterior work, for extra hours, and (unless told not to) a task start.</summary>
+    public static bool IsEntryMovement(Guid movimentType, bool includeTasks = true)
     {
         return movimentType == AppIdentifiers.idMovimentsTypeEntryWork
             || movimentType == AppIdentifiers.idMovimentsTypeEntryAfterBreak
             || movimentType == AppIdentifiers.idMovimentsTypeEntryAfterExteriorWork
-            || (includeExtraHours && movimentType == AppIdentifiers.idMovimentsTypeEntryExtraHours);
+            || movimentType == AppIdentifiers.idMovimentsTypeEntryExtraHours
+            || (includeTasks && movimentType == AppIdentifiers.idMovimentsTypeTaskStart);
     }
 
-    public static bool IsEntryMovement(string movimentType, bool includeExtraHours = true)
+    public static bool IsEntryMovement(string movimentType, bool includeTasks = true)
     {
-        return IsEntryMovement(GetGuid(movimentType), includeExtraHours);
+        return IsEntryMovement(GetGuid(movimentType), includeTasks);
     }
 
-    /// <summary>Exits: from work, for a break, to exterior work, and (unless told not to) from extra hours.</summary>
-    public static bool IsExitMovement(Guid movimentType, bool includeExtraHours = true)
+    /// <summary>Exits: from work, for a break, to exterior work, from extra hours, and (unless told not to) a task stop.</summary>
+    public static bool IsExitMovement(Guid movimentType, bool includeTasks = true)
     {
         return movimentType == AppIdentifiers.idMovimentsTypeExitWork
             || movimentType == AppIdentifiers.idMovimentsTypeExitForBreak
             || movimentType == AppIdentifiers.idMovimentsTypeExitToExteriorWork
-            || (includeExtraHours && movimentType == AppIdentifiers.idMovimentsTypeExitExtraHours);
+            || movimentType == AppIdentifiers.idMovimentsTypeExitExtraHours
+            || (includeTasks && movimentType == AppIdentifiers.idMovimentsTypeTaskStop);
     }
 
-    public static bool IsExitMovement(string movimentType, bool includeExtraHours = true)
+    public static bool IsExitMovement(string movimentType, bool includeTasks = true)
     {
-        return IsExitMovement(GetGuid(movimentType), includeExtraHours);
+        return IsExitMovement(GetGuid(movimentType), includeTasks);
     }
 
     public static bool IsTaskMovement(Guid movimentType)

@@ -102,6 +102,13 @@ namespace Program.Tests
                 Assert.True(logic.Core.AddMovementDto(day.AddHours(hour).AddMinutes(minute), employee.IdEmployees, MovementSource.Device, type).Success);
         }
 
+        /// <summary>Sends raw punches as a device's collector does, by the employee's number.</summary>
+        private static void DevicePunch(Logic logic, EmployeeDto employee, params DateTime[] punches)
+        {
+            foreach (var punch in punches)
+                Assert.True(logic.Core.NewMoviment(AppIdentifiers.idDevices.ToString(), 1, punch, employee.Number, 0, true, "0", false, 0));
+        }
+
         private WorkResumeDto Resume(EmployeeDto employee, DateTime day)
         {
             return Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
@@ -138,8 +145,7 @@ namespace Program.Tests
             var employee = ScheduledEmployee(day);
             var logic = LogicTests.OpenLogic(_db);
 
-            foreach (var punch in new[] { day.AddHours(8).AddMinutes(57), day.AddHours(18).AddMinutes(4) })
-                Assert.True(logic.Core.NewMoviment(AppIdentifiers.idDevices.ToString(), 1, punch, employee.Number, 0, true, "0", false, 0));
+            DevicePunch(logic, employee, day.AddHours(8).AddMinutes(57), day.AddHours(18).AddMinutes(4));
 
             Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, day).Select(m => m.MovimentType));
         }
@@ -349,6 +355,35 @@ namespace Program.Tests
             Assert.Equal(thursday, Assert.Single(package).Date);
             Assert.Equal(65f, package[0].Total);
             Assert.Equal((1, 0), (Resume(employee, thursday).IsPackageHoursDay, Resume(employee, saturday).IsPackageHoursDay));
+        }
+
+        [Fact]
+        public void A_task_start_added_as_the_portal_adds_it_stays_one_task_start()
+        {
+            var employee = NewEmployee();
+            var task = new TaskManagementDto { Code = "T" + employee.Number, Name = "Assembly" };
+            Assert.True(_dtos.AddTaskManagementDto(task));
+            var logic = LogicTests.OpenLogic(_db);
+            var date = new DateTime(2024, 4, 9, 10, 0, 0);
+
+            Assert.True(logic.Core.CheckMovementToAdd(employee.IdEmployees, MovementSource.Portal, date, AppIdentifiers.idMovimentsTypeTaskStart, workCode: task.Code).Success);
+
+            var movement = Assert.Single(Movements(employee, date));
+            Assert.Equal((AppIdentifiers.idMovimentsTypeTaskStart, task.IdTaskManagement), (movement.MovimentType, movement.IdTaskManagement));
+        }
+
+        [Fact]
+        public void Before_the_entry_window_the_analysis_alternates_extra_hours_after_any_exit()
+        {
+            SetParameter("AutomaticAnalyseMovs", true);
+            var day = new DateTime(2024, 4, 10);
+            var employee = ScheduledEmployee(day);
+            var logic = LogicTests.OpenLogic(_db);
+
+            DevicePunch(logic, employee, new[] { 360, 420, 480, 490, 500 }.Select(minutes => day.AddMinutes(minutes)).ToArray());
+
+            Assert.Equal(new[] { In, Out, AppIdentifiers.idMovimentsTypeEntryExtraHours, AppIdentifiers.idMovimentsTypeExitExtraHours, AppIdentifiers.idMovimentsTypeEntryExtraHours },
+                Movements(employee, day).Select(m => m.MovimentType));
         }
     }
 }

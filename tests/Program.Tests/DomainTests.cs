@@ -52,8 +52,9 @@ namespace Program.Tests
         [Fact]
         public void Movement_types_are_told_apart_as_the_day_analysis_needs()
         {
-            Assert.True(SharedUtils.IsEntryMovement(AppIdentifiers.idMovimentsTypeEntryExtraHours));
-            Assert.False(SharedUtils.IsEntryMovement(AppIdentifiers.idMovimentsTypeEntryExtraHours, false));
+            Assert.True(SharedUtils.IsEntryMovement(AppIdentifiers.idMovimentsTypeEntryExtraHours, false));
+            Assert.True(SharedUtils.IsEntryMovement(AppIdentifiers.idMovimentsTypeTaskStart));
+            Assert.False(SharedUtils.IsEntryMovement(AppIdentifiers.idMovimentsTypeTaskStart, false));
             Assert.True(SharedUtils.IsExitMovement(AppIdentifiers.idMovimentsTypeExitForBreak.ToString()));
             Assert.False(SharedUtils.IsExitMovement(AppIdentifiers.idMovimentsTypeEntryWork));
             Assert.False(SharedUtils.IsWorkCodeMovement("3"));

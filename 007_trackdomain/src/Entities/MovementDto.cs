@@ -18,7 +18,7 @@ namespace track.domain.Entities
         public int AutomaticInOut { get; set; }
         public string AutomaticMarkingType { get; set; }
         public DateTime Date { get; set; }
-        public DateTime DateAdd { get; set; }
+        public DateTime DateAdd { get; set; } = DateTime.Now;
         public int Day { get; set; }
         public string DescriptionA { get; set; }
         public string DescriptionB { get; set; }
