@@ -171,6 +171,7 @@ namespace Program.Tests
         [Fact]
         public void Automatic_ins_and_outs_add_the_scheduled_entry_and_exit_on_each_past_day_and_remember_the_last_run()
         {
+            SetParameter("AutomaticRecalcData", true);
             var yesterday = DateTime.Now.Date.AddDays(-1);
             var employee = ScheduledEmployee(yesterday);
             var rule = new EmployeeAutomaticInOutDto
@@ -183,9 +184,10 @@ namespace Program.Tests
 
             Assert.True(logic.Core.CheckAutomaticInsOuts(employee.IdEmployees));
 
-            Assert.Equal(new[] { yesterday.AddHours(9), yesterday.AddHours(18) }, Movements(employee, yesterday).Select(m => m.Date));
-            Assert.Equal(new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitWork }, Movements(employee, yesterday).Select(m => m.MovimentType));
+            Assert.Equal(new[] { (yesterday.AddHours(9), In), (yesterday.AddHours(18), Out) }, Movements(employee, yesterday).Select(m => (m.Date, m.MovimentType)));
             Assert.Equal(yesterday.GetEndDay(), _dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun);
+            // with AutomaticRecalcData the day is recalculated at once
+            Assert.Equal((yesterday.AddHours(9), yesterday.AddHours(18)), (Resume(employee, yesterday).M1, Resume(employee, yesterday).M2));
         }
 
         [Fact]
