@@ -974,7 +974,7 @@ CREATE TABLE [dbo].[Employees] (
     [RhEmployeeNumber] nvarchar(max) NULL,
     [TypeOfApproval] int NULL,
     [MaritalStatus] nvarchar(max) NULL,
-    [City] nvarchar(max) NULL,
+    [City] uniqueidentifier NULL,
     [DeviceNumber] int NULL,
     [Address] nvarchar(max) NULL,
     [CompanyEmail] nvarchar(max) NULL,

@@ -106,6 +106,14 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void An_employee_added_as_the_HR_import_adds_it_is_in_the_administrators_employee_list()
+        {
+            var employee = new EmployeeDto { Number = 7004, Name = "Luis Pinto", IdDepartment = NewDepartment("Sales").IdDepartment, Enable = true };
+            Assert.True(_dtos.AddEmployeeDto(employee));
+            Assert.Contains(_dtos.GetEmployeeListDtoByUser(AppIdentifiers.idUsers, true, false, AppIdentifiers.idEmployee), e => e.Employee.IdEmployees == employee.IdEmployees);
+        }
+
+        [Fact]
         public void A_failing_statement_reaches_the_caller_as_an_SqlException()
         {
             Assert.Throws<SqlException>(() => _dtos.GenericRepository.QueryCustom<EmployeeDto>("SELECT * FROM NoSuchTable").ToList());

@@ -62,7 +62,7 @@ namespace Program.Tests
         private EmployeeDto NewEmployee(string rhNumber)
         {
             int number = ++_number;
-            var employee = new EmployeeDto { Number = number, RhEmployeeNumber = rhNumber, Name = "Employee " + number, IdDepartment = AppIdentifiers.idDepartment, City = AppIdentifiers.idCity.ToString(), Enable = true };
+            var employee = new EmployeeDto { Number = number, RhEmployeeNumber = rhNumber, Name = "Employee " + number, IdDepartment = AppIdentifiers.idDepartment, Enable = true };
             Assert.True(_dtos.AddEmployeeDto(employee));
             return employee;
         }

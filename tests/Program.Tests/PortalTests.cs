@@ -30,7 +30,7 @@ namespace Program.Tests
         private EmployeeDto NewEmployee(DepartmentDto department, bool enable = true)
         {
             int number = ++_number;
-            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, Enable = enable, City = AppIdentifiers.idCity.ToString(), CompanyPhoneDecrypt = "21000" + number };
+            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, Enable = enable, CompanyPhoneDecrypt = "21000" + number };
             Assert.True(_dtos.AddEmployeeDto(employee));
             return employee;
         }

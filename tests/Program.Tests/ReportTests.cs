@@ -46,7 +46,7 @@ namespace Program.Tests
             int number = ++_number;
             var department = new DepartmentDto { Name = "Department " + number, Code = "D" + number, IdFather = AppIdentifiers.idDepartment };
             Assert.True(_dtos.AddDepartmentDto(department));
-            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, City = AppIdentifiers.idCity.ToString(), Enable = true };
+            var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, Enable = true };
             Assert.True(_dtos.AddEmployeeDto(employee));
 
             var schedule = new ScheduleDto

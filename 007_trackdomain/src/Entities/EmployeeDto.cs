@@ -7,6 +7,10 @@ using track.domain.Helpers;
 namespace track.domain.Entities
 {
     [Table("Employees")]
+    /// <summary>
+    /// An employee. A new one starts in the base rows of city, country, nationality, academic degree
+    /// and profile, which the employee lists join on.
+    /// </summary>
     public class EmployeeDto : EntityBase
     {
         [Key]
@@ -29,7 +33,7 @@ namespace track.domain.Entities
         public string CompanyNumber { get; set; }
         [NotMapped]
         public string CompanyPhoneDecrypt { get => CryptorEngine.Decrypt(CompanyPhone); set => CompanyPhone = CryptorEngine.Encrypt(value); }
-        public Guid Country { get; set; }
+        public Guid Country { get; set; } = AppIdentifiers.idCountry;
         [NotMapped]
         public DateTime DateBirthDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(DateBirth)); set => DateBirth = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]
@@ -61,7 +65,7 @@ namespace track.domain.Entities
         public Guid IdDepartment { get; set; }
         [NotMapped]
         public Guid IdEmployee { get => IdEmployees; set => IdEmployees = value; }
-        public Guid? IdentityTicketCity { get; set; }
+        public Guid? IdentityTicketCity { get; set; } = AppIdentifiers.idCity;
         [NotMapped]
         public DateTime IdentityTicketDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(IdentityTicketDate)); set => IdentityTicketDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]
@@ -71,14 +75,14 @@ namespace track.domain.Entities
         [NotMapped]
         public DateTime JoinDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(JoinDate)); set => JoinDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         public string Name { get; set; }
-        public Guid? Nationality { get; set; }
+        public Guid? Nationality { get; set; } = AppIdentifiers.idNationality;
         [NotMapped]
         public string NotesDecrypt { get => CryptorEngine.Decrypt(Notes); set => Notes = CryptorEngine.Encrypt(value); }
         public int Number { get; set; }
         public string NumberProfessionalSituation { get; set; }
         [NotMapped]
         public string NumberProfessionalSituationDecrypt { get => CryptorEngine.Decrypt(NumberProfessionalSituation); set => NumberProfessionalSituation = CryptorEngine.Encrypt(value); }
-        public Guid? PassportCountry { get; set; }
+        public Guid? PassportCountry { get; set; } = AppIdentifiers.idCountry;
         [NotMapped]
         public string PassportNumberDecrypt { get => CryptorEngine.Decrypt(PassportNumber); set => PassportNumber = CryptorEngine.Encrypt(value); }
         public string Password { get; set; }
@@ -99,7 +103,7 @@ namespace track.domain.Entities
         public string SocialSecurityDecrypt { get => CryptorEngine.Decrypt(SocialSecurity); set => SocialSecurity = CryptorEngine.Encrypt(value); }
         public int TypeOfApproval { get; set; }
         public string MaritalStatus { get; set; }
-        public string City { get; set; }
+        public Guid City { get; set; } = AppIdentifiers.idCity;
         public int DeviceNumber { get; set; }
         public string Address { get; set; }
         public string CompanyEmail { get; set; }
@@ -107,10 +111,10 @@ namespace track.domain.Entities
         public string DateBirth { get; set; }
         public string ExitDate { get; set; }
         public string FiscalNumber { get; set; }
-        public Guid IdAcademicDegree { get; set; }
+        public Guid IdAcademicDegree { get; set; } = AppIdentifiers.idAcademicDegree;
         public string IdentityTicket { get; set; }
         public string IdentityTicketDate { get; set; }
-        public Guid IdProfile { get; set; }
+        public Guid IdProfile { get; set; } = AppIdentifiers.idProfile;
         public string JoinDate { get; set; }
         public string PostalCode { get; set; }
         public string SocialSecurity { get; set; }
