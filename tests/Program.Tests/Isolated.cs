@@ -1,5 +1,10 @@
 using System;
 using System.IO;
+using Xunit;
+
+// Test classes run one after another: unloading the AppDomain of Isolated.Run while another test
+// loads types crashes the Mono test host.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Program.Tests
 {
