@@ -90,14 +90,18 @@ namespace DataLayer.Repositories
             if (dto is EntityBase entity && entity.CreatedAt == null)
                 entity.CreatedAt = DateTime.Now;
 
-            string sql = $"INSERT INTO [{map.Table}] ({string.Join(", ", map.Columns.Select(c => "[" + c.Name + "]"))}) " +
-                $"VALUES ({string.Join(", ", map.Columns.Select(c => "@" + c.Name))})";
             using (var connection = Open())
             {
-                bool done = connection.Execute(sql, dto) == 1;
+                bool done = connection.Execute(InsertSql(map), dto) == 1;
                 if (done) Audit(connection, map, "Insert", map.Key.GetValue(dto), null, dto);
                 return done;
             }
+        }
+
+        private static string InsertSql(EntityMap map)
+        {
+            return $"INSERT INTO [{map.Table}] ({string.Join(", ", map.Columns.Select(c => "[" + c.Name + "]"))}) " +
+                $"VALUES ({string.Join(", ", map.Columns.Select(c => "@" + c.Name))})";
         }
 
         public bool Update<T>(T dto)
@@ -248,9 +252,7 @@ namespace DataLayer.Repositories
                 RecordId = id is Guid g ? g : Guid.TryParse(id?.ToString(), out Guid parsed) ? parsed : Guid.Empty,
                 CreatedAt = DateTime.Now
             };
-            var map = Map(typeof(AuditLogDto));
-            connection.Execute($"INSERT INTO [{map.Table}] ({string.Join(", ", map.Columns.Select(c => "[" + c.Name + "]"))}) " +
-                $"VALUES ({string.Join(", ", map.Columns.Select(c => "@" + c.Name))})", audit);
+            connection.Execute(InsertSql(Map(typeof(AuditLogDto))), audit);
         }
     }
 }
