@@ -148,21 +148,21 @@ INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'2
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'548077e4-960c-426e-b657-70add6ed1d96', N'Access granted', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'761d6773-1674-4d97-9441-f035e5d7c38d', N'Entry after break', N'2000-01-01 00:00:00')
+INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'761d6773-1674-4d97-9441-f035e5d7c38d', N'3 Entry after break', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'24052096-0e7e-4350-beb8-4b4eb883103f', N'Entry after exterior work', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'69de2a93-1ecd-468f-9a8f-4c94982fed0a', N'Entry extra hours', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'cfdd1eaf-7899-408f-850d-da74f7ed5119', N'Entry work', N'2000-01-01 00:00:00')
+INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'cfdd1eaf-7899-408f-850d-da74f7ed5119', N'1 Entry work', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'e7b5016a-715b-466c-bf7d-ad1c310b07a4', N'Exit extra hours', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'fcbd1f0e-724c-4e8d-81ae-d343f1e48843', N'Exit for break', N'2000-01-01 00:00:00')
+INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'fcbd1f0e-724c-4e8d-81ae-d343f1e48843', N'2 Exit for break', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'19b7fdb4-d833-4408-aec0-915c2736b10e', N'Exit to exterior work', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'9a0cd342-5b11-4b87-a088-d99fc0388c50', N'Exit work', N'2000-01-01 00:00:00')
+INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'9a0cd342-5b11-4b87-a088-d99fc0388c50', N'4 Exit work', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [MovimentsType] ([IdMovimentsType], [Name], [createdAt]) VALUES (N'b7593879-6232-4582-9b75-ed0905bcda97', N'Not classified', N'2000-01-01 00:00:00')
  GO 

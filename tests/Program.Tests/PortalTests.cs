@@ -123,41 +123,43 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void PanelEditMoviments_shows_a_days_punches_saves_a_changed_and_a_new_one_recalculating_the_day_and_deletes_one()
+        public void PanelEditMoviments_shows_a_days_punches_with_their_types_saves_them_recalculating_the_day_saves_a_changed_new_one_and_deletes_one()
         {
             CoreTests.SetParameter(_dtos, "AutomaticRecalcData", true);
             var employee = NewEmployee(NewDepartment());
             var day = new DateTime(2024, 4, 8);
-            var entry = NewMovement(employee, day.AddHours(8).AddMinutes(58), AppIdentifiers.idMovimentsTypeEntryWork);
-            var lunch = NewMovement(employee, day.AddHours(13), AppIdentifiers.idMovimentsTypeExitForBreak);
+            var types = new[] { AppIdentifiers.idMovimentsTypeEntryWork, AppIdentifiers.idMovimentsTypeExitForBreak, AppIdentifiers.idMovimentsTypeEntryAfterBreak, AppIdentifiers.idMovimentsTypeExitWork };
+            var times = new[] { "08:58", "13:00", "14:00", "18:00" };
+            var punches = types.Select((type, i) => NewMovement(employee, day.Add(TimeSpan.Parse(times[i])), type)).ToList();
             var browser = new Browser(_portal.Url);
             browser.SignIn();
 
             var page = browser.Get($"/Employees/PanelEditMoviments.aspx?idEmployee={employee.IdEmployees}&date=2024-04-08");
-            Assert.Contains("value=\"08:58\" name=\"ASPxTimeEdit1\"", page.Html);
-            Assert.Contains("value=\"13:00\" name=\"ASPxTimeEdit2\"", page.Html);
-            Assert.DoesNotContain("ASPxTimeEdit3", page.Html);
+            var fields = page.FormFields();
+            for (int slot = 1; slot <= 4; slot++)
+            {
+                Assert.Contains($"value=\"{times[slot - 1]}\" name=\"ASPxTimeEdit{slot}\"", page.Html);
+                Assert.Equal(types[slot - 1].ToString(), fields["ASPxComboBoxType" + slot]);
+            }
+            Assert.DoesNotContain("ASPxTimeEdit5", page.Html);
             Assert.Empty(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
 
-            page = browser.Submit(page, "ButtonSave", new Dictionary<string, string> { { "ASPxComboBoxType2", AppIdentifiers.idMovimentsTypeExitWork.ToString() } });
+            page = browser.Submit(page, "ButtonSave");
             Assert.Contains("alert(\"Success: " + Resx.MovesSavedSuccessfully, page.Html);
-            Assert.Equal(AppIdentifiers.idMovimentsTypeExitWork, _dtos.GetMovementDto(lunch.IdMoviments).MovimentType);
+            Assert.Equal(types, punches.Select(punch => _dtos.GetMovementDto(punch.IdMoviments).MovimentType));
             var resume = Assert.Single(_dtos.GetWorkResumeListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
-            Assert.Equal(new TimeSpan(4, 2, 0), resume.FullEfectiveWorkHoursTimeSpan);
+            Assert.Equal(new TimeSpan(8, 2, 0), resume.FullEfectiveWorkHoursTimeSpan);
 
             // A punch added to the day (the New button's form belongs to the page that opens the panel) is shown and saved with the others.
-            var added = NewMovement(employee, day.AddHours(17), AppIdentifiers.idMovimentsTypeEntryWork);
+            var added = NewMovement(employee, day.AddHours(19), AppIdentifiers.idMovimentsTypeEntryWork);
             page = browser.Submit(page, "ASPxButtonConsult");
-            Assert.Contains("value=\"17:00\" name=\"ASPxTimeEdit3\"", page.Html);
-            page = browser.Submit(page, "ButtonSave", new Dictionary<string, string>
-            {
-                { "ASPxComboBoxType2", AppIdentifiers.idMovimentsTypeExitForBreak.ToString() },
-                { "ASPxComboBoxType3", AppIdentifiers.idMovimentsTypeExitWork.ToString() }
-            });
+            Assert.Contains("value=\"19:00\" name=\"ASPxTimeEdit5\"", page.Html);
+            page = browser.Submit(page, "ButtonSave", new Dictionary<string, string> { { "ASPxComboBoxType5", AppIdentifiers.idMovimentsTypeExitWork.ToString() } });
             Assert.Equal(AppIdentifiers.idMovimentsTypeExitWork, _dtos.GetMovementDto(added.IdMoviments).MovimentType);
+            Assert.Equal(types, punches.Select(punch => _dtos.GetMovementDto(punch.IdMoviments).MovimentType));
 
             page = browser.Submit(page, "ASPxButtonDelete1");
-            Assert.True(_dtos.GetMovementDto(entry.IdMoviments).Ignored);
+            Assert.True(_dtos.GetMovementDto(punches[0].IdMoviments).Ignored);
             Assert.Contains("value=\"13:00\" name=\"ASPxTimeEdit1\"", page.Html);
         }
 

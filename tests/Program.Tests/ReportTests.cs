@@ -317,7 +317,7 @@ namespace Program.Tests
             var schedule = Assert.Single(logic.ReportsManager.Employee.GetEmployeesSchedulesReport(Selection(employee), month, month.AddMonths(1).AddDays(-1)));
             Assert.Equal(new[] { "Day " + employee.Number, "09:00-18:00", "01:00", "08:00", "31" }, new[] { schedule.ScheduleName, schedule.ScheduleHours, schedule.ScheduleBreakHours, schedule.ScheduleWorkHours, schedule.ScheduleEfectiveDays });
             var movements = logic.ReportsManager.Employee.GetEmployeeMovimentsReport(Selection(employee), month, month.AddDays(2));
-            Assert.Equal(new[] { "09:00 Entry work", "13:00 Exit for break", "14:00 Entry after break", "19:30 Exit work" }, movements.Select(m => m.Date.ToString("HH:mm") + " " + m.MtName));
+            Assert.Equal(new[] { "09:00 1 Entry work", "13:00 2 Exit for break", "14:00 3 Entry after break", "19:30 4 Exit work" }, movements.Select(m => m.Date.ToString("HH:mm") + " " + m.MtName));
         }
 
         [Fact]
