@@ -36,7 +36,7 @@ INSERT INTO [Country] ([IdCountry], [Name], [createdAt]) VALUES (N'9043c983-9077
  GO 
 INSERT INTO [Department] ([IdDepartment], [Name], [Code], [createdAt]) VALUES (N'7d79c88e-8535-436c-9bc8-ea4d690e2a48', N'Company', N'0', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Devices] ([IdDevices], [Name], [Enable], [Number], [Type], [createdAt]) VALUES (N'da5ba9ba-6df3-438c-810f-7b455c2fbcfc', N'System', 1, 0, N'10fc3b45-89bc-4a26-b4e1-b0e9a5ab7a3f', N'2000-01-01 00:00:00')
+INSERT INTO [Devices] ([IdDevices], [Name], [Enable], [Number], [Type], [IdCostCenter], [IdCostCenterAffectation], [createdAt]) VALUES (N'da5ba9ba-6df3-438c-810f-7b455c2fbcfc', N'System', 1, 0, N'10fc3b45-89bc-4a26-b4e1-b0e9a5ab7a3f', N'ee23cd09-a4c6-4294-93ea-f63e1ceef87a', N'ee23cd09-a4c6-4294-93ea-f63e1ceef87a', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [DeviceTypes] ([IdDeviceTypes], [Name], [createdAt]) VALUES (N'10fc3b45-89bc-4a26-b4e1-b0e9a5ab7a3f', N'Device', N'2000-01-01 00:00:00')
  GO 
@@ -174,17 +174,17 @@ INSERT INTO [Nationality] ([IdNationality], [Name], [createdAt]) VALUES (N'48568
  GO 
 INSERT INTO [Profile] ([IdProfile], [Name], [Code], [Enabled], [createdAt]) VALUES (N'0ff931e0-454e-488f-9a60-46b4d8d83497', N'Default', N'0', 1, N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'b9a44701-9830-4cbe-bfa3-ac9691765841', N'Early exit', N'EARLYEXIT', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'b9a44701-9830-4cbe-bfa3-ac9691765841', N'Early exit', N'EARLYEXIT', N'EE', 1, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'd35a83c0-7f00-4dd6-a722-f28c32580506', N'Fault', N'FAULT', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'd35a83c0-7f00-4dd6-a722-f28c32580506', N'Fault', N'FAULT', N'FT', 1, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'796096cf-f407-47af-9d5a-51452155c957', N'Fault fixed schedule', N'FAULTFIXED', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'796096cf-f407-47af-9d5a-51452155c957', N'Fault fixed schedule', N'FAULTFIXED', N'FFS', 1, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'f9eb176f-f460-4f30-a296-d485089947ee', N'Hours balance', N'HOURSBALAN', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'f9eb176f-f460-4f30-a296-d485089947ee', N'Hours balance', N'HOURSBALAN', N'HB', 0, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'3c4fb776-7cb4-4cf4-aa5b-572f241c0500', N'Late', N'LATE', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'3c4fb776-7cb4-4cf4-aa5b-572f241c0500', N'Late', N'LATE', N'LT', 1, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
-INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'1327e697-c681-459d-a78c-06b9a410fd09', N'Month absence', N'MONTHABSEN', 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
+INSERT INTO [Reasons] ([IdReasons], [Name], [Code], [Abbreviation], [CountAbsenteeism], [CountToEffectiveHours], [BackColor], [TextColor], [createdAt]) VALUES (N'1327e697-c681-459d-a78c-06b9a410fd09', N'Month absence', N'MONTHABSEN', N'MA', 1, 0, N'#FF0000', N'#FFFFFF', N'2000-01-01 00:00:00')
  GO 
 INSERT INTO [Roles] ([IdRoles], [Name], [IsAdmin], [createdAt]) VALUES (N'37f3e563-9f37-4df9-9a59-27e3ac3ec220', N'Admin', 1, N'2000-01-01 00:00:00')
  GO 

@@ -198,20 +198,26 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void Giaf_imports_employees_from_its_semicolon_file_into_the_named_department()
+        public void Giaf_imports_enabled_employees_from_its_semicolon_file_into_the_named_department_where_the_AO_hierarchy_import_gives_them_superiors()
         {
             var department = new DepartmentDto { Name = "Contabilidade GIAF", Code = "GIAF1", IdFather = AppIdentifiers.idDepartment };
             Assert.True(_dtos.AddDepartmentDto(department));
-            string file = InputFile("3001;Ana Conceição;A;20240101;20200115;21001231;P1;Direção;Contabilidade GIAF;S1");
+            string file = InputFile("3001;Ana Conceição;A;20240101;20200115;21001231;P1;Direção;Contabilidade GIAF;S1", "3002;Rui Matos;A;20240101;20150301;21001231;P1;Direção;Direção GIAF;S1");
 
             var giaf = new GIAF(LogicTests.OpenLogic(_db));
-            Assert.Equal(1, giaf.ImportDataTableEmployees(giaf.ImportFileEmployees(file)));
+            Assert.Equal(2, giaf.ImportDataTableEmployees(giaf.ImportFileEmployees(file)));
 
             var logic = LogicTests.OpenLogic(_db);
             var employee = logic.AuxiliarTables.Employees.Single(e => e.RhEmployeeNumber == "3001");
             Assert.Equal("Ana Conceição", employee.Name);
             Assert.Equal(department.IdDepartment, employee.IdDepartment);
             Assert.Equal(new DateTime(2020, 1, 15), employee.JoinDateDecrypt);
+            Assert.True(employee.Enable);
+
+            var sap = new SAP(logic);
+            Assert.Equal(1, sap.importDataTableHierarchiesAO(sap.importFileHierarchiesAO(InputFile("GIAF1|Contabilidade GIAF|3002||"))));
+            var superior = Assert.Single(_dtos.GetAllEmployeeSuperiorDto(), s => s.IdEmployees == employee.IdEmployees);
+            Assert.Equal(new object[] { logic.AuxiliarTables.Employees.Single(e => e.RhEmployeeNumber == "3002").IdEmployees, 1 }, new object[] { superior.IdEmployeesSuperior, superior.Level });
             // The same line again, against what was stored, changes nothing, so nothing is counted.
             giaf = new GIAF(logic);
             Assert.Equal(0, giaf.ImportDataTableEmployees(giaf.ImportFileEmployees(file)));

@@ -178,11 +178,13 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void The_absences_report_shows_each_days_absence_and_vacation_and_the_totals()
+        public void The_absences_report_shows_each_days_absence_and_vacation_and_the_totals_and_the_absenteeism_report_counts_the_fault()
         {
             var month = ThisYearsJune;
             var employee = NewEmployee(month);
             var logic = LogicTests.OpenLogic(_db);
+            // A day worked (its summary is what the absenteeism rate counts) with a two-hour fault.
+            WorkDay(logic, employee, month.AddDays(4), 18, 0);
             Assert.NotNull(logic.Core.AddAbsence(employee.IdEmployees, AppIdentifiers.idReasonsFault, month.AddDays(4), month.AddDays(4).AddHours(9), month.AddDays(4).AddHours(11), new TimeSpan(2, 0, 0)));
             Assert.Equal(1, logic.Core.SaveNewVacations("", employee.IdEmployees.ToString(), employee.Number.ToString(), month.AddDays(10), month.AddDays(11), "", true, AppIdentifiers.idVacationsDay.ToString()));
 
@@ -195,9 +197,13 @@ namespace Program.Tests
 
             foreach (var text in new[] { Text(report), Text(byDepartment) })
             {
-                Assert.Contains(Row(employee) + " |  |  |  |  - 02:00 |  |  |  |  |  | F | F |  | ", text);
+                Assert.Contains(Row(employee) + " |  |  |  | FT - 02:00 |  |  |  |  |  | F | F |  | ", text);
                 Assert.Contains("| 2 | 02:00 | 00:00", text);
             }
+
+            var absenteeism = Assert.Single(logic.ReportsManager.Absence.GetAbsenteeismReport(new List<Guid> { employee.IdEmployees }, month, end).Items);
+            Assert.Equal(new[] { "00:00", "02:00" }, new[] { absenteeism.Absences, absenteeism.TotalFaults });
+            Assert.Equal("25%", absenteeism.Absenteeism);
         }
 
         [Fact]
@@ -284,12 +290,17 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void The_general_report_lists_each_day_worked_and_fills_the_overtime_report()
+        public void The_general_report_lists_each_day_worked_with_its_hours_and_extra_hours_by_type_and_fills_the_overtime_report_and_the_meal_allowance_and_timesheet_show_the_same_days()
         {
             var month = new DateTime(2024, 5, 1);
             var employee = NewEmployee(month);
             var logic = LogicTests.OpenLogic(_db);
             WorkDay(logic, employee, month.AddDays(1), 19, 30);
+            // A morning worked, too short for the meal allowance.
+            var halfDay = month.AddDays(2);
+            foreach (var (hour, type) in new[] { (9, AppIdentifiers.idMovimentsTypeEntryWork), (13, AppIdentifiers.idMovimentsTypeExitWork) })
+                Assert.True(logic.Core.AddMovementDto(halfDay.AddHours(hour), employee.IdEmployees, MovementSource.Device, type).Success);
+            logic.Core.RecalcData(employee.IdEmployees, halfDay, true);
 
             DataTable result = null, movements1 = null, movements = null, hasMovements = null, hasMovementsNotJustified = null, movementsNotJustified = null;
             DataTable schedule = null, superiors = null, automatic = null, employees = null, holidays = null;
@@ -299,11 +310,26 @@ namespace Program.Tests
             var report = new XtraReportExtraHoursNight(logic);
             report.addData(employees, result, month, month.AddDays(2), "", "", false);
 
-            var day = result.Rows.Cast<DataRow>().Single(r => (bool)r["exists"]);
+            var day = result.Rows.Cast<DataRow>().First(r => (bool)r["exists"]);
             Assert.Equal(new object[] { "09:00", "13:00", "14:00", "19:30", "01:30" }, new[] { day["movEntry1"], day["movExit1"], day["movEntry2"], day["movExit2"], day["extraHours"] });
+            // The day's figures in minutes, and its extra hours by type (no night-work hours are set, so the day counts as night work).
+            Assert.Equal(new object[] { "480", "480", "0", "90" }, new[] { day["HoursExpectedWork"], day["HoursEfectiveWork"], day["HoursLateTime"], day["HoursExtra"] });
+            Assert.Equal(new object[] { "1.00", "0.50" }, new[] { day["extraHoursFirstExtraHourNight"], day["extraHoursSecondExtraHourNight"] });
             var text = Text(report);
             Assert.Contains("Number:  " + employee.Number + "  Name:  " + employee.Name + "  Department:  Department " + employee.Number, text);
             Assert.Contains(" | 09:00 | 13:00 | ", text);
+
+            DataTable meal = null, mealEmployees = null;
+            Reporting.logicReportMealAllowance.ConsultData(logic, employee.IdEmployees.ToString(), month, month.AddDays(2), ref meal, ref mealEmployees);
+            var discount = Assert.Single(meal.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "09:00", "13:00", "04:00", "1" }, new[] { discount["m1"], discount["m2"], discount["effective"], discount["discounts"] });
+            Assert.Equal(new object[] { "1", "1" }, new[] { mealEmployees.Rows[0]["totalDiscounts"], mealEmployees.Rows[0]["totalCredit"] });
+
+            DataTable timesheet = null, timesheetEmployees = null, timesheetTotals = null;
+            Reporting.logicReportTimesheet.ConsultData(logic, new System.Collections.ArrayList { employee.IdEmployees }, month.AddDays(1), month.AddDays(1), ref timesheet, ref timesheetEmployees, ref timesheetTotals);
+            var sheet = Assert.Single(timesheet.Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { "09:00", "19:30", "08:00", "01:30", "00:00", "01:30", "System", "General" },
+                new[] { sheet["movEntry1"], sheet["movExit2"], sheet["expectedHours"], sheet["lessHours"], sheet["plusHours"], sheet["extraHours"], sheet["devices"], sheet["affectation"] });
         }
 
         [Fact]

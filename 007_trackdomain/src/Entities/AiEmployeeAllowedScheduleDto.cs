@@ -11,10 +11,12 @@ namespace track.domain.Entities
     {
         [Key]
         public Guid IdAiEmployeeAllowedSchedule { get; set; }
-        public DateTime? End { get; set; }
+        [NotMapped]
+        public DateTime? End { get => EndDate; set => EndDate = value; }
         public DateTime? EndDate { get; set; }
         public Guid IdSchedule { get; set; }
-        public DateTime Start { get; set; }
+        [NotMapped]
+        public DateTime Start { get => StartDate; set => StartDate = value; }
         public DateTime StartDate { get; set; }
         public Guid IdEmployee { get; set; }
     }

@@ -51,7 +51,7 @@ namespace track.domain.Entities
         [NotMapped]
         public string EmergencyPhone2Decrypt { get => CryptorEngine.Decrypt(EmergencyPhone2); set => EmergencyPhone2 = CryptorEngine.Encrypt(value); }
         public string Employee { get; set; }
-        public bool Enable { get; set; }
+        public bool Enable { get; set; } = true;
         [NotMapped]
         public DateTime ExitDateDecrypt { get => SharedUtils.GetDateTime(CryptorEngine.Decrypt(ExitDate)); set => ExitDate = CryptorEngine.Encrypt(SharedUtils.DateTimeToString(value)); }
         [NotMapped]

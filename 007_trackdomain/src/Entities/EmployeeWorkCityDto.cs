@@ -13,8 +13,10 @@ namespace track.domain.Entities
         public Guid IdEmployeeWorkCity { get; set; }
         public DateTime? End { get; set; }
         public Guid IdCity { get; set; }
-        public Guid IdEmployee { get; set; }
-        public DateTime Start { get; set; }
+        [NotMapped]
+        public Guid IdEmployee { get => IdEmployees; set => IdEmployees = value; }
+        [NotMapped]
+        public DateTime Start { get => StartDate; set => StartDate = value; }
         public Guid IdEmployees { get; set; }
         public DateTime StartDate { get; set; }
     }

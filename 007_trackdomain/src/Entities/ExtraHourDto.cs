@@ -13,7 +13,8 @@ namespace track.domain.Entities
         public Guid IdExtraHours { get; set; }
         public DateTime Date { get; set; }
         public DateTime DateOfProccess { get; set; }
-        public Guid IdEmployee { get; set; }
+        [NotMapped]
+        public Guid IdEmployee { get => IdEmployees; set => IdEmployees = value; }
         public Guid IdEmployees { get; set; }
         public Guid IdTypeExtraHours { get; set; }
         public Guid? IdTypeExtraHoursByCountry { get; set; }

@@ -14,7 +14,8 @@ namespace track.domain.Entities
         public DateTime Date { get; set; }
         public Guid IdEmployee { get; set; }
         public Guid IdScheduleAfter { get; set; }
-        public Guid IdSchedulesChange { get; set; }
+        [NotMapped]
+        public Guid IdSchedulesChange { get => IdSchedulesChanges; set => IdSchedulesChanges = value; }
         public int Status { get; set; }
         public int Day { get; set; }
         public Guid IdScheduleBefore { get; set; }

@@ -76,11 +76,17 @@ namespace track.domain.Entities
         public DateTime HolidayUntil8h { get; set; }
         [NotMapped]
         public TimeSpan HolidayUntil8hTimeSpan { get => HolidayUntil8h - SharedUtils.GetMinimunDate(); set => HolidayUntil8h = SharedUtils.GetMinimunDate().Add(value); }
-        public float HoursEfectiveWork { get; set; }
-        public float HoursEfectiveWorkManualValue { get; set; }
-        public float HoursExpectedWork { get; set; }
-        public float HoursExtra { get; set; }
-        public float HoursLateTime { get; set; }
+        // The Hours* figures are the day's times in minutes, as the reports read them (8:00 is 480).
+        [NotMapped]
+        public float HoursEfectiveWork => (float)EfectiveWorkHoursTimeSpan.TotalMinutes;
+        [NotMapped]
+        public float HoursEfectiveWorkManualValue => (float)(EfectiveWorkHoursManualValue - SharedUtils.GetMinimunDate()).TotalMinutes;
+        [NotMapped]
+        public float HoursExpectedWork => (float)MinWorkHoursTimeSpan.TotalMinutes;
+        [NotMapped]
+        public float HoursExtra => (float)ExtraHoursTimeSpan.TotalMinutes;
+        [NotMapped]
+        public float HoursLateTime => (float)LateTimeTimeSpan.TotalMinutes;
         public Guid IdEmployee { get; set; }
         public Guid IdSchedule { get; set; }
         public Guid IdWorkInformation { get; set; }
@@ -133,6 +139,7 @@ namespace track.domain.Entities
         public int Year { get; set; }
         public DateTime BreakHours { get; set; }
         public DateTime ExpectedBreakHours { get; set; }
-        public float FullEfectiveWorkHoursValue { get; set; }
+        [NotMapped]
+        public float FullEfectiveWorkHoursValue => (float)FullEfectiveWorkHoursTimeSpan.TotalMinutes;
     }
 }
