@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using DataLayer;
 using time.track.logic;
 using track.domain;
@@ -21,8 +20,6 @@ namespace time.track
         private static readonly string RootPath = AppDomain.CurrentDomain.BaseDirectory;
 
         private static readonly string AppVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
-
-        private readonly object _cycle = new object();
 
         public string ClientId { get; }
         public bool UseCloud { get; }
@@ -88,35 +85,22 @@ namespace time.track
         /// <summary>
         /// The work of one minute: the parameters and lookup tables are read again (the portal may
         /// have changed them), then the pending task scans, the automatic ins and outs, today's
-        /// statistics and the HR import. A cycle still running when the next minute comes makes
-        /// that one skip.
+        /// statistics and the HR import.
         /// </summary>
         public void ProcessService()
         {
-            if (!Monitor.TryEnter(_cycle))
+            using (AppLog.PushClienteContext(UseCloud ? ClientId : null))
             {
-                AppLog.Log.Info((UseCloud ? ClientId + " " : "") + "The previous cycle is still running");
-                return;
-            }
-            try
-            {
-                using (AppLog.PushClienteContext(UseCloud ? ClientId : null))
-                {
-                    Logic.LoadParameters(RootPath);
-                    Logic.Core.processTaskMoviments();
-                    Logic.Core.CheckAutomaticInsOuts();
-                    Logic.Core.calcStatistics();
+                Logic.LoadParameters(RootPath);
+                Logic.Core.processTaskMoviments();
+                Logic.Core.CheckAutomaticInsOuts();
+                Logic.Core.calcStatistics();
 
-                    string apiUrl = Setting("uManApiUrl", "");
-                    if (apiUrl != "")
-                    {
-                        uManImportEmployees(apiUrl, Setting("uManLogin", ""), Setting("uManPassword", "")).Wait();
-                    }
+                string apiUrl = Setting("uManApiUrl", "");
+                if (apiUrl != "")
+                {
+                    uManImportEmployees(apiUrl, Setting("uManLogin", ""), Setting("uManPassword", "")).Wait();
                 }
-            }
-            finally
-            {
-                Monitor.Exit(_cycle);
             }
         }
 
