@@ -111,10 +111,10 @@ namespace Program.Tests
             };
             Assert.True(dtos.AddEmployeeAutomaticInOutDto(rule));
 
-            // The HR API's employees: a new one, the one above renamed, and one whose id has no digits.
+            // The HR API's employees: a new one of company ACME, the one above renamed, and one whose id has no digits.
             string hr = Path.Combine(Path.GetTempPath(), "tt-hr-" + Guid.NewGuid().ToString("N") + ".json");
             File.WriteAllText(hr, @"{ ""uman"": { ""login"": ""timetrack"", ""password"": ""stand-in"", ""employees"": [
-                { ""employeeId"": ""E-9101"", ""name"": ""Ana Nova"", ""departmentId"": ""LOG"", ""departmentDescription"": ""Logistics"", ""admissionDate"": ""2024-01-02T00:00:00"", ""companyToken"": """" },
+                { ""employeeId"": ""E-9101"", ""name"": ""Ana Nova"", ""departmentId"": ""LOG"", ""departmentDescription"": ""Logistics"", ""admissionDate"": ""2024-01-02T00:00:00"", ""companyToken"": ""ACME"" },
                 { ""employeeId"": ""E-9102"", ""name"": ""Rui Novo"", ""departmentId"": ""LOG"", ""departmentDescription"": ""Logistics"", ""admissionDate"": ""2023-03-01T00:00:00"", ""companyToken"": """" },
                 { ""employeeId"": ""ABC"", ""name"": ""Sem Numero"", ""departmentId"": ""LOG"", ""departmentDescription"": ""Logistics"", ""admissionDate"": ""2023-03-01T00:00:00"", ""companyToken"": """" } ] } }");
             var api = StandIns.Start("ExternalApis", hr, out int port);
@@ -134,6 +134,10 @@ namespace Program.Tests
             Assert.Equal("Rui Novo", employees.Single(e => e.RhEmployeeNumber == "E-9102").Name);
             Assert.DoesNotContain(employees, e => e.Name == "Sem Numero");
             Assert.Contains("Error import employee ABC from uMan", Log(folder));
+            // The import writes the company token as the company name, unencrypted; the employee
+            // list that the next import starts from reads it back.
+            var listed = new DataLayer.DataLayer("", _db.RootPath, _db.ConnectionString, false, "").getAllEmployeesDetails(AppIdentifiers.idUsers.ToString(), true, false);
+            Assert.Equal("ACME", listed.Select("number = 9101")[0]["companyName"]);
 
             Assert.Equal(2, dtos.GetTaskManagementMovimentDto(scan.IdTaskManagementMoviments).State);
             Assert.Equal(DateTime.Today.AddDays(-1), dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun.Date);

@@ -39,7 +39,8 @@ namespace track.domain.Helpers
 
         /// <summary>
         /// Null or empty text is returned as it is; text that is not a value this class encrypted is
-        /// returned unchanged too, so columns written before encryption still read.
+        /// returned unchanged too: the HR import of the service writes the employee's companyName
+        /// in plain text (the company token), and the employee lists decrypt that column.
         /// </summary>
         public static string Decrypt(string text)
         {
@@ -59,6 +60,11 @@ namespace track.domain.Helpers
             }
             catch (CryptographicException)
             {
+                return text;
+            }
+            catch (ArgumentException)
+            {
+                // Mono's answer to Base64 text that is not whole AES blocks, e.g. "ACME".
                 return text;
             }
         }
