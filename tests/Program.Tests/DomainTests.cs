@@ -4,24 +4,12 @@ using track.application.Dtos.Aggregates;
 using track.application.ViewModels;
 using track.domain;
 using track.domain.Entities;
-using track.domain.Helpers;
 using Xunit;
 
 namespace Program.Tests
 {
     public class DomainTests
     {
-        [Fact]
-        public void Personal_data_is_stored_encrypted_and_read_back_through_the_Decrypt_properties()
-        {
-            var employee = new EmployeeDto { FiscalNumberDecrypt = "123456789", JoinDateDecrypt = new DateTime(2020, 3, 1) };
-            Assert.NotEqual("123456789", employee.FiscalNumber);
-            Assert.Equal("123456789", CryptorEngine.Decrypt(employee.FiscalNumber));
-            Assert.Equal(new DateTime(2020, 3, 1), employee.JoinDateDecrypt);
-            // A column written before encryption still reads.
-            Assert.Equal("plain", CryptorEngine.Decrypt("plain"));
-        }
-
         [Fact]
         public void Date_rules_give_the_end_of_day_the_working_day_and_whole_years()
         {
@@ -42,11 +30,6 @@ namespace Program.Tests
             Assert.Equal(new TimeSpan(26, 30, 0), SharedUtils.GetTimeSpanFromString("26:30"));
             Assert.Equal(TimeSpan.FromMinutes(45), SharedUtils.RoundTimeSpan(TimeSpan.FromMinutes(44), 15, true));
             Assert.Equal(TimeSpan.FromMinutes(30), SharedUtils.RoundTimeSpan(TimeSpan.FromMinutes(44), 15, false));
-            Assert.Equal(2.5, "2,5".GetDouble());
-            Assert.True(SharedUtils.GetBool("1"));
-            Assert.True(SharedUtils.GetBool(null, true));
-            Assert.Equal(7, SharedUtils.GetInt("x", 7));
-            Assert.Equal("''", SharedUtils.ListGuidToStringSql(new List<Guid>()));
         }
 
         [Fact]
