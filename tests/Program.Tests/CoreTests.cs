@@ -54,22 +54,30 @@ namespace Program.Tests
             return SharedUtils.GetMinimunDate().AddHours(hour).AddMinutes(minute);
         }
 
-        /// <summary>
-        /// By default a 09:00-18:00 day of eight hours with a 13:00-14:00 break (a one-hour break four hours after
-        /// the entry), entries accepted 30 minutes early and 15 late; the day starts at changeDayHour.
-        /// </summary>
         private ScheduleDto NewSchedule(int entryHour = 9, int exitHour = 18, bool exempt = false, int changeDayHour = 0)
         {
-            var schedule = new ScheduleDto
-            {
-                Isento = exempt,
-                Name = "Day " + entryHour + "-" + exitHour, Code = "D" + (++_number), Enabled = true, AvailableToAllDepartments = true,
-                HourToChangeDay = At(changeDayHour), EntryHour = At(entryHour), ExitHour = At(exitHour),
-                StartEntryHour = At(0, 30), StopEntryHour = At(0, 15), StartExitHour = At(0, 15), StopExitHour = At(2),
-                MinWorkHours = At((exitHour - entryHour + 24) % 24 - 1)
-            };
-            Assert.True(_dtos.AddScheduleDto(schedule));
-            Assert.True(_dtos.AddBreakDto(new BreakDto
+            return NewSchedule(_dtos, new ScheduleDto { Isento = exempt, Name = "Day " + entryHour + "-" + exitHour, Code = "D" + (++_number) }, entryHour, exitHour, changeDayHour);
+        }
+
+        /// <summary>
+        /// Stores the schedule, under the name, code and looks the caller gives it, by default as a 09:00-18:00 day of
+        /// eight hours with a 13:00-14:00 break (a one-hour break four hours after the entry), entries accepted 30
+        /// minutes early and 15 late; the day starts at changeDayHour.
+        /// </summary>
+        internal static ScheduleDto NewSchedule(DataLayerDtos dtos, ScheduleDto schedule, int entryHour = 9, int exitHour = 18, int changeDayHour = 0)
+        {
+            schedule.Enabled = true;
+            schedule.AvailableToAllDepartments = true;
+            schedule.HourToChangeDay = At(changeDayHour);
+            schedule.EntryHour = At(entryHour);
+            schedule.ExitHour = At(exitHour);
+            schedule.StartEntryHour = At(0, 30);
+            schedule.StopEntryHour = At(0, 15);
+            schedule.StartExitHour = At(0, 15);
+            schedule.StopExitHour = At(2);
+            schedule.MinWorkHours = At((exitHour - entryHour + 24) % 24 - 1);
+            Assert.True(dtos.AddScheduleDto(schedule));
+            Assert.True(dtos.AddBreakDto(new BreakDto
             {
                 IdSchedules = schedule.IdSchedules, EntryHour = At(entryHour + 4), ExitHour = At(entryHour + 5), Duration = At(1),
                 StartEntryHour = At(0, 30), StopEntryHour = At(0, 30), StartExitHour = At(0, 30), StopExitHour = At(0, 30)
@@ -77,22 +85,26 @@ namespace Program.Tests
             return schedule;
         }
 
-        /// <summary>A new employee who has the schedule (by default NewSchedule's) on every day of the given day's month through a profile, as the imports give it.</summary>
+        /// <summary>A new employee who has the schedule (by default NewSchedule's) on every day of the given day's month.</summary>
         private EmployeeDto ScheduledEmployee(DateTime day, ScheduleDto schedule = null)
         {
             var employee = NewEmployee();
-            schedule = schedule ?? NewSchedule();
-            var month = new DateTime(day.Year, day.Month, 1);
-            var dbMethods = new DataLayer.DataLayer("", _db.RootPath, _db.ConnectionString, false, "");
+            ScheduleTheMonth(_db, _dtos, employee, schedule ?? NewSchedule(), new DateTime(day.Year, day.Month, 1));
+            return employee;
+        }
+
+        /// <summary>Gives the employee the schedule on every day of the month through a profile, as the imports give it.</summary>
+        internal static void ScheduleTheMonth(DatabaseFixture db, DataLayerDtos dtos, EmployeeDto employee, ScheduleDto schedule, DateTime month)
+        {
+            var dbMethods = new DataLayer.DataLayer("", db.RootPath, db.ConnectionString, false, "");
             var profile = new ProfileDto { Name = "Profile " + schedule.Code, Code = schedule.Code, Enabled = true, AvailableToAllDepartments = true };
-            Assert.True(_dtos.AddProfileDto(profile));
+            Assert.True(dtos.AddProfileDto(profile));
             var days = Enumerable.Repeat(schedule.IdSchedules.ToString(), 31).ToArray();
             string idMonth = dbMethods.addMonthSchedules(days[0], days[1], days[2], days[3], days[4], days[5], days[6], days[7], days[8], days[9],
                 days[10], days[11], days[12], days[13], days[14], days[15], days[16], days[17], days[18], days[19], days[20], days[21],
                 days[22], days[23], days[24], days[25], days[26], days[27], days[28], days[29], days[30]);
             dbMethods.addProfileMonthSchedule(month.Year, month.Month, profile.IdProfile.ToString(), idMonth);
             dbMethods.addEmployeeProfile(employee.IdEmployees.ToString(), profile.IdProfile.ToString(), month, month.AddMonths(1).AddSeconds(-1));
-            return employee;
         }
 
         /// <summary>Stores the punches (hour, minute, type; hours past 24 fall on the next day) as a device sends them.</summary>

@@ -18,9 +18,9 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Each report as job L1 makes it: on data made through the program's own methods, the logic
-    /// method computes the report, the report class is filled with it and exported to PDF, and the
-    /// PDF shows the computed values.
+    /// The reports, each as the program produces it: on data made through the program's own
+    /// methods, the logic method computes the report, the report class is filled with it and
+    /// exported to PDF, and the PDF shows the computed values.
     /// </summary>
     [Collection("database")]
     public class ReportTests
@@ -35,11 +35,6 @@ namespace Program.Tests
             _dtos = new DataLayerDtos(false, "", db.ConnectionString);
         }
 
-        private static DateTime At(int hour, int minute = 0)
-        {
-            return SharedUtils.GetMinimunDate().AddHours(hour).AddMinutes(minute);
-        }
-
         /// <summary>An employee of a department of his own, on a 09:00-18:00 schedule of eight hours with a 13:00-14:00 break every day of the month.</summary>
         private EmployeeDto NewEmployee(DateTime month)
         {
@@ -48,28 +43,8 @@ namespace Program.Tests
             Assert.True(_dtos.AddDepartmentDto(department));
             var employee = new EmployeeDto { Number = number, Name = "Employee " + number, IdDepartment = department.IdDepartment, Enable = true };
             Assert.True(_dtos.AddEmployeeDto(employee));
-
-            var schedule = new ScheduleDto
-            {
-                Name = "Day " + number, Code = "S" + number, Abbreviation = "N" + number, Enabled = true, AvailableToAllDepartments = true,
-                HourToChangeDay = At(0), EntryHour = At(9), ExitHour = At(18), MinWorkHours = At(8),
-                StartEntryHour = At(0, 30), StopEntryHour = At(0, 15), StartExitHour = At(0, 15), StopExitHour = At(2),
-                Color = "#00FF00", TextColor = "#000000"
-            };
-            Assert.True(_dtos.AddScheduleDto(schedule));
-            Assert.True(_dtos.AddBreakDto(new BreakDto
-            {
-                IdSchedules = schedule.IdSchedules, EntryHour = At(13), ExitHour = At(14), Duration = At(1),
-                StartEntryHour = At(0, 30), StopEntryHour = At(0, 30), StartExitHour = At(0, 30), StopExitHour = At(0, 30)
-            }));
-            var profile = new ProfileDto { Name = "Profile " + number, Code = "P" + number, Enabled = true, AvailableToAllDepartments = true };
-            Assert.True(_dtos.AddProfileDto(profile));
-            var dbMethods = new DataLayer.DataLayer("", _db.RootPath, _db.ConnectionString, false, "");
-            var d = Enumerable.Repeat(schedule.IdSchedules.ToString(), 31).ToArray();
-            string idMonth = dbMethods.addMonthSchedules(d[0], d[1], d[2], d[3], d[4], d[5], d[6], d[7], d[8], d[9], d[10], d[11], d[12], d[13], d[14],
-                d[15], d[16], d[17], d[18], d[19], d[20], d[21], d[22], d[23], d[24], d[25], d[26], d[27], d[28], d[29], d[30]);
-            dbMethods.addProfileMonthSchedule(month.Year, month.Month, profile.IdProfile.ToString(), idMonth);
-            dbMethods.addEmployeeProfile(employee.IdEmployees.ToString(), profile.IdProfile.ToString(), month, month.AddMonths(1).AddSeconds(-1));
+            var schedule = CoreTests.NewSchedule(_dtos, new ScheduleDto { Name = "Day " + number, Code = "S" + number, Abbreviation = "N" + number, Color = "#00FF00", TextColor = "#000000" });
+            CoreTests.ScheduleTheMonth(_db, _dtos, employee, schedule, month);
             return employee;
         }
 
