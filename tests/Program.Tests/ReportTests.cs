@@ -271,8 +271,9 @@ namespace Program.Tests
             Reporting.logicReportGeneral.ConsultData(logic, new System.Collections.ArrayList { employee.IdEmployees }, month, month.AddDays(2), true, false, false, true, false, false,
                 ref result, ref movements1, ref movements, ref hasMovements, ref hasMovementsNotJustified, ref movementsNotJustified, ref schedule, ref superiors, ref automatic, ref employees, ref holidays,
                 false, true, false, false, false, false, false, false);
+            var details = Utils.FilterTable(logic.DbMethods.getAllEmployeesDetails(AppIdentifiers.idUsers.ToString(), true, false), "number = " + employee.Number);
             var report = new XtraReportExtraHoursNight(logic);
-            report.addData(employees, result, month, month.AddDays(2), "", "", false);
+            report.addData(details, result, month, month.AddDays(2), "", "", false);
 
             var day = result.Rows.Cast<DataRow>().Single(r => (bool)r["exists"]);
             Assert.Equal(new object[] { "09:00", "13:00", "14:00", "19:30", "01:30" }, new[] { day["movEntry1"], day["movExit1"], day["movEntry2"], day["movExit2"], day["extraHours"] });

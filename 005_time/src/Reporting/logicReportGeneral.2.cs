@@ -33,8 +33,7 @@ namespace Reporting
         /// The general report: one row per employee and day of the period (AddRow's columns), from
         /// the work summary that WorkResumeReport.GetWorkResumeReport computes with the same
         /// fourteen options, in the same order. A day with no stored summary gives a row whose
-        /// "exists" is false. employees gets one row per employee (idEmployee, number, name,
-        /// depName, rhEmployeeNumber). The other tables are left as passed: no caller reads them.
+        /// "exists" is false. The other tables are left as passed: no caller reads them.
         /// </summary>
         public static void ConsultData(Logic pLogic, ArrayList selectedIdEmployees, DateTime searchStart, DateTime searchStop,
             bool showColor, bool showAbsenceDetails, bool showAbsenceCode, bool showAbsenceOnlyName, bool showMovementsDetails, bool showMovementsDetailsInObservations,
@@ -56,23 +55,11 @@ namespace Reporting
                 result.Columns.Add(column, typeof(bool));
             }
 
-            employees = new DataTable();
-            employees.Columns.Add("idEmployee", typeof(string));
-            employees.Columns.Add("number", typeof(int));
-            employees.Columns.Add("name", typeof(string));
-            employees.Columns.Add("depName", typeof(string));
-            employees.Columns.Add("rhEmployeeNumber", typeof(string));
-
             var ids = selectedIdEmployees.Cast<object>().Select(x => Guid.Parse(x.ToString())).ToList();
             WorkResumeReportViewModel report = pLogic.ReportsManager.WorkResume.GetWorkResumeReport(ids, searchStart, searchStop, showColor,
                 showAbsenceDetails, showAbsenceCode, showAbsenceOnlyName, showMovementsDetails, showMovementsDetailsInObservations, randomId,
                 getParamExtraHours, showMovementsOrigin, showZones, includeLateOnFault, paramExtraHoursFormatHHmm,
                 extraHoursSaturdaySundayHolidayHasDayOff, getResume);
-
-            foreach (WorkResumeEmployeeViewModel employee in report.SelectedEmployees)
-            {
-                employees.Rows.Add(employee.IdEmployee.ToString(), employee.Number, employee.Name, employee.Department, employee.RhEmployeeNumber);
-            }
 
             foreach (WorkResumeDayViewModel d in report.DayViewModel)
             {
