@@ -257,12 +257,12 @@ public class BasePageExtended : Page
         }
     }
 
-    /// <summary>The nodes of the given kind ticked in a tree of the user's departments and employees.</summary>
-    protected List<TreeDto> GetSelectedItems(ASPxTreeList tree, TreeChildType type)
+    /// <summary>The nodes ticked in a tree of the user's departments and employees; given a kind, those of that kind.</summary>
+    public List<TreeDto> GetSelectedItems(ASPxTreeList tree, TreeChildType? type = null)
     {
         var keys = new HashSet<string>(tree.GetSelectedNodes().Select(n => n.Key), StringComparer.OrdinalIgnoreCase);
         return (EmployeeDetails.TreeDepartmentsEmployeesList ?? new List<TreeDto>())
-            .Where(t => t.Type == type && keys.Contains(t.Id.ToString()))
+            .Where(t => (type == null || t.Type == type) && keys.Contains(t.Id.ToString()))
             .ToList();
     }
 

@@ -35,7 +35,7 @@ public class SelectionTree : UserControl
             TreeDeps.DataBind();
         }
 
-        DdNodes.Text = string.Join(", ", SelectedNodes().Select(t => t.Name));
+        DdNodes.Text = string.Join(", ", ((BasePageExtended)Page).GetSelectedItems(TreeDeps).Select(t => t.Name));
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ public class SelectionTree : UserControl
             return new List<Guid> { EmployeeDetails.Employee.IdEmployees };
         }
 
-        List<TreeDto> selected = SelectedNodes();
+        List<TreeDto> selected = ((BasePageExtended)Page).GetSelectedItems(TreeDeps);
         var departments = new HashSet<Guid>(selected.Where(t => t.Type == TreeChildType.Department).Select(t => t.Id));
         return selected.Where(t => t.Type == TreeChildType.Employee).Select(t => t.Id)
             .Concat(EmployeeDetails.EmployeeList.Where(x => departments.Contains(x.Employee.IdDepartment)).Select(x => x.Employee.IdEmployees))
@@ -78,11 +78,5 @@ public class SelectionTree : UserControl
                 DepartmentName = x.Department?.Name ?? string.Empty
             })
             .ToList();
-    }
-
-    private List<TreeDto> SelectedNodes()
-    {
-        var keys = new HashSet<string>(TreeDeps.GetSelectedNodes().Select(n => n.Key), StringComparer.OrdinalIgnoreCase);
-        return (EmployeeDetails.TreeDepartmentsEmployeesList ?? new List<TreeDto>()).Where(t => keys.Contains(t.Id.ToString())).ToList();
     }
 }
