@@ -165,11 +165,6 @@ namespace DevExpress.XtraReports.UI
             return _rows != null && _position >= 0 && _position < _rows.Count ? _rows[_position] : null;
         }
 
-        public object GetCurrentColumnValue(string columnName)
-        {
-            return ReportData.TryGetValue(GetCurrentRow(), columnName, out var value) ? value : null;
-        }
-
         /// <summary>
         /// Reads the rows to print from DataSource, or from DataMember of the master's row.
         /// Returns null when the band has no data of its own (it then prints once).

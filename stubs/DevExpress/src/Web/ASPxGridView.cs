@@ -433,14 +433,7 @@ namespace DevExpress.Web
                     object value = _failedValidation != null ? _failedValidation.NewValues[data.FieldName]
                         : index < 0 ? GridValues.Parse((string)NewRowTexts[data.FieldName], ValueType(data))
                         : RowValue(index, data.FieldName);
-                    if (data.ReadOnly)
-                    {
-                        RenderValue(writer, data, value);
-                    }
-                    else
-                    {
-                        RenderEditor(writer, data, value);
-                    }
+                    RenderEditor(writer, data, value);
 
                     if (_failedValidation != null && _failedValidation.Errors.TryGetValue(data, out var error))
                     {
@@ -543,7 +536,7 @@ namespace DevExpress.Web
 
             int index = isNew ? -1 : Array.IndexOf(RowKeys, key);
             var newValues = new OrderedDictionary();
-            foreach (var column in EffectiveColumns().OfType<GridViewDataColumn>().Where(c => !c.ReadOnly && !string.IsNullOrEmpty(c.FieldName)))
+            foreach (var column in EffectiveColumns().OfType<GridViewDataColumn>().Where(c => !string.IsNullOrEmpty(c.FieldName)))
             {
                 var type = ValueType(column);
                 var text = _posted?[UniqueID + IdSeparator + "ed" + IdSeparator + column.FieldName];
@@ -552,7 +545,7 @@ namespace DevExpress.Web
 
             var keys = isNew ? new OrderedDictionary() : KeysOf(key, index);
             var oldValues = isNew ? new OrderedDictionary() : ValuesOf(index);
-            var validation = new ASPxDataValidationEventArgs(isNew, keys, oldValues, newValues);
+            var validation = new ASPxDataValidationEventArgs(keys, oldValues, newValues);
             RowValidating?.Invoke(this, validation);
             if (validation.HasErrors)
             {

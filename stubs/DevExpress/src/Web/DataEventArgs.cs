@@ -62,15 +62,12 @@ namespace DevExpress.Web.Data
     /// </summary>
     public class ASPxDataValidationEventArgs : System.EventArgs
     {
-        public ASPxDataValidationEventArgs(bool isNewRow, OrderedDictionary keys, OrderedDictionary oldValues, OrderedDictionary newValues)
+        public ASPxDataValidationEventArgs(OrderedDictionary keys, OrderedDictionary oldValues, OrderedDictionary newValues)
         {
-            IsNewRow = isNewRow;
             Keys = keys;
             OldValues = oldValues;
             NewValues = newValues;
         }
-
-        public bool IsNewRow { get; }
 
         public OrderedDictionary Keys { get; }
 

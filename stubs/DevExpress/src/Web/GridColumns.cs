@@ -1,6 +1,6 @@
 // Stands in for DevExpress: the DevExpress.Web grid columns (data, check, date, spin, colour,
-// combo box and command columns with their custom buttons), the data item template container
-// and the row event arguments.
+// combo box and command columns), the data item template container and the row event
+// arguments.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -53,8 +53,6 @@ namespace DevExpress.Web
     public class GridViewDataColumn : GridViewColumn
     {
         public string FieldName { get; set; }
-
-        public bool ReadOnly { get; set; }
 
         [PersistenceMode(PersistenceMode.InnerProperty)]
         [TemplateContainer(typeof(GridViewDataItemTemplateContainer))]
@@ -140,25 +138,13 @@ namespace DevExpress.Web
         public bool ShowEditButton { get; set; }
 
         public bool ShowNewButtonInHeader { get; set; }
-
-        [PersistenceMode(PersistenceMode.InnerProperty)]
-        public GridViewCommandColumnCustomButtonCollection CustomButtons { get; } = new GridViewCommandColumnCustomButtonCollection();
     }
 
     /// <summary>
-    /// A button declared in a command column; it is kept but renders nothing (the pages run their
-    /// commands through the column's standard links).
+    /// The type of the button fields AllMovements and ScaleServiceDetails declare; their markup
+    /// declares no such button, so the fields stay empty.
     /// </summary>
     public class GridViewCommandColumnCustomButton
-    {
-        public string ID { get; set; }
-
-        public string Text { get; set; }
-
-        public bool Visible { get; set; } = true;
-    }
-
-    public class GridViewCommandColumnCustomButtonCollection : Collection<GridViewCommandColumnCustomButton>
     {
     }
 
@@ -181,7 +167,7 @@ namespace DevExpress.Web
     /// <summary>
     /// Holds the controls of one row's DataItemTemplate.
     /// </summary>
-    public class GridViewDataItemTemplateContainer : Control, INamingContainer, IDataItemContainer
+    public class GridViewDataItemTemplateContainer : Control, INamingContainer
     {
         internal GridViewDataItemTemplateContainer(object dataItem, int visibleIndex, object keyValue, GridViewDataColumn column)
         {
@@ -198,9 +184,5 @@ namespace DevExpress.Web
         public object KeyValue { get; }
 
         public GridViewDataColumn Column { get; }
-
-        public int DataItemIndex => VisibleIndex;
-
-        public int DisplayIndex => VisibleIndex;
     }
 }
