@@ -35,7 +35,9 @@ namespace Program.Tests
             var logic = OpenLogic(_db);
             Assert.Contains(logic.AuxiliarTables.MovimentTypes, t => t.IdMovimentsType == AppIdentifiers.idMovimentsTypeEntryWork);
             Assert.Equal(AppIdentifiers.idRolesAdmin, logic.EmployeeDetails.Role.IdRoles);
-            Assert.True(logic.EmployeeDetails.User.AdminApprovalBool || logic.EmployeeDetails.User.AdminApproval != -1);
+            // The base data's admin user stores no AdminApproval: it reads as 0, which is no admin approval.
+            Assert.Equal(0, logic.EmployeeDetails.User.AdminApproval);
+            Assert.False(logic.EmployeeDetails.User.AdminApprovalBool);
             Assert.Contains(logic.EmployeeDetails.DepartmentList, d => d.IdDepartment == AppIdentifiers.idDepartment);
         }
     }
