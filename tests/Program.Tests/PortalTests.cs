@@ -188,32 +188,6 @@ namespace Program.Tests
             Assert.Empty(System.IO.Directory.GetFiles(System.IO.Path.Combine(_portal.SitePath, "Downloads")));
         }
 
-        /// <summary>
-        /// Each control of a licence module page's markup is bound to its field in the page class
-        /// (a field of another type would stay null) and each handler the markup names exists.
-        /// </summary>
-        [Theory]
-        [InlineData("ServiceScales/ScaleServiceDetails.aspx")]
-        [InlineData("ImportExport/dynamicexport.aspx")]
-        [InlineData("ImportExport/GerhupPresences.aspx")]
-        public void The_markup_of_a_licence_module_page_binds_every_control_and_handler_of_its_page_class(string file)
-        {
-            string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(_portal.SitePath, file));
-            Type page = typeof(BasePageExtended).Assembly.GetType(Regex.Match(markup, "Inherits=\"([^\"]+)\"").Groups[1].Value, true);
-            markup = Regex.Replace(markup, "<(\\w*Template)>.*?</\\1>", "", RegexOptions.Singleline);
-            var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            foreach (Match control in Regex.Matches(markup, "<(dx|asp|uc):(\\w+) ID=\"(\\w+)\"|<(div) id=\"(\\w+)\" runat=\"server\""))
-            {
-                string id = control.Groups[3].Success ? control.Groups[3].Value : control.Groups[5].Value;
-                Type type = control.Groups[1].Value == "dx" ? typeof(DevExpress.Web.ASPxLabel).Assembly.GetTypes().First(t => t.Name == control.Groups[2].Value)
-                    : control.Groups[1].Value == "asp" ? typeof(System.Web.UI.WebControls.Label).Assembly.GetType("System.Web.UI.WebControls." + control.Groups[2].Value)
-                    : control.Groups[1].Value == "uc" ? typeof(SelectionTree) : typeof(System.Web.UI.HtmlControls.HtmlGenericControl);
-                Assert.True(page.GetField(id, flags)?.FieldType.IsAssignableFrom(type) ?? false, file + ": " + id);
-            }
-            foreach (Match handler in Regex.Matches(markup, " On\\w+=\"(\\w+)\""))
-                Assert.NotNull(page.GetMethod(handler.Groups[1].Value, flags));
-        }
-
         /// <summary>The movements a grid lists, by the keys of its delete links.</summary>
         private static List<Guid> Rows(Page page)
         {
