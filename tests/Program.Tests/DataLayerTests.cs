@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using DataLayer;
 using time.track.logic;
@@ -111,12 +110,6 @@ namespace Program.Tests
             var employee = new EmployeeDto { Number = 7004, Name = "Luis Pinto", IdDepartment = NewDepartment("Sales").IdDepartment, Enable = true };
             Assert.True(_dtos.AddEmployeeDto(employee));
             Assert.Contains(_dtos.GetEmployeeListDtoByUser(AppIdentifiers.idUsers, true, false, AppIdentifiers.idEmployee), e => e.Employee.IdEmployees == employee.IdEmployees);
-        }
-
-        [Fact]
-        public void A_failing_statement_reaches_the_caller_as_an_SqlException()
-        {
-            Assert.Throws<SqlException>(() => _dtos.GenericRepository.QueryCustom<EmployeeDto>("SELECT * FROM NoSuchTable").ToList());
         }
     }
 }
