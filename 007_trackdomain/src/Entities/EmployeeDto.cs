@@ -6,11 +6,11 @@ using track.domain.Helpers;
 
 namespace track.domain.Entities
 {
-    [Table("Employees")]
     /// <summary>
     /// An employee. A new one starts in the base rows of city, country, nationality, academic degree
     /// and profile, which the employee lists join on.
     /// </summary>
+    [Table("Employees")]
     public class EmployeeDto : EntityBase
     {
         [Key]
