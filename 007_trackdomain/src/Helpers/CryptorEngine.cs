@@ -54,17 +54,9 @@ namespace track.domain.Helpers
                     return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(cipher, 0, cipher.Length));
                 }
             }
-            catch (FormatException)
+            // Not Base64, or not whole AES blocks (Mono throws ArgumentException for "ACME").
+            catch (Exception e) when (e is FormatException || e is CryptographicException || e is ArgumentException)
             {
-                return text;
-            }
-            catch (CryptographicException)
-            {
-                return text;
-            }
-            catch (ArgumentException)
-            {
-                // Mono's answer to Base64 text that is not whole AES blocks, e.g. "ACME".
                 return text;
             }
         }
