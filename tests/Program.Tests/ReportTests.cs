@@ -49,9 +49,9 @@ namespace Program.Tests
         }
 
         /// <summary>Punches a working day (entry, break, exit) as a device does and recalculates it.</summary>
-        private static void WorkDay(Logic logic, EmployeeDto employee, DateTime day, int exitHour, int exitMinute)
+        private static void WorkDay(Logic logic, EmployeeDto employee, DateTime day, int exitHour, int exitMinute, int entryMinute = 0)
         {
-            var punches = new[] { (9, 0, AppIdentifiers.idMovimentsTypeEntryWork), (13, 0, AppIdentifiers.idMovimentsTypeExitForBreak), (14, 0, AppIdentifiers.idMovimentsTypeEntryAfterBreak), (exitHour, exitMinute, AppIdentifiers.idMovimentsTypeExitWork) };
+            var punches = new[] { (9, entryMinute, AppIdentifiers.idMovimentsTypeEntryWork), (13, 0, AppIdentifiers.idMovimentsTypeExitForBreak), (14, 0, AppIdentifiers.idMovimentsTypeEntryAfterBreak), (exitHour, exitMinute, AppIdentifiers.idMovimentsTypeExitWork) };
             foreach (var (hour, minute, type) in punches)
                 Assert.True(logic.Core.AddMovementDto(day.AddHours(hour).AddMinutes(minute), employee.IdEmployees, MovementSource.Device, type).Success);
             logic.Core.RecalcData(employee.IdEmployees, day, true);
@@ -291,6 +291,12 @@ namespace Program.Tests
             // The day's figures in minutes, and its extra hours by type (no night-work hours are set, so the day counts as night work).
             Assert.Equal(new object[] { "480", "480", "0", "90" }, new[] { day["HoursExpectedWork"], day["HoursEfectiveWork"], day["HoursLateTime"], day["HoursExtra"] });
             Assert.Equal(new object[] { "1.00", "0.50" }, new[] { day["extraHoursFirstExtraHourNight"], day["extraHoursSecondExtraHourNight"] });
+            // Ten minutes of overtime (0.17 h), split into night and day: 0.16 first-night and the day's 0.01 as a first hour (the nocturnal row is the day's night work).
+            var shortDay = month.AddDays(5);
+            WorkDay(logic, employee, shortDay, 18, 5, entryMinute: -5);
+            var stored = _dtos.GetAllExtraHourDto().Where(x => x.IdEmployees == employee.IdEmployees && x.Date == shortDay && x.IdTypeExtraHours != AppIdentifiers.idTypeExtraHoursNocturnal);
+            Assert.Equal(new[] { (AppIdentifiers.idTypeExtraHoursFirstExtraHourNight, 0.16m), (AppIdentifiers.idTypeExtraHoursFirstExtraHour, 0.01m) },
+                stored.OrderByDescending(x => x.Quantity).Select(x => (x.IdTypeExtraHours, x.Quantity)));
             var text = Text(report);
             Assert.Contains("Number:  " + employee.Number + "  Name:  " + employee.Name + "  Department:  Department " + employee.Number, text);
             Assert.Contains(" | 09:00 | 13:00 | ", text);

@@ -614,7 +614,7 @@ namespace time.track.logic
                     }
                     if (extraHoursDayAndNight.resultHoursNight > 0 && firstNight != null && extraHoursDayAndNight.resultHoursDay < 1)
                     {
-                        decimal inFirstNight = 1 - extraHoursDayAndNight.resultHoursDay;
+                        decimal inFirstNight = Math.Min(extraHoursDayAndNight.resultHoursNight, 1 - extraHoursDayAndNight.resultHoursDay);
                         AddExtraHoursDto(idEmployees, date, date, inFirstNight, firstNight.IdTypeExtraHours, firstNight.IdTypeExtraHoursByCountry);
                         extraHoursDayAndNight.resultHoursNight -= inFirstNight;
                     }
