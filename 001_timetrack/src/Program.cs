@@ -16,6 +16,9 @@ namespace time.track
     {
         static AutoResetEvent autoEvent;
 
+        /// <summary>Accounts whose cycle is still running; the next minute skips only them.</summary>
+        static readonly HashSet<timetrackService> runningServices = new HashSet<timetrackService>();
+
         static readonly List<timetrackService> listServices = new List<timetrackService>();
 
         public const string ServiceName = "timetrack_Service";
@@ -138,8 +141,9 @@ namespace time.track
 
         /// <summary>
         /// Every listed account runs in its own task, and the callback waits until all of them
-        /// finish, so one slow account delays the end of the cycle. An error in one account is
-        /// logged and does not stop the others.
+        /// finish, so one slow account delays the end of the cycle. An account whose previous
+        /// cycle is still running is skipped this minute; the others run. An error in one account
+        /// is logged and does not stop the others.
         /// </summary>
         public static void CheckStatus(object stateInfo)
         {
@@ -148,6 +152,14 @@ namespace time.track
                 var tasks = new List<Task>();
                 foreach (var service in listServices)
                 {
+                    lock (runningServices)
+                    {
+                        if (!runningServices.Add(service))
+                        {
+                            AppLog.Log.Debug("Previous cycle still running, skipping client: " + service.ClientId);
+                            continue;
+                        }
+                    }
                     var task = Task.Run(() =>
                     {
                         try
@@ -161,6 +173,10 @@ namespace time.track
                         catch (Exception ex)
                         {
                             AppLog.Log.Error("", ex);
+                        }
+                        finally
+                        {
+                            lock (runningServices) runningServices.Remove(service);
                         }
                     })
                     ;
