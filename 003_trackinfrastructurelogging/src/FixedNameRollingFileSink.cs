@@ -19,6 +19,7 @@ internal sealed class FixedNameRollingFileSink : ILogEventSink, IDisposable
     private readonly TimeSpan _flushInterval;
     private readonly object _lock = new();
     private StreamWriter? _writer;
+    private bool _disposed;
     /// <summary>
     /// Local calendar date of the open file; a later DateTime.Today triggers the daily roll.
     /// </summary>
@@ -42,12 +43,14 @@ internal sealed class FixedNameRollingFileSink : ILogEventSink, IDisposable
         if (logEvent == null) return;
         lock (_lock)
         {
-            // Null after Dispose, so late events are dropped instead of throwing.
-            if (_writer == null) return;
+            // Set by Dispose, so late events are dropped instead of throwing.
+            if (_disposed) return;
 
             var now = DateTime.Today;
             if (now > _fileDate)
                 RollToNewDay();
+            // Null while the new day's file could not be opened; the roll is tried again on the next event.
+            if (_writer == null) return;
 
             _formatter.Format(logEvent, _writer);
             // Every event is flushed right away, so the interval check below only adds a second
@@ -87,8 +90,15 @@ internal sealed class FixedNameRollingFileSink : ILogEventSink, IDisposable
         }
         // Taken from the clock again instead of adding a day, so after several idle days the date
         // jumps straight to today.
-        _fileDate = DateTime.Today;
-        _writer = OpenWriter();
+        try
+        {
+            _writer = OpenWriter();
+            _fileDate = DateTime.Today;
+        }
+        catch (IOException)
+        {
+            // Ficheiro em uso: a data mantém-se para tentar de novo no próximo evento
+        }
     }
 
     private void EnsureDirectory()
@@ -110,6 +120,7 @@ internal sealed class FixedNameRollingFileSink : ILogEventSink, IDisposable
     {
         lock (_lock)
         {
+            _disposed = true;
             _writer?.Dispose();
             _writer = null;
         }
