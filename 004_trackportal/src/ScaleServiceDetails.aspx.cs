@@ -41,22 +41,26 @@ public partial class ScaleServiceDetails : BasePageExtended
     {
         // Backed by session state, so the working copy of the rules grid survives postbacks and
         // callbacks. The grid edits it in memory, and only Save compares it with the database.
-        get { return GetSessionValue<System.ComponentModel.BindingList<ScaleServiceRuleDto>>(nameof(ScaleServiceRuleDtoList)); }
-        set { SetSessionValue(nameof(ScaleServiceRuleDtoList), value); }
+        get { return GetSessionValue<System.ComponentModel.BindingList<ScaleServiceRuleDto>>(nameof(ScaleServiceRuleDtoList) + Request.QueryString["idService"]); }
+        set { SetSessionValue(nameof(ScaleServiceRuleDtoList) + Request.QueryString["idService"], value); }
     }
 
     public System.ComponentModel.BindingList<ScaleServiceScheduleDto> ScaleServiceScheduleDtoList
     {
         // Same role as the rules list, for the schedules grid. It is the in-memory set that Save
         // compares with the rows stored for the service.
-        get { return GetSessionValue<System.ComponentModel.BindingList<ScaleServiceScheduleDto>>(nameof(ScaleServiceScheduleDtoList)); }
-        set { SetSessionValue(nameof(ScaleServiceScheduleDtoList), value); }
+        get { return GetSessionValue<System.ComponentModel.BindingList<ScaleServiceScheduleDto>>(nameof(ScaleServiceScheduleDtoList) + Request.QueryString["idService"]); }
+        set { SetSessionValue(nameof(ScaleServiceScheduleDtoList) + Request.QueryString["idService"], value); }
     }
     protected void Page_Load(object sender, EventArgs e)
     {
         // The module licence flag is checked only on-premises. In the cloud the access check
         // always receives true for the module.
         if (!ValidateUserAccess(null, !(TimeTrackLogic?.IsCloud() ?? false) ? (TimeTrackLogic?.fLicence?.ModuleScalesServices ?? false) : true))
+            return;
+        // The function right is checked on every request, so a refused user's postback ends here
+        // and no handler (save, grid edit, delete) runs.
+        if (!ValidateUserAccess(AppIdentifiers.idFunctionstimetrackPortalServiceScales))
             return;
 
         loadLanguageResources();
@@ -68,12 +72,6 @@ public partial class ScaleServiceDetails : BasePageExtended
             AddViewPageAudit("Services", "");
 
             bool isEnter = Request.QueryString["idService"] == null;
-
-            if (!TimeTrackLogic.Logic.FunctionExists(AppIdentifiers.idFunctionstimetrackPortalServiceScales))
-            {
-                ShowAlertBox(Resources.Localization.Resx.YouAreNotAllowedToAccessThisPage, "Warning", TimeTrackLogic.Logic.EmployeeDetails.HomeUrl);
-                return;
-            }
 
             // Both lists are reset on every first load. This keeps rows left in the session by
             // another service out of this page, including when a new service is being entered.
@@ -247,8 +245,11 @@ public partial class ScaleServiceDetails : BasePageExtended
 
         if (success)
         {
-            AuxiliarTables.ScalesServices.Add(scaleService);
-            this.EmployeeDetails.ScaleServiceList.Add(scaleService);
+            if (isEnter)
+            {
+                AuxiliarTables.ScalesServices.Add(scaleService);
+                this.EmployeeDetails.ScaleServiceList.Add(scaleService);
+            }
 
             // Recupera listas DTO antigas da BD
             var oldSchedules = isEnter ? new System.Collections.Generic.List<ScaleServiceScheduleDto>() : Database.GetScaleServiceScheduleListDtoByScaleService(scaleService.Id_ScalesServices);
