@@ -799,6 +799,7 @@ namespace time.track_portal.Employees
                     bool currentIsAccessMoviment = movementDto.IsAccessMoviment;
                     bool currentIgnoreToBreakTime = movementDto.IgnoreToBreakTime;
                     bool currentIsTelework = movementDto.IsTelework;
+                    var currentMovimentType = movementDto.MovimentType;
                     if (i == 0)
                     {
                         // An empty type combo falls back to EntryWork.
@@ -918,6 +919,9 @@ namespace time.track_portal.Employees
                         movementDto.IgnoreToBreakTime = currentIgnoreToBreakTime;
                         movementDto.IsTelework = currentIsTelework;
                     }
+                    // Access-granted and access-denied movements have no entry in the type combo,
+                    // so their stored type is kept.
+                    if (currentMovimentType == AppIdentifiers.idMovimentsTypeAccessDenied || currentMovimentType == AppIdentifiers.idMovimentsTypeAccessGranted) movementDto.MovimentType = currentMovimentType;
                     // Each movement is written on its own; a failure part-way through leaves the
                     // earlier ones already saved.
                     Database.UpdateMovementDto(movementDto);
