@@ -208,11 +208,10 @@ namespace time.track_portal.ImportExport
 
                             }
 
-                            // Rebuilding on the worked day keeps the shifted clock time but forces
-                            // the date back. For example, entry 00:10 with tolerance 00:15 gives
-                            // 23:55 of the previous day, which becomes 23:55 of the same day.
-                            entryTimeWithTol = new DateTime(data.Year, data.Month, data.Day, entryTimeWithTol.Hour, entryTimeWithTol.Minute, entryTimeWithTol.Second);
-                            exitWithTol = new DateTime(data.Year, data.Month, data.Day, exitWithTol.Hour, exitWithTol.Minute, exitWithTol.Second);
+                            // Rebuilding keeps the shifted date and clock time. For example, entry
+                            // 00:10 with tolerance 00:15 gives 23:55 of the previous day.
+                            entryTimeWithTol = new DateTime(entryTimeWithTol.Year, entryTimeWithTol.Month, entryTimeWithTol.Day, entryTimeWithTol.Hour, entryTimeWithTol.Minute, entryTimeWithTol.Second);
+                            exitWithTol = new DateTime(exitWithTol.Year, exitWithTol.Month, exitWithTol.Day, exitWithTol.Hour, exitWithTol.Minute, exitWithTol.Second);
 
                             // Each movement is tested against both the entry and the exit limits.
                             // A matched early entry skips the exit test through continue.
@@ -314,6 +313,7 @@ namespace time.track_portal.ImportExport
                             DateTime endPeriod = DateTime.Now;
 
                             bool found = false;
+                            bool hasStart = false;
                             foreach ( DataRow row in table.Rows)
                             {
                                 if (
@@ -322,6 +322,7 @@ namespace time.track_portal.ImportExport
                                     row["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeEntryWork.ToString())
                                 {
                                     startPeriod = Convert.ToDateTime(row["date"]);
+                                    hasStart = true;
                                     // An entry clears any pending pair, so only an exit that
                                     // follows can close the period.
                                     found = false;
@@ -334,7 +335,7 @@ namespace time.track_portal.ImportExport
                                     row["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeExitWork.ToString())
                                 {
                                     endPeriod = Convert.ToDateTime(row["date"]);
-                                    found = true;
+                                    found = hasStart;
                                 }
 
                                 if (found)
@@ -505,10 +506,12 @@ namespace time.track_portal.ImportExport
         {
             try
             {
-                // The name is fixed, so each export overwrites the previous file in the downloads
-                // folder.
+                // The name is fixed, so each export is written to its own folder inside the
+                // downloads folder.
                 string FileName = "S02_002_Presencas_v1.0_TP.xlsx";
-                string filePath = Path.Combine(TimeTrackLogic.DownloadsPath, FileName);
+                string exportFolder = Guid.NewGuid().ToString("N");
+                Directory.CreateDirectory(Path.Combine(TimeTrackLogic.DownloadsPath, exportFolder));
+                string filePath = Path.Combine(TimeTrackLogic.DownloadsPath, exportFolder, FileName);
                 AppLog.Log.Debug("FileName: " + FileName);
                 var workbook = new ClosedXML.Excel.XLWorkbook();
                 var dataTable = new DataTable();
@@ -581,7 +584,7 @@ namespace time.track_portal.ImportExport
                 // A download window is opened only if the file was actually written.
                 if (fi.Exists)
                 {
-                    string downloadLink = TimeTrackLogic.DownloadsUrl + fi.Name;
+                    string downloadLink = TimeTrackLogic.DownloadsUrl + exportFolder + "/" + fi.Name;
                     ScriptManager.RegisterStartupScript(this, GetType(), "OpenWindow", "window.open('" + downloadLink + "','_blank');", true);
                 }
 
