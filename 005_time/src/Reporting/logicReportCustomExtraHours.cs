@@ -84,7 +84,7 @@ namespace Reporting
                                 if (total.Hour > 0 || total.Minute > 0)
                                 {
                                     // se for só uma linha de horas extra, e estiver aprovada, ou as horas estão alteradas, colocar isto no relatório
-                                    if (workResumeExtraHoursByIdWorkResume.Rows.Count == 1 && extraHoursAproved || numberLinesAproved == 1)
+                                    if (workResumeExtraHoursByIdWorkResume.Rows.Count == 1 && extraHoursAproved || (!extraHoursAproved && numberLinesAproved == 1))
                                     {
                                         if (Line.WorkResume.ExtraHoursToDisplay != total.ToString("HH:mm"))
                                         {
