@@ -325,9 +325,8 @@ namespace Reporting
                                     //Check if has greater than 45 min of minutes
                                     if (minute >= 45)
                                     {
-                                        // A punch at 23:45 or later makes the hour 24, and the
-                                        // DateTime constructor below then throws. That exception
-                                        // is caught by the outer handler.
+                                        // A punch at 23:45 or later makes the hour 24. It becomes
+                                        // the midnight that ends the day and stays in that day's list.
                                         hour += 1;
                                         minute = 0;
                                     }
@@ -342,9 +341,10 @@ namespace Reporting
                                         minute = 0;
                                     }
 
-                                    Movimental = new DateTime(Movimental.Year, Movimental.Month, Movimental.Day, hour, minute, 0);
+                                    DayOfWeek punchDay = Movimental.DayOfWeek;
+                                    Movimental = Movimental.Date.AddHours(hour).AddMinutes(minute);
 
-                                    switch (Movimental.DayOfWeek)
+                                    switch (punchDay)
                                     {
                                         case DayOfWeek.Sunday:
                                             sundayMovs.Add(Movimental);
