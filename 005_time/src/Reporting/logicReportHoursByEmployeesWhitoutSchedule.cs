@@ -234,12 +234,12 @@ namespace Reporting
                                     {
                                         // An interval still open at the end of the day is closed
                                         // with the first stop of the next day, if that is the
-                                        // first movement there; the asterisk marks such a borrowed
+                                        // first movement there and has the same work code; the asterisk marks such a borrowed
                                         // exit.
                                         DataRow[] after = moviments.Select(string.Format("date > '{0}' AND date < '{1}' ", Utils.DateTimeToString(start.AddDays(1)), Utils.DateTimeToString(start.AddDays(2))));
                                         if (after != null && after.Length > 0)
                                         {
-                                            if (after[0]["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeTaskStop.ToString() || after[0]["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeEntryAfterExteriorWork.ToString())
+                                            if ((after[0]["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeTaskStop.ToString() || after[0]["movimentType"].ToString() == AppIdentifiers.idMovimentsTypeEntryAfterExteriorWork.ToString()) && after[0]["workCode"].ToString() == key)
                                             {
                                                 DateTime mDate = Convert.ToDateTime(after[0]["date"]);
                                                 switch (efetiveHoursCount)
