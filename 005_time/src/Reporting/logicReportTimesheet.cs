@@ -1062,7 +1062,7 @@ namespace Reporting
                         // when every record fell before searchStart.
                         selectedEmployees.Rows.Add(
                             idEmployee,
-                            rhEmployeeNumberTest,
+                            string.IsNullOrEmpty(rhEmployeeNumberTest) ? (object)DBNull.Value : rhEmployeeNumberTest,
                             name,
                             profession,
                             string.Empty,
@@ -1283,9 +1283,8 @@ namespace Reporting
                 {
                     device = rows[0]["deviceName"].ToString();
 
-                    // Guid.Parse throws on an empty or DBNull value. That exception is not caught
-                    // here and ends the whole report through the caller's catch.
-                    Guid idCostCenterAffectation = Guid.Parse(rows[0]["idCostCenterAffectation"].ToString());
+                    // An empty or DBNull value leaves the Guid empty, so no cost center matches.
+                    Guid.TryParse(rows[0]["idCostCenterAffectation"].ToString(), out Guid idCostCenterAffectation);
 
                     CostCenterDto costCenterDto = pLogic.AuxiliarTables.CostCenters
                         .FirstOrDefault(c => c.IdCostCenter == idCostCenterAffectation);
