@@ -140,7 +140,7 @@ namespace time.track
                 dt.Columns.Add("extraHours", typeof(string));
                 dt.Columns.Add("late", typeof(string));
                 dt.Columns.Add("expectedBreakHours", typeof(string));
-                dt.Columns.Add("breakhours", typeof(string));
+                dt.Columns.Add("breakHours", typeof(string));
                 dt.Columns.Add("extraInfo", typeof(string));
 
                 for (int i = 0; i < resumeInfo.Rows.Count; i++)
