@@ -422,9 +422,9 @@ namespace time.track
             dateTime = dateTime.AddDays(-1);
 
             // After the loop steps back one day, dateTime is the last day printed. Trimming runs
-            // only when that day is not the 1st. A range of 31 days that starts on the 2nd ends on
-            // the 1st and fills every column, so nothing is removed.
-            if (dateTime.Day != 1)
+            // only when fewer than 31 columns were filled. A range of 31 days fills every column,
+            // so nothing is removed.
+            if (i < 31)
             {
                 // ts spans the day before startDate up to stopDate, so ts.Days is the number of
                 // days shown. For 01-02-2023 to 28-02-2023 it is 28, and positions 29 to 31 are
@@ -533,11 +533,12 @@ namespace time.track
                     currday = currday.AddMonths(1);
                 }
 
-                // The row index of the printed cell selects the employee row in dtResult. When no
-                // matching row exists, the weekday header text decides the colour instead.
-                if (this.dtResult.Rows.Count > cell.Row.Index)
+                // The employee row being printed gives the employee. Outside printing there is no
+                // current row, and the weekday header text decides the colour instead.
+                var currentRow = this.GetCurrentRow() as DataRowView;
+                if (currentRow != null)
                 {
-                    var userId = this.dtResult.Rows[cell.Row.Index]["idEmployee"].ToString();
+                    var userId = currentRow["idEmployee"].ToString();
                     // An employee id of "0" skips the holiday lookup. A holiday colour takes
                     // precedence over the weekend colour, and both branches return once a colour
                     // is set.
