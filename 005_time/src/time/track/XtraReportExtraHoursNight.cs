@@ -30,6 +30,17 @@ namespace time.track
             this.employeeDetails = new DataTable();
             
             this._logic = logic;
+
+            // Each employee row of the main report gets its own days in the detail band. The
+            // employee table keys employees by idEmployees, the data table by idEmployee.
+            this.DataSourceRowChanged += (sender, e) =>
+            {
+                if (result.Rows.Count > 0 && this.GetCurrentRow() is DataRowView employee)
+                {
+                    String rowFilter = String.Format("idEmployee = '{0}'", employee["idEmployees"]);
+                    this.DetailReport.DataSource = time.track.logic.Utils.FilterTable(result, rowFilter);
+                }
+            };
                         
             // This replaces the label's binding expression with the rhEmployeeNumber column, so
             // the employee table passed to addData must contain that column when the parameter is
@@ -104,12 +115,16 @@ namespace time.track
             // DetailReport separately below.
             this.DataSource = this.employeeDetails;
 
-            // Only the first row's idEmployee is used, so the detail band shows rows for that one
-            // employee alone, even when the employee table lists several. An empty data table
-            // makes Rows[0] throw. The value is quoted into the filter text as is, so a quote
-            // inside it changes the filter expression.
-            String filter = String.Format("idEmployee = '{0}'", result.Rows[0]["idEmployee"].ToString());
-            DataTable dt = time.track.logic.Utils.FilterTable(result, filter);
+            // The first row's idEmployee gives the initial detail rows. When the main report moves
+            // to an employee row, the detail band is filtered again for that employee. An empty
+            // data table is bound as it is. The value is quoted into the filter text as is, so a
+            // quote inside it changes the filter expression.
+            DataTable dt = result;
+            if (result.Rows.Count > 0)
+            {
+                String filter = String.Format("idEmployee = '{0}'", result.Rows[0]["idEmployee"].ToString());
+                dt = time.track.logic.Utils.FilterTable(result, filter);
+            }
 
             this.DetailReport.DataSource = dt;
 
