@@ -306,6 +306,8 @@ namespace time.track
                 // one optional decimal: 2.0 prints "2", 0.5 prints "0.5" and 0 prints "0".
                 if (approvedCell != null) approvedCell.Text = totals.ApprovedByDay[i - 1].ToString("#0.#");
                 if (notApprovedCell != null) notApprovedCell.Text = totals.NotApprovedByDay[i - 1].ToString("#0.#");
+                if (approvedCell != null) approvedCell.BackColor = Color.Empty;
+                if (notApprovedCell != null) notApprovedCell.BackColor = Color.Empty;
             }
 
             // Cells for days the month lacks get DefaultBlankColor instead of a value. For a
@@ -317,6 +319,8 @@ namespace time.track
 
                 if (approvedCell != null) approvedCell.BackColor = _logic.Parameters.ParametersDto.DefaultBlankColor;
                 if (notApprovedCell != null) notApprovedCell.BackColor = _logic.Parameters.ParametersDto.DefaultBlankColor;
+                if (approvedCell != null) approvedCell.Text = string.Empty;
+                if (notApprovedCell != null) notApprovedCell.Text = string.Empty;
             }
         }
 
