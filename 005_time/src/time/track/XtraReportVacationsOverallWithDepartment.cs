@@ -285,6 +285,8 @@ namespace time.track
                 var cellNotApproved = this.FindControl("xrTableCellTotalNotApproved" + i.ToString(), true) as XRTableCell;
                 // The "#0.#" format keeps at most one decimal and always at least one integer
                 // digit. For example, 0 prints as "0", 3 prints as "3" and 0.5 prints as "0.5".
+                if (cellApproved != null) cellApproved.BackColor = xrTableCellTotalApproved1.BackColor;
+                if (cellNotApproved != null) cellNotApproved.BackColor = xrTableCellTotalNotApproved1.BackColor;
                 if (cellApproved != null) cellApproved.Text = totals.ApprovedByDay[i - 1].ToString("#0.#");
                 if (cellNotApproved != null) cellNotApproved.Text = totals.NotApprovedByDay[i - 1].ToString("#0.#");
             }
@@ -297,6 +299,8 @@ namespace time.track
                 var cellNotApproved = this.FindControl("xrTableCellTotalNotApproved" + i.ToString(), true) as XRTableCell;
                 if (cellApproved != null) cellApproved.BackColor = _logic.Parameters.ParametersDto.DefaultBlankColor;
                 if (cellNotApproved != null) cellNotApproved.BackColor = _logic.Parameters.ParametersDto.DefaultBlankColor;
+                if (cellApproved != null) cellApproved.Text = string.Empty;
+                if (cellNotApproved != null) cellNotApproved.Text = string.Empty;
             }
         }
 
