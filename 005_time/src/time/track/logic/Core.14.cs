@@ -273,17 +273,18 @@ namespace time.track.logic
                                     // the break start is missing.
                                     if (correctMovementDate < _break.EntryHourDate)
                                     {
-                                        if (_break.EntryHourDate - correctMovementDate > tsAbsenceTime)
-                                            _break.EntryHourDate = correctMovementDate.Add(tsAbsenceTime);
+                                        DateTime breakStart = _break.EntryHourDate;
+                                        if (breakStart - correctMovementDate > tsAbsenceTime)
+                                            breakStart = correctMovementDate.Add(tsAbsenceTime);
 
                                         tsAbsenceTime = tsAbsenceTime.Add(-CheckIfCanAddAbsence(idEmployee,
-                                                        correctMovementDate, _break.EntryHourDate,
+                                                        correctMovementDate, breakStart,
                                                         AppIdentifiers.idReasonsFault, false, false, schedule,
                                                         listAbsencesOfDay, ref tsTotalAbsences));
                                         // Leaving before the break moves the reference point past
                                         // the break. The break duration itself is not counted as a
                                         // fault.
-                                        correctMovementDate = _break.EntryHourDate.Add(_break.TsDuration);
+                                        correctMovementDate = breakStart.Add(_break.TsDuration);
 
                                         if (tsAbsenceTime.TotalMinutes <= 0)
                                         {
@@ -316,11 +317,12 @@ namespace time.track.logic
                                 {
                                     if (correctMovementDate < _break.EntryHourDate)
                                     {
-                                        if (_break.EntryHourDate - correctMovementDate > tsAbsenceTime)
-                                            _break.EntryHourDate = correctMovementDate.Add(tsAbsenceTime);
+                                        DateTime breakStart = _break.EntryHourDate;
+                                        if (breakStart - correctMovementDate > tsAbsenceTime)
+                                            breakStart = correctMovementDate.Add(tsAbsenceTime);
 
                                         tsAbsenceTime = tsAbsenceTime.Add(-CheckIfCanAddAbsence(idEmployee,
-                                                        correctMovementDate, _break.EntryHourDate,
+                                                        correctMovementDate, breakStart,
                                                         AppIdentifiers.idReasonsFault, false, false, schedule,
                                                         listAbsencesOfDay, ref tsTotalAbsences));
                                         if (tsAbsenceTime.TotalMinutes <= 0)
@@ -349,6 +351,7 @@ namespace time.track.logic
                         CheckIfCanAddAbsence(idEmployee, start, stop,
                             AppIdentifiers.idReasonsFault, false, false, schedule,
                             listAbsencesOfDay, ref tsTotalAbsences, tsAbsenceTime);
+                        return;
                     }
                     else
                     {
