@@ -11,6 +11,17 @@ namespace time.track.logic
 {
     public partial class Core
     {
+        private static DateTime GetExtraHoursLimitWindowStart(DateTime date, int firstDay)
+        {
+            DateTime monthStart = new DateTime(date.Year, date.Month, 1);
+            DateTime initial = monthStart.AddDays(Math.Min(firstDay, DateTime.DaysInMonth(monthStart.Year, monthStart.Month)) - 1);
+            if (initial > date)
+            {
+                monthStart = monthStart.AddMonths(-1);
+                initial = monthStart.AddDays(Math.Min(firstDay, DateTime.DaysInMonth(monthStart.Year, monthStart.Month)) - 1);
+            }
+            return initial;
+        }
         /// <summary>
         /// Splits one day's overtime into categories. Each branch records its share through
         /// AddExtraHoursDto and, where it goes on, subtracts that share. The order of the checks
@@ -60,7 +71,7 @@ namespace time.track.logic
                 DateTime todayStart = todayTimeMovementsList[0].Date;
                 DateTime todayEnd = todayTimeMovementsList[todayTimeMovementsList.Count - 1].Date;
 
-                if (todayStart < date.Date && todayStart < schedule.StartEntryHourDate && !schedule.EmployeeHasSchedule)
+                if (todayStart < date.Date && todayStart < schedule.StartEntryHourDate && !GetScheduleFromDate(idEmployees, date.AddDays(-1)).EmployeeHasSchedule)
                 {
                     for (int i = 0; i < todayTimeMovementsList.Count; i++)
                     {
@@ -98,7 +109,7 @@ namespace time.track.logic
                 if (todayEnd > date.Date.AddDays(1).AddSeconds(-1) && todayEnd > schedule.StopExitHourDate)
                 {
                     DateTime tomorrow = date.AddDays(1);
-                    if (!schedule.EmployeeHasSchedule)
+                    if (!GetScheduleFromDate(idEmployees, tomorrow).EmployeeHasSchedule)
                     {
                         for (int i = todayTimeMovementsList.Count - 1; i >= 0; i--)
                         {
@@ -183,7 +194,7 @@ namespace time.track.logic
 
                 if (beforeIsHoliday && todayStart < date.Date && todayStart < schedule.StartEntryHourDate)
                 {
-                    if (!schedule.EmployeeHasSchedule)
+                    if (!GetScheduleFromDate(idEmployees, date.AddDays(-1)).EmployeeHasSchedule)
                     {
                         for (int i = 0; i < todayTimeMovementsList.Count; i++)
                         {
@@ -497,9 +508,9 @@ namespace time.track.logic
                     decimal extrasFrom = 0;
                     // The month window starts on the configured day of this month, or of the
                     // previous month if that day is still ahead. With day 21 and date 10 Mar, the
-                    // window starts on 21 Feb. The day must exist in the month, or the DateTime
-                    // constructor throws.
-                    DateTime initial = new DateTime(date.Year, date.Month, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
+                    // window starts on 21 Feb. A day past the end of a month falls back to that
+                    // month's last day.
+                    DateTime initial = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
                     if (initial > date)
                         initial = initial.AddMonths(-1);
 
@@ -548,7 +559,7 @@ namespace time.track.logic
                 if (limitHours > 0)
                 {
                     decimal extrasFrom = 0;
-                    DateTime initial = new DateTime(date.Year, date.Month, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
+                    DateTime initial = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
                     if (initial > date)
                         initial = initial.AddMonths(-1);
 
