@@ -78,11 +78,7 @@ namespace time.track.logic
                     decimal totalHours = 0;
                     // The monthly period starts on a configured day. If that day is after the
                     // date, the previous month is used, e.g. day 21 and 10 March give 21 February.
-                    DateTime startOfMonth = new DateTime(date.Year, date.Month, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
-                    if (startOfMonth > date)
-                    {
-                        startOfMonth = startOfMonth.AddMonths(-1);
-                    }
+                    DateTime startOfMonth = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
 
                     List<ExtraHourDto> listExtraHours = _logic.Database.GetExtraHoursListDto(new List<Guid> { employeesWorkResumeInformation.Employee.IdEmployees },
                                                             startOfMonth, SharedUtils.GetEndDay(date), null);
@@ -133,11 +129,7 @@ namespace time.track.logic
                 if (numberHoursAfterLimit > 0)
                 {
                     decimal totalHours = 0;
-                    DateTime startOfMonth = new DateTime(date.Year, date.Month, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
-                    if (startOfMonth > date)
-                    {
-                        startOfMonth = startOfMonth.AddMonths(-1);
-                    }
+                    DateTime startOfMonth = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
 
                     List<ExtraHourDto> listExtraHours = _logic.Database.GetExtraHoursListDto(new List<Guid> { employeesWorkResumeInformation.Employee.IdEmployees },
                                                             startOfMonth, SharedUtils.GetEndDay(date), null);
@@ -351,7 +343,7 @@ namespace time.track.logic
                 return absenceStopAux.Subtract(absenceStartAux);
             }
 
-            if (absenceStopAux > endScheduleAux && absenceStartAux > startScheduleAux)
+            if (absenceStopAux > endScheduleAux && absenceStartAux > startScheduleAux && absenceStartAux < endScheduleAux)
             {
                 return endScheduleAux.Subtract(absenceStartAux);
             }
