@@ -153,14 +153,14 @@ namespace time.track.logic
                         dayWhithoutMovAgg = c.FirstOrDefault(x => x.WorkResume.Date == currentDate.Date);
                 }
 
-                // When the reason deletes vacation days, the first vacation found in the request
-                // range is removed if it is at least one day long. Its day count is then taken
+                // When the reason deletes vacation days, the first vacation found on the current
+                // day is removed if it is at least one day long. Its day count is then taken
                 // back from the current year's used total.
                 if (deleteVacationDay)
                 {
                     DateTime s = new DateTime(currentDate.Year, currentDate.Month, currentDate.Day, 0, 0, 0);
                     DateTime e = new DateTime(currentDate.Year, currentDate.Month, currentDate.Day, 23, 59, 59);
-                    var vacs = _logic.Database.GetVacationListDto(new List<Guid>() { idEmployees }, startDate, endDate, 1);
+                    var vacs = _logic.Database.GetVacationListDto(new List<Guid>() { idEmployees }, s, e, 1);
 
                     if (vacs != null && vacs.Count > 0)
                     {
