@@ -46,9 +46,9 @@ namespace time.track.logic
                         emp.EndDate = emp.EndDate.GetEndDay();
                         // If the schedule starts later than LastRun, this skips ahead so the first
                         // processed day is BeginDate. Example: LastRun 1 May end-of-day and
-                        // BeginDate 5 May 00:00 stops at 4 May end-of-day. That day is one before
+                        // BeginDate 5 May 00:00 stops at 5 May end-of-day. That day is
                         // BeginDate.
-                        while (emp.LastRun < emp.BeginDate.AddDays(-1))
+                        while (emp.LastRun < emp.BeginDate)
                         {
                             emp.LastRun = emp.LastRun.AddDays(1);
                         }
