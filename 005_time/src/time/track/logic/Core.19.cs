@@ -797,15 +797,15 @@ namespace time.track.logic
                     return System.Drawing.Color.FromArgb(231, 78, 52);
                 }
             }
-            else if (text.StartsWith("H- "))
+            else if (text.StartsWith("h-"))
             {
                 return System.Drawing.Color.FromArgb(234, 132, 62);
             }
-            else if (text.StartsWith("F- "))
+            else if (text.StartsWith("f-"))
             {
                 return System.Drawing.Color.FromArgb(234, 216, 79);
             }
-            else if (text.StartsWith("A- "))
+            else if (text.StartsWith("a-"))
             {
                 return System.Drawing.Color.FromArgb(124, 146, 202);
             }
