@@ -371,7 +371,7 @@ namespace time.track.logic
                                 {
                                     if (dateMovement < breakDto.StartEntryHourDate || dateMovement > breakDto.StopExitHourDate)
                                     {
-                                        approved = false;
+                                        continue;
 
                                     }
                                     else
@@ -439,15 +439,18 @@ namespace time.track.logic
                 // After a successful insert, the whole day's movements are reloaded from the
                 // schedule's day bounds. This lets the new movement be checked in context with the
                 // others.
-                CheckMovementsParametersDto(_logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartOfDay, scheduleDto.EndOfDay, true, false, 1), result.Data, scheduleDto);
+                if (scheduleDto != null)
+                {
+                    CheckMovementsParametersDto(_logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartOfDay, scheduleDto.EndOfDay, true, false, 1), result.Data, scheduleDto);
+                }
 
                 // Approval records, tracking requests and alerts are created only for manual
                 // sources.
                 if (SharedUtils.IsManualMovement(movementSource))
                 {
-                    AddOrUpdateApprovals("moviments", result.Data.IdMoviments, _logic.EmployeeDetails.Employee.IdEmployees, idEmployees, approved);
+                    AddOrUpdateApprovals("moviments", result.Data.IdMoviments, _logic.EmployeeDetails?.Employee?.IdEmployees ?? idEmployeeWhoMadeRequest.Value, idEmployees, approved);
 
-                    CheckTrackingRequests(result.Data.IdMoviments, "moviments", idEmployees, approved, false, _logic.EmployeeDetails.Employee.IdEmployees);
+                    CheckTrackingRequests(result.Data.IdMoviments, "moviments", idEmployees, approved, false, _logic.EmployeeDetails?.Employee?.IdEmployees ?? idEmployeeWhoMadeRequest.Value);
 
                     // An unapproved manual movement raises two alerts that link to the approval
                     // page for that employee and day.
