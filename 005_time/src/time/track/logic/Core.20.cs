@@ -512,13 +512,20 @@ namespace time.track.logic
                         DateTime endDateTime = Convert.ToDateTime(rows[0]["endHour"].ToString());
                         // Zone hours are moved onto today's date. An end earlier than the start
                         // means the window crosses midnight. For example, 22:00 to 06:00 becomes
-                        // today 22:00 to tomorrow 06:00. The early-morning part of the previous
-                        // evening's window is not covered.
+                        // today 22:00 to tomorrow 06:00. In the early morning the previous
+                        // evening's window is used instead, yesterday 22:00 to today 06:00.
                         startDateTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, startDateTime.Hour, startDateTime.Minute, startDateTime.Second);
                         endDateTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, endDateTime.Hour, endDateTime.Minute, endDateTime.Second);
                         if (endDateTime < startDateTime)
                         {
-                            endDateTime = endDateTime.AddDays(1);
+                            if (DateTime.Now <= endDateTime)
+                            {
+                                startDateTime = startDateTime.AddDays(-1);
+                            }
+                            else
+                            {
+                                endDateTime = endDateTime.AddDays(1);
+                            }
                         }
                         if (DateTime.Now >= startDateTime && DateTime.Now <= endDateTime)
                         {
