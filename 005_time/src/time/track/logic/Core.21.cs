@@ -34,10 +34,12 @@ namespace time.track.logic
 
 		private bool alreadyExistsAbsences(string idEmployee, DateTime startDate, DateTime endDate)
 		{
-			// The end day itself is not checked because the loop stops before endDate. Each pass
-			// asks for absences from that day through endDate, so the first day with a match
-			// returns true.
-			for (var date = startDate; date < endDate; date = date.AddDays(1))
+			// An end at midnight stands for that whole day, so the end day is checked as well.
+			// Each pass asks for absences from that day through endDate, so the first day with a
+			// match returns true.
+			if (endDate == endDate.Date)
+				endDate = endDate.GetEndDay();
+			for (var date = startDate; date <= endDate; date = date.AddDays(1))
 			{
 				DataTable absences = _logic.DbMethods.GetEmployeeAbsencesFromDate(idEmployee, date, endDate, date, false, false);
 				if (absences != null && absences.Rows.Count > 0)
@@ -85,9 +87,9 @@ namespace time.track.logic
 					{
 
 						DataTable employeesDepartmentVacationsDt = this._logic.DbMethods.GetVacationsByDepartment(departmentDt.Rows[0]["idDepartment"].ToString(), startDate, endDate);
-						// The department limit counts as exceeded only when the rows returned for
-						// the range are more than LimitDepartmentVacations.
-						if (employeesDepartmentVacationsDt != null && employeesDepartmentVacationsDt.Rows.Count > _logic.Parameters.ParametersDto.LimitDepartmentVacations)
+						// The department limit counts as reached when the rows returned for
+						// the range are at least LimitDepartmentVacations.
+						if (employeesDepartmentVacationsDt != null && employeesDepartmentVacationsDt.Rows.Count >= _logic.Parameters.ParametersDto.LimitDepartmentVacations)
 						{
 							foreach (DataRow row in employeesDepartmentVacationsDt.Rows)
 							{
@@ -358,10 +360,10 @@ namespace time.track.logic
 			            //Cria os trackingrequests
 		                _logic.Core.CheckTrackingRequests(idVacation, "vacations", idEmployee, resApproved);
 
-			            // On edit, only the start day is recalculated, even when the range spans
-			            // several days.
+			            // On edit, the whole range from the start day to the end day is
+			            // recalculated.
 			            if (_logic.Parameters.ParametersDto.AutomaticRecalcData)
-				            _logic.Core.RecalcData(null, idEmployee, startDate, startDate, false, null, null);
+				            _logic.Core.RecalcData(null, idEmployee, startDate, endDate, false, null, null);
 
 						//Pede o refresh ao resumo se nao deu erro
 			            if (resUpdateVacations >= 0)
@@ -373,9 +375,9 @@ namespace time.track.logic
 			}
 			catch (Exception ex)
 				{
-					// Exceptions are logged but still fall through to return 1, so a caller cannot
-					// tell a caught error from success.
+					// Exceptions are logged and reported as a technical error (0).
 					AppLog.Log.Error("EmployeesTreatmentVacations (updateAbsence) -", ex);
+					return 0;
 			    }
 	            return 1;
         }
