@@ -242,6 +242,7 @@ namespace time.track.logic
                                                         _logic.Database.UpdateMovementDto(task);
                                                         movementsOfDay.Remove(task);
                                                     }
+                                                    v = movementsOfDay.IndexOf(movement);
                                                 }
                                             }
                                         }
@@ -282,6 +283,7 @@ namespace time.track.logic
                                                             _logic.Database.UpdateMovementDto(task);
                                                             movementsOfDay.Remove(task);
                                                         }
+                                                        v = movementsOfDay.IndexOf(movement);
                                                     }
                                                 }
                                             }
