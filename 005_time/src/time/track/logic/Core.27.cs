@@ -220,7 +220,7 @@ namespace time.track.logic
                                     operationEntryWork_2Date = operationEntryWork_2Date.AddHours(-startEntryHour.Hour);
                                     operationEntryWork_2Date = operationEntryWork_2Date.AddMinutes(-startEntryHour.Minute);
                                     operationEntryWork_2Date = operationEntryWork_2Date.AddSeconds(-startEntryHour.Second);
-                                    CoreOperations operationEntryWork_2 = new CoreOperations(operationEntryWork_2Date, 0, idCoreSchedulesCount);
+                                    CoreOperations operationEntryWork_2 = new CoreOperations(operationEntryWork_2Date, 3, idCoreSchedulesCount);
                                     operations.Add(operationEntryWork_2);
 
                                     DateTime stopEntryHour = Convert.ToDateTime(dt3.Rows[0]["stopEntryHour"]);
