@@ -57,9 +57,9 @@ namespace time.track.logic
                         if (assiduityList != null && assiduityList.Count() == 0)
                         {
                             // It is placed one second before the task so that the attendance entry
-                            // sorts ahead of it. It takes the task's coordinates, and the Latitude
-                            // and Longitude casts need both values to be present.
-                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, null, null, "", false, true, "Inicio de assiduidade automático", null, "0", 1, null, "", 0, (double)movement.Latitude, (double)movement.Longitude, 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
+                            // sorts ahead of it. It takes the task's coordinates, and a missing
+                            // Latitude or Longitude is passed as 0.
+                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, null, null, "", false, true, "Inicio de assiduidade automático", null, "0", 1, null, "", 0, (double)(movement.Latitude ?? 0), (double)(movement.Longitude ?? 0), 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
                         }
                     }
                     else
@@ -77,7 +77,7 @@ namespace time.track.logic
                             var assiduityList = movementsOfDay.Where(x => int.TryParse(x.WorkCode, out var workCode) && workCode > 10 && x.Date > lastMovimentDate && x.Date < movement.Date).ToList();
                             if (assiduityList != null && assiduityList.Count() == 0)
                             {
-                                AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, null, null, "", false, true, "Inicio de assiduidade automático", null, "0", 1, null, "", 0, (double)movement.Latitude, (double)movement.Longitude, 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
+                                AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, null, null, "", false, true, "Inicio de assiduidade automático", null, "0", 1, null, "", 0, (double)(movement.Latitude ?? 0), (double)(movement.Longitude ?? 0), 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
                             }
                         }
                     }
@@ -102,7 +102,7 @@ namespace time.track.logic
                         if (lastMovement.MovimentType == AppIdentifiers.idMovimentsTypeTaskStart || lastMovement.MovimentType == AppIdentifiers.idMovimentsTypeExitToExteriorWork)
                         {
                             AppLog.Log.Debug((_logic.ClientId != "" ? _logic.ClientId + " " : "") + "Last employee moviment is entry task, forgot to close task. Automatic close");
-                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, AppIdentifiers.idMovimentsTypeTaskStop, null, "", false, true, "Fecho de tarefa automático com movimento de assiduidade", null, lastMovement.WorkCode, 1, null, "", 0, (double)movement.Latitude, (double)movement.Longitude, 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
+                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, AppIdentifiers.idMovimentsTypeTaskStop, null, "", false, true, "Fecho de tarefa automático com movimento de assiduidade", null, lastMovement.WorkCode, 1, null, "", 0, (double)(movement.Latitude ?? 0), (double)(movement.Longitude ?? 0), 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
                         }
                     }
 
@@ -136,7 +136,7 @@ namespace time.track.logic
                         if (lastMovement.MovimentType == AppIdentifiers.idMovimentsTypeTaskStart || lastMovement.MovimentType == AppIdentifiers.idMovimentsTypeExitToExteriorWork)
                         {
                             AppLog.Log.Debug((_logic.ClientId != "" ? _logic.ClientId + " " : "") + "Last employee moviment is entry task, forgot to close task. Automatic close");
-                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, AppIdentifiers.idMovimentsTypeTaskStop, null, "", false, true, "Fecho de tarefa automático", null, lastMovement.WorkCode, 1, null, "", 0, (double)movement.Latitude, (double)movement.Longitude, 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
+                            AddMovementDto(movement.Date.AddSeconds(-1), movement.IdEmployee, MovementSource.Automatic, AppIdentifiers.idMovimentsTypeTaskStop, null, "", false, true, "Fecho de tarefa automático", null, lastMovement.WorkCode, 1, null, "", 0, (double)(movement.Latitude ?? 0), (double)(movement.Longitude ?? 0), 0, true, "", null, null, -1, true, false, true, -1, "", "", "", "", "");
                         }
                     }
                 }
