@@ -203,9 +203,9 @@ namespace time.track.logic
 
                     if (isToApprove)
                     {
-                        // idGeneral is passed where UpdateApproval expects idReason, so any reason
-                        // lookup there uses the request id instead.
-                        UpdateApproval(approvalDto, idEmployeeMakesRequest, type, idEmployeeForWichIsRequest, approved, idGeneral);
+                        // idReason is passed on so any reason lookup there uses the request's
+                        // reason.
+                        UpdateApproval(approvalDto, idEmployeeMakesRequest, type, idEmployeeForWichIsRequest, approved, idReason);
                         _logic.Database.UpdateApprovalDto(approvalDto);
                     }
                 }
@@ -223,7 +223,7 @@ namespace time.track.logic
                         // The first approver is stored here. UpdateApproval then skips adding the
                         // id again and only moves the level or the count.
                         approvalDto.IdEmployeesWhoApproved = idEmployeeMakesRequest.ToString();
-                        UpdateApproval(approvalDto, idEmployeeMakesRequest, type, idEmployeeForWichIsRequest, approved, idGeneral);
+                        UpdateApproval(approvalDto, idEmployeeMakesRequest, type, idEmployeeForWichIsRequest, approved, idReason);
                     }
                     else
                     {
@@ -360,9 +360,9 @@ namespace time.track.logic
                                     (!string.IsNullOrEmpty(trackingRequestDto.IdEmployeesDeleted)
                                         ? ";" + idEmployeeApproveReject
                                         : idEmployeeApproveReject.ToString());
-                                // Deleted stores the approved flag, not the delete flag, so a
-                                // delete without approval records "False".
-                                trackingRequestDto.Deleted = approved.ToString();
+                                // Deleted stores the delete flag, so a delete without approval
+                                // still records "True".
+                                trackingRequestDto.Deleted = delete.ToString();
                                 trackingRequestDto.DateDeleted = DateTime.Now;
                             }
                         }
@@ -378,7 +378,7 @@ namespace time.track.logic
                             if (delete && string.IsNullOrEmpty(trackingRequestDto.IdEmployeesDeleted))
                             {
                                 trackingRequestDto.IdEmployeesDeleted = idEmployeeApproveReject.ToString();
-                                trackingRequestDto.Deleted = approved.ToString();
+                                trackingRequestDto.Deleted = delete.ToString();
                                 trackingRequestDto.DateDeleted = DateTime.Now;
                             }
                         }
