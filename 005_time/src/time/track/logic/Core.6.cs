@@ -120,7 +120,10 @@ namespace time.track.logic
                             // own alerts and recalculation. A period that does not overlap the
                             // absence returns null and is left out, so the list may hold zero, one
                             // or two items and still report success.
-                            AbsenceDto firstAbsence = this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                            AbsenceDto firstAbsence = absenceDto.IsNew ? this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                                schedule.FixedStart1Date, schedule.FixedStop1Date, comments, approved, approvedBySuperior, absenceJustificationPath,
+                                originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name)
+                                : this.UpdateFixedPeriodAbsence(absenceDto.IdAbsences, idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
                                 schedule.FixedStart1Date, schedule.FixedStop1Date, comments, approved, approvedBySuperior, absenceJustificationPath,
                                 originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name);
 
@@ -129,7 +132,10 @@ namespace time.track.logic
                                 absences.Add(firstAbsence);
                             }
 
-                            AbsenceDto secondAbsence = this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                            AbsenceDto secondAbsence = absenceDto.IsNew || firstAbsence != null ? this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                            schedule.FixedStart2Date, schedule.FixedStop2Date, comments, approved, approvedBySuperior, absenceJustificationPath,
+                            originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name)
+                            : this.UpdateFixedPeriodAbsence(absenceDto.IdAbsences, idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
                             schedule.FixedStart2Date, schedule.FixedStop2Date, comments, approved, approvedBySuperior, absenceJustificationPath,
                             originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name);
 
@@ -424,6 +430,33 @@ namespace time.track.logic
             return null;
         }
 
+        // Moves an existing absence onto the part of a fixed period that it overlaps
+        private AbsenceDto UpdateFixedPeriodAbsence(Guid idAbsence, Guid idEmployee, Guid idReason, DateTime dayOfProccess,
+            DateTime absenceStart, DateTime absenceEnd, DateTime fixedStart, DateTime fixedEnd,
+            string comments, bool approved, bool approvedBySuperior, string absenceJustificationPath,
+            DateTime originalStartDate, DateTime originalEndDate, string stringDatesProccessed,
+            string portalUrl, string reasonName)
+        {
+            DateTime effectiveStart = fixedStart > absenceStart ? fixedStart : absenceStart;
+            DateTime effectiveEnd = fixedEnd < absenceEnd ? fixedEnd : absenceEnd;
+
+            if (effectiveStart >= effectiveEnd)
+            {
+                return null;
+            }
+
+            var updatedAbsence = this.UpdateAbsence(idAbsence, idEmployee, idReason, dayOfProccess, effectiveStart, effectiveEnd,
+                effectiveEnd - effectiveStart, comments, approved, false, "", approvedBySuperior, absenceJustificationPath);
+
+            if (updatedAbsence != null)
+            {
+                ProcessAbsencesSuccess(idEmployee, idAbsence, idReason, approved, dayOfProccess,
+                    originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonName);
+            }
+
+            return updatedAbsence;
+        }
+
         // Método auxiliar para processar o sucesso da criação de uma ausência
         private void ProcessAbsencesSuccess(Guid idEmployee, Guid idAbsence, Guid idReason, bool approved,
             DateTime dayOfProccess, DateTime startDate, DateTime endDate, string listOfDates,
@@ -446,7 +479,7 @@ namespace time.track.logic
 
             // The approver recorded is the employee of the current session, not the absent
             // employee.
-            this.AddOrUpdateApprovals("absences", idAbsence, _logic.EmployeeDetails.Employee.IdEmployees, idEmployee, approved, true);
+            this.AddOrUpdateApprovals("absences", idAbsence, _logic.EmployeeDetails.Employee.IdEmployees, idEmployee, approved, true, idReason);
 
             this.CheckTrackingRequests(idAbsence, "absences", idEmployee, approved, false, _logic.EmployeeDetails.Employee.IdEmployees);
 
