@@ -81,7 +81,7 @@ namespace time.track.logic
 
 
             var aiByDate = aiScheduleDto!
-                    .Where(x => x.Date >= startDate && x.Date <= endDate)
+                    .Where(x => x.IdEmployee == idEmployees && x.Date >= startDate && x.Date <= endDate)
                     .GroupBy(x => x.Date.Date)
                     .ToDictionary(g => g.Key, g => g.First());
             if (recalcAi)
@@ -97,14 +97,15 @@ namespace time.track.logic
                     .OrderBy(x => x.StartDate)
                     .ToList();
                 var allowedSchedules = aiEmployeeAllowedSchedule!
-                    .Where(x => x.Start.Date <= endDate.Date &&
+                    .Where(x => x.IdEmployee == idEmployees && x.Start.Date <= endDate.Date &&
                         (x.End == null || x.End.Value.Date >= startDate.Date)).ToList();
                 // This is a copy, not the caller's list, so removing records below never touches
                 // the movements passed in. Overflow time is folded into the date so that window
                 // comparisons use the real time.
                 var filteredMovements = movements?.Select(m => new MovementDto
                 {
-                    Date = m.Date.Date.Add(m.OverflowTime ?? new TimeSpan(0)),
+                    IdEmployee = m.IdEmployee,
+                    Date = m.Date.Add(m.OverflowTime ?? new TimeSpan(0)),
                     Entry = m.Entry,
                     OutOfSchedule = m.OutOfSchedule,
                     IdPresenceType = m.IdPresenceType,
