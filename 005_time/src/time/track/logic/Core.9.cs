@@ -73,7 +73,7 @@ namespace time.track.logic
             {
                 idEmployeesList = new List<Guid>();
 
-                if (dtEmployees != null)
+                if (dtEmployees != null && dtEmployees.Rows.Count > 0)
                 {
                     idEmployeesList = dtEmployees.AsEnumerable().Select(x => x.Field<Guid>("idEmployees")).ToList();
                 }
