@@ -83,10 +83,11 @@ namespace time.track.logic
                     continue;
 
                 // An existing vacation counts as a clash when its start or its end falls inside
-                // the requested range. The record being edited is skipped above, so it never
-                // clashes with itself.
+                // the requested range, or when it covers the whole requested range. The record
+                // being edited is skipped above, so it never clashes with itself.
                 if ((existingVacation.StartDate >= startDate && existingVacation.StartDate <= endDate) ||
-                    (existingVacation.EndDate >= startDate && existingVacation.EndDate <= endDate))
+                    (existingVacation.EndDate >= startDate && existingVacation.EndDate <= endDate) ||
+                    (existingVacation.StartDate <= startDate && existingVacation.EndDate >= endDate))
                 {
                     return new ResultDto<List<VacationDto>>
                     {
@@ -126,9 +127,9 @@ namespace time.track.logic
                 var departmentVacations = _logic.Database.GetVacationListDto(idDepartmentEmployees, startDate, endDate, 1);
 
                 // The request is rejected only when the number of department records in the range
-                // exceeds the limit and at least one of them belongs to another employee. Records
+                // reaches the limit and at least one of them belongs to another employee. Records
                 // of this same employee alone never trigger the rejection.
-                if (departmentVacations != null && departmentVacations.Count > _logic.Parameters.ParametersDto.LimitDepartmentVacations)
+                if (departmentVacations != null && departmentVacations.Count >= _logic.Parameters.ParametersDto.LimitDepartmentVacations)
                 {
                     foreach (var departmentVacation in departmentVacations)
                     {
@@ -455,7 +456,7 @@ namespace time.track.logic
                     addOrUpdateSuccess = _logic.Database.UpdateVacationDto(vacationDto);
 
                 // When saving fails, no alerts, approvals or recalculation run, and the method
-                // still falls through to a success result without data.
+                // returns an error result.
                 if (addOrUpdateSuccess)
                 {
                     ProcessVacationsSuccess(idEmployee, vacationDto.IdVacations, approved, dayOfProccess, SharedUtils.DateTimeToString(dayOfProccess, "yyyy-MM-dd HH:mm:ss"),
@@ -463,9 +464,16 @@ namespace time.track.logic
 
                     return new ResultDto<List<VacationDto>> { Success = true, Data = new List<VacationDto> { vacationDto }};
                 }
+
+                return new ResultDto<List<VacationDto>>
+                {
+                    Success = false,
+                    ErrorType = ErrorType.Error,
+                    ErrorMessage = $"{Resx.Error} {employeeDto.Number} - {employeeDto.Name}"
+                };
             }
 
-            // Success without data means the day was skipped or not saved. Callers add only
+            // Success without data means the day was skipped. Callers add only
             // records returned in Data.
             return new ResultDto<List<VacationDto>> { Success = true };
         }
