@@ -280,12 +280,17 @@ namespace time.track.logic
 			DateTime startHour = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, zoneDto.StartHour.Hour, zoneDto.StartHour.Minute, zoneDto.StartHour.Second);
 			DateTime endHour = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, zoneDto.EndHour.Hour, zoneDto.EndHour.Minute, zoneDto.EndHour.Second);
 			// A window whose end is earlier than its start crosses midnight; for example 22:00 to
-			// 06:00 becomes today 22:00 to tomorrow 06:00.
+			// 06:00 becomes yesterday 22:00 to today 06:00 up to the end hour, else today 22:00 to
+			// tomorrow 06:00.
 			if (endHour < startHour)
-				endHour = endHour.AddDays(1);
-			// Both bounds are inclusive. Because the window always starts today, a time after
-			// midnight such as 02:00 falls before the start and is rejected even inside a 22:00 to
-			// 06:00 window.
+			{
+				if (DateTime.Now <= endHour)
+					startHour = startHour.AddDays(-1);
+				else
+					endHour = endHour.AddDays(1);
+			}
+			// Both bounds are inclusive, so a time after midnight such as 02:00 is accepted inside
+			// a 22:00 to 06:00 window.
 			if (DateTime.Now < startHour || DateTime.Now > endHour)
 			{
 				return new ResultDto<ZoneDto>() { Success = false, ErrorType = ErrorType.ItIsNotPermittedToMoveInThisAreaAtThisTime, ErrorMessage = Resx.ItIsNotPermittedToMoveInThisAreaAtThisTime };
