@@ -364,14 +364,14 @@ namespace time.track.logic
                             {
                                 approved = false;
                             }
-                            else
+                            else if (movimentType == global::track.domain.AppIdentifiers.idMovimentsTypeEntryAfterBreak || movimentType == global::track.domain.AppIdentifiers.idMovimentsTypeExitForBreak)
                             {
                                 bool inBreak = false;
                                 foreach (var breakDto in scheduleDto.BreaksList)
                                 {
                                     if (dateMovement < breakDto.StartEntryHourDate || dateMovement > breakDto.StopExitHourDate)
                                     {
-                                        continue;
+                                        approved = false;
 
                                     }
                                     else

@@ -483,9 +483,9 @@ namespace time.track.logic
 				{
 					continue;
 				}
-				// Only absences whose start or end falls inside the requested range count as a
-				// clash. System-fault reasons and the absence being edited are skipped above.
-				if ((absencesExcl.StartDate >= startDate && absencesExcl.StartDate <= endDate) || (absencesExcl.EndDate >= startDate && absencesExcl.EndDate <= endDate))
+				// Any absence whose span overlaps the requested range counts as a clash.
+				// System-fault reasons and the absence being edited are skipped above.
+				if (absencesExcl.StartDate <= endDate && absencesExcl.EndDate >= startDate)
 				{
 					return new ResultDto<List<AbsenceDto>>
 					{
