@@ -49,7 +49,7 @@ namespace time.track.logic
             // The fault flag is set when any absence of the day, approved or not, has a reason
             // classed as a system fault. This differs from the descriptions above, which list only
             // approved absences.
-            workResume.Fault = listAbsencesOfDay.Where(x => SharedUtils.IsSystemFault(x.Reason.IdReasons, false)).Count() > 0;
+            workResume.Fault = listAbsencesOfDay.Where(x => x.Reason != null && SharedUtils.IsSystemFault(x.Reason.IdReasons, false)).Count() > 0;
 
             _logic.Database.UpdateWorkResumeDto(workResume);
         }
