@@ -520,7 +520,7 @@ namespace time.track.logic
 
             // Rounding to half hours only applies to values that parse as a TimeSpan, and it runs
             // before the format pattern, so the pattern sees the rounded value.
-            if (round05 && TimeSpan.TryParse(formatted, CultureInfo.InvariantCulture, out var ts))
+            if (round05 && formatted.Contains(":") && TimeSpan.TryParse(formatted, CultureInfo.InvariantCulture, out var ts))
             {
                 var rounded = RoundToHalfHour(ts);
                 formatted = rounded.ToString("c", CultureInfo.InvariantCulture);
@@ -669,7 +669,7 @@ namespace time.track.logic
             decimal dec;
 
             // Primeiro tenta interpretar o valor como TimeSpan (HH:mm:ss ou hh:mm), para suportar exports em horas decimais
-            if (TimeSpan.TryParse(value.Trim(), CultureInfo.InvariantCulture, out var ts))
+            if (value.Contains(":") && TimeSpan.TryParse(value.Trim(), CultureInfo.InvariantCulture, out var ts))
             {
                 dec = (decimal)ts.TotalHours;
             }
@@ -730,7 +730,7 @@ namespace time.track.logic
             TimeSpan timeSpan;
 
             // Try to parse as TimeSpan (HH:mm:ss / hh:mm:ss …)
-            if (TimeSpan.TryParse(value.Trim(), CultureInfo.InvariantCulture, out timeSpan))
+            if (value.Contains(":") && TimeSpan.TryParse(value.Trim(), CultureInfo.InvariantCulture, out timeSpan))
             {
                 // Parsed spans are rounded to whole minutes with midpoints away from zero.
                 // Negative totals are clamped to 0 below.
