@@ -99,11 +99,14 @@ namespace time.track.logic
                 var dateRem = dtResult.Rows[i]["datedemission"].ToString().Replace("'", "");
                 var department = dtResult.Rows[i]["department"].ToString().Replace("'", "");
 
-                // Both dates must be exactly eight digits, as in 20240131. An empty or malformed
-                // value throws a FormatException, which ends the whole import with the rows before
-                // it already saved.
+                // Both dates must be exactly eight digits, as in 20240131. An empty exit date is
+                // stored as 31 Dec 2100, the date used for no exit date. Any other empty or
+                // malformed value throws a FormatException, which ends the whole import with the
+                // rows before it already saved.
                 var joinDate = DateTime.ParseExact(dateAdd, "yyyyMMdd", CultureInfo.InvariantCulture);
-                var exitDate = DateTime.ParseExact(dateRem, "yyyyMMdd", CultureInfo.InvariantCulture);
+                var exitDate = string.IsNullOrEmpty(dateRem)
+                    ? new DateTime(2100, 12, 31)
+                    : DateTime.ParseExact(dateRem, "yyyyMMdd", CultureInfo.InvariantCulture);
 
                 var dti = _logic.AuxiliarTables.Departments.FirstOrDefault(x => x.Name == department);
 
