@@ -366,9 +366,9 @@ namespace time.track.logic
                         //Insert absences (fault) on past with a limit of day expected hours
 
                         minutesWorkDiference *= -1;
-                        // The cast comes before the multiply, so a fractional daily share is
-                        // truncated. For example, 7.5 h becomes 7 * 60 = 420 min, not 450.
-                        int minutesLimitChangeDay = (int)hoursPerDay * 60;
+                        // The multiply comes before the cast, so a fractional daily share is
+                        // kept. For example, 7.5 h becomes 7.5 * 60 = 450 min.
+                        int minutesLimitChangeDay = (int)(hoursPerDay * 60);
                         // Faults are booked only for weeks that have fully passed. They start on
                         // Sunday and move back, each scheduled day taking at most the daily limit.
                         for (currentDate = endOfWeek.Date; currentDate >= startOfWeek; currentDate = currentDate.AddDays(-1))
