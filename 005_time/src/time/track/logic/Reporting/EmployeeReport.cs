@@ -142,7 +142,7 @@ namespace time.track.logic.Reporting
                         DepName = employeeDto.DepartmentName,
                         RhEmployeeNumber = employeeDto.RhEmployeeNumber,
                         MtName = movement.MovimentType != null ? movement.MovimentType.Name : string.Empty,
-                        Date = movement.Movement.Date,
+                        Date = movement.Movement != null ? movement.Movement.Date : SharedUtils.GetMinimunDate(),
                         Justification = movement.Movement != null ? movement.Movement.Justification : string.Empty,
                         DeviceName = movement.Device != null ? movement.Device.Name : string.Empty
                     };
