@@ -247,7 +247,7 @@ namespace time.track.logic.Reporting
 
             // Movements are fetched with seconds ignored, and GetDateTime below also applies the
             // IgnoreSecondsOfMovements parameter.
-            var empMovList = pLogic.Database.GetMovementListDto(idEmployeeList, startDate, endDate, ignoreSecondsOfMovements: true);
+            var empMovList = pLogic.Database.GetMovementListDto(idEmployeeList, startDate, endDate.AddDays(1), ignoreSecondsOfMovements: true);
             var empResumeList = pLogic.Database.GetWorkResumeListDto(idEmployeeList, startDate, endDate);
 
             var taskCodes = empMovList
@@ -391,7 +391,7 @@ namespace time.track.logic.Reporting
             var empMovList = pLogic.Database.GetMovementListDto(
                 idEmployeeList,
                 startDate,
-                endDate,
+                endDate.AddDays(1),
                 ignoreSecondsOfMovements: true
             );
 
