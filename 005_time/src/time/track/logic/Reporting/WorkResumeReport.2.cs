@@ -498,10 +498,10 @@ namespace time.track.logic.Reporting
                             }
                             value2 = $"{text5}{text6}:{text7}";
                         }
-                        // Running total of hour-bank day results from the first day of the start
-                        // month up to and including the current day. For each day the manual total
+                        // Running total of hour-bank day results from the first day of the current
+                        // day's month up to and including the current day. For each day the manual total
                         // is used when it is marked manual, otherwise the calculated total.
-                        List<HourPackageResumeDto> list2 = allHoursPackageResume.Where((HourPackageResumeDto x) => x.IdEmployee == idEmployee && x.Date.Date <= currentDate.Date).ToList();
+                        List<HourPackageResumeDto> list2 = allHoursPackageResume.Where((HourPackageResumeDto x) => x.IdEmployee == idEmployee && x.Date.Year == currentDate.Year && x.Date.Month == currentDate.Month && x.Date.Date <= currentDate.Date).ToList();
                         if (list2 != null && list2.Count > 0)
                         {
                             int num9 = 0;
