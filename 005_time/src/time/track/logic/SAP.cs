@@ -488,11 +488,11 @@ namespace time.track.logic
                         }
                     }
 
-                    // Rounds up when the minutes part is above 55. For example, 2h56m becomes
-                    // 3h56m, which adds a whole hour rather than rounding to 3h00.
+                    // Rounds up to the next whole hour when the minutes part is above 55. For
+                    // example, 2h56m becomes 3h00.
                     if (time.Minutes > 55)
                     {
-                        time = time + new TimeSpan(1, 0, 0);
+                        time = new TimeSpan(time.Days, time.Hours + 1, 0, 0);
                     }
 
                     // Checks the Hours component of the TimeSpan, not TotalHours. Days are written
@@ -936,7 +936,7 @@ namespace time.track.logic
                 try
                 {
                     // A begin date of "00000000" means yesterday. An unparsable date keeps today,
-                    // set above.
+                    // set above; an existing employee keeps the stored join date instead (below).
                     if (dtResult.Rows[i]["beginDate"].ToString() == "00000000")
                     {
                         joinDate = DateTime.Now.AddDays(-1).Date;
@@ -1045,7 +1045,7 @@ namespace time.track.logic
                             }
 
                             // JoinDate
-                            if (joinDate == new DateTime())
+                            if (dtResult.Rows[i]["beginDate"].ToString() != "00000000" && !DateTime.TryParseExact(dtResult.Rows[i]["beginDate"].ToString(), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _))
                             {
                                 if (dtEmp.Rows[0]["joinDate"].ToString() != "")
                                 {
@@ -1333,7 +1333,7 @@ namespace time.track.logic
                             /* active, */ true,
                             /* notes, */ "",
                             /* id, */ id,
-                            /* isAdmin, */ true,
+                            /* isAdmin, */ false,
                             /* profile, */ AppIdentifiers.idProfile.ToString(),
                             /* socialSecurity, */ socialSecurity,
                             /* academicDegree, */ AppIdentifiers.idAcademicDegree.ToString(),
@@ -2803,7 +2803,7 @@ namespace time.track.logic
                     dependenceNumber = numberDependences;
                 }
 
-                int daysMaxVacation = 0;
+                int daysMaxVacation = -1;
                 if (int.TryParse(maxVacationDaysStr, out int days))
                 {
                     daysMaxVacation = days;
