@@ -237,7 +237,7 @@ namespace time.track.logic
                     // workOrderId is written without quotes, so the task code must be a valid JSON
                     // literal such as a number. Values are not escaped; a quote in an employee
                     // number would break the JSON.
-                    jsonToSend += string.Format(
+                    jsonToSend += string.Format(System.Globalization.CultureInfo.InvariantCulture,
                         "{{ \"workOrderId\": {0}," +
                         "\"date\": \"{1}\"," +
                         "\"duration\": \"{2}\"," +
@@ -264,6 +264,9 @@ namespace time.track.logic
                 // The reply is expected to be a JSON array echoing each entry with its
                 // responseData; a null reply makes the loop throw and fall into the catch.
                 var lstResutl = JsonConvert.DeserializeObject<System.Collections.Generic.List<SgmTask>>(result);
+                // The echoed duration is invariant text, so Select must read it with the invariant
+                // culture too.
+                dt.Locale = System.Globalization.CultureInfo.InvariantCulture;
                 foreach (SgmTask jr in lstResutl)
                 {
                     // Matching is by task code, date part before 'T', employee number and duration
