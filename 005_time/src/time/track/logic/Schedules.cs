@@ -83,9 +83,9 @@ namespace time.track.logic {
 			if (idSchedules != AppIdentifiers.idSchedules && idSchedules != Guid.Empty) {
 				var sc = _logic.AuxiliarTables.Schedules.Where(x => x.IdSchedules == idSchedules).FirstOrDefault();
 				if (sc != null) {
-					// This uses the shared auxiliary entry itself, not a copy, so the fields set
-					// below also change that entry.
-					SchedulesDto = sc;
+					// DeepClone keeps the fields set below from writing into the shared
+					// auxiliary entry.
+					SchedulesDto = sc.DeepClone();
 					SchedulesDto.ChangedSchedule = changedSchedule;
 					SchedulesDto.SchoolSchedule = false;
 					SchedulesDto.EmployeeHasSchedule = true;
@@ -280,7 +280,11 @@ namespace time.track.logic {
 				if (dtEmployeeSchoolSchedule != null && dtEmployeeSchoolSchedule.Rows.Count > 0) {
 					// The school timetable is only tried when no normal schedule exists. Any
 					// exception here is logged and the method falls through to return false.
-					return LoadSchoolSchedule(date, dtEmployeeSchoolSchedule, ref schoolSchedule, ref dtSchedule);
+					if (LoadSchoolSchedule(date, dtEmployeeSchoolSchedule, ref schoolSchedule, ref dtSchedule)) {
+						dtSchedule = AddColumnsStartAndEndOfDay(dtSchedule, date);
+						return true;
+					}
+					return false;
 				}
 			} catch (Exception e) {
 				AppLog.Log.Error(_logic.UseCloud ? _logic.ClientId + " " : "", e);
@@ -357,8 +361,8 @@ namespace time.track.logic {
 			SchedulesDto.BreaksList = _logic.AuxiliarTables.Breaks.Where(x => x.IdSchedules == SchedulesDto.IdSchedules).ToList();
 
 			foreach (var breakAux in SchedulesDto.BreaksList) {
-				breakAux.EntryHourDate = breakAux.ExitHour.CorrectDate(startOfDay, endOfDay);
-				breakAux.ExitHourDate = breakAux.EntryHour.CorrectDate(startOfDay, endOfDay);
+				breakAux.EntryHourDate = breakAux.EntryHour.CorrectDate(startOfDay, endOfDay);
+				breakAux.ExitHourDate = breakAux.ExitHour.CorrectDate(startOfDay, endOfDay);
 				// Tolerance windows are offsets around the anchor time. Start subtracts and stop
 				// adds the stored time of day.
 				breakAux.StartEntryHourDate = breakAux.EntryHourDate.Add(-breakAux.StartEntryHour.TimeOfDay);
