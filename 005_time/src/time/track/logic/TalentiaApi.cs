@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -120,8 +121,8 @@ namespace time.track.logic
         {
             try
             {
-                // Logs on only when no token is held. An expired token is not renewed here, so the
-                // call just fails.
+                // Logs on only when no token is held. A token the service refuses is cleared, so the
+                // next call logs on again.
                 if (string.IsNullOrEmpty(Token))
                 {
                     if (await TestConnectionAsync())
@@ -149,6 +150,9 @@ namespace time.track.logic
 
                     AppLog.Log.Debug("Message (json): " + json);
                     AppLog.Log.Debug("Response message: " + rawMsg);
+
+                    if (rawMessage.StatusCode == HttpStatusCode.Unauthorized)
+                        Token = "";
 
                     return rawMessage.IsSuccessStatusCode;
                 }
@@ -184,6 +188,9 @@ namespace time.track.logic
 
                 if (response.IsSuccessStatusCode)
                     return await response.Content.ReadAsStringAsync();
+
+                if (response.StatusCode == HttpStatusCode.Unauthorized)
+                    Token = "";
             }
 
             // An empty string means the logon or the request failed. Callers must check for it
