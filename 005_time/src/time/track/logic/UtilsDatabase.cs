@@ -176,9 +176,9 @@ namespace time.track.logic
 
                 for (int i = 0; i < arrayTemp.Length; i++)
                 {
-                    // Fragments that are only a line break or start with a comment are skipped. A
-                    // fragment with code after a leading comment is skipped too.
-                    if (arrayTemp[i] != string.Empty && arrayTemp[i] != "\r\n" && !arrayTemp[i].StartsWith("--"))
+                    // Fragments that hold only line breaks or comment lines are skipped. A
+                    // fragment with code after a leading comment is run.
+                    if (HasStatements(arrayTemp[i]))
                     {
                         AppLog.Log.Debug(string.Format("{0}/{1}> [{2}]", i + 1, arrayTemp.Length - 1, arrayTemp[i]));
                         try
@@ -220,6 +220,16 @@ namespace time.track.logic
             return r;
             
         }
+        private static bool HasStatements(string batch)
+        {
+            foreach (string line in batch.Split('\n'))
+            {
+                string t = line.Trim();
+                if (t.Length > 0 && !t.StartsWith("--")) return true;
+            }
+            return false;
+        }
+
         /// <summary>
         /// Updates only the 'time' row. If that row is missing, nothing changes and the method
         /// still returns 1.
