@@ -658,10 +658,15 @@ namespace time.track.logic
         /// 60 minutes of its StartEntryHourDate or StopExitHourDate, and null otherwise. With
         /// several breaks, the first whose window contains the punch is returned. Failing that, the
         /// break with the nearest scheduled entry or exit is returned, with ties going to the
-        /// nearer exit. It throws if BreaksList is null, and an empty list gives null.
+        /// nearer exit. A null BreaksList or an empty list gives null.
         /// </summary>
         public BreakDto GetCorrectBreak(ScheduleDto schedule, DateTime dateMoviment)
         {
+            if (schedule.BreaksList == null)
+            {
+                return null;
+            }
+
             if (schedule.BreaksList.Count == 1)
             {
                 BreakDto breakTime = schedule.BreaksList[0];
