@@ -343,10 +343,9 @@ namespace DataLayer
                 FROM Exceptions
                 " + sqlWhere;
 
-            // The key and table names passed here are "idExtraHours"/"ExtraHours", while the rows
-            // come from Exceptions. Whatever UpdateDeleteCustom does with these names receives
-            // those values.
-            return GenericRepository.UpdateDeleteCustom(sql, "idExtraHours", "ExtraHours", sqlJson);
+            // The key and table names passed here are those of Exceptions, where the rows come
+            // from.
+            return GenericRepository.UpdateDeleteCustom(sql, "idExceptions", "Exceptions", sqlJson);
         }
 
 
@@ -658,9 +657,9 @@ namespace DataLayer
                 SELECT b.*
                 " + sqlWhere;
 
-            // The key and table names passed are those of FunctionsRoles, while the statement
-            // updates Breaks.
-            return GenericRepository.UpdateDeleteCustom(sql, "idFunctionsRoles", "FunctionsRoles", sqlJson);
+            // The key and table names passed are those of Breaks, the table the statement
+            // updates.
+            return GenericRepository.UpdateDeleteCustom(sql, "idBreaks", "Breaks", sqlJson);
         }
 
         /// <summary>
@@ -686,9 +685,9 @@ namespace DataLayer
                 SELECT b.*
                 " + sqlWhere;
 
-            // The key and table names passed are those of FunctionsRoles, while the statement
-            // updates SchedulesDepartments.
-            return GenericRepository.UpdateDeleteCustom(sql, "idFunctionsRoles", "FunctionsRoles", sqlJson);
+            // The key and table names passed are those of SchedulesDepartments, the table the
+            // statement updates.
+            return GenericRepository.UpdateDeleteCustom(sql, "idSchedulesDepartments", "SchedulesDepartments", sqlJson);
         }
 
         /// <summary>
@@ -715,9 +714,9 @@ namespace DataLayer
                 SELECT b.*
                 " + sqlWhere;
 
-            // The key and table names passed are those of FunctionsRoles, while the statement
-            // updates SchedulesDepartments.
-            return GenericRepository.UpdateDeleteCustom(sql, "idFunctionsRoles", "FunctionsRoles", sqlJson);
+            // The key and table names passed are those of SchedulesDepartments, the table the
+            // statement updates.
+            return GenericRepository.UpdateDeleteCustom(sql, "idSchedulesDepartments", "SchedulesDepartments", sqlJson);
         }
 
         /// <summary>
