@@ -168,6 +168,7 @@ namespace DataLayer
             // Returns the assignments that overlap the range: starting on or before its end and
             // ending on or after its start. Rows whose profile is deleted are excluded.
             var sqlCommand = @"
+                SET DATEFORMAT ymd;
                 SELECT ep.*
                 FROM EmployeeProfile ep
                 JOIN Profile p ON ep.idProfile = p.idProfile
@@ -192,6 +193,7 @@ namespace DataLayer
             // Only changes with status 1 dated inside the range are returned, with both bounds
             // inclusive.
             var sqlCommand = @"
+                SET DATEFORMAT ymd;
                 SELECT sc.*
                 FROM SchedulesChanges sc
                 WHERE sc.deletedAt IS NULL AND sc.status = 1
@@ -215,6 +217,7 @@ namespace DataLayer
             // A swap request is returned when either target is in the list and both status and
             // superior status are 1. Results are ordered by the first target only.
             var sqlCommand = @"
+                SET DATEFORMAT ymd;
                 SELECT sc.*
                 FROM SchedulesChangesRequests sc
                 WHERE sc.deletedAt IS NULL AND sc.status = 1 AND sc.statusSuperior = 1
@@ -322,12 +325,13 @@ namespace DataLayer
             var filter = "";
 
             // An absence matches when its start, end or processing date falls inside the range,
-            // with inclusive bounds.
+            // with inclusive bounds, or when it covers the whole range.
             if (startDate != null && endDate != null) {
                 filter = @"
                 AND (
                     a.startDate BETWEEN '"+ SharedUtils.DateTimeToString(startDate.Value, "yyyy-MM-dd HH:mm:ss") + @"' AND '"+ SharedUtils.DateTimeToString(endDate.Value, "yyyy-MM-dd HH:mm:ss") + @"'
                     OR a.endDate BETWEEN '" + SharedUtils.DateTimeToString(startDate.Value, "yyyy-MM-dd HH:mm:ss") + @"' AND '" + SharedUtils.DateTimeToString(endDate.Value, "yyyy-MM-dd HH:mm:ss") + @"'
+                    OR (a.startDate <= @startDate AND a.endDate >= @endDate)
                     OR a.dateOfProccess BETWEEN '" + SharedUtils.DateTimeToString(startDate.Value, "yyyy-MM-dd HH:mm:ss") + @"' AND '" + SharedUtils.DateTimeToString(endDate.Value, "yyyy-MM-dd HH:mm:ss") + @"'
                 )";
             }
@@ -373,6 +377,7 @@ namespace DataLayer
                             JustificationsCount = justificationsCount
                         };
                     },
+                    new { startDate, endDate },
                     splitOn: "Split1,justificationsCount"
                 ).ToList();
         }
