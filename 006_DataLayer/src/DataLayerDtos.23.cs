@@ -580,6 +580,8 @@ namespace DataLayer
         /// </summary>
         public List<TaskManagementDto> GetTaskManagementList(List<Guid> idTaskManagementList)
         {
+            if (idTaskManagementList == null || idTaskManagementList.Count == 0) return new List<TaskManagementDto>();
+
             var query = $@"
             SET DATEFORMAT ymd;
             SELECT *
@@ -596,6 +598,8 @@ namespace DataLayer
         /// </summary>
         public List<TaskManagementDto> GetTaskManagementChildrenList(List<Guid> idTaskManagementList)
         {
+            if (idTaskManagementList == null || idTaskManagementList.Count == 0) return new List<TaskManagementDto>();
+
             var query = $@"
                 SET DATEFORMAT ymd;
                 SELECT *
