@@ -374,7 +374,7 @@ namespace DataLayer
             // the single idEmployee passed in, plus documents whose type is Guid.Empty. This
             // applies even when idEmployeesList holds other employees. When allDocuments is true,
             // every non-deleted document of the listed employees is returned.
-            string sqlAdditional = allDocuments ? string.Empty : $"AND (et.idDocumentsType in (SELECT idDocumentsType FROM EmployeesDocumentsType WHERE idEmployees = '{idEmployee}') OR et.idDocumentsType = '{Guid.Empty}')";
+            string sqlAdditional = allDocuments ? string.Empty : $"AND (et.idDocumentsType in (SELECT idDocumentsType FROM EmployeesDocumentsType WHERE deletedAt IS NULL AND idEmployees = '{idEmployee}') OR et.idDocumentsType = '{Guid.Empty}')";
 
             string sql = $@"
                 SET DATEFORMAT ymd;
