@@ -646,9 +646,13 @@ namespace DataLayer
         /// <returns> Uma lista de MaterialRequestDto </returns>
         public List<MaterialRequestDto> GetMaterialRequestListDtoByEmployees(List<Guid> idEmployeesList, DateTime startDate, DateTime endDate, int option)
         {
-            // There is no empty-list guard here, so an empty idEmployeesList produces "IN ()" and
-            // the query fails. Option 1, 2 and 3 map to status 0, 1 and 2, and other values apply
-            // no filter.
+            if (idEmployeesList == null || !idEmployeesList.Any())
+            {
+                return new List<MaterialRequestDto>();
+            }
+
+            // An empty idEmployeesList returns early, because "IN ()" is invalid SQL. Option 1, 2
+            // and 3 map to status 0, 1 and 2, and other values apply no filter.
             string strOption = "";
 
             if (option == 1)
@@ -715,8 +719,11 @@ namespace DataLayer
             // not yet approved. Both keep only entries justified by the employee.
             string strCondition = deleted ? $"AND hpr.approved = 'true' AND hpr.idTypeHourPackageReal = '{AppIdentifiers.idTypeHoursPackageRealIgnore}'" : "AND hpr.approved = 'false'";
 
-            // There is no empty-list guard, so an empty list produces "IN ()", which is invalid
-            // SQL.
+            // An empty list returns early, because "IN ()" is invalid SQL.
+            if (idEmployeesList == null || !idEmployeesList.Any())
+            {
+                return new List<HourPackageResumeDto>();
+            }
             string query = $@"SET DATEFORMAT ymd 
             SELECT hpr.*
             FROM HoursPackageResume hpr
