@@ -105,12 +105,12 @@ namespace DataLayer
         }
 
         /// <summary>
-        /// This reads the same table and column as GetMaxEmployeeNumber, so both methods always
-        /// return the same value. It also returns 0 when the table has no live rows.
+        /// This reads the number column of the Visitors table. It also returns 0 when the table
+        /// has no live rows.
         /// </summary>
         public int GetMaxVisitorNumber()
         {
-            string query = @"SELECT MAX(number) FROM Employees WHERE deletedAt IS NULL";
+            string query = @"SELECT MAX(number) FROM Visitors WHERE deletedAt IS NULL";
 
             int max = GenericRepository.QueryScalar<int?>(query, null) ?? 0;
 
