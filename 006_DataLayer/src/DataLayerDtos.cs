@@ -605,10 +605,11 @@ namespace DataLayer
                   AND (
                       a.startDate BETWEEN '{startDate.DateTimeToString("yyyy-MM-dd HH:mm:ss")}' AND '{endDate.DateTimeToString("yyyy-MM-dd HH:mm:ss")}'
                       OR a.endDate BETWEEN '{startDate.DateTimeToString("yyyy-MM-dd HH:mm:ss")}' AND '{endDate.DateTimeToString("yyyy-MM-dd HH:mm:ss")}'
+                      OR (a.startDate <= @startDate AND a.endDate >= @endDate)
                   )
                 ORDER BY a.idEmployees, a.startDate";
 
-            return GenericRepository.QueryCustom<AbsenceDto>(query).ToList();
+            return GenericRepository.QueryCustom<AbsenceDto>(query, new { startDate, endDate }).ToList();
         }
 
         public List<VacationDto> GetVacationListDto(
@@ -645,6 +646,7 @@ namespace DataLayer
                 AND (
                       v.startDate BETWEEN '{startDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}' AND '{endDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}'
                       OR v.endDate BETWEEN '{startDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}' AND '{endDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}'
+                      OR (v.startDate <= @startDate AND v.endDate >= @endDate)
                       OR v.dateOfProccess BETWEEN '{startDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}' AND '{endDate.Value.DateTimeToString("yyyy-MM-dd HH:mm:ss")}'
                   )";
             }
@@ -660,7 +662,7 @@ namespace DataLayer
                   {approvedFilterStr}
                 ORDER BY v.idEmployees, v.startDate";
 
-            return GenericRepository.QueryCustom<VacationDto>(query).ToList();
+            return GenericRepository.QueryCustom<VacationDto>(query, new { startDate, endDate }).ToList();
         }
 
         public List<EmployeeProfileSchedulesDto> GetEmployeeProfileSchedulesListDto(
