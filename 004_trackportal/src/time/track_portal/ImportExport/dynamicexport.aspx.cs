@@ -387,7 +387,10 @@ namespace time.track_portal.ImportExport
                         return m.Value;
                     }
                 });
-            var filePath = Path.Combine(TimeTrackLogic.DownloadsPath, resolvedFileName);
+            // Each export is written to a folder of its own, so exports made at the same minute
+            // do not overwrite each other and the link cannot be guessed from the file name.
+            var exportFolder = Guid.NewGuid().ToString("N");
+            var filePath = Path.Combine(TimeTrackLogic.DownloadsPath, exportFolder, resolvedFileName);
             time.track.logic.Utils.EnsureDirectoryExists(filePath);
 
             try
@@ -431,7 +434,7 @@ namespace time.track_portal.ImportExport
                 var file = new FileInfo(filePath);
                 if (file.Exists)
                 {
-                    var url = TimeTrackLogic.DownloadsUrl + file.Name;
+                    var url = TimeTrackLogic.DownloadsUrl + exportFolder + "/" + file.Name;
                     ScriptManager.RegisterStartupScript(this, GetType(), "OpenWindow", $"window.open('{url}','_blank');", true);
                 }
 
