@@ -147,6 +147,22 @@ namespace Program.Tests
             var refused = logic.Core.CheckMovementToAdd(inactive.IdEmployees, MovementSource.Portal, date, AppIdentifiers.idMovimentsTypeEntryWork);
             Assert.Equal(Resx.TheEmployeeIsInactive, refused.ErrorMessage);
             Assert.Empty(Movements(inactive, date));
+
+            // with approval required outside the schedule, an entry in the schedule is approved and a break exit outside the break is not
+            var day = new DateTime(2024, 4, 9);
+            var employee = ScheduledEmployee(day);
+            employee.DifferentParameters = "true";
+            Assert.True(_dtos.UpdateEmployeeDto(employee));
+            logic = LogicTests.OpenLogic(_db);
+            var settings = logic.Core.GetEmployeeParametersDto(employee);
+            settings.RequiredApprovalMovementsOutsideSchedule = true;
+            logic.Core.SaveEmployeeParametersDto(settings, employee);
+
+            Assert.True(logic.Core.CheckMovementToAdd(employee.IdEmployees, MovementSource.Portal, day.AddHours(9), In).Success);
+            Assert.True(logic.Core.CheckMovementToAdd(employee.IdEmployees, MovementSource.Portal, day.AddHours(10), BreakOut).Success);
+
+            var stored = _dtos.GetMovementListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay(), approvedFilter: 0).OrderBy(m => m.Date);
+            Assert.Equal(new[] { true, false }, stored.Select(m => m.Approved));
         }
 
         [Fact]
@@ -197,6 +213,7 @@ namespace Program.Tests
             Assert.True(logic.Core.CheckAutomaticInsOuts(employee.IdEmployees));
 
             Assert.Equal(new[] { (yesterday.AddHours(9), In), (yesterday.AddHours(18), Out) }, Movements(employee, yesterday).Select(m => (m.Date, m.MovimentType)));
+            Assert.Empty(Movements(employee, yesterday.AddDays(-1)));
             Assert.Equal(yesterday.GetEndDay(), _dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun);
             // with AutomaticRecalcData the day is recalculated at once
             Assert.Equal((yesterday.AddHours(9), yesterday.AddHours(18)), (Resume(employee, yesterday).M1, Resume(employee, yesterday).M2));
@@ -347,6 +364,8 @@ namespace Program.Tests
 
             var vacation = Assert.Single(_dtos.GetVacationListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()));
             Assert.Equal((day.AddHours(9), day.AddHours(13), 0.5f), (vacation.StartDate, vacation.EndDate, vacation.NumberDays));
+            // hours inside the vacation find it too
+            Assert.Equal(vacation.IdVacations, Assert.Single(_dtos.GetVacationListDto(new List<Guid> { employee.IdEmployees }, day.AddHours(10), day.AddHours(11))).IdVacations);
         }
 
         [Fact]

@@ -202,10 +202,11 @@ namespace Program.Tests
         {
             var department = new DepartmentDto { Name = "Contabilidade GIAF", Code = "GIAF1", IdFather = AppIdentifiers.idDepartment };
             Assert.True(_dtos.AddDepartmentDto(department));
-            string file = InputFile("3001;Ana Conceição;A;20240101;20200115;21001231;P1;Direção;Contabilidade GIAF;S1", "3002;Rui Matos;A;20240101;20150301;21001231;P1;Direção;Direção GIAF;S1");
+            string file = InputFile("3001;Ana Conceição;A;20240101;20200115;21001231;P1;Direção;Contabilidade GIAF;S1", "3002;Rui Matos;A;20240101;20150301;21001231;P1;Direção;Direção GIAF;S1",
+                "3003;Eva Lopes;A;20240101;20230601;;P1;Direção;Contabilidade GIAF;S1");
 
             var giaf = new GIAF(LogicTests.OpenLogic(_db));
-            Assert.Equal(2, giaf.ImportDataTableEmployees(giaf.ImportFileEmployees(file)));
+            Assert.Equal(3, giaf.ImportDataTableEmployees(giaf.ImportFileEmployees(file)));
 
             var logic = LogicTests.OpenLogic(_db);
             var employee = logic.AuxiliarTables.Employees.Single(e => e.RhEmployeeNumber == "3001");
@@ -213,6 +214,8 @@ namespace Program.Tests
             Assert.Equal(department.IdDepartment, employee.IdDepartment);
             Assert.Equal(new DateTime(2020, 1, 15), employee.JoinDateDecrypt);
             Assert.True(employee.Enable);
+            // an empty exit date is no exit date
+            Assert.Equal(new DateTime(2100, 12, 31), logic.AuxiliarTables.Employees.Single(e => e.RhEmployeeNumber == "3003").ExitDateDecrypt);
 
             var sap = new SAP(logic);
             Assert.Equal(1, sap.importDataTableHierarchiesAO(sap.importFileHierarchiesAO(InputFile("GIAF1|Contabilidade GIAF|3002||"))));
