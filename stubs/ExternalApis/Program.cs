@@ -1,9 +1,9 @@
 // Stand-in for the outside HTTP services the program calls, so that they can be run and tested here:
-//   /uman/...      the HR "uMan" API of the service (client: 001_timetrack/src/uManWS.cs)
-//   /sap...        the SAP web service, SOAP over HTTP with Basic auth (005_time/src/time/track/logic/SAP.cs)
-//   /talentia/...  the Talentia "interop" API (005_time/src/time/track/logic/TalentiaApi.cs)
-//   /sgm/...       the SGM work-order API (005_time/src/time/track/logic/SGMApi.cs)
-//   /geocode/...   reverse geocoding for the street names of 004_trackportal/src/AllMovements.aspx.cs
+//   /uman/...      the HR "uMan" API of the service (client: timetrack/src/uManWS.cs)
+//   /sap...        the SAP web service, SOAP over HTTP with Basic auth (time.track.logic/src/time/track/logic/SAP.cs)
+//   /talentia/...  the Talentia "interop" API (time.track.logic/src/time/track/logic/TalentiaApi.cs)
+//   /sgm/...       the SGM work-order API (time.track.logic/src/time/track/logic/SGMApi.cs)
+//   /geocode/...   reverse geocoding for the street names of track_portal/src/AllMovements.aspx.cs
 // Started as: dotnet ExternalApis.dll --port N --data FILE. It listens on 127.0.0.1 only. FILE is a
 // JSON file read at start (created if missing); what it serves comes from it and what clients
 // send is stored back into it.

@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.ApplicationBlocks.Data.SqlHelper: only the overloads the program calls
-// (005_time/src/time/track/logic/UtilsDatabase.cs), doing the work through System.Data.SqlClient.
+// (time.track.logic/src/time/track/logic/UtilsDatabase.cs), doing the work through System.Data.SqlClient.
 using System.Data;
 using System.Data.SqlClient;
 

@@ -9,7 +9,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Serves the portal as README says, through 004_trackportal/serve.sh on free ports of
+    /// Serves the portal as README says, through track_portal/serve.sh on free ports of
     /// 127.0.0.1 with a temporary run folder (the SQL Server and outside-services stand-ins,
     /// mono-fastcgi-server4 and nginx with its generated configuration), and installs the
     /// database there with the program's own CheckDatabaseVersion. The outside services answer
@@ -43,7 +43,7 @@ namespace Program.Tests
                 "{\"geocode\":{\"places\":[{\"lat\":38.7100,\"lon\":-9.1370,\"road\":\"" + Street + "\"}]}}");
             int port = FreePort(), sqlPort = FreePort();
             _host = Process.Start(new ProcessStartInfo("bash",
-                $"\"{Path.Combine(repo, "004_trackportal", "serve.sh")}\" --port {port} --sql-port {sqlPort} --apis-port {FreePort()} --fastcgi-port {FreePort()} --dir \"{run}\"")
+                $"\"{Path.Combine(repo, "track_portal", "serve.sh")}\" --port {port} --sql-port {sqlPort} --apis-port {FreePort()} --fastcgi-port {FreePort()} --dir \"{run}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

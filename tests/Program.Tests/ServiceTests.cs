@@ -15,7 +15,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// The service (001_timetrack) in a domain of its own whose configuration is the service's
+    /// The service (timetrack) in a domain of its own whose configuration is the service's
     /// timetrack.exe.config with the given database, cloud flag and HR API address.
     /// </summary>
     [Collection("database")]

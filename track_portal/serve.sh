@@ -3,10 +3,10 @@
 # stand-in, the outside-services stand-in, mono-fastcgi-server4 with this site and nginx in front
 # of it, each on a port of 127.0.0.1, and stops them all on Ctrl-C or TERM.
 #
-#   bash 004_trackportal/serve.sh [--port 8080] [--sql-port 14330] [--apis-port 18090]
+#   bash track_portal/serve.sh [--port 8080] [--sql-port 14330] [--apis-port 18090]
 #                                 [--fastcgi-port 19000] [--dir DIR]
 #
-# DIR (default 004_trackportal/run) holds what a run makes: a copy of the site whose web.config
+# DIR (default track_portal/run) holds what a run makes: a copy of the site whose web.config
 # names the ports above, the database file, the outside-services data file (external-apis.json,
 # kept when it exists), the nginx configuration and the logs. The portal installs its database
 # on the first sign-in; the base data has the user admin with password admin.
