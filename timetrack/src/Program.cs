@@ -74,9 +74,8 @@ namespace time.track
             }
 
             List<string> cloudvalues;
-            bool account = timetrackService.CheckCloud(out cloudvalues);
 
-            if (account)
+            if (timetrackService.CheckCloud(out cloudvalues))
             {
                 foreach (var onecloudvalue in cloudvalues)
                 {
