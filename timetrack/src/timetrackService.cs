@@ -21,8 +21,7 @@ namespace time.track
         private async Task uManImportEmployees(string apiUrl, string login, string pass)
         {
             uManWS uManApi = new uManWS(apiUrl, login, pass);
-            var testConnection = await uManApi.TestConnection();
-            if (testConnection)
+            if (await uManApi.TestConnection())
             {
                 var dtAllEmployees = Logic.DbMethods.getAllEmployeesDetails(AppIdentifiers.idUsers.ToString(), true, false);
                 // The list is fetched only after the connection test passes; an empty or null
