@@ -18,7 +18,7 @@ namespace time.track_portal.ImportExport
     public partial class GerhupPresences : BasePageExtended
     {
         /// <summary>The rows of the last Consult, kept in the session for Create file.</summary>
-        private DataTable _finalresult34
+        private DataTable _finalTable
         {
             get => GetSessionValue<DataTable>("GerhupPresencesTable");
             set => SetSessionValue("GerhupPresencesTable", value);
@@ -58,9 +58,9 @@ namespace time.track_portal.ImportExport
             {
                 // On postbacks and callbacks the grid is rebound to the current table, when it
                 // exists, so paging and sorting still show the rows.
-                if (_finalresult34 != null)
+                if (_finalTable != null)
                 {
-                    ASPxGridView1.DataSource = _finalresult34;
+                    ASPxGridView1.DataSource = _finalTable;
                     ASPxGridView1.DataBind();
                 }
             }
@@ -97,22 +97,22 @@ namespace time.track_portal.ImportExport
         /// </summary>
         void BuildFinalTable()
         {
-            _finalresult34 = new DataTable();
+            _finalTable = new DataTable();
           
-            _finalresult34.Rows.Clear();
-            _finalresult34.Columns.Clear();
+            _finalTable.Rows.Clear();
+            _finalTable.Columns.Clear();
 
-            _finalresult34.Columns.Add("professionalSituation", typeof(string));
-            _finalresult34.Columns.Add("beginDate", typeof(string));
-            _finalresult34.Columns.Add("endDate", typeof(string));
-            _finalresult34.Columns.Add("code", typeof(string));
-            _finalresult34.Columns.Add("hours", typeof(string));
-            _finalresult34.Columns.Add("beginTime", typeof(string));
-            _finalresult34.Columns.Add("endTime", typeof(string));
-            _finalresult34.Columns.Add("compensation", typeof(string));
-            _finalresult34.Columns.Add("fundament", typeof(string));
-            _finalresult34.Columns.Add("name", typeof(string));
-            _finalresult34.Columns.Add("comments", typeof(string));
+            _finalTable.Columns.Add("professionalSituation", typeof(string));
+            _finalTable.Columns.Add("beginDate", typeof(string));
+            _finalTable.Columns.Add("endDate", typeof(string));
+            _finalTable.Columns.Add("code", typeof(string));
+            _finalTable.Columns.Add("hours", typeof(string));
+            _finalTable.Columns.Add("beginTime", typeof(string));
+            _finalTable.Columns.Add("endTime", typeof(string));
+            _finalTable.Columns.Add("compensation", typeof(string));
+            _finalTable.Columns.Add("fundament", typeof(string));
+            _finalTable.Columns.Add("name", typeof(string));
+            _finalTable.Columns.Add("comments", typeof(string));
 
         }
         protected void ButtonImport_Click(Object sender, EventArgs e)
@@ -239,23 +239,23 @@ namespace time.track_portal.ImportExport
                                         {
                                             continue;
                                         }
-                                        int index = _finalresult34.Rows.Count;
-                                        _finalresult34.Rows.Add();
+                                        int index = _finalTable.Rows.Count;
+                                        _finalTable.Rows.Add();
 
-                                        _finalresult34.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
-                                        _finalresult34.Rows[index]["beginDate"] = dateEntry2;
-                                        _finalresult34.Rows[index]["endDate"] = dateEntry2;
-                                        _finalresult34.Rows[index]["code"] = validationCode;
+                                        _finalTable.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
+                                        _finalTable.Rows[index]["beginDate"] = dateEntry2;
+                                        _finalTable.Rows[index]["endDate"] = dateEntry2;
+                                        _finalTable.Rows[index]["code"] = validationCode;
 
-                                        _finalresult34.Rows[index]["hours"] = "";
+                                        _finalTable.Rows[index]["hours"] = "";
 
-                                        _finalresult34.Rows[index]["beginTime"] = startDate;
-                                        _finalresult34.Rows[index]["endTime"] = dateEntry;
-                                        _finalresult34.Rows[index]["compensation"] = compensation;
-                                        _finalresult34.Rows[index]["fundament"] = fundament;
+                                        _finalTable.Rows[index]["beginTime"] = startDate;
+                                        _finalTable.Rows[index]["endTime"] = dateEntry;
+                                        _finalTable.Rows[index]["compensation"] = compensation;
+                                        _finalTable.Rows[index]["fundament"] = fundament;
 
-                                        _finalresult34.Rows[index]["name"] = workResume.Employee.Name;
-                                        _finalresult34.Rows[index]["comments"] = "";
+                                        _finalTable.Rows[index]["name"] = workResume.Employee.Name;
+                                        _finalTable.Rows[index]["comments"] = "";
                                         continue;
                                     }
 
@@ -272,27 +272,27 @@ namespace time.track_portal.ImportExport
                                     {
                                         startDate = exitTime.ToString("HH:mm");
                                         endDate = movementDateTime.ToString("HH:mm");
-                                        int index = _finalresult34.Rows.Count;
+                                        int index = _finalTable.Rows.Count;
                                         // A period that starts and ends in the same minute is not
                                         // added.
                                         if( startDate != endDate)
                                         {
-                                            _finalresult34.Rows.Add();
+                                            _finalTable.Rows.Add();
 
-                                            _finalresult34.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
-                                            _finalresult34.Rows[index]["beginDate"] = dateEntry2;
-                                            _finalresult34.Rows[index]["endDate"] = dateEntry2;
-                                            _finalresult34.Rows[index]["code"] = validationCode;
-                                            _finalresult34.Rows[index]["hours"] = "";
+                                            _finalTable.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
+                                            _finalTable.Rows[index]["beginDate"] = dateEntry2;
+                                            _finalTable.Rows[index]["endDate"] = dateEntry2;
+                                            _finalTable.Rows[index]["code"] = validationCode;
+                                            _finalTable.Rows[index]["hours"] = "";
 
-                                            _finalresult34.Rows[index]["beginTime"] = startDate;
-                                            _finalresult34.Rows[index]["endTime"] = endDate;
-                                            _finalresult34.Rows[index]["compensation"] = compensation;
-                                            _finalresult34.Rows[index]["fundament"] = fundament;
+                                            _finalTable.Rows[index]["beginTime"] = startDate;
+                                            _finalTable.Rows[index]["endTime"] = endDate;
+                                            _finalTable.Rows[index]["compensation"] = compensation;
+                                            _finalTable.Rows[index]["fundament"] = fundament;
 
                                            
-                                            _finalresult34.Rows[index]["name"] = workResume.Employee.Name;
-                                            _finalresult34.Rows[index]["comments"] = "";
+                                            _finalTable.Rows[index]["name"] = workResume.Employee.Name;
+                                            _finalTable.Rows[index]["comments"] = "";
                                         }
                                         
                                     }
@@ -347,22 +347,22 @@ namespace time.track_portal.ImportExport
                                     // Pairs that fall within the same minute are dropped.
                                     if (startDate != endDate)
                                     {
-                                        int index = _finalresult34.Rows.Count;
-                                        _finalresult34.Rows.Add();
+                                        int index = _finalTable.Rows.Count;
+                                        _finalTable.Rows.Add();
 
-                                        _finalresult34.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
-                                        _finalresult34.Rows[index]["beginDate"] = dateEntry2;
-                                        _finalresult34.Rows[index]["endDate"] = dateEntry2;
-                                        _finalresult34.Rows[index]["code"] = validationCode;
-                                        _finalresult34.Rows[index]["hours"] = "";
+                                        _finalTable.Rows[index]["professionalSituation"] = workResume.Employee.NumberProfessionalSituationDecrypt;
+                                        _finalTable.Rows[index]["beginDate"] = dateEntry2;
+                                        _finalTable.Rows[index]["endDate"] = dateEntry2;
+                                        _finalTable.Rows[index]["code"] = validationCode;
+                                        _finalTable.Rows[index]["hours"] = "";
 
-                                        _finalresult34.Rows[index]["beginTime"] = startDate;
-                                        _finalresult34.Rows[index]["endTime"] = endDate;
-                                        _finalresult34.Rows[index]["compensation"] = compensation;
-                                        _finalresult34.Rows[index]["fundament"] = fundament;
+                                        _finalTable.Rows[index]["beginTime"] = startDate;
+                                        _finalTable.Rows[index]["endTime"] = endDate;
+                                        _finalTable.Rows[index]["compensation"] = compensation;
+                                        _finalTable.Rows[index]["fundament"] = fundament;
 
-                                        _finalresult34.Rows[index]["name"] = workResume.Employee.Name;
-                                        _finalresult34.Rows[index]["comments"] = "";
+                                        _finalTable.Rows[index]["name"] = workResume.Employee.Name;
+                                        _finalTable.Rows[index]["comments"] = "";
                                     }
                                 }
                             }
@@ -408,7 +408,7 @@ namespace time.track_portal.ImportExport
                         bool hasPresence = Convert.ToBoolean(absences.Rows[w]["countAsPresence"]);
                         if (hasPresence)
                         {
-                            int index = _finalresult34.Rows.Count;
+                            int index = _finalTable.Rows.Count;
                             int hoursAbs = Convert.ToInt32(absences.Rows[w]["hours"]);
                             int minutesAbs = Convert.ToInt32(absences.Rows[w]["minutes"]);
                             DateTime startDate = Convert.ToDateTime(absences.Rows[w]["startDate"]);
@@ -438,26 +438,26 @@ namespace time.track_portal.ImportExport
                             // start and end differ at minute precision.
                             if((start == "" && end =="") ||start != end)
                             {
-                                _finalresult34.Rows.Add();
+                                _finalTable.Rows.Add();
 
                                 // Absence rows take the employee number and name from the absence
                                 // query, not from the work summaries.
-                                _finalresult34.Rows[index]["professionalSituation"] = absences.Rows[w]["numberProfessionalSituation"];
-                                _finalresult34.Rows[index]["beginDate"] = dateEntry;
-                                _finalresult34.Rows[index]["endDate"] = dateEntry2;
-                                _finalresult34.Rows[index]["code"] = code;
+                                _finalTable.Rows[index]["professionalSituation"] = absences.Rows[w]["numberProfessionalSituation"];
+                                _finalTable.Rows[index]["beginDate"] = dateEntry;
+                                _finalTable.Rows[index]["endDate"] = dateEntry2;
+                                _finalTable.Rows[index]["code"] = code;
 
-                                _finalresult34.Rows[index]["hours"] = "";
+                                _finalTable.Rows[index]["hours"] = "";
 
-                                _finalresult34.Rows[index]["beginTime"] = start;
-                                _finalresult34.Rows[index]["endTime"] = end;
+                                _finalTable.Rows[index]["beginTime"] = start;
+                                _finalTable.Rows[index]["endTime"] = end;
                                 // Absences carry no compensation or fundament.
-                                _finalresult34.Rows[index]["compensation"] = "";
-                                _finalresult34.Rows[index]["fundament"] = "";
+                                _finalTable.Rows[index]["compensation"] = "";
+                                _finalTable.Rows[index]["fundament"] = "";
 
-                                _finalresult34.Rows[index]["name"] = absences.Rows[w]["emplName"];
+                                _finalTable.Rows[index]["name"] = absences.Rows[w]["emplName"];
 
-                                _finalresult34.Rows[index]["comments"] = absences.Rows[w]["comments"];
+                                _finalTable.Rows[index]["comments"] = absences.Rows[w]["comments"];
                             }
                         }
                     }
@@ -475,7 +475,7 @@ namespace time.track_portal.ImportExport
 
                 // Binding happens only after both passes succeed. On an exception the error is
                 // only logged and the grid is not rebound.
-                ASPxGridView1.DataSource = _finalresult34;
+                ASPxGridView1.DataSource = _finalTable;
                 ASPxGridView1.DataBind();
             }
             catch(Exception ex)
@@ -493,7 +493,7 @@ namespace time.track_portal.ImportExport
         protected void ButtonCreate_Click(Object sender, EventArgs e)
         {
             // The export uses the rows already loaded. With no rows, no file is written.
-            if(_finalresult34.Rows.Count == 0)
+            if(_finalTable.Rows.Count == 0)
             {
                 ShowAlertBox(global::track.resources.Resources.Localization.Resx.TheTableHasNoData, "Error", "");
                 return;
@@ -539,37 +539,37 @@ namespace time.track_portal.ImportExport
                 
 
 
-                for (int index = 0; index < _finalresult34.Rows.Count; index++)
+                for (int index = 0; index < _finalTable.Rows.Count; index++)
                 {
                     if (ASPxCheckBoxDiscount.Checked)
                     {
                         dataTable.Rows.Add(
-                       _finalresult34.Rows[index]["professionalSituation"].ToString(),
-                       _finalresult34.Rows[index]["beginDate"].ToString(),
-                       _finalresult34.Rows[index]["endDate"].ToString(),
-                       _finalresult34.Rows[index]["code"].ToString(),
-                       _finalresult34.Rows[index]["hours"].ToString(),
-                       _finalresult34.Rows[index]["beginTime"].ToString(),
-                       _finalresult34.Rows[index]["endTime"].ToString(),
-                       _finalresult34.Rows[index]["compensation"].ToString(),
-                       _finalresult34.Rows[index]["fundament"].ToString(),
-                       _finalresult34.Rows[index]["name"].ToString(),
-                       _finalresult34.Rows[index]["comments"].ToString()
+                       _finalTable.Rows[index]["professionalSituation"].ToString(),
+                       _finalTable.Rows[index]["beginDate"].ToString(),
+                       _finalTable.Rows[index]["endDate"].ToString(),
+                       _finalTable.Rows[index]["code"].ToString(),
+                       _finalTable.Rows[index]["hours"].ToString(),
+                       _finalTable.Rows[index]["beginTime"].ToString(),
+                       _finalTable.Rows[index]["endTime"].ToString(),
+                       _finalTable.Rows[index]["compensation"].ToString(),
+                       _finalTable.Rows[index]["fundament"].ToString(),
+                       _finalTable.Rows[index]["name"].ToString(),
+                       _finalTable.Rows[index]["comments"].ToString()
                        );
                       
                     }
                     else
                     {
                         dataTable.Rows.Add(
-                       _finalresult34.Rows[index]["professionalSituation"].ToString(),
-                       _finalresult34.Rows[index]["beginDate"].ToString(),
-                       _finalresult34.Rows[index]["endDate"].ToString(),
-                       _finalresult34.Rows[index]["code"].ToString(),
-                       _finalresult34.Rows[index]["hours"].ToString(),
-                       _finalresult34.Rows[index]["beginTime"].ToString(),
-                       _finalresult34.Rows[index]["endTime"].ToString(),
-                       _finalresult34.Rows[index]["compensation"].ToString(),
-                       _finalresult34.Rows[index]["fundament"].ToString()
+                       _finalTable.Rows[index]["professionalSituation"].ToString(),
+                       _finalTable.Rows[index]["beginDate"].ToString(),
+                       _finalTable.Rows[index]["endDate"].ToString(),
+                       _finalTable.Rows[index]["code"].ToString(),
+                       _finalTable.Rows[index]["hours"].ToString(),
+                       _finalTable.Rows[index]["beginTime"].ToString(),
+                       _finalTable.Rows[index]["endTime"].ToString(),
+                       _finalTable.Rows[index]["compensation"].ToString(),
+                       _finalTable.Rows[index]["fundament"].ToString()
                        );
                     }
                    
