@@ -135,20 +135,20 @@ namespace time.track_portal.ImportExport
                 loadData();
                 // The selection string holds comma-separated, optionally quoted GUIDs. Empty or
                 // invalid entries are dropped.
-                List<Guid> list = listEmployees.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                List<Guid> idEmployees = listEmployees.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
             .Select(x => x.Trim().Trim(new char[] { '\'' }))
             .Where(x => Guid.TryParse(x, out _)).Select(Guid.Parse).ToList();
             
                 // The end bound is the end of the chosen end day, as returned by
                 // SharedUtils.GetEndDay.
-                var result3 = Database.GetWorkResumeAggregate(list, ASPxDateEdit1.Date.Date, SharedUtils.GetEndDay(ASPxDateEdit2.Date));
+                var workResumes = Database.GetWorkResumeAggregate(idEmployees, ASPxDateEdit1.Date.Date, SharedUtils.GetEndDay(ASPxDateEdit2.Date));
 
                 
 
-                if (result3 != null && result3.Count > 0)
+                if (workResumes != null && workResumes.Count > 0)
                 {
                     
-                   foreach (WorkResumeAggregateDto workResume in result3)
+                   foreach (WorkResumeAggregateDto workResume in workResumes)
                     {
                         DateTime data = workResume.WorkResume.Date;
                         // dateEntry is overwritten with a time inside the loop. dateEntry2 keeps
@@ -170,21 +170,21 @@ namespace time.track_portal.ImportExport
                         string compensation = workResume.WorkResume.Compensation;
                         string fundament = workResume.WorkResume.Fundament;
 
-                        bool isWeald = workResume.WorkResume.IsHoliday;
+                        bool isHoliday = workResume.WorkResume.IsHoliday;
 
-                        DataTable movimentsMatinals = new DataTable();
-                        DataTable table = TimeTrackLogic.Logic.Core.GetMovimentsFromDate(data, workResume.WorkResume.IdEmployee.ToString(), true, DateTime.Now, DateTime.Now, DateTime.Now, false, ref movimentsMatinals);
+                        DataTable dtSchedule = new DataTable();
+                        DataTable table = TimeTrackLogic.Logic.Core.GetMovimentsFromDate(data, workResume.WorkResume.IdEmployee.ToString(), true, DateTime.Now, DateTime.Now, DateTime.Now, false, ref dtSchedule);
 
                         // The schedule comparison is used only on non-holiday days that have a
                         // schedule row. Only the first schedule row is read.
-                        if (movimentsMatinals != null && movimentsMatinals.Rows.Count > 0 && !isWeald)
+                        if (dtSchedule != null && dtSchedule.Rows.Count > 0 && !isHoliday)
                         {
-                            DateTime entryTime = Convert.ToDateTime(movimentsMatinals.Rows[0]["entryHour"]);
+                            DateTime entryTime = Convert.ToDateTime(dtSchedule.Rows[0]["entryHour"]);
                             // Only the clock time of the schedule's entry is kept, placed on the
                             // worked day, so it can be compared with the movement timestamps of
                             // that day.
                             entryTime = new DateTime(data.Year, data.Month, data.Day, entryTime.Hour, entryTime.Minute, entryTime.Second);
-                            DateTime exitTime = Convert.ToDateTime(movimentsMatinals.Rows[0]["exitHour"]);
+                            DateTime exitTime = Convert.ToDateTime(dtSchedule.Rows[0]["exitHour"]);
                             exitTime = new DateTime(data.Year, data.Month, data.Day, exitTime.Hour, exitTime.Minute, exitTime.Second);
 
                             DateTime entryTimeWithTol = entryTime;
@@ -192,19 +192,19 @@ namespace time.track_portal.ImportExport
 
                             if (TimeTrackLogic.Logic.Parameters.ParametersDto.ExtraHoursDiscountTolerancePeriod)
                             {
-                                DateTime startDateBreak = Convert.ToDateTime(movimentsMatinals.Rows[0]["startEntryHour"]);
-                                DateTime stopDateBreack = Convert.ToDateTime(movimentsMatinals.Rows[0]["stopExitHour"]);
+                                DateTime startEntryHour = Convert.ToDateTime(dtSchedule.Rows[0]["startEntryHour"]);
+                                DateTime stopExitHour = Convert.ToDateTime(dtSchedule.Rows[0]["stopExitHour"]);
 
 
                                 //reduzir
-                                entryTimeWithTol = entryTimeWithTol.AddHours(-startDateBreak.Hour);
-                                entryTimeWithTol = entryTimeWithTol.AddMinutes(-startDateBreak.Minute);
-                                entryTimeWithTol = entryTimeWithTol.AddSeconds(-startDateBreak.Second);
+                                entryTimeWithTol = entryTimeWithTol.AddHours(-startEntryHour.Hour);
+                                entryTimeWithTol = entryTimeWithTol.AddMinutes(-startEntryHour.Minute);
+                                entryTimeWithTol = entryTimeWithTol.AddSeconds(-startEntryHour.Second);
 
                                 //somar
-                                exitWithTol = exitWithTol.AddHours(stopDateBreack.Hour);
-                                exitWithTol = exitWithTol.AddMinutes(stopDateBreack.Minute);
-                                exitWithTol = exitWithTol.AddSeconds(stopDateBreack.Second);
+                                exitWithTol = exitWithTol.AddHours(stopExitHour.Hour);
+                                exitWithTol = exitWithTol.AddMinutes(stopExitHour.Minute);
+                                exitWithTol = exitWithTol.AddSeconds(stopExitHour.Second);
 
                             }
 
