@@ -387,12 +387,12 @@ namespace time.track_portal.ImportExport
                     string[] arraySplitted = listEmployees.Split(',');
                     for (int w = 0; w < arraySplitted.Length; w++)
                     {
-                        string guidString = arraySplitted[w].ToString().Replace("'", "");
+                        string guidString = arraySplitted[w].Replace("'", "");
                         Guid guidTest;
                         bool isValidGuid = Guid.TryParse(guidString, out guidTest);
                         if (isValidGuid)
                         {
-                            stringList.Rows.Add(arraySplitted[w].ToString().Replace("'", ""));
+                            stringList.Rows.Add(arraySplitted[w].Replace("'", ""));
                         }
                     }
                     absences = TimeTrackLogic.Logic.DbMethods.GetEmployeesAbsencesInList(stringList, ASPxDateEdit1.Date.Date, ASPxDateEdit2.Date.Date.AddDays(1).AddSeconds(-1));
