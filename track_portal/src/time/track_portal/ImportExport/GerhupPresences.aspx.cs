@@ -499,10 +499,10 @@ namespace time.track_portal.ImportExport
                 return;
             }
 
-            BuildConfFile1();
+            BuildExportFile();
         }
 
-        void BuildConfFile1()
+        void BuildExportFile()
         {
             try
             {
