@@ -226,9 +226,9 @@ public partial class ScaleServiceDetails : BasePageExtended
         bool isEnter = Request.QueryString["idService"] == null;
         // When editing, the service is read again from the database. Fields that are not on this
         // form keep their stored values.
-        Guid idToDisplay = SharedUtils.GetGuid(Request.QueryString["idService"]);
+        Guid idService = SharedUtils.GetGuid(Request.QueryString["idService"]);
 
-        var scaleService = isEnter ? new ScaleServiceDto() : TimeTrackLogic.Logic.Database.GetScaleServiceDto(idToDisplay);
+        var scaleService = isEnter ? new ScaleServiceDto() : TimeTrackLogic.Logic.Database.GetScaleServiceDto(idService);
 
         scaleService.Name = ASPxTextBoxName.Text;
         scaleService.Description = ASPxTextBoxDescr.Text;
