@@ -513,27 +513,27 @@ namespace time.track_portal.Employees
             PanelEditMovimentsList = new List<MovementDto>();
 
             //ComboBoxType
-            List<Guid> list = new List<Guid>();
+            List<Guid> offeredTypeIds = new List<Guid>();
 
             // Task mode offers only start and stop and hides the access checkbox, because task
             // movements are filtered by work code rather than by the access flag.
             if (EditTask)
             {
-                list.Add(AppIdentifiers.idMovimentsTypeTaskStart);
-                list.Add(AppIdentifiers.idMovimentsTypeTaskStop);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeTaskStart);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeTaskStop);
                 ASPxCheckBoxAccessMovements.Visible = false;
             }
             else
             {
-                list.Add(AppIdentifiers.idMovimentsTypeEntryWork);
-                list.Add(AppIdentifiers.idMovimentsTypeExitForBreak);
-                list.Add(AppIdentifiers.idMovimentsTypeEntryAfterBreak);
-                list.Add(AppIdentifiers.idMovimentsTypeExitWork);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeEntryWork);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeExitForBreak);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeEntryAfterBreak);
+                offeredTypeIds.Add(AppIdentifiers.idMovimentsTypeExitWork);
             }
 
             // The filter keeps the order of AuxiliarTables.MovimentTypes, not the order added
             // above. The index mapping in RefreshData depends on that source order.
-            List<MovimentTypeDto> objMovimentTypeList = AuxiliarTables.MovimentTypes.Where(m => list.Contains(m.IdMovimentsType)).ToList();
+            List<MovimentTypeDto> objMovimentTypeList = AuxiliarTables.MovimentTypes.Where(m => offeredTypeIds.Contains(m.IdMovimentsType)).ToList();
 
             ASPxComboBoxType1.DataSource = objMovimentTypeList;
             ASPxComboBoxType1.DataBind();
