@@ -244,12 +244,12 @@ public partial class AllMovements : BasePageExtended
             e.Cancel = true;
 
             Guid idMoviments = Guid.Parse(e.Keys["IdMoviments"].ToString());
-            var _mov = AllMovementsList.FirstOrDefault(x => x.IdMoviments == idMoviments);
+            var movement = AllMovementsList.FirstOrDefault(x => x.IdMoviments == idMoviments);
 
-            if (_mov != null)
+            if (movement != null)
             {
                 // verificar se dia está validado
-                if (Core.CheckIfDayIsLocked(null, _mov.IdEmployee, _mov.Date))
+                if (Core.CheckIfDayIsLocked(null, movement.IdEmployee, movement.Date))
                 {
                     ASPxGridView1.JSProperties["cpAlertIcon"] = "warning";
                     ASPxGridView1.JSProperties["cpAlertMessage"] = Resx.ValidatedDayItIsNotPossibleToMakeChanges;
@@ -257,17 +257,17 @@ public partial class AllMovements : BasePageExtended
                 }
 
                 // The movement is flagged Ignored and saved rather than removed from storage.
-                _mov.Ignored = true;
-                Database.UpdateMovementDto(_mov.Movement.Movement);
+                movement.Ignored = true;
+                Database.UpdateMovementDto(movement.Movement.Movement);
 
                 // Recalculation for that employee and day runs only when automatic recalculation
                 // is enabled. Otherwise the day's totals stay as they were until recalculated
                 // elsewhere.
                 if (Parameters.ParametersDto.AutomaticRecalcData)
-                    Core.RecalcData(_mov.IdEmployee, _mov.Date, true);
+                    Core.RecalcData(movement.IdEmployee, movement.Date, true);
 
                 // Alerts requests
-                TimeTrackLogic.Logic.Core.CheckTrackingRequests(idMoviments, "moviments", _mov.IdEmployee, false, true, TimeTrackLogic.Logic.EmployeeDetails.Employee.IdEmployees);
+                TimeTrackLogic.Logic.Core.CheckTrackingRequests(idMoviments, "moviments", movement.IdEmployee, false, true, TimeTrackLogic.Logic.EmployeeDetails.Employee.IdEmployees);
 
                 // Reruns the query with the current filters so the grid and the session list
                 // reflect the ignored movement. It also re-applies the date and employee checks.
