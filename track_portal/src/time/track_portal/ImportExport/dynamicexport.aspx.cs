@@ -417,13 +417,11 @@ namespace time.track_portal.ImportExport
                 if (string.Equals(outputFormat, "xlsx", StringComparison.OrdinalIgnoreCase) ||
                     string.Equals(outputFormat, "xls", StringComparison.OrdinalIgnoreCase))
                 {
-                    var selectedStartDate = ASPxDateEditStartDate.Date.Date;
-                    var selectedEndDate = ASPxDateEditEndDate.Date.Date;
                     exportEngine.GenerateExcelFromModels(
                         exportRecords,
                         filePath,
-                        selectedStartDate,
-                        selectedEndDate,
+                        ASPxDateEditStartDate.Date.Date,
+                        ASPxDateEditEndDate.Date.Date,
                         ASPxCheckBoxExcelPeriodHeader.Visible && ASPxCheckBoxExcelPeriodHeader.Checked);
                 }
                 else
@@ -571,8 +569,7 @@ namespace time.track_portal.ImportExport
 
         private List<string> GetSelectedEntityTypes()
         {
-            var values = GetDropDownSelectedValues<string>(ASPxDropDownEditTypes, "listBoxTypes");
-            return values
+            return GetDropDownSelectedValues<string>(ASPxDropDownEditTypes, "listBoxTypes")
                 .Where(x => !string.IsNullOrWhiteSpace(x))
                 .Select(x => x.Trim())
                 .Distinct(StringComparer.OrdinalIgnoreCase)
