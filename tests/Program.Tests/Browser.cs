@@ -73,8 +73,7 @@ namespace Program.Tests
         public Page Post(string path, Dictionary<string, string> fields)
         {
             var pairs = fields.Select(f => new KeyValuePair<string, string>(f.Key.Split('#')[0], f.Value));
-            var request = new HttpRequestMessage(HttpMethod.Post, path.StartsWith("http") ? path : _url + path) { Content = new FormUrlEncodedContent(pairs) };
-            return Send(request);
+            return Send(new HttpRequestMessage(HttpMethod.Post, path.StartsWith("http") ? path : _url + path) { Content = new FormUrlEncodedContent(pairs) });
         }
 
         private Page Send(HttpRequestMessage request)
