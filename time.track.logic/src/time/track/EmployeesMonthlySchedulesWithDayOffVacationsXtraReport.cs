@@ -366,7 +366,7 @@ namespace time.track
 			}
 		}
 
-		private void EmployeesWeekSchedulesXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
+		private void EmployeesMonthlySchedulesWithDayOffVacationsXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
 		{
 			// Runs once per data row, with the row being printed.
 			global::track.application.ReportViewModel.ScheduleByMonthReportEmployeeViewModel employee = GetCurrentRow() as global::track.application.ReportViewModel.ScheduleByMonthReportEmployeeViewModel;

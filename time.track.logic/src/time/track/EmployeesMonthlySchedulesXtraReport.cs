@@ -389,7 +389,7 @@ namespace time.track
         /// Runs for each data row. It writes that employee's per-day values and colours into the
         /// value cells.
         /// </summary>
-        private void EmployeesWeekSchedulesXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
+        private void EmployeesMonthlySchedulesXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
         {
             ReportViewModel.ScheduleByMonthReportEmployeeViewModel employee = GetCurrentRow() as ReportViewModel.ScheduleByMonthReportEmployeeViewModel;
             // Rows that are not employee view models leave the day cells as they are.

@@ -43,7 +43,7 @@ namespace time.track
             ReportLayout.Footer(PageFooter, xrLine3, xrLabel_DateHour, xrPageInfo1, xrLine2, xrLabel5, xrLabelUsername, xrPageInfo);
             ReportLayout.Page(this, TopMargin, PageHeader, GroupHeader1, Detail, GroupFooter1, PageFooter, BottomMargin);
             StyleSheet.Add(xrControlStyle1);
-            DataSourceRowChanged += EmployeesWeekSchedulesXtraReport_DataSourceRowChanged;
+            DataSourceRowChanged += EmployeesYearSchedulesXtraReport_DataSourceRowChanged;
         }
     }
 }

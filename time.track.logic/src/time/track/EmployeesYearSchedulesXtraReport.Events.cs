@@ -11,7 +11,7 @@ namespace time.track
 {
     public partial class EmployeesYearSchedulesXtraReport : XtraReport
     {
-        private void EmployeesWeekSchedulesXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
+        private void EmployeesYearSchedulesXtraReport_DataSourceRowChanged(object sender, DataSourceRowEventArgs e)
         {
             ScheduleByYearReportEmployeeViewModel currentEmployee = this.GetCurrentRow() as ScheduleByYearReportEmployeeViewModel;
             if (currentEmployee == null)
