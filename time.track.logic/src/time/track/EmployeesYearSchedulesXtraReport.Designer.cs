@@ -25,7 +25,7 @@ namespace time.track
             xrTableRowValueMonth.Cells.Add(xrTableCellMonth);
             ReportLayout.Table(Detail, 0f, xrTable2, xrTableRowValueMonth);
             xrTableCellMonth.Text = "[month]";
-            xrTableCellMonth.PrintOnPage += xrTableCell39_PrintOnPage;
+            xrTableCellMonth.PrintOnPage += xrTableCellMonth_PrintOnPage;
             ReportLayout.Row(xrTableRowValuesUp, new XRTableCell[0], this, "xrTableCellDayValue", 37);
             ReportLayout.Row(xrTableRowValuesDown, new XRTableCell[0], this, "xrTableCellDay", 37);
             ReportLayout.Table(Detail, 1f, xrTable3, xrTableRowValuesUp, xrTableRowValuesDown);

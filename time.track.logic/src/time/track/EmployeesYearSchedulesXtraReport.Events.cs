@@ -212,7 +212,7 @@ namespace time.track
 
         #endregion
 
-        private void xrTableCell39_PrintOnPage(object sender, PrintOnPageEventArgs e)
+        private void xrTableCellMonth_PrintOnPage(object sender, PrintOnPageEventArgs e)
         {
             try
             {
