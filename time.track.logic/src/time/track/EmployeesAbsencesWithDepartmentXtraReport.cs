@@ -288,8 +288,7 @@ namespace time.track
 
                 // Groups the rows by the Department member of each view model, which is what gives
                 // the per-department header band.
-                var myGroup = new GroupField("Department");
-                GroupHeader1.GroupFields.Add(myGroup);
+                GroupHeader1.GroupFields.Add(new GroupField("Department"));
 
                 // The data source is assigned last, after the header columns are prepared. Rows
                 // bound afterwards then line up with the day columns set above.

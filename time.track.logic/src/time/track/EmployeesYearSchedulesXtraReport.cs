@@ -424,8 +424,7 @@ namespace time.track
                 // Grouping by IdEmployee gives one group header, and so one grid, for each
                 // employee. The group field has to be added before the data source is bound, or
                 // the report is not grouped.
-                var grHead = new DevExpress.XtraReports.UI.GroupField { FieldName = "IdEmployee" };
-                this.GroupHeader1.GroupFields.Add(grHead);
+                this.GroupHeader1.GroupFields.Add(new DevExpress.XtraReports.UI.GroupField { FieldName = "IdEmployee" });
 
                 // Binding happens last, so the legends and headers are already filled in when the
                 // report is built.
