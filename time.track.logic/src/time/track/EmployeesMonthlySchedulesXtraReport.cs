@@ -345,9 +345,9 @@ namespace time.track
 
                 // Staff are grouped by the Department property of each employee row, so every
                 // department gets its own group header.
-                GroupField gFieldContractName = new GroupField();
-                gFieldContractName.FieldName = "Department";
-                this.GroupHeader1.GroupFields.Add(gFieldContractName);
+                GroupField gFieldDepartment = new GroupField();
+                gFieldDepartment.FieldName = "Department";
+                this.GroupHeader1.GroupFields.Add(gFieldDepartment);
 
                 // Setting the data source last means the grouping and legends are already in place
                 // when rows are bound.
