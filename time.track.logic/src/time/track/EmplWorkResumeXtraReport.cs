@@ -189,7 +189,7 @@ namespace time.track
                     }
 
                     DateTime date = System.Convert.ToDateTime(resumeInfo.Rows[i]["date"]);
-                    bool getRejected = false;
+                    bool isento = false;
 
                     // Absence, vacation and missed-day notes are exclusive and checked in this
                     // order. A row flagged as both absent and on vacation only gets the absence
@@ -202,7 +202,7 @@ namespace time.track
                         {
                             // This queries once per absent row, so a long range with many absences
                             // costs one lookup per such day.
-                            DataTable dtAbsObs = _logic.DbMethods.GetEmployeeAbsencesFromDate(resumeInfo.Rows[i]["idEmployee"].ToString(), start, stop, date, getRejected, false, true);
+                            DataTable dtAbsObs = _logic.DbMethods.GetEmployeeAbsencesFromDate(resumeInfo.Rows[i]["idEmployee"].ToString(), start, stop, date, isento, false, true);
                             if (dtAbsObs != null && dtAbsObs.Rows.Count > 0)
                             {
                                 workInformationName = "";
@@ -222,7 +222,7 @@ namespace time.track
                         {
                             // With an existing name, each reason is appended with its own
                             // separator. For example, "A" with reasons X and Y gives "A | X | Y".
-                            DataTable dtAbsObs = _logic.DbMethods.GetEmployeeAbsencesFromDate(resumeInfo.Rows[i]["idEmployee"].ToString(), start, stop, date, getRejected, false, true);
+                            DataTable dtAbsObs = _logic.DbMethods.GetEmployeeAbsencesFromDate(resumeInfo.Rows[i]["idEmployee"].ToString(), start, stop, date, isento, false, true);
                             if (dtAbsObs != null && dtAbsObs.Rows.Count > 0)
                             {
                                 for (int j = 0; j < dtAbsObs.Rows.Count; j++)
