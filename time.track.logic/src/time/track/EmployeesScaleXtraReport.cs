@@ -523,12 +523,12 @@ namespace time.track
                 var cellData = (XRTableCell)this.daysNumbers[day - 1];
                 // The start date is read back from the label text that addData wrote. Both places
                 // must use the same "dd-MM-yyyy" format, or this parse throws.
-                var startDateJan1 = DateTime.ParseExact(this.xrLabelStartDate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
-                var currday = new DateTime(startDateJan1.Year, startDateJan1.Month, Convert.ToInt32(cellData.Text));
+                var startDate = DateTime.ParseExact(this.xrLabelStartDate.Text, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                var currday = new DateTime(startDate.Year, startDate.Month, Convert.ToInt32(cellData.Text));
                 // Columns run from the start day forward, so a day number lower than the start day
                 // belongs to the next month. With a start of 15-01, the header day 3 becomes
                 // 03-02.
-                if (currday < startDateJan1)
+                if (currday < startDate)
                 {
                     currday = currday.AddMonths(1);
                 }
