@@ -208,8 +208,8 @@ namespace time.track
                 // formatted as day-month-year.
                 xrLabelMonth.Text = startDate.ToString("dd-MM-yyyy");
                 xrLabelYear.Text = stopDate.ToString("dd-MM-yyyy");
-                int dayCountName = 0;
-                int dayCountWeek = 0;
+                int dayCount = 0;
+                int lastCellIndex = 0;
                 // Every day column gets the blank colour before the range is painted, so unused
                 // columns show as blank. Index 0 and 1 are the number and name columns, and the
                 // last cell is left alone. The count of xrTableRow6 is used to index xrTableRow7
@@ -223,9 +223,9 @@ namespace time.track
                 // Fills at most 31 columns, one per date from startDate through stopDate. Day n of
                 // the range (0-based) goes to cell n + 2. For example, a range starting on the
                 // 15th puts "15" in cell 2, "16" in cell 3, and so on.
-                for (DateTime countDay = startDate; (countDay <= stopDate) && (dayCountName < 31); countDay = countDay.AddDays(1.0))
+                for (DateTime countDay = startDate; (countDay <= stopDate) && (dayCount < 31); countDay = countDay.AddDays(1.0))
                 {
-                    var calculatedCellIndex = dayCountName + 2;
+                    var calculatedCellIndex = dayCount + 2;
                     // Stops before indexing past the end of the row if the designer table has
                     // fewer cells than the range needs.
                     if (calculatedCellIndex >= xrTableRow6.Cells.Count)
@@ -271,16 +271,16 @@ namespace time.track
                             xrTableRow7.Cells[calculatedCellIndex].Text = Resx.Sunday3;
                             break;
                     }
-                    dayCountName++;
+                    dayCount++;
 
                     // Holds the index of the last column that was filled. The loop below uses it
                     // to blank the leftover headers. For example, a 28-day range fills cells 2 to
                     // 29, so clearing starts at cell 30.
-                    dayCountWeek = calculatedCellIndex;
+                    lastCellIndex = calculatedCellIndex;
                 }
                 // Clears only the texts, not the colours. Those columns already got the blank
                 // colour in the first loop.
-                for (int i = dayCountWeek + 1; i < xrTableRow6.Cells.Count - 1; i++)
+                for (int i = lastCellIndex + 1; i < xrTableRow6.Cells.Count - 1; i++)
                 {
                     xrTableRow6.Cells[i].Text = "";
                     xrTableRow7.Cells[i].Text = "";

@@ -213,7 +213,7 @@ namespace time.track {
 
                 // calendar
                 int colIndex = 0;
-                int colIndexMonth = 0;
+                int lastCellIndex = 0;
                 // Cells 0 and 1 and the last cell are skipped, so only the day columns between
                 // them get reset to the blank colour. Every day column starts blank, and the date
                 // loop then recolours only the days in range.
@@ -235,17 +235,17 @@ namespace time.track {
                 {
                     // Day column n (zero based) lives at cell index n + 2, so the first date goes
                     // to cell 2 and the 31st to cell 32.
-                    int indexXml = colIndex + 2;
+                    int cellIndex = colIndex + 2;
                     // This guard keeps a table with fewer cells than the date range from indexing
                     // past the end of the row.
-                    if (indexXml >= xrTableRow6.Cells.Count) break; // stop loop when there are no more day columns
+                    if (cellIndex >= xrTableRow6.Cells.Count) break; // stop loop when there are no more day columns
                     // Month rows
-                    xrTableRow6.Cells[indexXml].Text = d.Day.ToString();
-                    xrTableRow6.Cells[indexXml].BackColor = Color.WhiteSmoke;
+                    xrTableRow6.Cells[cellIndex].Text = d.Day.ToString();
+                    xrTableRow6.Cells[cellIndex].BackColor = Color.WhiteSmoke;
                     // Dates rows
-                    xrTableRow7.Cells[indexXml].BackColor = Color.WhiteSmoke;
+                    xrTableRow7.Cells[cellIndex].BackColor = Color.WhiteSmoke;
                     // Resume rows
-                    xrTableRow2.Cells[indexXml].BackColor = Color.WhiteSmoke;
+                    xrTableRow2.Cells[cellIndex].BackColor = Color.WhiteSmoke;
                     // A Saturday or Sunday gets the weekend colour in all three rows, so the
                     // shading runs down through the employee rows too. This overrides the
                     // WhiteSmoke just set above, so that order matters. WeekendsBackColor is
@@ -253,31 +253,31 @@ namespace time.track {
                     switch (d.DayOfWeek) // sábado ou domingo fica com a cor de fim de semana nas 3 linhas
                     {
                         case DayOfWeek.Monday:
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Monday3;
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Monday3;
                             break;
                         case DayOfWeek.Tuesday:
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Tuesday3;
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Tuesday3;
                             break;
                         case DayOfWeek.Wednesday:
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Wednesday3;
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Wednesday3;
                             break;
                         case DayOfWeek.Thursday:
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Thursday3;
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Thursday3;
                             break;
                         case DayOfWeek.Friday:
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Friday3;
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Friday3;
                             break;
                         case DayOfWeek.Saturday:
-                            xrTableRow6.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow7.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow2.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Saturday3;
+                            xrTableRow6.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow7.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow2.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Saturday3;
                             break;
                         case DayOfWeek.Sunday:
-                            xrTableRow6.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow7.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow2.Cells[indexXml].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
-                            xrTableRow7.Cells[indexXml].Text = global::track.resources.Resources.Localization.Resx.Sunday3;
+                            xrTableRow6.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow7.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow2.Cells[cellIndex].BackColor = ColorTranslator.FromHtml(_logic.Parameters.ParametersDto.WeekendsBackColor);
+                            xrTableRow7.Cells[cellIndex].Text = global::track.resources.Resources.Localization.Resx.Sunday3;
                             break;
                     }
 
@@ -285,14 +285,14 @@ namespace time.track {
                     // Remembers the last filled cell index so that the clean-up loop below starts
                     // right after it. It stays 0 when no date was filled, so the clean-up then
                     // starts at cell 1.
-                    colIndexMonth = indexXml;
+                    lastCellIndex = cellIndex;
                 }
 
                 // Clears the day number and weekday text of the unused day columns. For example, a
                 // 28-day period fills cells 2 to 29, and this loop then blanks cell 30 up to the
                 // second-to-last cell. Only text is cleared here, because the back colours were
                 // already reset in the first loop.
-                for (int j = colIndexMonth + 1; j < xrTableRow6.Cells.Count - 1; j++)
+                for (int j = lastCellIndex + 1; j < xrTableRow6.Cells.Count - 1; j++)
                 {
                     // Month rows
                     xrTableRow6.Cells[j].Text = "";
