@@ -343,15 +343,15 @@ namespace time.track
             if (currentGroup == null && DetailReport.GetCurrentRow() != null)
                 currentGroup = DetailReport.GetCurrentRow() as VacationByGroupReportViewModel;
 
-            var cell = currentGroup.Days.FirstOrDefault(x => x.Day == day);
+            var dayEntry = currentGroup.Days.FirstOrDefault(x => x.Day == day);
             // A day with no entry for this employee leaves the cell unchanged.
-            if (cell == null) return;
+            if (dayEntry == null) return;
 
             // ColorTranslator.FromHtml accepts forms such as "#RRGGBB" or a known colour name.
             // BackColor and TextColor must use one of those forms.
-            xRTableCell.BackColor = ColorTranslator.FromHtml(cell.BackColor);
-            xRTableCell.ForeColor = ColorTranslator.FromHtml(cell.TextColor);
-            xRTableCell.Text = cell.Value;
+            xRTableCell.BackColor = ColorTranslator.FromHtml(dayEntry.BackColor);
+            xRTableCell.ForeColor = ColorTranslator.FromHtml(dayEntry.TextColor);
+            xRTableCell.Text = dayEntry.Value;
         }
 
         #endregion

@@ -322,13 +322,13 @@ namespace time.track
                 row = DetailReport.GetCurrentRow() as VacationByGroupReportViewModel;
             // Days are matched by their Day value, not by list position. A day with no entry
             // returns early and leaves the cell's text and colours as they were.
-            var cell = row.Days.FirstOrDefault(x => x.Day == day);
-            if (cell == null) return;
+            var dayEntry = row.Days.FirstOrDefault(x => x.Day == day);
+            if (dayEntry == null) return;
             // BackColor and TextColor are parsed as HTML colour strings, for example "#FF0000" or
             // a named colour such as "Red".
-            xRTableCell.BackColor = System.Drawing.ColorTranslator.FromHtml(cell.BackColor);
-            xRTableCell.ForeColor = System.Drawing.ColorTranslator.FromHtml(cell.TextColor);
-            xRTableCell.Text = cell.Value;
+            xRTableCell.BackColor = System.Drawing.ColorTranslator.FromHtml(dayEntry.BackColor);
+            xRTableCell.ForeColor = System.Drawing.ColorTranslator.FromHtml(dayEntry.TextColor);
+            xRTableCell.Text = dayEntry.Value;
         }
 
         /// <summary>
