@@ -37,71 +37,71 @@ namespace Reporting
             selectedDevices.Columns.Add("name", typeof(System.String));
             try
             {
-                foreach (string s in selectedIdDevices)
+                foreach (string idDevice in selectedIdDevices)
                 {
-                    System.Data.DataTable ss;
+                    System.Data.DataTable movements;
                     // Rows are taken in the order returned; pairing assumes they come grouped by
                     // employee and sorted by date.
-                    ss = pLogic.DbMethods.GetLastDeviceMovimentsWithoutWorkCodeFrominterval(s, searchStart, searchStop);
+                    movements = pLogic.DbMethods.GetLastDeviceMovimentsWithoutWorkCodeFrominterval(idDevice, searchStart, searchStop);
                     // An empty id marks "no open entry punch"; every id compared here must be
                     // non-empty.
-                    string ei = "";
-                    DateTime ed = DateTime.Now;
-                    DataRow ef = null;
-                    foreach (DataRow sd in ss.Rows)
+                    string entryEmployeeId = "";
+                    DateTime entryDate = DateTime.Now;
+                    DataRow entryRow = null;
+                    foreach (DataRow movement in movements.Rows)
                     {
-                        string sei = sd["idEmployees"].ToString();
-                        DateTime sed = Convert.ToDateTime(sd["date"]);
-                        if (ei == "")
+                        string employeeId = movement["idEmployees"].ToString();
+                        DateTime movementDate = Convert.ToDateTime(movement["date"]);
+                        if (entryEmployeeId == "")
                         {
-                            ed = sed;
-                            ei = sei;
-                            ef = sd;
+                            entryDate = movementDate;
+                            entryEmployeeId = employeeId;
+                            entryRow = movement;
                         }
                         else
                         {
                             // The inner date test repeats this one and is always true when
                             // reached.
-                            if (sei == ei && ed.Date == sed.Date)
+                            if (employeeId == entryEmployeeId && entryDate.Date == movementDate.Date)
                             {
-                                if (ed.Date == sed.Date)
+                                if (entryDate.Date == movementDate.Date)
                                 {
                                     // Example: entry 08:00, exit 12:30 gives "04:30" and 270
                                     // minutes; a span over 24 hours would lose its days in "hh".
-                                    TimeSpan dif = sed - ed;
-                                    result.Rows.Add(new object[] { s, sd["deviceName"].ToString(), sei, sd["number"].ToString(), sd["name"].ToString(), sd["depName"].ToString(), sed.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(sed), Utils.GetWeekCalc(sed), ed.ToString("HH:mm"), sed.ToString("HH:mm"), dif.ToString(@"hh\:mm"), "", dif.TotalMinutes });
+                                    TimeSpan dif = movementDate - entryDate;
+                                    result.Rows.Add(new object[] { idDevice, movement["deviceName"].ToString(), employeeId, movement["number"].ToString(), movement["name"].ToString(), movement["depName"].ToString(), movementDate.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(movementDate), Utils.GetWeekCalc(movementDate), entryDate.ToString("HH:mm"), movementDate.ToString("HH:mm"), dif.ToString(@"hh\:mm"), "", dif.TotalMinutes });
                                     // Each device is listed once, only if it produced a row.
-                                    if (selectedDevices.Select(string.Format("idDevices = '{0}'", s)).Length == 0)
+                                    if (selectedDevices.Select(string.Format("idDevices = '{0}'", idDevice)).Length == 0)
                                     {
-                                        selectedDevices.Rows.Add(new object[] { s, sd["deviceName"].ToString() });
+                                        selectedDevices.Rows.Add(new object[] { idDevice, movement["deviceName"].ToString() });
                                     }
                                     // After a pair the next punch starts a new entry, so punches
                                     // pair as 1-2, 3-4.
-                                    ei = "";
+                                    entryEmployeeId = "";
                                 }
                             }
                             else
                             {
                                 // A change of employee or day closes the open entry as a lone
                                 // punch, and the current punch opens the next entry.
-                                result.Rows.Add(new object[] { s, ef["deviceName"].ToString(), ei, ef["number"].ToString(), ef["name"].ToString(), ef["depName"].ToString(), ed.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(ed), Utils.GetWeekCalc(ed), ed.ToString("HH:mm"), "", "00:00", "", 0 });
-                                if (selectedDevices.Select(string.Format("idDevices = '{0}'", s)).Length == 0)
+                                result.Rows.Add(new object[] { idDevice, entryRow["deviceName"].ToString(), entryEmployeeId, entryRow["number"].ToString(), entryRow["name"].ToString(), entryRow["depName"].ToString(), entryDate.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(entryDate), Utils.GetWeekCalc(entryDate), entryDate.ToString("HH:mm"), "", "00:00", "", 0 });
+                                if (selectedDevices.Select(string.Format("idDevices = '{0}'", idDevice)).Length == 0)
                                 {
-                                    selectedDevices.Rows.Add(new object[] { s, sd["deviceName"].ToString() });
+                                    selectedDevices.Rows.Add(new object[] { idDevice, movement["deviceName"].ToString() });
                                 }
-                                ed = sed;
-                                ei = sei;
-                                ef = sd;
+                                entryDate = movementDate;
+                                entryEmployeeId = employeeId;
+                                entryRow = movement;
                             }
                         }
                     }
                     // A trailing open entry would otherwise be lost when the device's rows end.
-                    if (ei != "")
+                    if (entryEmployeeId != "")
                     {
-                        result.Rows.Add(new object[] { s, ef["deviceName"].ToString(), ei, ef["number"].ToString(), ef["name"].ToString(), ef["depName"].ToString(), ed.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(ed), Utils.GetWeekCalc(ed), ed.ToString("HH:mm"), "", "00:00", "", 0 });
-                        if (selectedDevices.Select(string.Format("idDevices = '{0}'", s)).Length == 0)
+                        result.Rows.Add(new object[] { idDevice, entryRow["deviceName"].ToString(), entryEmployeeId, entryRow["number"].ToString(), entryRow["name"].ToString(), entryRow["depName"].ToString(), entryDate.ToString("yyyy-MM-dd"), Utils.GetWeekDayName(entryDate), Utils.GetWeekCalc(entryDate), entryDate.ToString("HH:mm"), "", "00:00", "", 0 });
+                        if (selectedDevices.Select(string.Format("idDevices = '{0}'", idDevice)).Length == 0)
                         {
-                            selectedDevices.Rows.Add(new object[] { s, ef["deviceName"].ToString() });
+                            selectedDevices.Rows.Add(new object[] { idDevice, entryRow["deviceName"].ToString() });
                         }
                     }
                 }
