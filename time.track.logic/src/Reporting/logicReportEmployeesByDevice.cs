@@ -166,7 +166,7 @@ namespace Reporting
                 List< int > idRemove = new List<int>() ;
                 // Fetched once for the whole range, then filtered in memory per week, department
                 // and device.
-                DataTable allDevices = pLogic.DbMethods.GetEmployeesMovimentsWithoutWorkCodeFromintervalAndFilterByDevices(listIdEmployees, listIdDevices, searchStart, searchStop,false);
+                DataTable allMovements = pLogic.DbMethods.GetEmployeesMovimentsWithoutWorkCodeFromintervalAndFilterByDevices(listIdEmployees, listIdDevices, searchStart, searchStop,false);
                 foreach (DataRow rowWeek in selectedDevicesWeeks.Rows)
                 {
                     bool addIdRemove = false;
@@ -241,7 +241,7 @@ namespace Reporting
 
                         // Both bounds are exclusive, so a punch exactly at midnight of the first
                         // day, or at 23:59:59 of the last, is not matched.
-                        devicesRows = allDevices.Select(string.Format("idDepartment = '{0}' AND device = '{1}' AND date > '{2}' AND date < '{3}' ", rowDep, rowWeek["idDevices"], searchStartByDevices, searchStopByDevices));
+                        devicesRows = allMovements.Select(string.Format("idDepartment = '{0}' AND device = '{1}' AND date > '{2}' AND date < '{3}' ", rowDep, rowWeek["idDevices"], searchStartByDevices, searchStopByDevices));
 
                         if (devicesRows != null && devicesRows.Length > 0)
                         {
@@ -316,11 +316,11 @@ namespace Reporting
                                     // become :00, 15 to 44 become :30, and 45 or more round up to
                                     // the next hour. For example, 08:47 becomes 09:00 and 08:20
                                     // becomes 08:30.
-                                    DateTime Movimental = Convert.ToDateTime(returnRow["date"]);
+                                    DateTime punchTime = Convert.ToDateTime(returnRow["date"]);
 
                                     //Check if has more than 15 min of delay
-                                    Int32 hour = Movimental.Hour;
-                                    Int32 minute = Movimental.Minute;
+                                    Int32 hour = punchTime.Hour;
+                                    Int32 minute = punchTime.Minute;
 
                                     //Check if has greater than 45 min of minutes
                                     if (minute >= 45)
@@ -341,13 +341,13 @@ namespace Reporting
                                         minute = 0;
                                     }
 
-                                    DayOfWeek punchDay = Movimental.DayOfWeek;
-                                    Movimental = Movimental.Date.AddHours(hour).AddMinutes(minute);
+                                    DayOfWeek punchDay = punchTime.DayOfWeek;
+                                    punchTime = punchTime.Date.AddHours(hour).AddMinutes(minute);
 
                                     switch (punchDay)
                                     {
                                         case DayOfWeek.Sunday:
-                                            sundayMovs.Add(Movimental);
+                                            sundayMovs.Add(punchTime);
                                             // The whole day is recomputed from all its punches,
                                             // and the previous day value is swapped out of both
                                             // running totals.
@@ -360,7 +360,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Monday:
-                                            mondayMovs.Add(Movimental);
+                                            mondayMovs.Add(punchTime);
                                             int monDayMinutes = CalcNumberMinutes(mondayMovs);
 
                                             total = (total - totalMonday) + monDayMinutes;
@@ -370,7 +370,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Tuesday:
-                                            tuesdayMovs.Add(Movimental);
+                                            tuesdayMovs.Add(punchTime);
                                             int tuesDayMinutes = CalcNumberMinutes(tuesdayMovs);
 
                                             total = (total - totalTuesday) + tuesDayMinutes;
@@ -380,7 +380,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Wednesday:
-                                            wednesdayMovs.Add(Movimental);
+                                            wednesdayMovs.Add(punchTime);
                                             int wednesDayMinutes = CalcNumberMinutes(wednesdayMovs);
 
                                             total = (total - totalWednesday) + wednesDayMinutes;
@@ -390,7 +390,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Thursday:
-                                            thursdayMovs.Add(Movimental);
+                                            thursdayMovs.Add(punchTime);
                                             int thursdayMinutes = CalcNumberMinutes(thursdayMovs);
 
                                             total = (total - totalThursday) + thursdayMinutes;
@@ -400,7 +400,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Friday:
-                                            fridayMovs.Add(Movimental);
+                                            fridayMovs.Add(punchTime);
                                             int fridayMinutes = CalcNumberMinutes(fridayMovs);
 
                                             total = (total - totalFriday) + fridayMinutes;
@@ -410,7 +410,7 @@ namespace Reporting
                                             break;
 
                                         case DayOfWeek.Saturday:
-                                            saturdayMovs.Add(Movimental);
+                                            saturdayMovs.Add(punchTime);
                                             int saturdayMinutes = CalcNumberMinutes(saturdayMovs);
 
                                             total = (total - totalSaturday) + saturdayMinutes;
