@@ -23,20 +23,20 @@ namespace Reporting
             for (int rr = 0; rr < result.Rows.Count; rr++)
             {
                 string ide = result.Rows[rr]["idEmployees"].ToString();
-                TimeSpan sStartWeekHours = new TimeSpan();
+                TimeSpan sMinWorkHours = new TimeSpan();
                 TimeSpan sTotalHours = new TimeSpan();
-                TimeSpan sListHoliday = new TimeSpan();
+                TimeSpan sExtraHours = new TimeSpan();
                 string sminutescalc;
 
                 Guid id = Guid.Parse(ide);
                 // Schedules are fetched one day wider on each side of the period.
                 var dicSchedule = pLogic.Core.GetSchedulesDictionary(id, startDate.AddDays(-1), endDate.AddDays(1).GetEndDay(), false);
 
-                var listSchedules = pLogic.Database.GetWorkResumeAggregate(new System.Collections.Generic.List<Guid> { id }, startDate, endDate);
+                var workResumes = pLogic.Database.GetWorkResumeAggregate(new System.Collections.Generic.List<Guid> { id }, startDate, endDate);
 
-                if (listSchedules != null && listSchedules.Count > 0)
+                if (workResumes != null && workResumes.Count > 0)
                 {
-                    foreach (WorkResumeAggregateDto x in listSchedules)
+                    foreach (WorkResumeAggregateDto x in workResumes)
                     {
                         DateTime xDate = x.WorkResume.Date;
                         bool isHoliday = x.WorkResume.IsHoliday;
@@ -86,8 +86,8 @@ namespace Reporting
                                     {
                                         // 40 weekly hours gives 8.0 added hours per day; a 38-hour
                                         // week gives 7.6.
-                                        double dminutes = Math.Round(totalweekhours / 5.0, 2);
-                                        minWorkHours = minWorkHours.AddHours(dminutes);
+                                        double dayHours = Math.Round(totalweekhours / 5.0, 2);
+                                        minWorkHours = minWorkHours.AddHours(dayHours);
                                     }
                                 }
                             }
@@ -153,7 +153,7 @@ namespace Reporting
                             result.Rows[rr]["gridColumnEmployeeDay" + xdatecalc.Day.ToString()] = hours < 10 ? "0" + hours + ":" + sminutescalc : hours + ":" + sminutescalc;
                         }
 
-                        sStartWeekHours += new TimeSpan(minWorkHours.Hour, minWorkHours.Minute, minWorkHours.Second);
+                        sMinWorkHours += new TimeSpan(minWorkHours.Hour, minWorkHours.Minute, minWorkHours.Second);
                         // Days of the day value are dropped here, so a day total of 24 hours or
                         // more adds only its remainder.
                         sTotalHours += new TimeSpan(completeHours.Hours, completeHours.Minutes, 0);
@@ -161,17 +161,17 @@ namespace Reporting
                         // on the days where they were shown.
                         if (!pLogic.Parameters.ParametersDto.HiddeExtraHoursOnDayWithSchedule && pLogic.Parameters.ParametersDto.HourPackageShowExtraHours || x.WorkResume.IdSchedule == AppIdentifiers.idSchedules || x.WorkResume.IsOnAbsences || x.WorkResume.IsOnVacancies || isHoliday)
                         {
-                            sListHoliday += new TimeSpan(extraHours.Hour, extraHours.Minute, extraHours.Second);
+                            sExtraHours += new TimeSpan(extraHours.Hour, extraHours.Minute, extraHours.Second);
                         }
                     }
                 }
 
                 // Totals use the same days-to-hours folding as the day cells, e.g. 1 day 3 hours
                 // prints "27:..".
-                int htotal = sStartWeekHours.Hours + sStartWeekHours.Days * 24;
+                int htotal = sMinWorkHours.Hours + sMinWorkHours.Days * 24;
                 int htotalTotalHours = sTotalHours.Hours + sTotalHours.Days * 24;
-                int htotalListHoliday = sListHoliday.Hours + sListHoliday.Days * 24;
-                sminutescalc = sStartWeekHours.Minutes.ToString();
+                int htotalExtraHours = sExtraHours.Hours + sExtraHours.Days * 24;
+                sminutescalc = sMinWorkHours.Minutes.ToString();
                 if (sminutescalc.Length < 2)
                 {
                     sminutescalc = "0" + sminutescalc;
@@ -185,12 +185,12 @@ namespace Reporting
                 }
 
                 result.Rows[rr]["totalWorkHours"] = htotalTotalHours < 10 ? "0" + htotalTotalHours + ":" + sminutescalc : htotalTotalHours + ":" + sminutescalc;
-                sminutescalc = sListHoliday.Minutes.ToString();
+                sminutescalc = sExtraHours.Minutes.ToString();
                 if (sminutescalc.Length < 2)
                 {
                     sminutescalc = "0" + sminutescalc;
                 }
-                result.Rows[rr]["totalExtraHours"] = (htotalListHoliday < 10 ? "0" + htotalListHoliday + ":" + sminutescalc : htotalListHoliday + ":" + sminutescalc);
+                result.Rows[rr]["totalExtraHours"] = (htotalExtraHours < 10 ? "0" + htotalExtraHours + ":" + sminutescalc : htotalExtraHours + ":" + sminutescalc);
             }
         }
     }
