@@ -116,7 +116,7 @@ namespace Reporting
 
                             // Default effective-hours text. It is overwritten for every task row,
                             // so it is never emitted itself.
-                            string ef = Utils.DateTimeToStringOnlyHourAbbreviated(new DateTime(1999, 1, 1, 0, 0, 0));
+                            string effectiveHours = Utils.DateTimeToStringOnlyHourAbbreviated(new DateTime(1999, 1, 1, 0, 0, 0));
 
                             string taskName = "";
 
@@ -287,7 +287,7 @@ namespace Reporting
 
                                 // The "hh" format shows only the hours part of the TimeSpan, so
                                 // 25:30 would print as 01:30.
-                                ef = totalHoursEh.ToString(@"hh\:mm");
+                                effectiveHours = totalHoursEh.ToString(@"hh\:mm");
 
                                 // The workcode itself is used as the task name when no task with
                                 // that code is found.
@@ -304,7 +304,7 @@ namespace Reporting
                                 {
                                     aggResume.WorkResume.IdEmployee.ToString(),employeeNumber,employeeName,departmentName,
                                     Utils.DateTimeToStringToShowToUser(date),weekDayName,
-                                    m1,m2,m3,m4,m5,m6,m7,m8,m9,m10,ef,taskName
+                                    m1,m2,m3,m4,m5,m6,m7,m8,m9,m10,effectiveHours,taskName
                                 }
                                 );
                             }
