@@ -291,8 +291,8 @@ namespace Reporting
 
                                 // The workcode itself is used as the task name when no task with
                                 // that code is found.
-                                taskName = key.ToString();
-                                DataTable dtTask = pLogic.DbMethods.getTaskManagementByCode(key.ToString());
+                                taskName = key;
+                                DataTable dtTask = pLogic.DbMethods.getTaskManagementByCode(key);
                                 if (dtTask != null && dtTask.Rows.Count > 0)
                                 {
                                     taskName = dtTask.Rows[0]["name"].ToString();

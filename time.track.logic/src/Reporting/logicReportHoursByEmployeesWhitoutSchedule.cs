@@ -131,7 +131,7 @@ namespace Reporting
 
                                     for (int i = 0; i < workcodes[key].Count; i++)
                                     {
-                                        DateTime mDate = Convert.ToDateTime(workcodes[key][i].date);
+                                        DateTime mDate = workcodes[key][i].date;
                                         Guid movType = Guid.Parse(workcodes[key][i].movementType);
 
                                         if (movType == AppIdentifiers.idMovimentsTypeTaskStart || movType == AppIdentifiers.idMovimentsTypeExitToExteriorWork)

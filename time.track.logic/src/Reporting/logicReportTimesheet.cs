@@ -325,7 +325,7 @@ namespace Reporting
                                         // date, weekday and schedule are filled; every time column
                                         // is empty.
                                         result.Rows.Add(
-                                            idEmployee.ToString(),
+                                            idEmployee,
                                             rhEmployeeNumberTest,
                                             name,
                                             profession,
@@ -1207,7 +1207,7 @@ namespace Reporting
                                     // scheduleName keep whatever the last processed record set,
                                     // which is empty if there was none.
                                     result.Rows.Add(
-                                        idEmployee.ToString(),
+                                        idEmployee,
                                         rhEmployeeNumberTest,
                                         name,
                                         string.Empty,
