@@ -66,12 +66,12 @@ namespace Reporting
 
                         // Employee details are taken from the first movement row, so employees
                         // with no movements in the range get no entry in selectedEmployees.
-                        string number = moviments.Rows[0]["idEmployees"].ToString();
+                        string empId = moviments.Rows[0]["idEmployees"].ToString();
                         int empNumber = Convert.ToInt32(moviments.Rows[0]["number"]);
                         string empName = moviments.Rows[0]["name"].ToString();
                         string empDepName = moviments.Rows[0]["depName"].ToString();
 
-                        selectedEmployees.Rows.Add(number, empNumber, empName, empDepName);
+                        selectedEmployees.Rows.Add(empId, empNumber, empName, empDepName);
 
                         // Walks the range one day at a time; stop is exclusive, so a range of 1st
                         // 00:00 to 3rd 00:00 yields the 1st and the 2nd only.
@@ -291,31 +291,31 @@ namespace Reporting
                                     // gives 08:00:00.
                                     if (efetiveHoursCount > 0)
                                     {
-                                        TimeSpan seultadoFinal2 = new TimeSpan();
+                                        TimeSpan totalTime = new TimeSpan();
 
                                         if (efetiveHoursCount >= 2 && M1entrada.Year != 2000 && M1saida.Year != 2000)
                                         {
-                                            seultadoFinal2 = seultadoFinal2.Add(M1saida - M1entrada);
+                                            totalTime = totalTime.Add(M1saida - M1entrada);
                                         }
                                         if (efetiveHoursCount >= 4 && M2entrada.Year != 2000 && M2saida.Year != 2000)
                                         {
-                                            seultadoFinal2 = seultadoFinal2.Add(M2saida - M2entrada);
+                                            totalTime = totalTime.Add(M2saida - M2entrada);
                                         }
                                         if (efetiveHoursCount >= 6 && M3entrada.Year != 2000 && M3saida.Year != 2000)
                                         {
-                                            seultadoFinal2 = seultadoFinal2.Add(M3saida - M3entrada);
+                                            totalTime = totalTime.Add(M3saida - M3entrada);
                                         }
                                         if (efetiveHoursCount >= 8 && M4entrada.Year != 2000 && M4saida.Year != 2000)
                                         {
-                                            seultadoFinal2 = seultadoFinal2.Add(M4saida - M4entrada);
+                                            totalTime = totalTime.Add(M4saida - M4entrada);
                                         }
                                         if (efetiveHoursCount >= 10 && M5entrada.Year != 2000 && M5saida.Year != 2000)
                                         {
-                                            seultadoFinal2 = seultadoFinal2.Add(M5saida - M5entrada);
+                                            totalTime = totalTime.Add(M5saida - M5entrada);
                                         }
                                         // The "hh" format wraps at 24 hours, so a total of a day
                                         // or more would show only the remainder.
-                                        result.Rows.Add(new object[] { idEmployeeString, empNumber, empName, empDepName, Utils.DateTimeToStringToShowToUser(start), Utils.GetWeekDayName(start, 0), M1entradaS, M1saidaS, M2entradaS, M2saidaS, M3entradaS, M3saidaS, M4entradaS, M4saidaS, M5entradaS, M5saidaS, seultadoFinal2.ToString(@"hh\:mm\:ss"), key });
+                                        result.Rows.Add(new object[] { idEmployeeString, empNumber, empName, empDepName, Utils.DateTimeToStringToShowToUser(start), Utils.GetWeekDayName(start, 0), M1entradaS, M1saidaS, M2entradaS, M2saidaS, M3entradaS, M3saidaS, M4entradaS, M4saidaS, M5entradaS, M5saidaS, totalTime.ToString(@"hh\:mm\:ss"), key });
                                     }
                                 }
                             }
