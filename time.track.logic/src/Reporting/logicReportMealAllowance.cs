@@ -67,11 +67,11 @@ namespace Reporting
                     // previous employee's row and reset.
                     if(prevIdEmployee != "" && prevIdEmployee!= idEmployee)
                     {
-                        DataRow[] rei = selectedEmployees.Select(string.Format("idEmployee = '{0}'", prevIdEmployee));
-                        if(rei.Length != 0)
+                        DataRow[] prevEmployeeRows = selectedEmployees.Select(string.Format("idEmployee = '{0}'", prevIdEmployee));
+                        if(prevEmployeeRows.Length != 0)
                         {
-                            rei[0]["totalDiscounts"] = totalDiscounts;
-                            rei[0]["totalCredit"] = totalCredit;
+                            prevEmployeeRows[0]["totalDiscounts"] = totalDiscounts;
+                            prevEmployeeRows[0]["totalCredit"] = totalCredit;
                         }
                         nextDay = searchStart;
                         totalDiscounts = 0;
@@ -120,11 +120,11 @@ namespace Reporting
                 }
                 // The last employee has no following change to trigger the write, so the totals
                 // are stored here after the loop.
-                DataRow[] rei2 = selectedEmployees.Select(string.Format("idEmployee = '{0}'", prevIdEmployee));
-                if (rei2.Length != 0)
+                DataRow[] lastEmployeeRows = selectedEmployees.Select(string.Format("idEmployee = '{0}'", prevIdEmployee));
+                if (lastEmployeeRows.Length != 0)
                 {
-                    rei2[0]["totalDiscounts"] = totalDiscounts;
-                    rei2[0]["totalCredit"] = totalCredit;
+                    lastEmployeeRows[0]["totalDiscounts"] = totalDiscounts;
+                    lastEmployeeRows[0]["totalCredit"] = totalCredit;
                 }
             }
             catch (Exception ex)
