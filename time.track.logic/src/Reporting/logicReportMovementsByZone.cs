@@ -39,16 +39,16 @@ namespace Reporting
                         string sqlZones = "";                       
                         foreach (var row in rows)
                         {
-                            string result2 = pLogic.Core.CheckActualEmployeeZone(row["idEmployees"].ToString(), row["latitude"].ToString(), row["longitude"].ToString(), false);
-                            if (Guid.TryParse(result2, out _))
+                            string zoneId = pLogic.Core.CheckActualEmployeeZone(row["idEmployees"].ToString(), row["latitude"].ToString(), row["longitude"].ToString(), false);
+                            if (Guid.TryParse(zoneId, out _))
                             {
-                                DataRow[] r = dtZones.Select("idZones = '" + result2 + "'");
-                                if (r != null && r.Length > 0)
+                                DataRow[] zoneRows = dtZones.Select("idZones = '" + zoneId + "'");
+                                if (zoneRows != null && zoneRows.Length > 0)
                                 {
                                     // The zone is written to the in-memory row too, so the listing
                                     // below includes the clockings just resolved.
-                                    row["idZones"] = result2;
-                                    sqlZones += string.Format("UPDATE Moviments SET idZones = '{0}' WHERE idMoviments = '{1}'; ", result2, row["idMoviments"]);
+                                    row["idZones"] = zoneId;
+                                    sqlZones += string.Format("UPDATE Moviments SET idZones = '{0}' WHERE idMoviments = '{1}'; ", zoneId, row["idMoviments"]);
                                 }
                             }
                             else
