@@ -87,13 +87,13 @@ namespace Reporting
                         .Where(x => x.WorkResume.IdEmployee == idEmployees)
                         .ToList();
 
-                    // rhEmployeeNumber stays 0 when no record in the period was processed. The
+                    // employeeNumber stays 0 when no record in the period was processed. The
                     // trailing filler loop treats 0 as the signal to look up the employee's
                     // details itself.
-                    int rhEmployeeNumber = 0;
+                    int employeeNumber = 0;
                     string name = string.Empty;
                     string department = string.Empty;
-                    string rhEmployeeNumberTest = string.Empty;
+                    string rhEmployeeNumber = string.Empty;
                     string scheduleName = string.Empty;
                     // tempDate is the cursor for filler rows and is shared across every record of
                     // this employee. It always points at the first day not yet written. The gap
@@ -169,11 +169,11 @@ namespace Reporting
                             }
 
                             string idWorkResult = workResume.WorkResume.IdWorkResume.ToString();
-                            rhEmployeeNumber = workResume.Employee.Number;
+                            employeeNumber = workResume.Employee.Number;
                             name = workResume.Employee.Name;
 
                             department = workResume.Department.Name;
-                            rhEmployeeNumberTest = workResume.Employee.RhEmployeeNumber;
+                            rhEmployeeNumber = workResume.Employee.RhEmployeeNumber;
                             scheduleName = workResume.Schedule?.Name ?? string.Empty;
 
                             DateTime startOfDay = workResume.WorkResume.StartOfDay;
@@ -326,7 +326,7 @@ namespace Reporting
                                         // is empty.
                                         result.Rows.Add(
                                             idEmployee,
-                                            rhEmployeeNumberTest,
+                                            rhEmployeeNumber,
                                             name,
                                             profession,
                                             string.Empty,
@@ -997,7 +997,7 @@ namespace Reporting
                                 // per-record percentage string goes in the last column.
                                 result.Rows.Add(
                                     idEmployee,
-                                    rhEmployeeNumberTest,
+                                    rhEmployeeNumber,
                                     name,
                                     profession,
                                     string.Empty,
@@ -1041,7 +1041,7 @@ namespace Reporting
                                     {
                                         totalEmployees.Rows.Add(
                                             idEmployee,
-                                            rhEmployeeNumberTest,
+                                            rhEmployeeNumber,
                                             name,
                                             code,
                                             description,
@@ -1062,7 +1062,7 @@ namespace Reporting
                         // when every record fell before searchStart.
                         selectedEmployees.Rows.Add(
                             idEmployee,
-                            string.IsNullOrEmpty(rhEmployeeNumberTest) ? (object)DBNull.Value : rhEmployeeNumberTest,
+                            string.IsNullOrEmpty(rhEmployeeNumber) ? (object)DBNull.Value : rhEmployeeNumber,
                             name,
                             profession,
                             string.Empty,
@@ -1079,14 +1079,14 @@ namespace Reporting
                         {
                             // This fetches identity details only when no record set them. If the
                             // employee is not found, no trailing rows are written.
-                            if (rhEmployeeNumber == 0)
+                            if (employeeNumber == 0)
                             {
                                 EmployeeDto employeeDto = pLogic.AuxiliarTables.Employees
                                     .FirstOrDefault(x => x.IdEmployees == Guid.Parse(idEmployee));
 
                                 if (employeeDto != null)
                                 {
-                                    rhEmployeeNumber = employeeDto.Number;
+                                    employeeNumber = employeeDto.Number;
                                     name = employeeDto.Name;
 
                                     department = pLogic.AuxiliarTables.Departments
@@ -1094,7 +1094,7 @@ namespace Reporting
                                 }
                             }
 
-                            if (rhEmployeeNumber != 0)
+                            if (employeeNumber != 0)
                             {
                                 string scheduleMinWorkHours = string.Empty;
                                 string absenceInfoAux = string.Empty;
@@ -1203,12 +1203,12 @@ namespace Reporting
                                      !pLogic.Parameters.ParametersDto.OnlyShowToRolesOnlyIsDataDaysWithErrors))
                                 {
                                     // Unlike the gap rows, these rows leave profession, cost
-                                    // center and dislocated text empty. rhEmployeeNumberTest and
+                                    // center and dislocated text empty. rhEmployeeNumber and
                                     // scheduleName keep whatever the last processed record set,
                                     // which is empty if there was none.
                                     result.Rows.Add(
                                         idEmployee,
-                                        rhEmployeeNumberTest,
+                                        rhEmployeeNumber,
                                         name,
                                         string.Empty,
                                         string.Empty,
