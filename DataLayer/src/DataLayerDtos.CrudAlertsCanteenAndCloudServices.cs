@@ -17,35 +17,24 @@ namespace DataLayer
         /// </summary>
         public bool AddAlarmDto(AlarmDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlarmDto(AlarmDto dto)
         {
-            bool res;
             // The stamp is written onto the caller's own object before the update runs, so the
             // caller sees the new UpdatedAt even when the update returns false. DateTime.Now is
             // local server time, not UTC.
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlarmDto(Guid id)
         {
-            bool res;
-
             // A null column name deletes by the record's own key. Compare
             // DeleteApprovalDtoByIdGeneral, which names a different column.
-            res = GenericRepository.Delete<AlarmDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlarmDto>(id, null);
         }
 
         #endregion
@@ -69,33 +58,22 @@ namespace DataLayer
 
         public bool AddAlertDto(AlertDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlertDto(AlertDto dto)
         {
-            bool res;
             // Every Update method in this class stamps UpdatedAt the same way before saving. A new
             // entity section should follow this pattern, or its UpdatedAt stops tracking the last
             // change.
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlertDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AlertDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlertDto>(id, null);
         }
 
         #endregion
@@ -115,30 +93,19 @@ namespace DataLayer
 
         public bool AddAlertsEmailDto(AlertsEmailDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlertsEmailDto(AlertsEmailDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlertsEmailDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AlertsEmailDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlertsEmailDto>(id, null);
         }
 
         #endregion
@@ -158,30 +125,19 @@ namespace DataLayer
 
         public bool AddAlertsEmailTemplateDto(AlertsEmailTemplateDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlertsEmailTemplateDto(AlertsEmailTemplateDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlertsEmailTemplateDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AlertsEmailTemplateDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlertsEmailTemplateDto>(id, null);
         }
 
         #endregion
@@ -201,30 +157,19 @@ namespace DataLayer
 
         public bool AddAlertsSMSDto(AlertsSMSDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlertsSMSDto(AlertsSMSDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlertsSMSDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AlertsSMSDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlertsSMSDto>(id, null);
         }
 
         #endregion
@@ -243,30 +188,19 @@ namespace DataLayer
 
         public bool AddAlertsTypeDto(AlertsTypeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAlertsTypeDto(AlertsTypeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAlertsTypeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AlertsTypeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AlertsTypeDto>(id, null);
         }
 
         #endregion
@@ -287,30 +221,19 @@ namespace DataLayer
 
         public bool AddApprovalDto(ApprovalDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateApprovalDto(ApprovalDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteApprovalDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<ApprovalDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<ApprovalDto>(id, null);
         }
 
         /// <summary>
@@ -320,13 +243,9 @@ namespace DataLayer
         /// </summary>
         public bool DeleteApprovalDtoByIdGeneral(Guid IdGeneral)
         {
-            bool res;
-
             // Only the column argument differs from DeleteApprovalDto. The repository's result is
             // returned as is, and true does not say how many rows went.
-            res = GenericRepository.Delete<ApprovalDto>(IdGeneral, "idGeneral");
-
-            return res;
+            return GenericRepository.Delete<ApprovalDto>(IdGeneral, "idGeneral");
         }
 
         #endregion
@@ -345,30 +264,19 @@ namespace DataLayer
 
         public bool AddAptitudeExamDto(AptitudeExamDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAptitudeExamDto(AptitudeExamDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAptitudeExamDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AptitudeExamDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AptitudeExamDto>(id, null);
         }
 
         #endregion
@@ -388,30 +296,19 @@ namespace DataLayer
 
         public bool AddAptitudeExamEmployeeDto(AptitudeExamEmployeeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateAptitudeExamEmployeeDto(AptitudeExamEmployeeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteAptitudeExamEmployeeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<AptitudeExamEmployeeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<AptitudeExamEmployeeDto>(id, null);
         }
 
         #endregion
@@ -432,30 +329,19 @@ namespace DataLayer
 
         public bool AddBioPhotoDto(BioPhotoDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateBioPhotoDto(BioPhotoDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteBioPhotoDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<BioPhotoDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<BioPhotoDto>(id, null);
         }
 
         #endregion
@@ -475,30 +361,19 @@ namespace DataLayer
 
         public bool AddBreakDto(BreakDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateBreakDto(BreakDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteBreakDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<BreakDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<BreakDto>(id, null);
         }
 
         #endregion
@@ -517,30 +392,19 @@ namespace DataLayer
 
         public bool AddBreakTypeDto(BreakTypeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateBreakTypeDto(BreakTypeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteBreakTypeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<BreakTypeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<BreakTypeDto>(id, null);
         }
 
         #endregion
@@ -561,30 +425,19 @@ namespace DataLayer
 
         public bool AddCanteenMenuDto(CanteenMenuDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenMenuDto(CanteenMenuDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenMenuDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenMenuDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenMenuDto>(id, null);
         }
 
         #endregion
@@ -603,30 +456,19 @@ namespace DataLayer
 
         public bool AddCanteenMenuPlateDto(CanteenMenuPlateDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenMenuPlateDto(CanteenMenuPlateDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenMenuPlateDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenMenuPlateDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenMenuPlateDto>(id, null);
         }
 
         #endregion
@@ -645,30 +487,19 @@ namespace DataLayer
 
         public bool AddCanteenMenuReservationDto(CanteenMenuReservationDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenMenuReservationDto(CanteenMenuReservationDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenMenuReservationDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenMenuReservationDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenMenuReservationDto>(id, null);
         }
 
         #endregion
@@ -687,30 +518,19 @@ namespace DataLayer
 
         public bool AddCanteenMovementDto(CanteenMovementDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenMovementDto(CanteenMovementDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenMovementDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenMovementDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenMovementDto>(id, null);
         }
 
         #endregion
@@ -730,30 +550,19 @@ namespace DataLayer
 
         public bool AddCanteenPlateDto(CanteenPlateDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenPlateDto(CanteenPlateDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenPlateDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenPlateDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenPlateDto>(id, null);
         }
 
         #endregion
@@ -772,30 +581,19 @@ namespace DataLayer
 
         public bool AddCanteenPlateTypeDto(CanteenPlateTypeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCanteenPlateTypeDto(CanteenPlateTypeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCanteenPlateTypeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CanteenPlateTypeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CanteenPlateTypeDto>(id, null);
         }
 
         #endregion
@@ -814,30 +612,19 @@ namespace DataLayer
 
         public bool AddCareerFunctionDto(CareerFunctionDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCareerFunctionDto(CareerFunctionDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCareerFunctionDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CareerFunctionDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CareerFunctionDto>(id, null);
         }
 
         #endregion
@@ -857,30 +644,19 @@ namespace DataLayer
 
         public bool AddCityDto(CityDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCityDto(CityDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCityDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CityDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CityDto>(id, null);
         }
 
         #endregion
@@ -899,30 +675,19 @@ namespace DataLayer
 
         public bool AddCloudServiceDto(CloudServiceDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCloudServiceDto(CloudServiceDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCloudServiceDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CloudServiceDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CloudServiceDto>(id, null);
         }
 
         #endregion
@@ -942,30 +707,19 @@ namespace DataLayer
 
         public bool AddCloudServiceEmployeeDto(CloudServiceEmployeeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCloudServiceEmployeeDto(CloudServiceEmployeeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCloudServiceEmployeeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CloudServiceEmployeeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CloudServiceEmployeeDto>(id, null);
         }
 
         #endregion
@@ -984,30 +738,19 @@ namespace DataLayer
 
         public bool AddCloudServiceTypeDto(CloudServiceTypeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCloudServiceTypeDto(CloudServiceTypeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCloudServiceTypeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CloudServiceTypeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CloudServiceTypeDto>(id, null);
         }
 
         #endregion
@@ -1028,30 +771,19 @@ namespace DataLayer
 
         public bool AddCommandsDeviceDto(CommandsDeviceDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCommandsDeviceDto(CommandsDeviceDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCommandsDeviceDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CommandsDeviceDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CommandsDeviceDto>(id, null);
         }
 
         #endregion
@@ -1070,30 +802,19 @@ namespace DataLayer
 
         public bool AddCommandsDevicesTypeDto(CommandsDevicesTypeDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCommandsDevicesTypeDto(CommandsDevicesTypeDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCommandsDevicesTypeDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CommandsDevicesTypeDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CommandsDevicesTypeDto>(id, null);
         }
 
         #endregion
@@ -1113,32 +834,21 @@ namespace DataLayer
 
         public bool AddCompensatoryBreakManualAdjustmentDto(CompensatoryBreakManualAdjustmentDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateCompensatoryBreakManualAdjustmentDto(CompensatoryBreakManualAdjustmentDto dto)
         {
-            bool res;
             // The stamp comes before the update, as elsewhere, so a failed update still leaves the
             // changed UpdatedAt on the caller's object.
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteCompensatoryBreakManualAdjustmentDto(Guid id)
         {
-            bool res;
-
-            res = GenericRepository.Delete<CompensatoryBreakManualAdjustmentDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<CompensatoryBreakManualAdjustmentDto>(id, null);
         }
 
         #endregion
@@ -1159,31 +869,20 @@ namespace DataLayer
 
         public bool AddConstructionCostCenterDto(ConstructionCostCenterDto dto)
         {
-            bool res;
-
-            res = GenericRepository.Insert(dto);
-
-            return res;
+            return GenericRepository.Insert(dto);
         }
 
         public bool UpdateConstructionCostCenterDto(ConstructionCostCenterDto dto)
         {
-            bool res;
             dto.UpdatedAt = DateTime.Now;
 
-            res = GenericRepository.Update(dto);
-
-            return res;
+            return GenericRepository.Update(dto);
         }
 
         public bool DeleteConstructionCostCenterDto(Guid id)
         {
-            bool res;
-
             // Deletes by the record's own key, since the column argument is null.
-            res = GenericRepository.Delete<ConstructionCostCenterDto>(id, null);
-
-            return res;
+            return GenericRepository.Delete<ConstructionCostCenterDto>(id, null);
         }
 
         #endregion
