@@ -14,8 +14,7 @@ namespace DataLayer
         {
             // ToList runs the query immediately, so the caller gets a detached list rather than a
             // lazy sequence tied to an open connection. An empty table yields an empty list.
-            List<DeviceOpenTimeZoneDto> items = GenericRepository.GetAll<DeviceOpenTimeZoneDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceOpenTimeZoneDto>().ToList();
         }
 
         public DeviceOpenTimeZoneDto GetDeviceOpenTimeZoneDto(Guid id)
@@ -51,8 +50,7 @@ namespace DataLayer
         #region DeviceRaspberryDto
         public List<DeviceRaspberryDto> GetAllDeviceRaspberryDto()
         {
-            List<DeviceRaspberryDto> items = GenericRepository.GetAll<DeviceRaspberryDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceRaspberryDto>().ToList();
         }
 
         public DeviceRaspberryDto GetDeviceRaspberryDto(Guid id)
@@ -81,8 +79,7 @@ namespace DataLayer
         #region DeviceScheduleDto
         public List<DeviceScheduleDto> GetAllDeviceScheduleDto()
         {
-            List<DeviceScheduleDto> items = GenericRepository.GetAll<DeviceScheduleDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceScheduleDto>().ToList();
         }
 
         public DeviceScheduleDto GetDeviceScheduleDto(Guid id)
@@ -111,8 +108,7 @@ namespace DataLayer
         #region DeviceSynchronizationDto
         public List<DeviceSynchronizationDto> GetAllDeviceSynchronizationDto()
         {
-            List<DeviceSynchronizationDto> items = GenericRepository.GetAll<DeviceSynchronizationDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceSynchronizationDto>().ToList();
         }
 
         public DeviceSynchronizationDto GetDeviceSynchronizationDto(Guid id)
@@ -141,8 +137,7 @@ namespace DataLayer
         #region DeviceTicketDto
         public List<DeviceTicketDto> GetAllDeviceTicketDto()
         {
-            List<DeviceTicketDto> items = GenericRepository.GetAll<DeviceTicketDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceTicketDto>().ToList();
         }
 
         public DeviceTicketDto GetDeviceTicketDto(Guid id)
@@ -171,8 +166,7 @@ namespace DataLayer
         #region DeviceTimeZoneDto
         public List<DeviceTimeZoneDto> GetAllDeviceTimeZoneDto()
         {
-            List<DeviceTimeZoneDto> items = GenericRepository.GetAll<DeviceTimeZoneDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DeviceTimeZoneDto>().ToList();
         }
 
         public DeviceTimeZoneDto GetDeviceTimeZoneDto(Guid id)
@@ -200,8 +194,7 @@ namespace DataLayer
         #region DiscountResumeDto
         public List<DiscountResumeDto> GetAllDiscountResumeDto()
         {
-            List<DiscountResumeDto> items = GenericRepository.GetAll<DiscountResumeDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DiscountResumeDto>().ToList();
         }
 
         public DiscountResumeDto GetDiscountResumeDto(Guid id)
@@ -229,8 +222,7 @@ namespace DataLayer
         #region DoorDto
         public List<DoorDto> GetAllDoorDto()
         {
-            List<DoorDto> items = GenericRepository.GetAll<DoorDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DoorDto>().ToList();
         }
 
         public DoorDto GetDoorDto(Guid id)
@@ -259,8 +251,7 @@ namespace DataLayer
         #region DoorSoundDto
         public List<DoorSoundDto> GetAllDoorSoundDto()
         {
-            List<DoorSoundDto> items = GenericRepository.GetAll<DoorSoundDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DoorSoundDto>().ToList();
         }
 
         public DoorSoundDto GetDoorSoundDto(Guid id)
@@ -288,8 +279,7 @@ namespace DataLayer
         #region DoorTypeDto
         public List<DoorTypeDto> GetAllDoorTypeDto()
         {
-            List<DoorTypeDto> items = GenericRepository.GetAll<DoorTypeDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<DoorTypeDto>().ToList();
         }
 
         public DoorTypeDto GetDoorTypeDto(Guid id)
@@ -317,8 +307,7 @@ namespace DataLayer
         #region EmployeeDependencyDto
         public List<EmployeeDependencyDto> GetAllEmployeeDependencyDto()
         {
-            List<EmployeeDependencyDto> items = GenericRepository.GetAll<EmployeeDependencyDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<EmployeeDependencyDto>().ToList();
         }
 
         public EmployeeDependencyDto GetEmployeeDependencyDto(Guid id)
@@ -346,8 +335,7 @@ namespace DataLayer
         #region EmployeeDoorDto
         public List<EmployeeDoorDto> GetAllEmployeeDoorDto()
         {
-            List<EmployeeDoorDto> items = GenericRepository.GetAll<EmployeeDoorDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<EmployeeDoorDto>().ToList();
         }
 
         public EmployeeDoorDto GetEmployeeDoorDto(Guid id)
@@ -376,8 +364,7 @@ namespace DataLayer
         #region EmployeeQRCodeDto
         public List<EmployeeQRCodeDto> GetAllEmployeeQRCodeDto()
         {
-            List<EmployeeQRCodeDto> items = GenericRepository.GetAll<EmployeeQRCodeDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<EmployeeQRCodeDto>().ToList();
         }
 
         public EmployeeQRCodeDto GetEmployeeQRCodeDto(Guid id)
@@ -406,8 +393,7 @@ namespace DataLayer
         #region EmployeeToDeleteDto
         public List<EmployeeToDeleteDto> GetAllEmployeeToDeleteDto()
         {
-            List<EmployeeToDeleteDto> items = GenericRepository.GetAll<EmployeeToDeleteDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<EmployeeToDeleteDto>().ToList();
         }
 
         public EmployeeToDeleteDto GetEmployeeToDeleteDto(Guid id)
@@ -436,8 +422,7 @@ namespace DataLayer
         #region EmployeeToReactivateDto
         public List<EmployeeToReactivateDto> GetAllEmployeeToReactivateDto()
         {
-            List<EmployeeToReactivateDto> items = GenericRepository.GetAll<EmployeeToReactivateDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<EmployeeToReactivateDto>().ToList();
         }
 
         public EmployeeToReactivateDto GetEmployeeToReactivateDto(Guid id)
@@ -465,8 +450,7 @@ namespace DataLayer
         #region FactoryPlateCorrectedDto
         public List<FactoryPlateCorrectedDto> GetAllFactoryPlateCorrectedDto()
         {
-            List<FactoryPlateCorrectedDto> items = GenericRepository.GetAll<FactoryPlateCorrectedDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<FactoryPlateCorrectedDto>().ToList();
         }
 
         public FactoryPlateCorrectedDto GetFactoryPlateCorrectedDto(Guid id)
@@ -494,8 +478,7 @@ namespace DataLayer
         #region FactoryPlatePairDto
         public List<FactoryPlatePairDto> GetAllFactoryPlatePairDto()
         {
-            List<FactoryPlatePairDto> items = GenericRepository.GetAll<FactoryPlatePairDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<FactoryPlatePairDto>().ToList();
         }
 
         public FactoryPlatePairDto GetFactoryPlatePairDto(Guid id)
@@ -523,8 +506,7 @@ namespace DataLayer
         #region FactoryRegisterVehicleDto
         public List<FactoryRegisterVehicleDto> GetAllFactoryRegisterVehicleDto()
         {
-            List<FactoryRegisterVehicleDto> items = GenericRepository.GetAll<FactoryRegisterVehicleDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<FactoryRegisterVehicleDto>().ToList();
         }
 
         public FactoryRegisterVehicleDto GetFactoryRegisterVehicleDto(Guid id)
@@ -553,8 +535,7 @@ namespace DataLayer
         #region GateDto
         public List<GateDto> GetAllGateDto()
         {
-            List<GateDto> items = GenericRepository.GetAll<GateDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<GateDto>().ToList();
         }
 
         public GateDto GetGateDto(Guid id)
@@ -582,8 +563,7 @@ namespace DataLayer
         #region GateReaderDto
         public List<GateReaderDto> GetAllGateReaderDto()
         {
-            List<GateReaderDto> items = GenericRepository.GetAll<GateReaderDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<GateReaderDto>().ToList();
         }
 
         public GateReaderDto GetGateReaderDto(Guid id)
@@ -611,8 +591,7 @@ namespace DataLayer
         #region GroupEmployeeDto
         public List<GroupEmployeeDto> GetAllGroupEmployeeDto()
         {
-            List<GroupEmployeeDto> items = GenericRepository.GetAll<GroupEmployeeDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<GroupEmployeeDto>().ToList();
         }
 
         public GroupEmployeeDto GetGroupEmployeeDto(Guid id)
@@ -640,8 +619,7 @@ namespace DataLayer
         #region GroupVisitorDto
         public List<GroupVisitorDto> GetAllGroupVisitorDto()
         {
-            List<GroupVisitorDto> items = GenericRepository.GetAll<GroupVisitorDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<GroupVisitorDto>().ToList();
         }
 
         public GroupVisitorDto GetGroupVisitorDto(Guid id)
@@ -669,8 +647,7 @@ namespace DataLayer
         #region GroupAccessScheduleDto
         public List<GroupAccessScheduleDto> GetAllGroupAccessScheduleDto()
         {
-            List<GroupAccessScheduleDto> items = GenericRepository.GetAll<GroupAccessScheduleDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<GroupAccessScheduleDto>().ToList();
         }
 
         public GroupAccessScheduleDto GetGroupAccessScheduleDto(Guid id)
@@ -698,8 +675,7 @@ namespace DataLayer
         #region LedPanelMessageDto
         public List<LedPanelMessageDto> GetAllLedPanelMessageDto()
         {
-            List<LedPanelMessageDto> items = GenericRepository.GetAll<LedPanelMessageDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<LedPanelMessageDto>().ToList();
         }
 
         public LedPanelMessageDto GetLedPanelMessageDto(Guid id)
@@ -727,8 +703,7 @@ namespace DataLayer
         #region LedPanelMessageTypeDto
         public List<LedPanelMessageTypeDto> GetAllLedPanelMessageTypeDto()
         {
-            List<LedPanelMessageTypeDto> items = GenericRepository.GetAll<LedPanelMessageTypeDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<LedPanelMessageTypeDto>().ToList();
         }
 
         public LedPanelMessageTypeDto GetLedPanelMessageTypeDto(Guid id)
@@ -757,8 +732,7 @@ namespace DataLayer
         public List<LprInfoReceivedDto> GetAllLprInfoReceivedDto()
         {
             // Plate readings can grow large, and this loads every row into memory at once.
-            List<LprInfoReceivedDto> items = GenericRepository.GetAll<LprInfoReceivedDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<LprInfoReceivedDto>().ToList();
         }
 
         public LprInfoReceivedDto GetLprInfoReceivedDto(Guid id)
@@ -787,8 +761,7 @@ namespace DataLayer
         #region ManualOpenRegisterDto
         public List<ManualOpenRegisterDto> GetAllManualOpenRegisterDto()
         {
-            List<ManualOpenRegisterDto> items = GenericRepository.GetAll<ManualOpenRegisterDto>().ToList();
-            return items;
+            return GenericRepository.GetAll<ManualOpenRegisterDto>().ToList();
         }
 
         public ManualOpenRegisterDto GetManualOpenRegisterDto(Guid id)
