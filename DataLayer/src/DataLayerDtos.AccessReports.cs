@@ -90,18 +90,14 @@ namespace DataLayer
         {
             string query = @"SELECT MAX(level) FROM EmployeeSuperior WHERE deletedAt IS NULL";
 
-            int max = GenericRepository.QueryScalar<int?>(query, null) ?? 0;
-
-            return max;
+            return GenericRepository.QueryScalar<int?>(query, null) ?? 0;
         }
 
         public int GetMaxEmployeeNumber()
         {
             string query = @"SELECT MAX(number) FROM Employees WHERE deletedAt IS NULL";
 
-            int max = GenericRepository.QueryScalar<int?>(query, null) ?? 0;
-
-            return max;
+            return GenericRepository.QueryScalar<int?>(query, null) ?? 0;
         }
 
         /// <summary>
@@ -112,9 +108,7 @@ namespace DataLayer
         {
             string query = @"SELECT MAX(number) FROM Visitors WHERE deletedAt IS NULL";
 
-            int max = GenericRepository.QueryScalar<int?>(query, null) ?? 0;
-
-            return max;
+            return GenericRepository.QueryScalar<int?>(query, null) ?? 0;
         }
 
         /// <summary>
@@ -623,9 +617,7 @@ namespace DataLayer
         {
             string query = $@"SET DATEFORMAT ymd SELECT COUNT(*) FROM Employees WHERE deletedAt IS NULL AND idEmployees <> '{AppIdentifiers.idEmployee}' AND enable = 'True' AND typeOfApproval IN (0, 3, 4) ";
 
-            int result = GenericRepository.QueryScalar<int?>(query, null) ?? 0;
-
-            return result;
+            return GenericRepository.QueryScalar<int?>(query, null) ?? 0;
         }
     }
 }

@@ -571,7 +571,7 @@ namespace DataLayer
             // name those two columns, in that order, so that each ScheduleDto is mapped from its
             // own block of columns. Adding or reordering joins means updating the Type array, the
             // casts and the split string together.
-            List<ScheduleChangeViewModel> res = GenericRepository.QueryMultipleObjects<ScheduleChangeViewModel>(query,
+            return GenericRepository.QueryMultipleObjects<ScheduleChangeViewModel>(query,
                         new Type[] { typeof(ScheduleChangeDto), typeof(ScheduleDto), typeof(ScheduleDto) },
                         objects =>
                         {
@@ -585,8 +585,6 @@ namespace DataLayer
                                 ScheduleAfter = scheduleDtoAfter
                             };
                         }, null, "Split1,Split2").ToList();
-
-            return res;
         }
     }
 }

@@ -236,7 +236,7 @@ namespace DataLayer
 
             // Each joined row becomes one pair, so an alert linked to the employee several times
             // appears once per link.
-            var result = GenericRepository.QueryMultipleObjects<EmployeeAlertWithAlertDto>(
+            return GenericRepository.QueryMultipleObjects<EmployeeAlertWithAlertDto>(
                 sql,
                 new Type[] {
                     typeof(AlertDto),
@@ -254,8 +254,6 @@ namespace DataLayer
                 },
                 splitOn: "Split1"
             ).ToList();
-
-            return result;
         }
 
         public List<EmployeeAlertDto> GetEmployeeAlertListDtoByAlert(Guid idAlerts)
@@ -267,9 +265,7 @@ namespace DataLayer
                 WHERE ea.deletedAt IS NULL 
                   AND ea.idAlerts = '{idAlerts}'";
 
-            var result = GenericRepository.QueryCustom<EmployeeAlertDto>(sql).ToList();
-
-            return result;
+            return GenericRepository.QueryCustom<EmployeeAlertDto>(sql).ToList();
         }
 
         public ApprovalDto GetApprovalDtoByIdGeneral(Guid idGeneral)
@@ -283,9 +279,7 @@ namespace DataLayer
 
             // The first matching approval is returned, or null when there is none. No ORDER BY is
             // given, so with several matches the choice is unspecified.
-            var result = GenericRepository.QueryCustom<ApprovalDto>(sql).FirstOrDefault();
-
-            return result;
+            return GenericRepository.QueryCustom<ApprovalDto>(sql).FirstOrDefault();
         }
 
         public List<ApprovalDto> GetApprovalDtoByIdGeneralList(List<Guid> idGeneralList)
@@ -303,9 +297,7 @@ namespace DataLayer
             WHERE deletedAt IS NULL
             AND idGeneral IN ({SharedUtils.ListGuidToStringSql(idGeneralList)})";
 
-            var result = GenericRepository.QueryCustom<ApprovalDto>(sql).ToList();
-
-            return result;
+            return GenericRepository.QueryCustom<ApprovalDto>(sql).ToList();
         }
 
         public List<DashboardCountPeopleDto> GetDashboardCountPeopleListDto(DateTime startDate, DateTime endDate, Guid? idDevices, List<Guid> idAccessZones)
@@ -337,9 +329,7 @@ namespace DataLayer
                 AND c.typeRegister = 0 AND c.registerDate BETWEEN '{SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")}' AND '{SharedUtils.DateTimeToString(endDate, "yyyy-MM-dd HH:mm:ss")}' {subQueryDevice}
                 ORDER BY c.registerDate DESC;";
 
-            var result = GenericRepository.QueryCustom<DashboardCountPeopleDto>(sql).ToList();
-
-            return result;
+            return GenericRepository.QueryCustom<DashboardCountPeopleDto>(sql).ToList();
         }
 
         public List<ReportAccessZonesCapacityDto> GetReportAccessZonesCapacityListDto(List<Guid> idAccessZones, DateTime startDate, DateTime endDate)
@@ -355,9 +345,7 @@ namespace DataLayer
                 AND azcl.createdAt BETWEEN '{SharedUtils.DateTimeToString(startDate, "yyyy-MM-dd HH:mm:ss")}' AND '{SharedUtils.DateTimeToString(endDate, "yyyy-MM-dd HH:mm:ss")}'
                 ORDER BY azcl.createdAt desc ;";
 
-            var result = GenericRepository.QueryCustom<ReportAccessZonesCapacityDto>(sql).ToList();
-
-            return result;
+            return GenericRepository.QueryCustom<ReportAccessZonesCapacityDto>(sql).ToList();
         }
 
         public List<ReportCountPeopleDto> GetReportCountPeopleListDto(Guid? idDevices, List<Guid> listIdDevices, DateTime date, int type)
@@ -431,9 +419,7 @@ namespace DataLayer
             AND c.registerDate BETWEEN '{SharedUtils.DateTimeToStringOnlyDate(date)} 00:00:00' AND '{SharedUtils.DateTimeToStringOnlyDate(date)} 23:59:59' {subQueryDevice}
             GROUP BY CAST(c.registerDate AS DATE) ";
 
-            var result = GenericRepository.QueryCustom<ReportCountPeopleDto>(sql).ToList();
-
-            return result;
+            return GenericRepository.QueryCustom<ReportCountPeopleDto>(sql).ToList();
         }
 
         /// <summary>

@@ -322,8 +322,7 @@ namespace DataLayer
 
             // The string filters are trimmed before binding, so " csv " matches a stored "csv".
             // Stored values are compared as they are, so stored padding is not trimmed.
-            var result = GenericRepository.QueryCustom<ExportModelDto>(sql, new { IdExportModelGroup = idExportModelGroup, EntityType = entityType.Trim(), OutputFormat = outputFormat.Trim() });
-            return result.FirstOrDefault();
+            return GenericRepository.QueryCustom<ExportModelDto>(sql, new { IdExportModelGroup = idExportModelGroup, EntityType = entityType.Trim(), OutputFormat = outputFormat.Trim() }).FirstOrDefault();
         }
 
         /// <summary>

@@ -181,7 +181,7 @@ namespace DataLayer
                 INNER JOIN Contracts c ON ec.idContract = c.idContract
                 WHERE ec.deletedAt IS NULL AND c.deletedAt IS NULL AND ec.idEmployee = '{idEmployees}' ";
 
-            List<EmployeeContractAggregateDto> result = GenericRepository.QueryMultipleObjects<EmployeeContractAggregateDto>(sql, new Type[] { 
+            return GenericRepository.QueryMultipleObjects<EmployeeContractAggregateDto>(sql, new Type[] { 
                 typeof(EmployeeContractDto), typeof(ContractDto),
             }, objects =>
             {
@@ -194,8 +194,6 @@ namespace DataLayer
                     Contract = contract,
                 };
             }, splitOn: "Split1").ToList();
-
-            return result;
         }
 
         public MovementDto GetMovementDtoByEmployeeAndDate(Guid idEmployees, DateTime date, bool onlyApproved = false)
@@ -554,7 +552,7 @@ namespace DataLayer
                 ORDER BY m.date {sortOrder}";
 
             // Executa a consulta utilizando o GenericRepository e retorna como uma lista
-            var result = GenericRepository.QueryMultipleObjects<MovementAggregateDto>(sql, new Type[] {
+            return GenericRepository.QueryMultipleObjects<MovementAggregateDto>(sql, new Type[] {
                 typeof(EmployeeDto),
                 typeof(MovementDto),
                 typeof(DeviceDto),
@@ -583,8 +581,6 @@ namespace DataLayer
                 };
             }, splitOn: "Split1,Split2,Split3,Split4,Split5")
             .ToList();
-
-            return result;
         }
 
 

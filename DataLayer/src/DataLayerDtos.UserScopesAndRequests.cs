@@ -353,7 +353,7 @@ namespace DataLayer
                 WHERE e.deletedAt IS NULL {query}
                 ORDER BY e.number;";
 
-            var result = GenericRepository.QueryMultipleObjects<EmployeeAggregateDto>(
+            return GenericRepository.QueryMultipleObjects<EmployeeAggregateDto>(
                 queryCommand,
                 new Type[]
                 {
@@ -382,8 +382,6 @@ namespace DataLayer
                 null,
                 "Split1,Split2,Split3"
             ).ToList();
-
-            return result;
         }
 
         /// <summary>

@@ -403,7 +403,7 @@ namespace DataLayer
                     AND p.idEmployee = '{idEmployees}'
                 ORDER BY c.lastMessageAt DESC ";
 
-            var result = GenericRepository.QueryMultipleObjects<ChatConversationAggregateDto>(sql, new[] {
+            return GenericRepository.QueryMultipleObjects<ChatConversationAggregateDto>(sql, new[] {
                 typeof(EmployeeDto),
                 typeof(EmployeeDto),
                 typeof(ChatConversationDto),
@@ -431,8 +431,6 @@ namespace DataLayer
                     LastChatMessage = chatMessage
                 };
             }, null, "Split1,Split2,Split3,Split4").ToList();
-
-            return result;
         }
 
         public List<ChatConversationListItemDto> GetChatConversationsByEmployeePaginated(Guid idEmployee, int skip, int take)
@@ -475,8 +473,7 @@ namespace DataLayer
         OFFSET {skip} ROWS FETCH NEXT {take} ROWS ONLY
     ";
 
-            var result = GenericRepository.QueryCustom<ChatConversationListItemDto>(sql).ToList();
-            return result;
+            return GenericRepository.QueryCustom<ChatConversationListItemDto>(sql).ToList();
         }
 
         /// <summary>

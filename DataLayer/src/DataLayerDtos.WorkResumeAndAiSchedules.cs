@@ -503,7 +503,7 @@ namespace DataLayer
 
             // The Type array order must match the two SELECT sections split at Split1. As in the
             // aggregate query, multiple matching hour packages repeat the same WorkResume.
-            var workResumeAggregateList = GenericRepository.QueryMultipleObjects(query,
+            return GenericRepository.QueryMultipleObjects(query,
                 new Type[] {
                     typeof(WorkResumeDto),
                     typeof(HourPackageResumeDto)
@@ -520,8 +520,6 @@ namespace DataLayer
                 },
                 null,
                 "Split1").ToList();            
-
-            return workResumeAggregateList;
         }
 
         public List<WorkResumeExtraHourDto> GetWorkResumeExtraHoursListDto(List<Guid> idWorkResumeList)
@@ -537,9 +535,7 @@ namespace DataLayer
                   AND weh.idWorkResume IN ({SharedUtils.ListGuidToStringSql(idWorkResumeList)})
                 ORDER BY weh.idWorkResume";
 
-            var workResumeExtraHoursList = GenericRepository.QueryCustom<WorkResumeExtraHourDto>(query).ToList();
-
-            return workResumeExtraHoursList;
+            return GenericRepository.QueryCustom<WorkResumeExtraHourDto>(query).ToList();
         }
 
         public List<ExtraHourDto> GetExtraHoursListDto(List<Guid> idEmployeesList,
@@ -569,8 +565,7 @@ namespace DataLayer
                     {whereTypeExtraHours}
                 ORDER BY eh.date";
 
-            var extraHours = GenericRepository.QueryCustom<ExtraHourDto>(query).ToList();
-            return extraHours;
+            return GenericRepository.QueryCustom<ExtraHourDto>(query).ToList();
         }
         #endregion
 
@@ -588,8 +583,7 @@ namespace DataLayer
             FROM TaskManagement
             WHERE deletedAt IS NULL AND idTaskManagement IN ({SharedUtils.ListGuidToStringSql(idTaskManagementList)});";
 
-            var taskManagementList = this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
-            return taskManagementList;
+            return this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
         }
 
         /// <summary>
@@ -606,8 +600,7 @@ namespace DataLayer
                 FROM TaskManagement
                 WHERE deletedAt IS NULL AND idParent IN ({SharedUtils.ListGuidToStringSql(idTaskManagementList)});";
 
-            var taskManagementList = this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
-            return taskManagementList;
+            return this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
         }
 
         /// <summary>
@@ -628,8 +621,7 @@ namespace DataLayer
                 WHERE deletedAt IS NULL
                   AND code IN ({codesInSql});";
 
-            var taskManagementList = this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
-            return taskManagementList;
+            return this.GenericRepository.QueryCustom<TaskManagementDto>(query).ToList();
         }
         #endregion
     }

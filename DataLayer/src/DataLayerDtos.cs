@@ -61,7 +61,7 @@ namespace DataLayer
                 INNER JOIN Department d ON e.idDepartment = d.idDepartment
                 WHERE e.deletedAt IS NULL AND e.idEmployees = '{idEmployees}' ";
 
-            var dto = GenericRepository.QueryMultipleObjects(
+            return GenericRepository.QueryMultipleObjects(
                 query,
                 new Type[]
                 {
@@ -79,8 +79,6 @@ namespace DataLayer
                         Department = dep
                     };
                 }, null, "Split1").FirstOrDefault();
-
-            return dto;
         }
 
         public List<EmployeeAggregateDto> GetEmployeeAggregateDto(
@@ -100,7 +98,7 @@ namespace DataLayer
                 INNER JOIN Department d ON e.idDepartment = d.idDepartment
                 WHERE e.deletedAt IS NULL AND e.idEmployees in ({SharedUtils.ListGuidToStringSql(idEmployeesList)}) AND e.typeOfApproval IN (0, 3, 4) AND e.idEmployees <> '{AppIdentifiers.idEmployee}' ";
 
-            var dto = GenericRepository.QueryMultipleObjects(
+            return GenericRepository.QueryMultipleObjects(
                 query,
                 new Type[]
                 {
@@ -118,8 +116,6 @@ namespace DataLayer
                         Department = dep,
                     };
                 }, null, "Split1").ToList();
-
-            return dto;
         }
 
         public List<EmployeeAggregateDto> GetEmployeeAggregateDtoByDepartments(
@@ -140,7 +136,7 @@ namespace DataLayer
                 WHERE e.deletedAt IS NULL AND e.idDepartment in ({SharedUtils.ListGuidToStringSql(idDepartmentList)}) 
                     AND e.typeOfApproval IN (0, 3, 4) AND e.idEmployees <> '{AppIdentifiers.idEmployee}' AND e.enable = 1 ";
 
-            var dto = GenericRepository.QueryMultipleObjects(
+            return GenericRepository.QueryMultipleObjects(
                 query,
                 new Type[]
                 {
@@ -158,8 +154,6 @@ namespace DataLayer
                         Department = dep,
                     };
                 }, null, "Split1").ToList();
-
-            return dto;
         }
 
         public UserDto GetUserDto(
@@ -171,49 +165,39 @@ namespace DataLayer
         {
             if (idUsers != null)
             {
-                var user = GenericRepository.Get<UserDto>(idUsers);
-
-                return user;
+                return GenericRepository.Get<UserDto>(idUsers);
             }
             else if (!string.IsNullOrEmpty(login) && !string.IsNullOrEmpty(password))
             {
                 var query =
                     $"SELECT * FROM Users WHERE deletedAt IS NULL AND password = @Password AND username = @Login";
 
-                var user = GenericRepository.QueryCustom<UserDto>(query, new { Password = SharedUtils.GetMd5Hash(password), Login = login })
+                return GenericRepository.QueryCustom<UserDto>(query, new { Password = SharedUtils.GetMd5Hash(password), Login = login })
                     .FirstOrDefault();
-
-                return user;
             }
             else if (!string.IsNullOrEmpty(login))
             {
                 var query =
                     $@"SELECT * FROM Users WHERE deletedAt IS NULL AND (username = @Login OR usernameAD = @Login)";
 
-                var user = GenericRepository.QueryCustom<UserDto>(query, new { Login = login })
+                return GenericRepository.QueryCustom<UserDto>(query, new { Login = login })
                     .FirstOrDefault();
-
-                return user;
             }
             else if (idEmployee != null)
             {
                 var query =
                     $"SELECT * FROM Users WHERE deletedAt IS NULL AND (idEmployees = @IdEmployee)";
 
-                var user = GenericRepository.QueryCustom<UserDto>(query, new { IdEmployee = idEmployee })
+                return GenericRepository.QueryCustom<UserDto>(query, new { IdEmployee = idEmployee })
                     .FirstOrDefault();
-
-                return user;
             }
             else if (idVisitor != null)
             {
                 var query =
                     $"SELECT * FROM Users WHERE deletedAt IS NULL AND (idVisitors = @IdVisitors)";
 
-                var user = GenericRepository.QueryCustom<UserDto>(query, new { IdVisitors = idVisitor })
+                return GenericRepository.QueryCustom<UserDto>(query, new { IdVisitors = idVisitor })
                     .FirstOrDefault();
-
-                return user;
             }
 
             return null;
@@ -353,9 +337,7 @@ namespace DataLayer
                   AND ur.deletedAt IS NULL
                   AND ur.idUsers = @IdUsers";
 
-            var role = GenericRepository.QueryCustom<RoleDto>(query, new { IdUsers = idUsers }).FirstOrDefault();
-
-            return role;
+            return GenericRepository.QueryCustom<RoleDto>(query, new { IdUsers = idUsers }).FirstOrDefault();
         }
 
         public UserRoleDto GetUserRoleByUserDto(
@@ -369,9 +351,7 @@ namespace DataLayer
                 WHERE ur.deletedAt IS NULL
                   AND ur.idUsers = @IdUsers";
 
-            var userRole = GenericRepository.QueryCustom<UserRoleDto>(query, new { IdUsers = idUsers }).FirstOrDefault();
-
-            return userRole;
+            return GenericRepository.QueryCustom<UserRoleDto>(query, new { IdUsers = idUsers }).FirstOrDefault();
         }
 
         public EmployeePictureDto GetEmployeePictureDtoByEmployee(
@@ -385,9 +365,7 @@ namespace DataLayer
                 WHERE ep.deletedAt IS NULL
                   AND ep.idEmployee = '{idEmployees}'";
 
-            var employeePicture = GenericRepository.QueryCustom<EmployeePictureDto>(query).FirstOrDefault();
-
-            return employeePicture;
+            return GenericRepository.QueryCustom<EmployeePictureDto>(query).FirstOrDefault();
         }
 
         public VisitorPictureDto GetVisitorPictureDtoByVisitor(
@@ -401,9 +379,7 @@ namespace DataLayer
                 WHERE ep.deletedAt IS NULL
                   AND ep.idVisitors = '{idVisitors}'";
 
-            var employeePicture = GenericRepository.QueryCustom<VisitorPictureDto>(query).FirstOrDefault();
-
-            return employeePicture;
+            return GenericRepository.QueryCustom<VisitorPictureDto>(query).FirstOrDefault();
         }
 
         public List<FunctionDto> GetFunctionListDto(
@@ -681,8 +657,7 @@ namespace DataLayer
             for (int i = 0; i < idEmployeesList.Count; i += chunkSize)
             {
                 var chunk = idEmployeesList.Skip(i).Take(chunkSize).ToList();
-                var durationItemsBatch = GetEmployeeProfileSchedulesListDtoBatch(chunk, startDate, endDate);
-                durationItems.AddRange(durationItemsBatch);
+                durationItems.AddRange(GetEmployeeProfileSchedulesListDtoBatch(chunk, startDate, endDate));
             }
 
             return durationItems;
