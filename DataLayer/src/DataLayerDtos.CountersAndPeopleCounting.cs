@@ -80,7 +80,7 @@ namespace DataLayer
                             continue;
 
 
-                        var viewRepo = new GenericRepository(accountConnectionString);
+                        var accountRepository = new GenericRepository(accountConnectionString);
                         // This filter differs from GetUsersCount. It counts employees rather than
                         // users, requires a nonzero number, and excludes the application's own
                         // employee id.
@@ -92,7 +92,7 @@ namespace DataLayer
                                                           AND idEmployees <> @ExcludedId
                                                           AND typeOfApproval IN (0,3,4)";
 
-                        int? count = viewRepo.QueryScalar<int?>(sql, new { ExcludedId = AppIdentifiers.idEmployee });
+                        int? count = accountRepository.QueryScalar<int?>(sql, new { ExcludedId = AppIdentifiers.idEmployee });
                         total += count ?? 0;
                     }
                     catch (Exception inner)

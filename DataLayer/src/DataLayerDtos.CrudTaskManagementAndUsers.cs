@@ -145,13 +145,13 @@ namespace DataLayer
                         // These casts rely on Dapper building the objects in the same order as the
                         // Type array above; swapping either one throws InvalidCastException at run
                         // time.
-                        SsElementDto p = (SsElementDto)objects[0];
-                        ScheduleDto x = (ScheduleDto)objects[1];
+                        SsElementDto ssElement = (SsElementDto)objects[0];
+                        ScheduleDto schedule = (ScheduleDto)objects[1];
 
                         return new SsElementWithScheduleDto()
                         {
-                            SsElement = p,
-                            Schedule = x,
+                            SsElement = ssElement,
+                            Schedule = schedule,
                         };
                     },
                     null,

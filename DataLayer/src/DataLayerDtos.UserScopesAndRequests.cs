@@ -305,24 +305,24 @@ namespace DataLayer
         /// <returns> Uma lista de EmployeeDtos com Department/City/Profile </returns>
         public List<EmployeeAggregateDto> GetEmployeeListDtoByUser(Guid idUsers, bool isAdmin, bool onlyIsData, Guid idEmployees)
         {
-            string query;
+            string employeeFilter;
 
             // The branches are checked in order, so isAdmin wins over onlyIsData. The admin list
             // excludes AppIdentifiers.idEmployee and keeps only typeOfApproval 0, 3 and 4.
             if (isAdmin)
             {
-                query = $@"AND e.typeOfApproval IN (0, 3, 4) AND e.idEmployees <> '{AppIdentifiers.idEmployee}'";
+                employeeFilter = $@"AND e.typeOfApproval IN (0, 3, 4) AND e.idEmployees <> '{AppIdentifiers.idEmployee}'";
             }
             else if (onlyIsData)
             {
-                query = $@"AND e.idEmployees = '{idEmployees}'";
+                employeeFilter = $@"AND e.idEmployees = '{idEmployees}'";
             }
             else
             {
                 // A non-admin sees the union of three sets: employees in departments linked to the
                 // user, employees whose superior link points at idEmployees, and the employee
                 // themself. Each set is still limited to typeOfApproval 0, 3 and 4.
-                query = $@"AND e.typeOfApproval IN (0, 3, 4)
+                employeeFilter = $@"AND e.typeOfApproval IN (0, 3, 4)
                     AND (
                         e.idDepartment IN (SELECT idDepartment FROM UsersDepartment WHERE deletedAt IS NULL AND idUsers = '{idUsers}')
                         OR e.idEmployees IN (SELECT idEmployees FROM EmployeeSuperior WHERE deletedAt IS NULL AND idEmployeesSuperior = '{idEmployees}')
@@ -350,7 +350,7 @@ namespace DataLayer
                 ) ep
                 LEFT JOIN Profile p ON p.idProfile = ep.idProfile AND p.deletedAt IS NULL
 
-                WHERE e.deletedAt IS NULL {query}
+                WHERE e.deletedAt IS NULL {employeeFilter}
                 ORDER BY e.number;";
 
             return GenericRepository.QueryMultipleObjects<EmployeeAggregateDto>(

@@ -414,7 +414,7 @@ namespace DataLayer
                 // The last message and its sender come from OUTER APPLY / LEFT JOIN, so a
                 // conversation with no messages yields null here; empty DTOs are substituted so
                 // callers can read properties without null checks.
-                var newEmployee = (EmployeeDto)objects[1] ?? new EmployeeDto();
+                var lastMessageSender = (EmployeeDto)objects[1] ?? new EmployeeDto();
                 var chatConversation = (ChatConversationDto)objects[2];
                 var chatMessage = (ChatMessageDto)objects[3] ?? new ChatMessageDto();
                 // pOther picks an arbitrary participant other than the requesting employee (TOP 1
@@ -425,7 +425,7 @@ namespace DataLayer
                 return new ChatConversationAggregateDto
                 {
                     EmployeeWhoCreated = employee,
-                    EmployeeWhoSendLastMessage = newEmployee,
+                    EmployeeWhoSendLastMessage = lastMessageSender,
                     EmployeeOther = employeeOther,
                     ChatConversation = chatConversation,
                     LastChatMessage = chatMessage

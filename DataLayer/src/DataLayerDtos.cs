@@ -651,16 +651,16 @@ namespace DataLayer
                 return new List<EmployeeProfileSchedulesDto>();
             }
 
-            var durationItems = new List<EmployeeProfileSchedulesDto>();
+            var profileSchedules = new List<EmployeeProfileSchedulesDto>();
 
             const int chunkSize = 100;
             for (int i = 0; i < idEmployeesList.Count; i += chunkSize)
             {
                 var chunk = idEmployeesList.Skip(i).Take(chunkSize).ToList();
-                durationItems.AddRange(GetEmployeeProfileSchedulesListDtoBatch(chunk, startDate, endDate));
+                profileSchedules.AddRange(GetEmployeeProfileSchedulesListDtoBatch(chunk, startDate, endDate));
             }
 
-            return durationItems;
+            return profileSchedules;
         }
     }
 }
