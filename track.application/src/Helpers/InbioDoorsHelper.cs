@@ -44,9 +44,9 @@ namespace track.application.Helpers
 
             // Null entries are dropped, and rows are grouped so each device appears once however
             // many of its doors were selected.
-            var byDeviceHasControlDevice = selected.Where(x => x is not null).GroupBy(x => x.IdDevices);
+            var byDevice = selected.Where(x => x is not null).GroupBy(x => x.IdDevices);
 
-            foreach (var grupo in byDeviceHasControlDevice)
+            foreach (var grupo in byDevice)
             {
                 // The device type is taken from the first row; all rows of a group are assumed to
                 // share it.
