@@ -12,9 +12,7 @@ public static class ObjectExtensions
         // A null on either side makes the call a no-op rather than an error.
         if (target == null || source == null) return;
 
-        var type = typeof(T);
-
-        var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
+        var properties = typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance);
 
         foreach (var prop in properties)
         {
