@@ -46,8 +46,7 @@ internal sealed class FixedNameRollingFileSink : ILogEventSink, IDisposable
             // Set by Dispose, so late events are dropped instead of throwing.
             if (_disposed) return;
 
-            var now = DateTime.Today;
-            if (now > _fileDate)
+            if (DateTime.Today > _fileDate)
                 RollToNewDay();
             // Null while the new day's file could not be opened; the roll is tried again on the next event.
             if (_writer == null) return;
