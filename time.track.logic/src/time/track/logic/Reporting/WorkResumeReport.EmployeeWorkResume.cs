@@ -82,21 +82,21 @@ namespace time.track.logic.Reporting
                 Dictionary<DateTime, ScheduleDto> dictionaryScheduleDay = ((!pLogic.Parameters.ParametersDto.ShowExpectedHoursInAllReportDays) ? new Dictionary<DateTime, ScheduleDto>() : pLogic.Core.GetSchedulesDictionary(idEmployee, date, endDay));
                 // Running totals for the totals row: expected, worked and extra hours, in that
                 // order.
-                TimeSpan currentTotal = default(TimeSpan);
-                TimeSpan currentTotal2 = default(TimeSpan);
-                TimeSpan currentTotal3 = default(TimeSpan);
+                TimeSpan totalExpected = default(TimeSpan);
+                TimeSpan totalWorked = default(TimeSpan);
+                TimeSpan totalExtra = default(TimeSpan);
                 for (DateTime currentDate = startDate.Date; currentDate <= endDate.Date; currentDate = currentDate.AddDays(1.0))
                 {
                     // A day with a stored aggregate takes the full branch below; a day without one
                     // can only produce a placeholder row further down.
-                    WorkResumeAggregateDto workResumeAggregateDto2 = resume.FirstOrDefault((WorkResumeAggregateDto x) => x.WorkResume.Date.Date == currentDate);
-                    if (workResumeAggregateDto2 != null)
+                    WorkResumeAggregateDto dayAggregate = resume.FirstOrDefault((WorkResumeAggregateDto x) => x.WorkResume.Date.Date == currentDate);
+                    if (dayAggregate != null)
                     {
-                        var currentResume = workResumeAggregateDto2.HoursPackageResume;
-                        ScheduleDto schedule = workResumeAggregateDto2.Schedule;
-                        WorkResumeDto workResume = workResumeAggregateDto2.WorkResume;
-                        WorkInformationDto workInformation = workResumeAggregateDto2.WorkInformation;
-                        List<WorkResumeExtraHourDto> list = workResumeAggregateDto2.WorkResumeExtraHours.Where((WorkResumeExtraHourDto x) => x.Date != null && x.Date.Value.Date == currentDate.Date).ToList();
+                        var currentResume = dayAggregate.HoursPackageResume;
+                        ScheduleDto schedule = dayAggregate.Schedule;
+                        WorkResumeDto workResume = dayAggregate.WorkResume;
+                        WorkInformationDto workInformation = dayAggregate.WorkInformation;
+                        List<WorkResumeExtraHourDto> dayExtraHourEntries = dayAggregate.WorkResumeExtraHours.Where((WorkResumeExtraHourDto x) => x.Date != null && x.Date.Value.Date == currentDate.Date).ToList();
                         List<MovementDto> currentMovements = allMovements.Where((MovementDto x) => x.Date.Date == currentDate.Date).ToList();
                         string movText = string.Empty;
                         // Justifications are only gathered when they are shown in the details or
@@ -279,14 +279,14 @@ namespace time.track.logic.Reporting
                             }
                         }
                         string expectedHours = workResume.MinWorkHours.DateTimeToStringOnlyHourAbbreviated();
-                        string text = workResume.FullEfectiveWorkHours.DateTimeToStringOnlyHourAbbreviated(fillEmptyValues: true);
+                        string fullEfectiveWorkHours = workResume.FullEfectiveWorkHours.DateTimeToStringOnlyHourAbbreviated(fillEmptyValues: true);
                         // The full effective hours are shown when that parameter is on; otherwise
                         // the normal effective hours are used.
-                        string efectiveHours = (pLogic.Parameters.ParametersDto.FullEffectiveHours ? text : workResume.EfectiveWorkHours.DateTimeToStringOnlyHourAbbreviated(fillEmptyValues: true));
+                        string efectiveHours = (pLogic.Parameters.ParametersDto.FullEffectiveHours ? fullEfectiveWorkHours : workResume.EfectiveWorkHours.DateTimeToStringOnlyHourAbbreviated(fillEmptyValues: true));
                         bool efectiveWorkHoursManual = workResume.EfectiveWorkHoursManual;
-                        string text2 = workResume.EfectiveWorkHoursManualValue.DateTimeToStringOnlyHourAbbreviated();
+                        string efectiveWorkHoursManualValue = workResume.EfectiveWorkHoursManualValue.DateTimeToStringOnlyHourAbbreviated();
                         // A hand-entered worked value always replaces the calculated one.
-                        string workedHours = (efectiveWorkHoursManual ? text2 : efectiveHours);
+                        string workedHours = (efectiveWorkHoursManual ? efectiveWorkHoursManualValue : efectiveHours);
                         string extraHours1 = workResume.ExtraHoursToDisplay;
                         // When the day's extra hours as a whole are not approved, only the
                         // individually approved extra-hour entries of that day are added up; with
@@ -294,35 +294,35 @@ namespace time.track.logic.Reporting
                         if (!workResume.ExtraHoursAproved)
                         {
                             extraHours1 = "00:00";
-                            if (list != null && list.Count > 0)
+                            if (dayExtraHourEntries != null && dayExtraHourEntries.Count > 0)
                             {
                                 // The sum is built on top of midnight today, so only its hour and
                                 // minute are kept: a sum of 24 hours or more wraps to the next day
                                 // and only the remainder is shown.
-                                DateTime dateTime = DateTime.Now.Date;
-                                foreach (WorkResumeExtraHourDto item2 in list)
+                                DateTime approvedExtraHoursSum = DateTime.Now.Date;
+                                foreach (WorkResumeExtraHourDto extraHourEntry in dayExtraHourEntries)
                                 {
-                                    if (item2.ExtraHoursApproved)
+                                    if (extraHourEntry.ExtraHoursApproved)
                                     {
-                                        dateTime = dateTime.AddHours(item2.ExtraHours.Hour).AddMinutes(item2.ExtraHours.Minute).AddSeconds(item2.ExtraHours.Second);
+                                        approvedExtraHoursSum = approvedExtraHoursSum.AddHours(extraHourEntry.ExtraHours.Hour).AddMinutes(extraHourEntry.ExtraHours.Minute).AddSeconds(extraHourEntry.ExtraHours.Second);
                                     }
                                 }
-                                DateTime dateTime2 = dateTime;
+                                DateTime roundedExtraHours = approvedExtraHoursSum;
                                 if (pLogic.Parameters.ParametersDto.RoundExtraHours)
                                 {
                                     // Rounding works on slots of MinTimeForExtraHours minutes
                                     // inside the hour; there are 60 / slot slots. With a slot of
                                     // 15 there are four slots, 0-15, 15-30, 30-45 and 45-60.
-                                    int num = Convert.ToInt32(pLogic.Parameters.ParametersDto.MinTimeForExtraHours);
-                                    int num2 = 60 / num;
-                                    for (int i = 0; i < num2; i++)
+                                    int slotMinutes = Convert.ToInt32(pLogic.Parameters.ParametersDto.MinTimeForExtraHours);
+                                    int slotCount = 60 / slotMinutes;
+                                    for (int i = 0; i < slotCount; i++)
                                     {
                                         // The first slot only handles minutes strictly between 0
                                         // and the slot length. A minute of 0, or one already at or
                                         // past the slot length, is left for the other slots.
                                         if (i == 0)
                                         {
-                                            if (dateTime2.Minute <= 0 || dateTime2.Minute >= num)
+                                            if (roundedExtraHours.Minute <= 0 || roundedExtraHours.Minute >= slotMinutes)
                                             {
                                                 continue;
                                             }
@@ -333,76 +333,76 @@ namespace time.track.logic.Reporting
                                             // hour.
                                             if (pLogic.Parameters.ParametersDto.RoundExtraHoursUp)
                                             {
-                                                double num3 = (double)pLogic.Parameters.ParametersDto.MinTimeForExtraHours / 2.0;
-                                                if ((double)dateTime2.Minute >= num3)
+                                                double halfSlot = (double)pLogic.Parameters.ParametersDto.MinTimeForExtraHours / 2.0;
+                                                if ((double)roundedExtraHours.Minute >= halfSlot)
                                                 {
-                                                    dateTime2 = dateTime2.AddMinutes(num - dateTime2.Minute);
-                                                    dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                    roundedExtraHours = roundedExtraHours.AddMinutes(slotMinutes - roundedExtraHours.Minute);
+                                                    roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                                 }
                                                 else
                                                 {
-                                                    dateTime2 = dateTime2.AddMinutes(-dateTime2.Minute);
-                                                    dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                    roundedExtraHours = roundedExtraHours.AddMinutes(-roundedExtraHours.Minute);
+                                                    roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                                 }
                                             }
                                             else
                                             {
-                                                dateTime2 = dateTime2.AddMinutes(-dateTime2.Minute);
-                                                dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                roundedExtraHours = roundedExtraHours.AddMinutes(-roundedExtraHours.Minute);
+                                                roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                             }
                                         }
-                                        else if (dateTime2.Minute > num * i && dateTime2.Minute < num * (i + 1))
+                                        else if (roundedExtraHours.Minute > slotMinutes * i && roundedExtraHours.Minute < slotMinutes * (i + 1))
                                         {
                                             if (pLogic.Parameters.ParametersDto.RoundExtraHoursUp)
                                             {
-                                                double num4 = (double)pLogic.Parameters.ParametersDto.MinTimeForExtraHours / 2.0;
+                                                double halfSlot = (double)pLogic.Parameters.ParametersDto.MinTimeForExtraHours / 2.0;
                                                 // Offset inside the current slot. With a slot of 15
                                                 // and minute 38 this is 8, which is at least 7.5, so
                                                 // the value moves up by 7 minutes to :45.
-                                                int num5 = dateTime2.Minute - num * i;
-                                                if ((double)num5 >= num4)
+                                                int minuteInSlot = roundedExtraHours.Minute - slotMinutes * i;
+                                                if ((double)minuteInSlot >= halfSlot)
                                                 {
-                                                    dateTime2 = dateTime2.AddMinutes(num - num5);
-                                                    dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                    roundedExtraHours = roundedExtraHours.AddMinutes(slotMinutes - minuteInSlot);
+                                                    roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                                 }
                                                 else
                                                 {
                                                     // Rounding down goes back to the start of the slot.
                                                     // With a slot of 15, minute 37 becomes :30.
-                                                    int minute = dateTime2.Minute;
-                                                    dateTime2 = dateTime2.AddMinutes(num * i - minute);
-                                                    dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                    int minute = roundedExtraHours.Minute;
+                                                    roundedExtraHours = roundedExtraHours.AddMinutes(slotMinutes * i - minute);
+                                                    roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                                 }
                                             }
                                             else
                                             {
-                                                int minute2 = dateTime2.Minute;
-                                                dateTime2 = dateTime2.AddMinutes(num * i - minute2);
-                                                dateTime2 = dateTime2.AddSeconds(-dateTime2.Second);
+                                                int minute2 = roundedExtraHours.Minute;
+                                                roundedExtraHours = roundedExtraHours.AddMinutes(slotMinutes * i - minute2);
+                                                roundedExtraHours = roundedExtraHours.AddSeconds(-roundedExtraHours.Second);
                                             }
                                         }
                                     }
                                 }
                                 // The rounded value is shown as a zero-padded "HH:mm" string, such
                                 // as "01:05".
-                                string text3 = ((dateTime2.Hour >= 10) ? dateTime2.Hour.ToString() : ("0" + dateTime2.Hour));
-                                string text4 = ((dateTime2.Minute >= 10) ? dateTime2.Minute.ToString() : ("0" + dateTime2.Minute));
-                                extraHours1 = text3 + ":" + text4;
+                                string hourText = ((roundedExtraHours.Hour >= 10) ? roundedExtraHours.Hour.ToString() : ("0" + roundedExtraHours.Hour));
+                                string minuteText = ((roundedExtraHours.Minute >= 10) ? roundedExtraHours.Minute.ToString() : ("0" + roundedExtraHours.Minute));
+                                extraHours1 = hourText + ":" + minuteText;
                             }
                         }
                         // The "hh\:mm" pattern only takes hours from 0 to 23 with two digits, so a
                         // value outside that form fails to parse and is left out of the total.
-                        if (TimeSpan.TryParseExact(expectedHours, "hh\\:mm", CultureInfo.InvariantCulture, out var result))
+                        if (TimeSpan.TryParseExact(expectedHours, "hh\\:mm", CultureInfo.InvariantCulture, out var expectedSpan))
                         {
-                            currentTotal += result;
+                            totalExpected += expectedSpan;
                         }
-                        if (TimeSpan.TryParseExact(workedHours, "hh\\:mm", CultureInfo.InvariantCulture, out var result2))
+                        if (TimeSpan.TryParseExact(workedHours, "hh\\:mm", CultureInfo.InvariantCulture, out var workedSpan))
                         {
-                            currentTotal2 += result2;
+                            totalWorked += workedSpan;
                         }
-                        if (TimeSpan.TryParseExact(extraHours1, "hh\\:mm", CultureInfo.InvariantCulture, out var result3))
+                        if (TimeSpan.TryParseExact(extraHours1, "hh\\:mm", CultureInfo.InvariantCulture, out var extraSpan))
                         {
-                            currentTotal3 += result3;
+                            totalExtra += extraSpan;
                         }
                         string extraHoursText = workResume.ExtraHours.DateTimeToStringOnlyHourAbbreviated(fillEmptyValues: true);
                         string lateTimeHours = workResume.LateTime.DateTimeToStringOnlyHourAbbreviated();
@@ -428,9 +428,9 @@ namespace time.track.logic.Reporting
                         bool fault = workResume.Fault;
                         float hoursExpectedWork = workResume.HoursExpectedWork;
                         // A hand-entered worked value also replaces the numeric worked hours.
-                        float num6 = (efectiveWorkHoursManual ? workResume.HoursEfectiveWorkManualValue : workResume.HoursEfectiveWork);
+                        float hoursEfectiveWork = (efectiveWorkHoursManual ? workResume.HoursEfectiveWorkManualValue : workResume.HoursEfectiveWork);
                         float hoursLateTime = workResume.HoursLateTime;
-                        float num7 = workResume.HoursExtra;
+                        float hoursExtra = workResume.HoursExtra;
                         string fontColor = workResume.TextColor;
                         string backgroundColor = workResume.BackColor;
                         // The numeric extra value is always replaced by the minutes in the
@@ -438,170 +438,170 @@ namespace time.track.logic.Reporting
                         // split and parsed gives 0.
                         try
                         {
-                            string[] array = extraHours1.Split(':');
-                            num7 = Convert.ToInt32(array[0]) * 60 + Convert.ToInt32(array[1]);
+                            string[] extraHoursParts = extraHours1.Split(':');
+                            hoursExtra = Convert.ToInt32(extraHoursParts[0]) * 60 + Convert.ToInt32(extraHoursParts[1]);
                         }
                         catch
                         {
-                            num7 = 0f;
+                            hoursExtra = 0f;
                         }
                         // The hour-bank fields default to "00:00": previous balance, approved
                         // value, period total, running balance, manual value and calculated value.
-                        string value2 = "00:00";
-                        string value3 = "00:00";
-                        string value4 = "00:00";
-                        string value5 = "00:00";
-                        string value6 = "00:00";
-                        string value7 = "00:00";
+                        string packageHoursMonthBefore = "00:00";
+                        string packageHoursBalanceMonth = "00:00";
+                        string packageHoursBalanceMonthAccumulated = "00:00";
+                        string packageHoursBalanceDay = "00:00";
+                        string packageHoursBalanceDayManual = "00:00";
+                        string packageHoursBalanceDayOriginal = "00:00";
                         // The hour-bank balance carried in is the one stored for the month before
                         // the current day.
-                        DateTime date2 = currentDate.AddMonths(-1);
-                        int num8 = 0;
-                        HourPackageDto hourPackageDto = allHoursPackage.FirstOrDefault((HourPackageDto x) => x.IdEmployee == idEmployee && x.PeriodMonth == date2.Month && x.PeriodYear == date2.Year);
+                        DateTime monthBefore = currentDate.AddMonths(-1);
+                        int balanceMonthBefore = 0;
+                        HourPackageDto hourPackageDto = allHoursPackage.FirstOrDefault((HourPackageDto x) => x.IdEmployee == idEmployee && x.PeriodMonth == monthBefore.Month && x.PeriodYear == monthBefore.Year);
                         if (hourPackageDto != null)
                         {
-                            num8 = (int)hourPackageDto.Balance;
+                            balanceMonthBefore = (int)hourPackageDto.Balance;
                             // In January, May and September a positive quarter limit caps the
                             // carried balance. A positive monthly limit caps it in every month. A
                             // limit of zero or less means no cap, and negative balances are never
                             // raised.
-                            if (employeeParameterSettings.HourPackageMaxQuarterPass > 0 && (currentDate.Month == 1 || currentDate.Month == 5 || currentDate.Month == 9) && num8 > employeeParameterSettings.HourPackageMaxQuarterPass && employeeParameterSettings.HourPackageMaxQuarterPass > 0)
+                            if (employeeParameterSettings.HourPackageMaxQuarterPass > 0 && (currentDate.Month == 1 || currentDate.Month == 5 || currentDate.Month == 9) && balanceMonthBefore > employeeParameterSettings.HourPackageMaxQuarterPass && employeeParameterSettings.HourPackageMaxQuarterPass > 0)
                             {
-                                num8 = employeeParameterSettings.HourPackageMaxQuarterPass;
+                                balanceMonthBefore = employeeParameterSettings.HourPackageMaxQuarterPass;
                             }
-                            if (num8 > employeeParameterSettings.HourPackageMaxMonthPass && employeeParameterSettings.HourPackageMaxMonthPass > 0)
+                            if (balanceMonthBefore > employeeParameterSettings.HourPackageMaxMonthPass && employeeParameterSettings.HourPackageMaxMonthPass > 0)
                             {
-                                num8 = employeeParameterSettings.HourPackageMaxMonthPass;
+                                balanceMonthBefore = employeeParameterSettings.HourPackageMaxMonthPass;
                             }
                             // The balance is a number of minutes shown as signed hours and
                             // minutes. For -90 minutes the sign comes from the negative total, the
                             // hour part is "01" and the minutes are "30", giving "-01:30". For -30
                             // minutes the hour part is 0, so the sign still gives "-00:30".
-                            int totalMinutes = num8;
-                            TimeSpan timeSpan = TimeSpan.FromMinutes(totalMinutes);
-                            string text5 = "";
-                            if (timeSpan.TotalHours < 0.0)
+                            int totalMinutes = balanceMonthBefore;
+                            TimeSpan balanceMonthBeforeSpan = TimeSpan.FromMinutes(totalMinutes);
+                            string balanceSign = "";
+                            if (balanceMonthBeforeSpan.TotalHours < 0.0)
                             {
-                                text5 = "-";
+                                balanceSign = "-";
                             }
-                            int hours = (int)timeSpan.TotalHours;
-                            string text6 = hours.ToString().Replace("-", "");
-                            if (text6.Length < 2)
+                            int hours = (int)balanceMonthBeforeSpan.TotalHours;
+                            string balanceHoursText = hours.ToString().Replace("-", "");
+                            if (balanceHoursText.Length < 2)
                             {
-                                text6 = "0" + text6;
+                                balanceHoursText = "0" + balanceHoursText;
                             }
-                            int minutes = timeSpan.Minutes;
-                            string text7 = minutes.ToString().Replace("-", "");
-                            if (text7.Length < 2)
+                            int minutes = balanceMonthBeforeSpan.Minutes;
+                            string balanceMinutesText = minutes.ToString().Replace("-", "");
+                            if (balanceMinutesText.Length < 2)
                             {
-                                text7 = "0" + text7;
+                                balanceMinutesText = "0" + balanceMinutesText;
                             }
-                            value2 = $"{text5}{text6}:{text7}";
+                            packageHoursMonthBefore = $"{balanceSign}{balanceHoursText}:{balanceMinutesText}";
                         }
                         // Running total of hour-bank day results from the first day of the current
                         // day's month up to and including the current day. For each day the manual total
                         // is used when it is marked manual, otherwise the calculated total.
-                        List<HourPackageResumeDto> list2 = allHoursPackageResume.Where((HourPackageResumeDto x) => x.IdEmployee == idEmployee && x.Date.Year == currentDate.Year && x.Date.Month == currentDate.Month && x.Date.Date <= currentDate.Date).ToList();
-                        if (list2 != null && list2.Count > 0)
+                        List<HourPackageResumeDto> monthResumes = allHoursPackageResume.Where((HourPackageResumeDto x) => x.IdEmployee == idEmployee && x.Date.Year == currentDate.Year && x.Date.Month == currentDate.Month && x.Date.Date <= currentDate.Date).ToList();
+                        if (monthResumes != null && monthResumes.Count > 0)
                         {
-                            int num9 = 0;
-                            foreach (HourPackageResumeDto item3 in list2)
+                            int runningMinutes = 0;
+                            foreach (HourPackageResumeDto monthResume in monthResumes)
                             {
-                                if (item3.Manual)
+                                if (monthResume.Manual)
                                 {
-                                    num9 += (int)item3.TotalManual;
+                                    runningMinutes += (int)monthResume.TotalManual;
                                 }
                                 else
                                 {
-                                    num9 += (int)item3.Total;
+                                    runningMinutes += (int)monthResume.Total;
                                 }
                             }
-                            TimeSpan timeSpan2 = TimeSpan.FromMinutes(num9);
-                            string text8 = "";
-                            if (timeSpan2.TotalHours < 0.0)
+                            TimeSpan monthTotalSpan = TimeSpan.FromMinutes(runningMinutes);
+                            string monthTotalSign = "";
+                            if (monthTotalSpan.TotalHours < 0.0)
                             {
-                                text8 = "-";
+                                monthTotalSign = "-";
                             }
-                            int hours = (int)timeSpan2.TotalHours;
-                            string text9 = hours.ToString().Replace("-", "");
-                            if (text9.Length < 2)
+                            int hours = (int)monthTotalSpan.TotalHours;
+                            string monthTotalHoursText = hours.ToString().Replace("-", "");
+                            if (monthTotalHoursText.Length < 2)
                             {
-                                text9 = "0" + text9;
+                                monthTotalHoursText = "0" + monthTotalHoursText;
                             }
-                            int minutes = timeSpan2.Minutes;
-                            string text10 = minutes.ToString().Replace("-", "");
-                            if (text10.Length < 2)
+                            int minutes = monthTotalSpan.Minutes;
+                            string monthTotalMinutesText = minutes.ToString().Replace("-", "");
+                            if (monthTotalMinutesText.Length < 2)
                             {
-                                text10 = "0" + text10;
+                                monthTotalMinutesText = "0" + monthTotalMinutesText;
                             }
-                            value3 = $"{text8}{text9}:{text10}";
+                            packageHoursBalanceMonth = $"{monthTotalSign}{monthTotalHoursText}:{monthTotalMinutesText}";
                             // The running balance adds the carried monthly balance, after the caps
                             // above, to the running total. With a balance of 120 and a running
                             // total of -45 this gives 75 minutes, shown as "01:15".
-                            num9 += num8;
-                            TimeSpan timeSpan3 = TimeSpan.FromMinutes(num9);
-                            string text11 = "";
-                            if (timeSpan3.TotalHours < 0.0)
+                            runningMinutes += balanceMonthBefore;
+                            TimeSpan accumulatedSpan = TimeSpan.FromMinutes(runningMinutes);
+                            string accumulatedSign = "";
+                            if (accumulatedSpan.TotalHours < 0.0)
                             {
-                                text11 = "-";
+                                accumulatedSign = "-";
                             }
-                            hours = (int)timeSpan3.TotalHours;
-                            string text12 = hours.ToString().Replace("-", "");
-                            if (text12.Length < 2)
+                            hours = (int)accumulatedSpan.TotalHours;
+                            string accumulatedHoursText = hours.ToString().Replace("-", "");
+                            if (accumulatedHoursText.Length < 2)
                             {
-                                text12 = "0" + text12;
+                                accumulatedHoursText = "0" + accumulatedHoursText;
                             }
-                            minutes = timeSpan3.Minutes;
-                            string text13 = minutes.ToString().Replace("-", "");
-                            if (text13.Length < 2)
+                            minutes = accumulatedSpan.Minutes;
+                            string accumulatedMinutesText = minutes.ToString().Replace("-", "");
+                            if (accumulatedMinutesText.Length < 2)
                             {
-                                text13 = "0" + text13;
+                                accumulatedMinutesText = "0" + accumulatedMinutesText;
                             }
-                            value4 = $"{text11}{text12}:{text13}";
+                            packageHoursBalanceMonthAccumulated = $"{accumulatedSign}{accumulatedHoursText}:{accumulatedMinutesText}";
                         }
                         // The current day's own hour-bank entry supplies its id and its calculated
                         // and manual values.
                         if (currentResume != null)
                         {
                             hprId = currentResume.IdHoursPackageResume;
-                            TimeSpan timeSpan4 = TimeSpan.FromMinutes(currentResume.Total);
-                            string text14 = "";
-                            if (timeSpan4.TotalHours < 0.0)
+                            TimeSpan dayResumeSpan = TimeSpan.FromMinutes(currentResume.Total);
+                            string originalSign = "";
+                            if (dayResumeSpan.TotalHours < 0.0)
                             {
-                                text14 = "-";
+                                originalSign = "-";
                             }
-                            int hours = (int)timeSpan4.TotalHours;
-                            string text15 = hours.ToString().Replace("-", "");
-                            if (text15.Length < 2)
+                            int hours = (int)dayResumeSpan.TotalHours;
+                            string originalHoursText = hours.ToString().Replace("-", "");
+                            if (originalHoursText.Length < 2)
                             {
-                                text15 = "0" + text15;
+                                originalHoursText = "0" + originalHoursText;
                             }
-                            int minutes = timeSpan4.Minutes;
-                            string text16 = minutes.ToString().Replace("-", "");
-                            if (text16.Length < 2)
+                            int minutes = dayResumeSpan.Minutes;
+                            string originalMinutesText = minutes.ToString().Replace("-", "");
+                            if (originalMinutesText.Length < 2)
                             {
-                                text16 = "0" + text16;
+                                originalMinutesText = "0" + originalMinutesText;
                             }
-                            value7 = $"{text14}{text15}:{text16}";
-                            timeSpan4 = TimeSpan.FromMinutes(currentResume.TotalManual);
-                            string text17 = "";
-                            if (timeSpan4.TotalHours < 0.0)
+                            packageHoursBalanceDayOriginal = $"{originalSign}{originalHoursText}:{originalMinutesText}";
+                            dayResumeSpan = TimeSpan.FromMinutes(currentResume.TotalManual);
+                            string manualSign = "";
+                            if (dayResumeSpan.TotalHours < 0.0)
                             {
-                                text17 = "-";
+                                manualSign = "-";
                             }
-                            hours = (int)timeSpan4.TotalHours;
-                            string text18 = hours.ToString().Replace("-", "");
-                            if (text18.Length < 2)
+                            hours = (int)dayResumeSpan.TotalHours;
+                            string manualHoursText = hours.ToString().Replace("-", "");
+                            if (manualHoursText.Length < 2)
                             {
-                                text18 = "0" + text18;
+                                manualHoursText = "0" + manualHoursText;
                             }
-                            minutes = timeSpan4.Minutes;
-                            string text19 = minutes.ToString().Replace("-", "");
-                            if (text19.Length < 2)
+                            minutes = dayResumeSpan.Minutes;
+                            string manualMinutesText = minutes.ToString().Replace("-", "");
+                            if (manualMinutesText.Length < 2)
                             {
-                                text19 = "0" + text19;
+                                manualMinutesText = "0" + manualMinutesText;
                             }
-                            value6 = $"{text17}{text18}:{text19}";
+                            packageHoursBalanceDayManual = $"{manualSign}{manualHoursText}:{manualMinutesText}";
                             // The approved value is only filled for an approved entry, using the
                             // manual value when the entry is marked manual. Otherwise it stays
                             // "00:00".
@@ -609,166 +609,166 @@ namespace time.track.logic.Reporting
                             {
                                 if (currentResume.Manual)
                                 {
-                                    value5 = value6;
+                                    packageHoursBalanceDay = packageHoursBalanceDayManual;
                                 }
                                 else
                                 {
-                                    value5 = value7;
+                                    packageHoursBalanceDay = packageHoursBalanceDayOriginal;
                                 }
                             }
                         }
                         string nightWork = workResume.NightWork.ToString("HH:mm");
-                        string value8 = workResume.ExtraHoursManualValue.DateTimeToStringOnlyHourAbbreviated();
+                        string extraHoursManualValue = workResume.ExtraHoursManualValue.DateTimeToStringOnlyHourAbbreviated();
                         bool closed = workResume.Closed;
                         bool closedToEmployees = workResume.ClosedToEmployees;
-                        string value9 = workResume.Observations;
+                        string observations = workResume.Observations;
                         // Per-type extra-hour cells start as "00:00" in hour format and as empty
                         // text in decimal format, so types without data look like that format's
                         // empty value.
-                        string value10 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value11 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value12 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value13 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value14 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value15 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value16 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value17 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value18 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value19 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value20 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value21 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value22 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value23 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value24 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value25 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value26 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value27 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
-                        string value28 = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursDefault = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursFirstExtraHour = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursSecondExtraHour = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursThirdExtraHour = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursSaturdays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursSundays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursHolidays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursDay = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursNight = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursNocturnal = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursUntilLimit = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursAfterLimit = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursWorkOnHolidays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursWorkOnSundays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursWorkOnSaturdays = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursFirstExtraHourNight = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursSecondExtraHourNight = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursOnDayOffNight = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
+                        string extraHoursOnDayOff = ((!paramExtraHoursFormatHHmm) ? "" : "00:00");
                         string zoneName = "";
                         // Zone names of the day's movements are joined with " | ". Movements
                         // without a zone name add nothing.
                         if (showZones && currentMovements != null && pLogic.AuxiliarTables.Zones != null && pLogic.AuxiliarTables.Zones.Count > 0)
                         {
-                            foreach (MovementDto item4 in currentMovements)
+                            foreach (MovementDto movement in currentMovements)
                             {
-                                string zoneName2 = pLogic.Core.GetZoneName(item4);
-                                if (!string.IsNullOrEmpty(zoneName2))
+                                string movementZoneName = pLogic.Core.GetZoneName(movement);
+                                if (!string.IsNullOrEmpty(movementZoneName))
                                 {
-                                    zoneName += ((zoneName == "") ? zoneName2 : (" | " + zoneName2));
+                                    zoneName += ((zoneName == "") ? movementZoneName : (" | " + movementZoneName));
                                 }
                             }
                         }
                         if (getParamExtraHours && extraHours != null && extraHours.Count > 0)
                         {
-                            List<ExtraHourDto> list3 = extraHours.Where((ExtraHourDto x) => x.Date.Date == currentDate.Date).ToList();
-                            if (list3 != null && list3.Count > 0)
+                            List<ExtraHourDto> dayExtraHours = extraHours.Where((ExtraHourDto x) => x.Date.Date == currentDate.Date).ToList();
+                            if (dayExtraHours != null && dayExtraHours.Count > 0)
                             {
-                                decimal num10 = default(decimal);
-                                foreach (ExtraHourDto extraHoursDto in list3)
+                                decimal dayOffHours = default(decimal);
+                                foreach (ExtraHourDto extraHoursDto in dayExtraHours)
                                 {
                                     // Each quantity is weighted by the factor of its type. A type
                                     // that cannot be found gives factor 0, so its value is 0. For
                                     // example 2 hours at factor 1.5 give 3.
-                                    decimal num11 = extraHoursDto.Quantity * (pLogic.AuxiliarTables?.TypeExtraHours?.FirstOrDefault((TypeExtraHourDto z) => z.IdTypeExtraHours == extraHoursDto.IdTypeExtraHours)?.Factor ?? 0m);
+                                    decimal weightedHours = extraHoursDto.Quantity * (pLogic.AuxiliarTables?.TypeExtraHours?.FirstOrDefault((TypeExtraHourDto z) => z.IdTypeExtraHours == extraHoursDto.IdTypeExtraHours)?.Factor ?? 0m);
                                     // In hour format the weighted hours are turned into hours and
                                     // minutes; otherwise they are rounded to two decimals.
-                                    string str2 = (paramExtraHoursFormatHHmm ? decimal.ToDouble(num11).HoursToHourFormat() : Math.Round(num11, 2).ToString());
+                                    string weightedHoursText = (paramExtraHoursFormatHHmm ? decimal.ToDouble(weightedHours).HoursToHourFormat() : Math.Round(weightedHours, 2).ToString());
                                     // When a day has more than one entry of the same type, the
                                     // later entry replaces the earlier one in the cell instead of
                                     // being added.
                                     if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursDefault)
                                     {
-                                        value10 = str2;
+                                        extraHoursDefault = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursFirstExtraHour)
                                     {
-                                        value11 = str2;
+                                        extraHoursFirstExtraHour = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursSecondExtraHour)
                                     {
-                                        value12 = str2;
+                                        extraHoursSecondExtraHour = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursThirdExtraHour)
                                     {
-                                        value13 = str2;
+                                        extraHoursThirdExtraHour = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursSaturdays)
                                     {
-                                        value14 = str2;
+                                        extraHoursSaturdays = weightedHoursText;
                                         // Saturday, Sunday and holiday extra hours only count
                                         // toward the day-off total when that option is on. Day-off
                                         // entries always count and have no cell of their own.
                                         if (extraHoursSaturdaySundayHolidayHasDayOff)
                                         {
-                                            num10 += num11;
+                                            dayOffHours += weightedHours;
                                         }
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursSundays)
                                     {
-                                        value15 = str2;
+                                        extraHoursSundays = weightedHoursText;
                                         if (extraHoursSaturdaySundayHolidayHasDayOff)
                                         {
-                                            num10 += num11;
+                                            dayOffHours += weightedHours;
                                         }
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursHolidays)
                                     {
-                                        value16 = str2;
+                                        extraHoursHolidays = weightedHoursText;
                                         if (extraHoursSaturdaySundayHolidayHasDayOff)
                                         {
-                                            num10 += num11;
+                                            dayOffHours += weightedHours;
                                         }
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursDay)
                                     {
-                                        value17 = str2;
+                                        extraHoursDay = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursNight)
                                     {
-                                        value18 = str2;
+                                        extraHoursNight = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursNocturnal)
                                     {
-                                        value19 = str2;
+                                        extraHoursNocturnal = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursUntilLimit)
                                     {
-                                        value20 = str2;
+                                        extraHoursUntilLimit = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursAfterLimit)
                                     {
-                                        value21 = str2;
+                                        extraHoursAfterLimit = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursOnDayOff)
                                     {
-                                        num10 += num11;
+                                        dayOffHours += weightedHours;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursWorkOnHolidays)
                                     {
-                                        value22 = str2;
+                                        extraHoursWorkOnHolidays = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursWorkOnSundays)
                                     {
-                                        value23 = str2;
+                                        extraHoursWorkOnSundays = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursWorkOnSaturdays)
                                     {
-                                        value24 = str2;
+                                        extraHoursWorkOnSaturdays = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursFirstExtraHourNight)
                                     {
-                                        value25 = str2;
+                                        extraHoursFirstExtraHourNight = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursSecondExtraHourNight)
                                     {
-                                        value26 = str2;
+                                        extraHoursSecondExtraHourNight = weightedHoursText;
                                     }
                                     else if (extraHoursDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursOnDayOffNight)
                                     {
-                                        value27 = str2;
+                                        extraHoursOnDayOffNight = weightedHoursText;
                                     }
                                 }
-                                value28 = (paramExtraHoursFormatHHmm ? decimal.ToDouble(num10).HoursToHourFormat() : Math.Round(num10, 2).ToString());
+                                extraHoursOnDayOff = (paramExtraHoursFormatHHmm ? decimal.ToDouble(dayOffHours).HoursToHourFormat() : Math.Round(dayOffHours, 2).ToString());
                             }
                         }
                         // Without colours every row uses black text on white, whatever the day's
@@ -780,7 +780,7 @@ namespace time.track.logic.Reporting
                         }
                         // Worked hours minus night work, so this column shows only the daytime
                         // part.
-                        TimeSpan timeSpan5 = workResume.FullEfectiveWorkHoursTimeSpan - workResume.NightWorkTimeSpan;
+                        TimeSpan diurnalWork = workResume.FullEfectiveWorkHoursTimeSpan - workResume.NightWorkTimeSpan;
                         bool isOnVacancies = workResume.IsOnVacancies;
                         bool isOnAbsences = workResume.IsOnAbsences;
                         // Users with a data-only role see only days with errors when that
@@ -789,7 +789,7 @@ namespace time.track.logic.Reporting
                         {
                             // The day is flagged as a fault on errors or a fault, and also on any
                             // late time when late time is included in faults.
-                            AddDay(workResumeReportViewModel, employeeDto, departmentDto.Name, function, workResume.Date, workResume.IdWorkResume, isOnAbsences, extraHours1 != "00:00", lateTimeHours != "00:00", hasErrors || fault || (includeLateOnFault && lateTimeHours != "00:00"), strIn1, strOut1, strIn2, strOut2, strIn3, strOut3, strIn4, strOut4, strIn5, strOut5, expectedHours, efectiveHours, extraHours1, lateTimeHours, obs, absenceDescription, hasErrors, hoursExpectedWork, num6, hoursLateTime, num7, fontColor, backgroundColor, schedule.Name, value2, value5, value3, value4, MIn1, MOut1, MIn2, MOut2, MIn3, MOut3, MIn4, MOut4, MIn5, MOut5, workResume.StartOfDay, workResume.EndOfDay, nightWork, extraHoursText, value8, value6, hprId, value7, closed, movText, exists: true, fault, value10, value11, value12, value13, value14, value15, value16, value17, value18, value19, value20, value21, value28, value22, value23, value24, value25, value26, value27, zoneName, efectiveWorkHoursManual, text2, workedHours, text, closedToEmployees, value9, timeSpan5.TimeSpanToHourFormat(), isOnVacancies ? "S" : "N", isOnAbsences ? "S" : "N", (schedule.IdSchedules == AppIdentifiers.idSchedules) ? "S" : "N");
+                            AddDay(workResumeReportViewModel, employeeDto, departmentDto.Name, function, workResume.Date, workResume.IdWorkResume, isOnAbsences, extraHours1 != "00:00", lateTimeHours != "00:00", hasErrors || fault || (includeLateOnFault && lateTimeHours != "00:00"), strIn1, strOut1, strIn2, strOut2, strIn3, strOut3, strIn4, strOut4, strIn5, strOut5, expectedHours, efectiveHours, extraHours1, lateTimeHours, obs, absenceDescription, hasErrors, hoursExpectedWork, hoursEfectiveWork, hoursLateTime, hoursExtra, fontColor, backgroundColor, schedule.Name, packageHoursMonthBefore, packageHoursBalanceDay, packageHoursBalanceMonth, packageHoursBalanceMonthAccumulated, MIn1, MOut1, MIn2, MOut2, MIn3, MOut3, MIn4, MOut4, MIn5, MOut5, workResume.StartOfDay, workResume.EndOfDay, nightWork, extraHoursText, extraHoursManualValue, packageHoursBalanceDayManual, hprId, packageHoursBalanceDayOriginal, closed, movText, exists: true, fault, extraHoursDefault, extraHoursFirstExtraHour, extraHoursSecondExtraHour, extraHoursThirdExtraHour, extraHoursSaturdays, extraHoursSundays, extraHoursHolidays, extraHoursDay, extraHoursNight, extraHoursNocturnal, extraHoursUntilLimit, extraHoursAfterLimit, extraHoursOnDayOff, extraHoursWorkOnHolidays, extraHoursWorkOnSundays, extraHoursWorkOnSaturdays, extraHoursFirstExtraHourNight, extraHoursSecondExtraHourNight, extraHoursOnDayOffNight, zoneName, efectiveWorkHoursManual, efectiveWorkHoursManualValue, workedHours, fullEfectiveWorkHours, closedToEmployees, observations, diurnalWork.TimeSpanToHourFormat(), isOnVacancies ? "S" : "N", isOnAbsences ? "S" : "N", (schedule.IdSchedules == AppIdentifiers.idSchedules) ? "S" : "N");
                         }
                         continue;
                     }
@@ -800,14 +800,14 @@ namespace time.track.logic.Reporting
                         continue;
                     }
                     DateTime startDay = currentDate;
-                    DateTime endDay2 = startDay.GetEndDay();
+                    DateTime endOfDay = startDay.GetEndDay();
                     string scheduleMinWorkHours = "";
-                    string text20 = "";
+                    string absenceInfo = "";
                     string scheduleName = "";
-                    string text21 = "";
-                    string text22 = "";
-                    bool flag = false;
-                    bool flag2 = false;
+                    string absenceBackColor = "";
+                    string absenceTextColor = "";
+                    bool hasAbsences = false;
+                    bool hasVacations = false;
                     if (pLogic.Parameters.ParametersDto.ShowExpectedHoursInAllReportDays)
                     {
                         // A holiday, or a day with no schedule for the employee, keeps the
@@ -818,28 +818,28 @@ namespace time.track.logic.Reporting
                             scheduleName = scheduleDto.Name;
                             scheduleMinWorkHours = scheduleDto.MinWorkHours.ToString("HH:mm");
                             startDay = scheduleDto.StartOfDay;
-                            endDay2 = scheduleDto.EndOfDay;
+                            endOfDay = scheduleDto.EndOfDay;
                         }
                         // Absences and vacations count for the day when they overlap the schedule
                         // bounds, or the calendar day when there is no schedule. Colours come from
                         // the first overlapping absence, while the text lists all of them.
-                        List<AbsenceWithReasonDto> list4 = allAbsences.Where((AbsenceWithReasonDto x) => x.Absence.StartDate <= endDay2 && x.Absence.EndDate >= startDay).ToList();
-                        if (list4 != null && list4.Count > 0)
+                        List<AbsenceWithReasonDto> dayAbsences = allAbsences.Where((AbsenceWithReasonDto x) => x.Absence.StartDate <= endOfDay && x.Absence.EndDate >= startDay).ToList();
+                        if (dayAbsences != null && dayAbsences.Count > 0)
                         {
-                            AbsenceWithReasonDto absenceWithReasonDto2 = list4.First();
-                            flag = true;
+                            AbsenceWithReasonDto firstAbsence = dayAbsences.First();
+                            hasAbsences = true;
                             AddEmployee(workResumeReportViewModel.SelectedEmployeesAbsences, employeeDto, departmentDto.Name, function);
-                            text21 = absenceWithReasonDto2.Reason.BackColor;
-                            text22 = absenceWithReasonDto2.Reason.TextColor;
+                            absenceBackColor = firstAbsence.Reason.BackColor;
+                            absenceTextColor = firstAbsence.Reason.TextColor;
                             // The detail, code and name-only options are checked in that order, so
                             // the first one that is on decides the absence text format.
-                            text20 = ((!showAbsenceDetails) ? ((!showAbsenceCode) ? ((!showAbsenceOnlyName) ? Utils.BuildAbsenceInfo(list4, false, false, false) : Utils.BuildAbsenceInfo(list4, false, false, true)) : Utils.BuildAbsenceInfo(list4, false, true, false)) : Utils.BuildAbsenceInfo(list4, true, false, false));
+                            absenceInfo = ((!showAbsenceDetails) ? ((!showAbsenceCode) ? ((!showAbsenceOnlyName) ? Utils.BuildAbsenceInfo(dayAbsences, false, false, false) : Utils.BuildAbsenceInfo(dayAbsences, false, false, true)) : Utils.BuildAbsenceInfo(dayAbsences, false, true, false)) : Utils.BuildAbsenceInfo(dayAbsences, true, false, false));
                         }
-                        flag2 = allVacations.Where((VacationDto x) => x.StartDate <= endDay2 && x.EndDate >= startDay).ToList().Count > 0;
-                        if (flag2)
+                        hasVacations = allVacations.Where((VacationDto x) => x.StartDate <= endOfDay && x.EndDate >= startDay).ToList().Count > 0;
+                        if (hasVacations)
                         {
                             // Vacations are added after any absence text, separated by " | ".
-                            text20 = ((!(text20.Trim() == "")) ? (text20 + " | " + global::track.resources.Resources.Localization.Resx.Vacations) : global::track.resources.Resources.Localization.Resx.Vacations);
+                            absenceInfo = ((!(absenceInfo.Trim() == "")) ? (absenceInfo + " | " + global::track.resources.Resources.Localization.Resx.Vacations) : global::track.resources.Resources.Localization.Resx.Vacations);
                         }
                     }
                     // When not all days are shown, a day without a record is only listed when it
@@ -848,34 +848,34 @@ namespace time.track.logic.Reporting
                     {
                         continue;
                     }
-                    string newValue = string.Empty;
-                    string newValue2 = string.Empty;
-                    string newValue3 = pLogic.Parameters.ParametersDto.DescriptionToAppearInDaysWithoutSchedule;
+                    string textColor = string.Empty;
+                    string backColor = string.Empty;
+                    string extraInfo = pLogic.Parameters.ParametersDto.DescriptionToAppearInDaysWithoutSchedule;
                     // Colour priority for days without a record: absence first, then vacation,
                     // then holiday, then weekend. A holiday also adds its label to the
                     // description.
                     if (pLogic.Parameters.ParametersDto.ShowAbsencesColor)
                     {
-                        if (flag)
+                        if (hasAbsences)
                         {
-                            newValue = text22;
-                            newValue2 = text21;
+                            textColor = absenceTextColor;
+                            backColor = absenceBackColor;
                         }
-                        else if (flag2)
+                        else if (hasVacations)
                         {
-                            newValue2 = pLogic.Parameters.ParametersDto.VacationsBackColor;
-                            newValue = pLogic.Parameters.ParametersDto.VacationsTextColor;
+                            backColor = pLogic.Parameters.ParametersDto.VacationsBackColor;
+                            textColor = pLogic.Parameters.ParametersDto.VacationsTextColor;
                         }
                         else if (pLogic.Core.VerifyHolidays(currentDate, idEmployee))
                         {
-                            newValue2 = pLogic.Parameters.ParametersDto.HolidaysBackColor;
-                            newValue = pLogic.Parameters.ParametersDto.HolidaysTextColor;
-                            newValue3 += $" - {Resx.Holiday}";
+                            backColor = pLogic.Parameters.ParametersDto.HolidaysBackColor;
+                            textColor = pLogic.Parameters.ParametersDto.HolidaysTextColor;
+                            extraInfo += $" - {Resx.Holiday}";
                         }
                         else if (currentDate.IsWeekend())
                         {
-                            newValue2 = pLogic.Parameters.ParametersDto.WeekendsBackColor;
-                            newValue = pLogic.Parameters.ParametersDto.WeekendsTextColor;
+                            backColor = pLogic.Parameters.ParametersDto.WeekendsBackColor;
+                            textColor = pLogic.Parameters.ParametersDto.WeekendsTextColor;
                         }
                     }
                     if (!pLogic.EmployeeDetails.Role.OnlyIsDataBool || !pLogic.Parameters.ParametersDto.OnlyShowToRolesOnlyIsDataDaysWithErrors)
@@ -883,34 +883,34 @@ namespace time.track.logic.Reporting
                         // Days without a record have no stored id. They get Guid.Empty unless
                         // random ids are asked for, and then each row gets a new id.
                         Guid idDay = (randomId ? Guid.NewGuid() : Guid.Empty);
-                        AddDay(workResumeReportViewModel, employeeDto, departmentDto.Name, function, currentDate, idDay, flag, false, false, false, "", "", "", "", "", "", "", "", "", "", scheduleMinWorkHours, "", "", "", newValue3, text20, false, 0f, 0f, 0f, 0f, newValue, newValue2, scheduleName, "", "", "", "", null, null, null, null, null, null, null, null, null, null, startDay, endDay2, "", "", "", "", null, "", false, "", false, false, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", false, "", "", "", false, "", "", flag2 ? "S" : "N", flag ? "S" : "N", "S");
+                        AddDay(workResumeReportViewModel, employeeDto, departmentDto.Name, function, currentDate, idDay, hasAbsences, false, false, false, "", "", "", "", "", "", "", "", "", "", scheduleMinWorkHours, "", "", "", extraInfo, absenceInfo, false, 0f, 0f, 0f, 0f, textColor, backColor, scheduleName, "", "", "", "", null, null, null, null, null, null, null, null, null, null, startDay, endOfDay, "", "", "", "", null, "", false, "", false, false, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", false, "", "", "", false, "", "", hasVacations ? "S" : "N", hasAbsences ? "S" : "N", "S");
                     }
                 }
                 if (getResume)
                 {
-                    decimal num12 = 0m;
-                    decimal num13 = 0m;
-                    decimal num14 = 0m;
-                    decimal num15 = 0m;
-                    decimal num16 = 0m;
-                    TimeSpan timeSpan6 = TimeSpan.Zero;
-                    TimeSpan timeSpan7 = TimeSpan.Zero;
+                    decimal totalExtraHoursFactor150 = 0m;
+                    decimal totalExtraHoursFactor175 = 0m;
+                    decimal totalExtraHoursSunday = 0m;
+                    decimal totalExtraHoursHoliday = 0m;
+                    decimal totalNocturnal = 0m;
+                    TimeSpan totalUnjustified = TimeSpan.Zero;
+                    TimeSpan totalLate = TimeSpan.Zero;
                     // Totals of unjustified absences and late arrivals come from all of the
                     // employee's absences in the first aggregate, added up as hours and minutes.
-                    foreach (AbsenceWithReasonDto item5 in allAbsences)
+                    foreach (AbsenceWithReasonDto absence in allAbsences)
                     {
-                        if (item5.Reason.IdReasons == AppIdentifiers.idReasonsFault)
+                        if (absence.Reason.IdReasons == AppIdentifiers.idReasonsFault)
                         {
-                            timeSpan6 += new TimeSpan(item5.Absence.Hours, item5.Absence.Minutes, 0);
+                            totalUnjustified += new TimeSpan(absence.Absence.Hours, absence.Absence.Minutes, 0);
                         }
-                        if (item5.Reason.IdReasons == AppIdentifiers.idReasonsLate)
+                        if (absence.Reason.IdReasons == AppIdentifiers.idReasonsLate)
                         {
-                            timeSpan7 += new TimeSpan(item5.Absence.Hours, item5.Absence.Minutes, 0);
+                            totalLate += new TimeSpan(absence.Absence.Hours, absence.Absence.Minutes, 0);
                         }
                     }
                     foreach (ExtraHourDto extraHourDto in extraHours)
                     {
-                        decimal num17 = extraHourDto.Quantity;
+                        decimal quantity = extraHourDto.Quantity;
                         decimal factor = pLogic.AuxiliarTables?.TypeExtraHours?.FirstOrDefault((TypeExtraHourDto x) => x.IdTypeExtraHours == extraHourDto.IdTypeExtraHours)?.Factor ?? 0m;
                         // Extra hours are grouped first by factor, 1.5 and then 1.75, and only
                         // then by type, so a Sunday, holiday or night type with one of those
@@ -918,23 +918,23 @@ namespace time.track.logic.Reporting
                         // here.
                         if (factor == 1.5m)
                         {
-                            num12 += Math.Round(num17, 2);
+                            totalExtraHoursFactor150 += Math.Round(quantity, 2);
                         }
                         else if (factor == 1.75m)
                         {
-                            num13 += Math.Round(num17, 2);
+                            totalExtraHoursFactor175 += Math.Round(quantity, 2);
                         }
                         else if (extraHourDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursSundays)
                         {
-                            num14 += Math.Round(num17, 2);
+                            totalExtraHoursSunday += Math.Round(quantity, 2);
                         }
                         else if (extraHourDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursHolidays)
                         {
-                            num15 += Math.Round(num17, 2);
+                            totalExtraHoursHoliday += Math.Round(quantity, 2);
                         }
                         else if (extraHourDto.IdTypeExtraHours == AppIdentifiers.idTypeExtraHoursNocturnal)
                         {
-                            num16 += Math.Round(num17, 2);
+                            totalNocturnal += Math.Round(quantity, 2);
                         }
                     }
                     // Totals are shown as decimal hours with at most two decimals and a dot
@@ -947,16 +947,16 @@ namespace time.track.logic.Reporting
                         Name = employeeDto.Name,
                         Function = function,
                         Department = departmentDto.Name,
-                        TotalExtraHours1 = num12.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalExtraHours2 = num13.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalExtraHoursSunday = num14.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalExtraHoursHoliday = num15.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalNocturnal = num16.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalInjustified = timeSpan6.TotalHours.ToString("0.##", CultureInfo.InvariantCulture),
-                        TotalLate = timeSpan7.TotalHours.ToString("0.##", CultureInfo.InvariantCulture),
-                        Expected = currentTotal.TimeSpanToHourFormat(),
-                        Efective = currentTotal2.TimeSpanToHourFormat(),
-                        Extra = currentTotal3.TimeSpanToHourFormat()
+                        TotalExtraHours1 = totalExtraHoursFactor150.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalExtraHours2 = totalExtraHoursFactor175.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalExtraHoursSunday = totalExtraHoursSunday.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalExtraHoursHoliday = totalExtraHoursHoliday.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalNocturnal = totalNocturnal.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalInjustified = totalUnjustified.TotalHours.ToString("0.##", CultureInfo.InvariantCulture),
+                        TotalLate = totalLate.TotalHours.ToString("0.##", CultureInfo.InvariantCulture),
+                        Expected = totalExpected.TimeSpanToHourFormat(),
+                        Efective = totalWorked.TimeSpanToHourFormat(),
+                        Extra = totalExtra.TimeSpanToHourFormat()
                     });
                 }
             }
