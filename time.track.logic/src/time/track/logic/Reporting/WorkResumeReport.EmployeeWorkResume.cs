@@ -477,8 +477,7 @@ namespace time.track.logic.Reporting
                             // minutes. For -90 minutes the sign comes from the negative total, the
                             // hour part is "01" and the minutes are "30", giving "-01:30". For -30
                             // minutes the hour part is 0, so the sign still gives "-00:30".
-                            int totalMinutes = balanceMonthBefore;
-                            TimeSpan balanceMonthBeforeSpan = TimeSpan.FromMinutes(totalMinutes);
+                            TimeSpan balanceMonthBeforeSpan = TimeSpan.FromMinutes(balanceMonthBefore);
                             string balanceSign = "";
                             if (balanceMonthBeforeSpan.TotalHours < 0.0)
                             {
