@@ -223,10 +223,10 @@ namespace time.track.logic {
 			Guid idEmployeeGuid = Guid.Parse(idEmployee);
 
 			//Obter os dados do horário base
-			DataTable dtSchAux = (DataTable)_logic.DbMethods.GetEmployeeScheduleFromDate(idEmployee, date);
+			DataTable dtSchAux = _logic.DbMethods.GetEmployeeScheduleFromDate(idEmployee, date);
 
 			//Obter os dados da troca de horário
-			DataTable dtChangeAux = (DataTable)_logic.DbMethods.GetEmployeeScheduleChangeFromDate(idEmployee, date);
+			DataTable dtChangeAux = _logic.DbMethods.GetEmployeeScheduleChangeFromDate(idEmployee, date);
 			List<ScheduleChangeRequestDto> scheduleChangeList = _logic.Database.GetScheduleChangeRequestListDto(new List<Guid>() { idEmployeeGuid }, date.Date, date.GetEndDay());
 
 			// Verificar se o funcionário possui horário normal
@@ -235,7 +235,7 @@ namespace time.track.logic {
 			//2º Verificar se existe mudança de horários
 			if (GetHasSchedulesChanges(dtChangeAux)) {
 				string idScheduleAfter = dtChangeAux.Rows[0]["idScheduleAfter"].ToString();
-				DataTable dtScheduleChangeToUse = (DataTable)_logic.DbMethods.GetSchedule(idScheduleAfter);
+				DataTable dtScheduleChangeToUse = _logic.DbMethods.GetSchedule(idScheduleAfter);
 				if (dtScheduleChangeToUse != null && dtScheduleChangeToUse.Rows.Count > 0) {
 					changedSchedule = true;
 					dtSchedule = AddColumnsStartAndEndOfDay(dtScheduleChangeToUse, date);
@@ -250,14 +250,14 @@ namespace time.track.logic {
 					// The employee may appear as either party of the change request. Each party
 					// takes the schedule stored on its own side of the request.
 					if (scheduleChange.IdEmployeesTarget1 == idEmployeeGuid) {
-						DataTable dtScheduleChangeToUse = (DataTable)_logic.DbMethods.GetSchedule(scheduleChange.IdSchedulesEmployee1.ToString());
+						DataTable dtScheduleChangeToUse = _logic.DbMethods.GetSchedule(scheduleChange.IdSchedulesEmployee1.ToString());
 						if (dtScheduleChangeToUse != null && dtScheduleChangeToUse.Rows.Count > 0) {
 							changedSchedule = true;
 							dtSchedule = AddColumnsStartAndEndOfDay(dtScheduleChangeToUse, date);
 							return true;
 						}
 					} else if (scheduleChange.IdEmployeesTarget2 == idEmployeeGuid) {
-						DataTable dtScheduleChangeToUse = (DataTable)_logic.DbMethods.GetSchedule(scheduleChange.IdSchedulesEmployee2.ToString());
+						DataTable dtScheduleChangeToUse = _logic.DbMethods.GetSchedule(scheduleChange.IdSchedulesEmployee2.ToString());
 						if (dtScheduleChangeToUse != null && dtScheduleChangeToUse.Rows.Count > 0) {
 							changedSchedule = true;
 							dtSchedule = AddColumnsStartAndEndOfDay(dtScheduleChangeToUse, date);
@@ -581,7 +581,7 @@ namespace time.track.logic {
 			bool isFirstOccurency = true;
 
 			// Obter todos os SchoolSchedules
-			DataTable dtSchoolSchedules = (DataTable)_logic.DbMethods.GetAllSchoolSchedules();
+			DataTable dtSchoolSchedules = _logic.DbMethods.GetAllSchoolSchedules();
 			if (dtSchoolSchedules != null && dtSchoolSchedules.Rows.Count > 0) {
 				// Obter os IDs dos horários para o dia atual
 				foreach (var idSchoolSchedule in GetSplitArray(date.DayOfWeek, dtEmployeeSchoolSchedule)) {
