@@ -338,11 +338,11 @@ namespace time.track.logic
                                 {
                                     // Mode 3 counts extra hours on Monday to Friday, plus holidays
                                     // on any day.
-                                    if ((DayOfWeek)work.Date.DayOfWeek == DayOfWeek.Monday ||
-                                        (DayOfWeek)work.Date.DayOfWeek == DayOfWeek.Tuesday ||
-                                        (DayOfWeek)work.Date.DayOfWeek == DayOfWeek.Wednesday ||
-                                        (DayOfWeek)work.Date.DayOfWeek == DayOfWeek.Thursday ||
-                                        (DayOfWeek)work.Date.DayOfWeek == DayOfWeek.Friday || work.IsHoliday)
+                                    if (work.Date.DayOfWeek == DayOfWeek.Monday ||
+                                        work.Date.DayOfWeek == DayOfWeek.Tuesday ||
+                                        work.Date.DayOfWeek == DayOfWeek.Wednesday ||
+                                        work.Date.DayOfWeek == DayOfWeek.Thursday ||
+                                        work.Date.DayOfWeek == DayOfWeek.Friday || work.IsHoliday)
                                     {
                                         calc += Convert.ToSingle(work.ExtraHoursTimeSpan.TotalMinutes);
                                     }
