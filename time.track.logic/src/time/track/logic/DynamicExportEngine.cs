@@ -1647,7 +1647,7 @@ namespace time.track.logic
                     // instead of the task's own code.
                     if (task.IdParent != null && task.IdParent != Guid.Empty)
                     {
-                        var parentTask = _logic.Database.GetTaskManagementDto((Guid)task.IdParent);
+                        var parentTask = _logic.Database.GetTaskManagementDto(task.IdParent);
                         if (parentTask != null && !string.IsNullOrEmpty(parentTask.Code))
                         {
                             taskNumber = parentTask.Code; //usar .Code.Pai para o campo TaskNumber
