@@ -285,7 +285,7 @@ namespace time.track.logic.Reporting {
 
                             // Lists each calendar day from the absence start date to its end date
                             // inclusive; an absence on a single day gives one entry.
-                            IEnumerable<string> allDays = Enumerable.Range(0, (int)((item.Absence.EndDate.Date - item.Absence.StartDate.Date).Days + 1))
+                            IEnumerable<string> allDays = Enumerable.Range(0, (item.Absence.EndDate.Date - item.Absence.StartDate.Date).Days + 1)
                                                                      .Select(offset => item.Absence.StartDate.AddDays(offset).ToString("dd MMM"));
                             absenceDaysList.AddRange(allDays);
                         }
