@@ -61,8 +61,7 @@ namespace time.track.logic
 
                 // The indexer throws if the date has no entry in SchedulesDictionary; the fallback
                 // only covers a stored null, and the date key is truncated to midnight.
-                var oSchedule = employeesWorkResumeInformation.SchedulesDictionary[date.Date] ?? new Schedules(_logic, $"{employeesWorkResumeInformation.Employee.IdEmployees}", date, true, true, false, false).SchedulesDto;
-                var schedule = oSchedule;
+                var schedule = employeesWorkResumeInformation.SchedulesDictionary[date.Date] ?? new Schedules(_logic, $"{employeesWorkResumeInformation.Employee.IdEmployees}", date, true, true, false, false).SchedulesDto;
 
 
                 //para ter aí as faltas por meses que nçao estão a ser usadas agora
