@@ -410,8 +410,7 @@ namespace time.track.logic
             out bool changedSchedule,
             out bool schoolSchedule)
         {
-            Schedules _schedules = new Schedules(_logic);
-            return _schedules.HasEmployeeSchedule(idEmployee, date, out dtSchedule, out changedSchedule, out schoolSchedule);
+            return new Schedules(_logic).HasEmployeeSchedule(idEmployee, date, out dtSchedule, out changedSchedule, out schoolSchedule);
         }
 
         /// <summary>
