@@ -201,8 +201,7 @@ public partial class Core
     private ScheduleDto BuildScheduleForDay(Guid idEmployee, DateTime day, Guid scheduleId)
     {
         // Guid.Empty falls back to the default schedule, which counts as a day without work below.
-        var baseSchedule = GetSchedule(scheduleId == Guid.Empty ? AppIdentifiers.idSchedules : scheduleId);
-        var s = baseSchedule;
+        var s = GetSchedule(scheduleId == Guid.Empty ? AppIdentifiers.idSchedules : scheduleId);
 
         s.IdEmployees = idEmployee;
         s.Date = day;
