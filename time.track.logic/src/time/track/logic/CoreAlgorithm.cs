@@ -46,8 +46,7 @@ namespace time.track.logic
 
         // One timestamp is taken and used for every comparison in this run, so all checks refer to
         // the same instant.
-        var dateToday = DateTime.Now;
-        _logic.Core.DateToday = dateToday;
+        _logic.Core.DateToday = DateTime.Now;
 
         var operationsList = new ArrayList();
         var operationsListForCoreSchedulesNull = new ArrayList();
