@@ -177,8 +177,7 @@ namespace time.track.logic
                                                 CheckAddMovementAutomaticInsOuts(emp.IdEmployee, newDate, emp.RandomTime, emp.MovimentType, SharedUtils.IsEntryMovement(emp.MovimentType, false), false);
                                                 if (_logic.Parameters.ParametersDto.AutomaticRecalcData)
                                                 {
-                                                    string movRes = string.Empty;
-                                                    RecalcData(null, movRes, emp.LastRun.Date, emp.LastRun, true, null, new List<Guid> { emp.IdEmployee });
+                                                    RecalcData(null, string.Empty, emp.LastRun.Date, emp.LastRun, true, null, new List<Guid> { emp.IdEmployee });
                                                 }
                                             }
                                         }
