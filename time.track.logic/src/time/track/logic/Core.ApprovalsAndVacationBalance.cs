@@ -564,10 +564,10 @@ namespace time.track.logic
                             // Unjustified time is converted into 8-hour days, with part-days
                             // rounded to halves. For example, 19 hours is 2 days plus 3 hours,
                             // which gives 2.5. 21 hours is 2 days plus 5 hours, which gives 3.
-                            float teste = (float)totalMinutes / 60F;
+                            float unjustifiedHours = (float)totalMinutes / 60F;
 
-                            int totalDays = (int)(teste / 8);
-                            float remainderHour = teste % 8;
+                            int totalDays = (int)(unjustifiedHours / 8);
+                            float remainderHour = unjustifiedHours % 8;
 
                             equivalentAbsences = totalDays;
 
