@@ -5,6 +5,7 @@ using track.application.Dtos.Helpers;
 using track.application.Dtos.Aggregates;
 using track.domain;
 using track.domain.Entities;
+using track.domain.Enums;
 using track.domain.Helpers;
 using track.infrastructure.logging;
 
@@ -442,7 +443,7 @@ public partial class Core
             var employeesDto = _logic.Database.GetEmployeeListDto(idEmployeesList);
             var absencesDto = _logic.Database.GetAbsencesWithReasonListDto(idEmployeesList, startResultDate, endResultDate, null, 0, 1, false);
             var vacationsDto = _logic.Database.GetVacationListDto(idEmployeesList, startResultDate, endResultDate, 1);
-            var movementsDto = _logic.Database.GetMovementListDto(idEmployeesList, startResultDate, endResultDate, true, false, 1, false);
+            var movementsDto = _logic.Database.GetMovementListDto(idEmployeesList, startResultDate, endResultDate, true, false, (int)SituationMovements.Confirmed, false);
             var workResultsDto = _logic.Database.GetWorkResumeListDto(idEmployeesList, startResultDate, endResultDate);
             var employeesContingenList = _logic.Database.GetEmployeeContingentListDto(idEmployeesList);
 
@@ -486,7 +487,7 @@ public partial class Core
             {
                 // Clockings are read again after the schedules are built, because that step can
                 // recalculate them.
-                movementsDto = _logic.Database.GetMovementListDto(idEmployeesList, startResultDate, endResultDate, true, false, 1, false);
+                movementsDto = _logic.Database.GetMovementListDto(idEmployeesList, startResultDate, endResultDate, true, false, (int)SituationMovements.Confirmed, false);
                 foreach (var employeesWorkResumeInformation in employeesWorkResumeInformationResult)
                 {
                     employeesWorkResumeInformation.MovementsList = movementsDto.Where(x => x.IdEmployee == employeesWorkResumeInformation.Employee.IdEmployees).ToList();

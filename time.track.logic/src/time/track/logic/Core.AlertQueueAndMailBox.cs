@@ -45,7 +45,7 @@ namespace time.track.logic
                             {
                                 // This existence query drives the "create only if empty" rule. A
                                 // null result creates nothing.
-                                movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartEntryHourDate, scheduleDto.StopEntryHourDate, true, false, 1, false);
+                                movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartEntryHourDate, scheduleDto.StopEntryHourDate, true, false, (int)SituationMovements.Confirmed, false);
                                 if(movementsList!=null && movementsList.Count == 0)
                                 {
                                     _logic.Core.AddMovementDto(scheduleDto.EntryHourDate, idEmployees, MovementSource.Manual, AppIdentifiers.idMovimentsTypeEntryWork, null, "", false, false, "Movimento criado com a rejeição de um movimento fora do horário", _logic.EmployeeDetails.User.IdUsers, "0", 1, null, "", 0, 0, 0, 0, true);
@@ -56,7 +56,7 @@ namespace time.track.logic
                                 // A punch after the exit window closes means the exit is missing,
                                 // so the exit is created at the scheduled exit time. It is only
                                 // created when the exit window is empty.
-                                movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartExitHourDate, scheduleDto.StopExitHourDate, true, false, 1, false);
+                                movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartExitHourDate, scheduleDto.StopExitHourDate, true, false, (int)SituationMovements.Confirmed, false);
                                 if (movementsList != null && movementsList.Count == 0)
                                 {
                                     _logic.Core.AddMovementDto(scheduleDto.ExitHourDate, idEmployees, MovementSource.Manual, AppIdentifiers.idMovimentsTypeExitWork, null, "", false, false, "Movimento criado com a rejeição de um movimento fora do horário", _logic.EmployeeDetails.User.IdUsers, "0", 1, null, "", 0, 0, 0, 0, true);
@@ -68,7 +68,7 @@ namespace time.track.logic
                                 {
                                     if (movement.Date < scheduleBreak.StartEntryHourDate)
                                     {
-                                        movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleBreak.StartEntryHourDate, scheduleBreak.StopEntryHourDate, true, false, 1, false);
+                                        movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleBreak.StartEntryHourDate, scheduleBreak.StopEntryHourDate, true, false, (int)SituationMovements.Confirmed, false);
                                         if (movementsList != null && movementsList.Count == 0)
                                         {
                                             _logic.Core.AddMovementDto(scheduleBreak.EntryHourDate, idEmployees, MovementSource.Manual, AppIdentifiers.idMovimentsTypeExitForBreak, null, "", false, false, "Movimento criado com a rejeição de um movimento fora do horário", _logic.EmployeeDetails.User.IdUsers, "0", 1, null, "", 0, 0, 0, 0, true);
@@ -76,7 +76,7 @@ namespace time.track.logic
                                     }
                                     else if (movement.Date > scheduleBreak.StopExitHourDate)
                                     {
-                                        movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleBreak.StartExitHourDate, scheduleBreak.StopExitHourDate, true, false, 1, false);
+                                        movementsList = _logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleBreak.StartExitHourDate, scheduleBreak.StopExitHourDate, true, false, (int)SituationMovements.Confirmed, false);
                                         if (movementsList != null && movementsList.Count == 0)
                                         {
                                             _logic.Core.AddMovementDto(scheduleBreak.ExitHourDate, idEmployees, MovementSource.Manual, AppIdentifiers.idMovimentsTypeEntryAfterBreak, null, "", false, false, "Movimento criado com a rejeição de um movimento fora do horário", _logic.EmployeeDetails.User.IdUsers, "0", 1, null, "", 0, 0, 0, 0, true);

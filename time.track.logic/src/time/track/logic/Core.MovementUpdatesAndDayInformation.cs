@@ -326,7 +326,7 @@ namespace time.track.logic
                     schedule = GetScheduleFromMovementDate(Guid.Parse(idEmployees), date);
                 }
 
-                List<MovementDto> lstMovements = _logic.Database.GetMovementListDto(new List<Guid>() { Guid.Parse(idEmployees) }, schedule.StartOfDay, schedule.EndOfDay, true, false, 1, false);
+                List<MovementDto> lstMovements = _logic.Database.GetMovementListDto(new List<Guid>() { Guid.Parse(idEmployees) }, schedule.StartOfDay, schedule.EndOfDay, true, false, (int)SituationMovements.Confirmed, false);
                 AppLog.Log.Debug((_logic.ClientId != "" ? _logic.ClientId + " " : "") + "CheckMovementsParameters");
                 if (_logic.Parameters.ParametersDto.AutomaticStartAssiduity && SharedUtils.IsWorkCodeMovement(workCode))
                 {

@@ -441,7 +441,7 @@ namespace time.track.logic
                 // others.
                 if (scheduleDto != null)
                 {
-                    CheckMovementsParametersDto(_logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartOfDay, scheduleDto.EndOfDay, true, false, 1), result.Data, scheduleDto);
+                    CheckMovementsParametersDto(_logic.Database.GetMovementListDto(new List<Guid> { idEmployees }, scheduleDto.StartOfDay, scheduleDto.EndOfDay, true, false, (int)SituationMovements.Confirmed), result.Data, scheduleDto);
                 }
 
                 // Approval records, tracking requests and alerts are created only for manual

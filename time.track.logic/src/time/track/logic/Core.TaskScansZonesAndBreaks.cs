@@ -152,7 +152,7 @@ namespace time.track.logic
                     if (schedule == null || !schedule.EmployeeHasSchedule) return;
                     if (date < schedule.StartEntryHourDate)
                     {
-                        var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, schedule.StartEntryHourDate, schedule.StopEntryHourDate, true, false, 1);
+                        var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, schedule.StartEntryHourDate, schedule.StopEntryHourDate, true, false, (int)SituationMovements.Confirmed);
                         // A null list is treated the same as an existing movement: nothing is
                         // created.
                         if (movements != null && movements.Count == 0)
@@ -163,7 +163,7 @@ namespace time.track.logic
                     }
                     else if (date > schedule.StopExitHourDate)
                     {
-                        var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, schedule.StartExitHourDate, schedule.StopExitHourDate, true, false, 1);
+                        var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, schedule.StartExitHourDate, schedule.StopExitHourDate, true, false, (int)SituationMovements.Confirmed);
                         if (movements != null && movements.Count == 0)
                         {
                             _logic.Core.AddMovementDto(schedule.ExitHourDate, Guid.Parse(idEmployees), MovementSource.FromAbsenceCheck, AppIdentifiers.idMovimentsTypeExitWork, null,
@@ -178,7 +178,7 @@ namespace time.track.logic
                         {
                             if (date < breakDto.StartEntryHourDate)
                             {
-                                var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, breakDto.StartEntryHourDate, breakDto.StopEntryHourDate, true, false, 1);
+                                var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, breakDto.StartEntryHourDate, breakDto.StopEntryHourDate, true, false, (int)SituationMovements.Confirmed);
                                 if (movements != null && movements.Count == 0)
                                 {
                                     // Break EntryHourDate is the start of the break, which is the
@@ -191,7 +191,7 @@ namespace time.track.logic
                             }
                             else if (date > breakDto.StopExitHourDate)
                             {
-                                var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, breakDto.StartExitHourDate, breakDto.StopExitHourDate, true, false, 1);
+                                var movements = _logic.Database.GetMovementListDto(new List<Guid> { Guid.Parse(idEmployees) }, breakDto.StartExitHourDate, breakDto.StopExitHourDate, true, false, (int)SituationMovements.Confirmed);
                                 if (movements != null && movements.Count == 0)
                                 {
                                     _logic.Core.AddMovementDto(breakDto.ExitHourDate, Guid.Parse(idEmployees), MovementSource.FromAbsenceCheck, AppIdentifiers.idMovimentsTypeEntryAfterBreak, null,
