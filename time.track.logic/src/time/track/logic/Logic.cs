@@ -268,7 +268,7 @@ namespace time.track.logic
                     // In cloud mode the client id is appended, for example "Ana (C01)".
                     EmployeeDetails.HeaderName = String.IsNullOrEmpty(EmployeeDetails.Employee.Name) ? EmployeeDetails.User.Username : EmployeeDetails.Employee.Name;
                     if (UseCloud) { EmployeeDetails.HeaderName += " (" + ClientId + ")"; }
-                    GetTopDepartment(EmployeeDetails.Employee.IdDepartment);
+                    LoadTopCompanyCss(EmployeeDetails.Employee.IdDepartment);
 
                     var tree = Utils.GetDepartmentsEmployeesTree(this);
                     EmployeeDetails.TreeDepartmentsList = tree.TreeDepartments;
@@ -348,7 +348,7 @@ namespace time.track.logic
         /// <summary>
         /// Stores the CSS of the nearest department up the tree that has one.
         /// </summary>
-        private void GetTopDepartment(Guid idDepartment)
+        private void LoadTopCompanyCss(Guid idDepartment)
         {
             EmployeeDetails.CompanyCSS = GetTopCompanyCss(idDepartment);
         }
