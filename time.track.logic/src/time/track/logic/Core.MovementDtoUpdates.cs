@@ -143,8 +143,7 @@ namespace time.track.logic
             }
             catch (Exception ex)
             {
-                System.Reflection.MethodBase currentMethod = System.Reflection.MethodBase.GetCurrentMethod();
-                string methodName = currentMethod.Name;
+                string methodName = System.Reflection.MethodBase.GetCurrentMethod().Name;
                 AppLog.Log.Error((_logic.ClientId != "" ? _logic.ClientId + " " : "") + "Error on " + methodName + ": " + ex.Message + " | StackTrace: " + ex.StackTrace, ex);
             }
         }
