@@ -257,9 +257,9 @@ namespace time.track.logic
                         "application/json"
                         );
 
-                var myContent = await client.PostAsync("api/WorkOrderEmployeeTimes/Multiple", stringContent).ConfigureAwait(false);
+                var response = await client.PostAsync("api/WorkOrderEmployeeTimes/Multiple", stringContent).ConfigureAwait(false);
 
-                string result = await myContent.Content.ReadAsStringAsync().ConfigureAwait(false);
+                string result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 
                 // The reply is expected to be a JSON array echoing each entry with its
                 // responseData; a null reply makes the loop throw and fall into the catch.
