@@ -159,7 +159,7 @@ namespace time.track.logic
 				            // Integer division drops the minutes and halves the hour count, e.g.
 				            // MinWorkHours 07:30 gives 7 / 2 = 3 whole hours for the half-day span
 				            // below.
-				            int time = Convert.ToInt32(min.Hour) / 2;
+				            int time = min.Hour / 2;
 
 				            //Se estiver isento de horário o valor do mínimo costuma ser igual ao máximo que um colaborador pode fazer num dia
 				            if (sche.Isento)
@@ -299,7 +299,7 @@ namespace time.track.logic
 				            ScheduleDto sche = schedulesDictionary[startDate.Date];
 
 				            DateTime min = sche.MinWorkHours;
-				            int time = Convert.ToInt32(min.Hour) / 2;
+				            int time = min.Hour / 2;
 
 				            //Se estiver isento de horário o valor do mínimo costuma ser igual ao máximo que um colaborador pode fazer num dia
 				            if (sche.Isento)
