@@ -66,7 +66,7 @@ namespace time.track.logic
                 {
                     foreach (var abr in absencesWithReasons)
                     {
-                        var time = new TimeSpan(Convert.ToInt32(abr.Hours), Convert.ToInt32(abr.Minutes), 0);
+                        var time = new TimeSpan(abr.Hours, abr.Minutes, 0);
                         var hours = Math.Round(time.TotalHours, 2);
 
                         dtResult.Rows.Add(employee.RhEmployeeNumber, employee.Name, abr.StartDate, "F", abr.Reason.Code,
