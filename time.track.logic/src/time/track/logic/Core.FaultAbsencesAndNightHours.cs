@@ -477,7 +477,7 @@ namespace time.track.logic
             // MinTimeForExtraHours of zero makes the division by 60 throw.
             if (_logic.Parameters.ParametersDto.RoundParamExtraHours)
             {
-                int padrao = Convert.ToInt32(_logic.Parameters.ParametersDto.MinTimeForExtraHours);
+                int padrao = _logic.Parameters.ParametersDto.MinTimeForExtraHours;
                 var quantosTemos = 60 / padrao;
                 for (int i = 0; i < quantosTemos; i++)
                 {
