@@ -28,7 +28,7 @@ namespace time.track.logic
                 // Minutes are rounded down to a multiple of MinTimeForExtraHours. With 15, 2h37
                 // becomes 2h30 and 0h10 becomes 0h. A value already on a multiple stays, and 60 /
                 // valueRound sets how many steps are checked.
-                int valueRound = Convert.ToInt32(_logic.Parameters.ParametersDto.MinTimeForExtraHours);
+                int valueRound = _logic.Parameters.ParametersDto.MinTimeForExtraHours;
                 int rounds = 60 / valueRound;
                 for (int r = 0; r < rounds; r++)
                 {
