@@ -313,7 +313,7 @@ namespace time.track.logic.Reporting
                                     // Rounding works on slots of MinTimeForExtraHours minutes
                                     // inside the hour; there are 60 / slot slots. With a slot of
                                     // 15 there are four slots, 0-15, 15-30, 30-45 and 45-60.
-                                    int slotMinutes = Convert.ToInt32(pLogic.Parameters.ParametersDto.MinTimeForExtraHours);
+                                    int slotMinutes = pLogic.Parameters.ParametersDto.MinTimeForExtraHours;
                                     int slotCount = 60 / slotMinutes;
                                     for (int i = 0; i < slotCount; i++)
                                     {
