@@ -120,24 +120,20 @@ namespace time.track.logic
                             // own alerts and recalculation. A period that does not overlap the
                             // absence returns null and is left out, so the list may hold zero, one
                             // or two items and still report success.
-                            AbsenceDto firstAbsence = absenceDto.IsNew ? this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                            AbsenceDto firstAbsence = this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
                                 schedule.FixedStart1Date, schedule.FixedStop1Date, comments, approved, approvedBySuperior, absenceJustificationPath,
-                                originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name)
-                                : this.UpdateFixedPeriodAbsence(absenceDto.IdAbsences, idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
-                                schedule.FixedStart1Date, schedule.FixedStop1Date, comments, approved, approvedBySuperior, absenceJustificationPath,
-                                originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name);
+                                originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name,
+                                absenceDto.IsNew ? (Guid?)null : absenceDto.IdAbsences);
 
                             if (firstAbsence != null)
                             {
                                 absences.Add(firstAbsence);
                             }
 
-                            AbsenceDto secondAbsence = absenceDto.IsNew || firstAbsence != null ? this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
+                            AbsenceDto secondAbsence = this.ProcessFixedPeriodAbsence(idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
                             schedule.FixedStart2Date, schedule.FixedStop2Date, comments, approved, approvedBySuperior, absenceJustificationPath,
-                            originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name)
-                            : this.UpdateFixedPeriodAbsence(absenceDto.IdAbsences, idEmployee, idReason, dayOfProccess, absenceStart, absenceEnd,
-                            schedule.FixedStart2Date, schedule.FixedStop2Date, comments, approved, approvedBySuperior, absenceJustificationPath,
-                            originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name);
+                            originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonDto.Name,
+                            absenceDto.IsNew || firstAbsence != null ? (Guid?)null : absenceDto.IdAbsences);
 
                             if (secondAbsence != null)
                             {
@@ -388,11 +384,12 @@ namespace time.track.logic
         }
 
         // Método auxiliar para processar um período específico (primeiro ou segundo)
+        // With idAbsenceToUpdate the existing absence is moved onto the period instead of a new one added.
         private AbsenceDto ProcessFixedPeriodAbsence(Guid idEmployee, Guid idReason, DateTime dayOfProccess,
             DateTime absenceStart, DateTime absenceEnd, DateTime fixedStart, DateTime fixedEnd,
             string comments, bool approved, bool approvedBySuperior, string absenceJustificationPath,
             DateTime originalStartDate, DateTime originalEndDate, string stringDatesProccessed,
-            string portalUrl, string reasonName)
+            string portalUrl, string reasonName, Guid? idAbsenceToUpdate = null)
         {
             // Calcular o intervalo de interseção entre a ausência e o período fixo
             DateTime effectiveStart = fixedStart > absenceStart ? fixedStart : absenceStart;
@@ -403,7 +400,10 @@ namespace time.track.logic
             {
                 TimeSpan duration = effectiveEnd - effectiveStart;
 
-                var newAbsence = this.AddAbsence(
+                var newAbsence = idAbsenceToUpdate != null
+                    ? this.UpdateAbsence(idAbsenceToUpdate.Value, idEmployee, idReason, dayOfProccess, effectiveStart, effectiveEnd,
+                        duration, comments, approved, false, "", approvedBySuperior, absenceJustificationPath)
+                    : this.AddAbsence(
                     idEmployee,
                     idReason,
                     dayOfProccess,
@@ -428,33 +428,6 @@ namespace time.track.logic
             }
 
             return null;
-        }
-
-        // Moves an existing absence onto the part of a fixed period that it overlaps
-        private AbsenceDto UpdateFixedPeriodAbsence(Guid idAbsence, Guid idEmployee, Guid idReason, DateTime dayOfProccess,
-            DateTime absenceStart, DateTime absenceEnd, DateTime fixedStart, DateTime fixedEnd,
-            string comments, bool approved, bool approvedBySuperior, string absenceJustificationPath,
-            DateTime originalStartDate, DateTime originalEndDate, string stringDatesProccessed,
-            string portalUrl, string reasonName)
-        {
-            DateTime effectiveStart = fixedStart > absenceStart ? fixedStart : absenceStart;
-            DateTime effectiveEnd = fixedEnd < absenceEnd ? fixedEnd : absenceEnd;
-
-            if (effectiveStart >= effectiveEnd)
-            {
-                return null;
-            }
-
-            var updatedAbsence = this.UpdateAbsence(idAbsence, idEmployee, idReason, dayOfProccess, effectiveStart, effectiveEnd,
-                effectiveEnd - effectiveStart, comments, approved, false, "", approvedBySuperior, absenceJustificationPath);
-
-            if (updatedAbsence != null)
-            {
-                ProcessAbsencesSuccess(idEmployee, idAbsence, idReason, approved, dayOfProccess,
-                    originalStartDate, originalEndDate, stringDatesProccessed, portalUrl, reasonName);
-            }
-
-            return updatedAbsence;
         }
 
         // Método auxiliar para processar o sucesso da criação de uma ausência

@@ -511,8 +511,6 @@ namespace time.track.logic
                     // window starts on 21 Feb. A day past the end of a month falls back to that
                     // month's last day.
                     DateTime initial = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
-                    if (initial > date)
-                        initial = initial.AddMonths(-1);
 
                     // Sums the hours already recorded under the until-limit type in the window, to
                     // see how much room is left.
@@ -560,8 +558,6 @@ namespace time.track.logic
                 {
                     decimal extrasFrom = 0;
                     DateTime initial = GetExtraHoursLimitWindowStart(date, _logic.Parameters.ParametersDto.FirstDayOfProcessingExtraHoursUntilAndAfterLimit);
-                    if (initial > date)
-                        initial = initial.AddMonths(-1);
 
                     // Counts the hours already under the until-limit type and compares them with
                     // this type's own NumberHours.
