@@ -78,6 +78,12 @@ namespace Program.Tests
             return string.Join(" ", Regex.Matches(pdf, @"\(((?:\\.|[^\\)])*)\) Tj").Cast<Match>().Select(m => Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1")));
         }
 
+        /// <summary>The background of a day's value cell after the last row beside that of the day's column header.</summary>
+        private static (System.Drawing.Color header, System.Drawing.Color value) DayColours(XtraReport report, int day)
+        {
+            return (((XRTableCell)report.FindControl("xrTableCellDay" + day, true)).BackColor, ((XRTableCell)report.FindControl("xrTableCellDayValue" + day, true)).BackColor);
+        }
+
         /// <summary>The start of the employee's row: his number and name.</summary>
         private static string Row(EmployeeDto employee)
         {
@@ -128,6 +134,12 @@ namespace Program.Tests
                 Assert.Contains("| 08:00 | 08:00 | 01:30", text);
                 Assert.Contains(Row(absent) + string.Join(" | ", Enumerable.Repeat("", 31)) + " | 00:00 | 00:00 | 00:00", text);
             }
+            // The blank day of the last row has its column's colour, not the worked day's of the row before.
+            foreach (var printed in new XtraReport[] { report, byDepartment })
+            {
+                var (header, value) = DayColours(printed, 2);
+                Assert.Equal(header, value);
+            }
         }
 
         [Fact]
@@ -164,7 +176,8 @@ namespace Program.Tests
             Assert.Equal(1, logic.Core.SaveNewVacations("", employee.IdEmployees.ToString(), employee.Number.ToString(), month.AddDays(10), month.AddDays(11), "", true, AppIdentifiers.idVacationsDay.ToString()));
 
             var end = month.AddMonths(1).AddDays(-1);
-            var data = logic.ReportsManager.Absence.GetAbsenceReport(Selection(employee), month, end);
+            var present = NewEmployee(month);
+            var data = logic.ReportsManager.Absence.GetAbsenceReport(Selection(employee).Concat(Selection(present)).ToList(), month, end);
             var report = new EmployeesAbsencesXtraReport(logic);
             report.AddData(data, month, end, "", false);
             var byDepartment = new EmployeesAbsencesWithDepartmentXtraReport(logic);
@@ -174,6 +187,12 @@ namespace Program.Tests
             {
                 Assert.Contains(Row(employee) + " |  |  |  | FT - 02:00 |  |  |  |  |  | F | F |  | ", text);
                 Assert.Contains("| 2 | 02:00 | 00:00", text);
+            }
+            // The day of the fault is blank in the next employee's row and has its column's colour.
+            foreach (var printed in new XtraReport[] { report, byDepartment })
+            {
+                var (header, value) = DayColours(printed, 5);
+                Assert.Equal(header, value);
             }
 
             var absenteeism = Assert.Single(logic.ReportsManager.Absence.GetAbsenteeismReport(new List<Guid> { employee.IdEmployees }, month, end).Items);

@@ -320,7 +320,7 @@ namespace time.track
                 // silently stops it from being filled.
                 var xrTableCellDay = FindControl($"xrTableCellDayValue{dayNumber + 1}", true) as XRTableCell;
                 // Only days with a non-blank value are written. Other cells get an empty text and
-                // keep the colours they already have.
+                // the colour of their day column.
                 if (xrTableCellDay != null && !string.IsNullOrWhiteSpace(absenceReportDaysViewModel.Value))
                 {
                     xrTableCellDay.Text = absenceReportDaysViewModel.Value;
@@ -332,6 +332,7 @@ namespace time.track
                 else if (xrTableCellDay != null)
                 {
                     xrTableCellDay.Text = string.Empty;
+                    xrTableCellDay.BackColor = xrTableRow6.Cells[dayNumber + 2].BackColor;
                 }
             }
         }

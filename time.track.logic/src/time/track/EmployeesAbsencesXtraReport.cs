@@ -326,8 +326,8 @@ namespace time.track {
                 // Looks the cell up by name, searching nested controls as well. A name with no
                 // matching cell is skipped silently.
                 var cell = FindControl(string.Format("xrTableCellDayValue{0}", i + 1), true) as XRTableCell;
-                // Days with a blank value clear the cell's text and leave its colours as they
-                // were, so weekend shading still shows through. BackgroundColor and
+                // Days with a blank value clear the cell's text and take back their day column's
+                // colour, so weekend shading still shows through. BackgroundColor and
                 // ForegroundColor are HTML colour strings and are only parsed for non-blank days.
                 if (cell != null && !string.IsNullOrWhiteSpace(reportDay.Value))
                 {
@@ -338,6 +338,7 @@ namespace time.track {
                 else if (cell != null)
                 {
                     cell.Text = string.Empty;
+                    cell.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                 }
             }
         }

@@ -290,7 +290,7 @@ namespace time.track
                 if (xrTableDay == null)
                     continue; // If the control is not present in the current report, just skip to assign the value
                 // The same cells are reused for every employee row. A blank value must clear the
-                // text, or the previous employee's value would still show.
+                // text and the colour, or the previous employee's value would still show.
                 if (!string.IsNullOrWhiteSpace(day.Value))
                 {
                     xrTableDay.Text = day.Value;
@@ -308,6 +308,7 @@ namespace time.track
                 else
                 {
                     xrTableDay.Text = "";
+                    xrTableDay.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                 }
 
             }

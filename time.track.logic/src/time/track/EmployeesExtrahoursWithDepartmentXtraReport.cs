@@ -417,8 +417,8 @@ namespace time.track
                 XRTableCell dayCell = FindControl($"xrTableCellDayValue{(i + 1)}", true) as XRTableCell;
                 if (dayCell != null)
                 {
-                    // A blank or whitespace-only value clears the text, and the cell's colours are
-                    // left unchanged.
+                    // A blank or whitespace-only value clears the text, and the cell takes back
+                    // its day column's colour.
                     if (!string.IsNullOrWhiteSpace(day.Value))
                     {
                         dayCell.Text = day.Value;
@@ -439,6 +439,7 @@ namespace time.track
                     else
                     {
                         dayCell.Text = "";
+                        dayCell.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                     }
                 }
             }

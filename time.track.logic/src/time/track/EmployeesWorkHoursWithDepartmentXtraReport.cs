@@ -437,7 +437,7 @@ namespace time.track
                 var dayData = row.Days[i];
                 // The cell is looked up by name, so renaming a DayValue cell in the designer
                 // silently drops that day. A day with a blank value clears the cell's text and
-                // leaves its colours as they were.
+                // takes back the colour of its day column.
                 var cell = FindControl($"xrTableCellDayValue{i + 1}", true) as XRTableCell;
                 if (cell != null && !string.IsNullOrWhiteSpace(dayData.Value))
                 {
@@ -450,6 +450,7 @@ namespace time.track
                 else if (cell != null)
                 {
                     cell.Text = string.Empty;
+                    cell.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                 }
             }
         }

@@ -441,8 +441,8 @@ namespace time.track
                 // designer would make the lookup return null, and that day would be silently
                 // skipped.
                 var valueCell = FindControl($"xrTableCellDayValue{i + 1}", true) as DevExpress.XtraReports.UI.XRTableCell;
-                // A day with an empty or whitespace value clears the cell's text and leaves its
-                // colours unchanged.
+                // A day with an empty or whitespace value clears the cell's text and takes back
+                // the colour of its day column.
                 if (valueCell != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     valueCell.Text = day.Value;
@@ -454,6 +454,7 @@ namespace time.track
                 else if (valueCell != null)
                 {
                     valueCell.Text = string.Empty;
+                    valueCell.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                 }
             }
         }

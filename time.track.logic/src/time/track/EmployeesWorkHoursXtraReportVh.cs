@@ -295,8 +295,8 @@ namespace time.track
                 // return null, and that day is then skipped without an error.
                 var xrTableCellDayValue = this.FindControl($"xrTableCellDayValue{index + 1}", true) as XRTableCell;
 
-                // A null, empty or whitespace value clears the cell's text and leaves its colours
-                // as they are. Only non-blank values set them.
+                // A null, empty or whitespace value clears the cell's text and gives it back
+                // the colour of its day column. Only non-blank values set their own colours.
                 if (xrTableCellDayValue != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     xrTableCellDayValue.Text = day.Value;
@@ -308,6 +308,7 @@ namespace time.track
                 else if (xrTableCellDayValue != null)
                 {
                     xrTableCellDayValue.Text = string.Empty;
+                    xrTableCellDayValue.BackColor = xrTableRow6.Cells[index + 2].BackColor;
                 }
             }
         }

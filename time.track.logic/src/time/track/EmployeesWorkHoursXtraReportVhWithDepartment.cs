@@ -448,7 +448,7 @@ namespace time.track
                 var currentCell = FindControl($"xrTableCellDayValue{i + 1}", true) as XRTableCell;
                 // A day with an empty or blank Value clears the cell's text: cells are shared
                 // across rows, so the text written for an earlier employee would otherwise carry
-                // over. Its colours are left as they are.
+                // over. Its background goes back to its day column's colour.
                 if (currentCell != null && !string.IsNullOrWhiteSpace(day.Value))
                 {
                     currentCell.Text = day.Value;
@@ -460,6 +460,7 @@ namespace time.track
                 else if (currentCell != null)
                 {
                     currentCell.Text = string.Empty;
+                    currentCell.BackColor = xrTableRow6.Cells[i + 2].BackColor;
                 }
             }
         }
