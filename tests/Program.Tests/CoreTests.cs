@@ -418,5 +418,33 @@ namespace Program.Tests
             Assert.Equal(new[] { In, Out, AppIdentifiers.idMovimentsTypeEntryExtraHours, AppIdentifiers.idMovimentsTypeExitExtraHours, AppIdentifiers.idMovimentsTypeEntryExtraHours },
                 Movements(employee, day).Select(m => m.MovimentType));
         }
+
+        [Fact]
+        public void By_the_devices_in_and_out_state_an_exit_in_the_exit_window_is_stored_at_the_schedule_exit_only_with_fixed_hours()
+        {
+            var day = new DateTime(2024, 4, 11);
+            var schedule = NewSchedule();
+            var logic = LogicTests.OpenLogic(_db);
+            logic.Parameters.ParametersDto.AutomaticAnalyseMovs = false;
+            logic.Parameters.ParametersDto.TypologyExtraHoursOnlyOnDaysWithoutSchedule = false;
+            // Each punch is (hour, minute, state): 0 in, 1 out, as the device sends it.
+            List<(DateTime, Guid)> Punched(params (int hour, int minute, int state)[] punches)
+            {
+                var employee = ScheduledEmployee(day, schedule);
+                foreach (var (hour, minute, state) in punches)
+                    Assert.True(logic.Core.NewMoviment(AppIdentifiers.idDevices.ToString(), 1, day.AddHours(hour).AddMinutes(minute), employee.Number, state, true, "0", false, 0));
+                return Movements(employee, day).Select(m => (m.Date, m.MovimentType)).ToList();
+            }
+
+            logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed = true;
+            Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(18), Out) }, Punched((9, 0, 0), (18, 10, 1)));
+            Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(13), BreakOut), (day.AddHours(18), Out) }, Punched((9, 0, 0), (13, 0, 1), (18, 10, 1)));
+
+            logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed = false;
+            Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(18).AddMinutes(10), Out), (day.AddHours(18).AddMinutes(30), AppIdentifiers.idMovimentsTypeEntryExtraHours) },
+                Punched((9, 0, 0), (18, 10, 1), (18, 30, 0)));
+            Assert.Equal(new[] { (day.AddHours(6), AppIdentifiers.idMovimentsTypeEntryExtraHours), (day.AddHours(7), AppIdentifiers.idMovimentsTypeExitExtraHours), (day.AddHours(18).AddMinutes(10), Out) },
+                Punched((6, 0, 0), (7, 0, 1), (18, 10, 1)));
+        }
     }
 }

@@ -815,12 +815,12 @@ namespace time.track.logic {
                             } else if (lastMovId == AppIdentifiers.idMovimentsTypeExitWork ||
                                        lastMovId == AppIdentifiers.idMovimentsTypeExitForBreak ||
                                        lastMovId == AppIdentifiers.idMovimentsTypeExitExtraHours) {
-                                // Previous exit lies inside the exit window. With fixed hours on,
+                                // Previous exit lies inside the exit window. With fixed hours off,
                                 // a further IN there is overtime under the typology rule. With
-                                // fixed hours off the clocking is dropped: nothing is stored and
+                                // fixed hours on the clocking is dropped: nothing is stored and
                                 // false is returned with a log line.
                                 if (schedule.StartExitHourDate <= dateLastMov && dateLastMov <= schedule.StopExitHourDate) {
-                                    if (_logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed) {
+                                    if (!_logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed) {
                                         if (update) {
                                             AppLog.Log.Debug((_logic.ClientId != "" ? $"{_logic.ClientId} " : "") + "extraHoursIN");
                                             if (_logic.Parameters.ParametersDto.TypologyExtraHoursOnlyOnDaysWithoutSchedule)
@@ -1374,9 +1374,9 @@ namespace time.track.logic {
                                             UpdateMovement(movementDate, idEmployees, AppIdentifiers.idMovimentsTypeExitWork, schedule, reasonDto);
                                         } else {
                                             AppLog.Log.Debug((_logic.ClientId != "" ? $"{_logic.ClientId} " : "") + "scheduleOUT");
-                                            AddMovement(schedule.EntryHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
+                                            AddMovement(schedule.ExitHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
                                             AppIdentifiers.idMovimentsTypeExitWork, idDevice, string.Empty,
-                                            "Employee -" + nameEmployee + " Schedule OUT on date: " + schedule.EntryHourDate, workCode, tnaEvent, reasonDto, "");
+                                            "Employee -" + nameEmployee + " Schedule OUT on date: " + schedule.ExitHourDate, workCode, tnaEvent, reasonDto, "");
                                         }
                                     } else {
                                         if (update) {
@@ -1397,9 +1397,9 @@ namespace time.track.logic {
                                             UpdateMovement(movementDate, idEmployees, AppIdentifiers.idMovimentsTypeExitWork, schedule, reasonDto);
                                         } else {
                                             AppLog.Log.Debug((_logic.ClientId != "" ? $"{_logic.ClientId} " : "") + "scheduleOUT");
-                                            AddMovement(schedule.EntryHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
+                                            AddMovement(schedule.ExitHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
                                             AppIdentifiers.idMovimentsTypeExitWork, idDevice, string.Empty,
-                                            "Employee -" + nameEmployee + " Schedule OUT on date: " + schedule.EntryHourDate, workCode, tnaEvent, reasonDto, "");
+                                            "Employee -" + nameEmployee + " Schedule OUT on date: " + schedule.ExitHourDate, workCode, tnaEvent, reasonDto, "");
                                         }
                                     } else {
                                         if (update) {
@@ -1483,9 +1483,9 @@ namespace time.track.logic {
                                             UpdateMovement(movementDate, idEmployees, AppIdentifiers.idMovimentsTypeExitWork, schedule, reasonDto);
                                         } else {
                                             AppLog.Log.Debug((_logic.ClientId != "" ? $"{_logic.ClientId} " : "") + "scheduleOUT");
-                                            AddMovement(schedule.ExitHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
+                                            AddMovement(movementDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
                                                 AppIdentifiers.idMovimentsTypeExitWork, idDevice, string.Empty,
-                                            "Employee -" + nameEmployee + " schedule OUT on date: " + schedule.ExitHourDate, workCode, tnaEvent, reasonDto, "");
+                                            "Employee -" + nameEmployee + " schedule OUT on date: " + movementDate, workCode, tnaEvent, reasonDto, "");
                                         }
                                         return true;
                                     }
@@ -1499,9 +1499,9 @@ namespace time.track.logic {
                                         UpdateMovement(movementDate, idEmployees, AppIdentifiers.idMovimentsTypeExitWork, schedule, reasonDto);
                                     } else {
                                         AppLog.Log.Debug((_logic.ClientId != "" ? $"{_logic.ClientId} " : "") + "scheduleOUT");
-                                        AddMovement(schedule.EntryHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
+                                        AddMovement(schedule.ExitHourDate, idEmployees, nameEmployee, schedule.IdSchedules.ToString(),
                                             AppIdentifiers.idMovimentsTypeExitWork, idDevice, string.Empty,
-                                        "Employee -" + nameEmployee + " schedule OUT on date: " + schedule.EntryHourDate, workCode, tnaEvent, reasonDto, "");
+                                        "Employee -" + nameEmployee + " schedule OUT on date: " + schedule.ExitHourDate, workCode, tnaEvent, reasonDto, "");
                                     }
                                 } else {
                                     if (update) {
