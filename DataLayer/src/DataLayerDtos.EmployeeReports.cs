@@ -175,7 +175,7 @@ namespace DataLayer
             string sql = $@"
                 SELECT TOP 1 idVisitors
                 FROM Visitors
-                WHERE number > {currentNumber}
+                WHERE deletedAt IS NULL AND number > {currentNumber}
                 ORDER BY number ASC;";
 
             return GenericRepository.QueryScalar<Guid?>(sql);
@@ -193,7 +193,7 @@ namespace DataLayer
             string sql = $@"
                 SELECT TOP 1 idVisitors
                 FROM Visitors
-                WHERE number < {currentNumber}
+                WHERE deletedAt IS NULL AND number < {currentNumber}
                 ORDER BY number DESC;";
 
             return GenericRepository.QueryScalar<Guid?>(sql);
@@ -268,7 +268,7 @@ namespace DataLayer
                        e.companyMobilePhone AS CompanyMobilePhone, e.companyEmail AS CompanyEmail,
                        ISNULL((SELECT TOP(1)(total - used + older) FROM VacationsResume vr WHERE vr.deletedAt IS NULL AND vr.idEmployee = e.idEmployees ORDER BY vr.year DESC), 0) AS Vacations,
                        ISNULL((SELECT TOP(1)balance FROM HoursPackage hp WHERE hp.deletedAt IS NULL AND hp.idEmployee = e.idEmployees ORDER BY hp.year DESC, hp.month DESC), 0) AS HoursPackage,
-                       ISNULL((SELECT RIGHT('0000' + CAST((SUM(t.numberOfHours) / 60) AS VARCHAR(8)), 4) + ':' + RIGHT('00' + CAST((SUM(t.numberOfHours) % 60)/100 AS VARCHAR(2)), 2) FROM Training t WHERE t.deletedAt IS NULL AND t.idEmployee = e.idEmployees GROUP BY t.idEmployee), 0) AS Training,
+                       ISNULL((SELECT RIGHT('0000' + CAST((SUM(t.numberOfHours) / 60) AS VARCHAR(8)), 4) + ':' + RIGHT('00' + CAST((SUM(t.numberOfHours) % 60) AS VARCHAR(2)), 2) FROM Training t WHERE t.deletedAt IS NULL AND t.idEmployee = e.idEmployees GROUP BY t.idEmployee), 0) AS Training,
                        ISNULL((SELECT TOP(1)c.name FROM EmployeeContract ec INNER JOIN Contracts c ON ec.idContract = c.idContract WHERE ec.deletedAt IS NULL AND c.deletedAt IS NULL AND ec.idEmployee = e.idEmployees ORDER BY ec.startDate DESC), '') AS ContractName,
                        ISNULL((SELECT TOP(1)ec.startDate FROM EmployeeContract ec WHERE ec.deletedAt IS NULL AND ec.idEmployee = e.idEmployees ORDER BY ec.startDate DESC), '') AS ContractDate,
                        ISNULL((SELECT TOP(1)c.name FROM EmployeeCareerFunction ec INNER JOIN CareerFunction c ON ec.idCareerFunction = c.idCareerFunction WHERE ec.deletedAt IS NULL AND c.deletedAt IS NULL AND ec.idEmployee = e.idEmployees ORDER BY ec.startDate DESC), '') AS Category,
@@ -402,7 +402,7 @@ namespace DataLayer
             var sql = $@"
                 SET DATEFORMAT ymd;
                 SELECT e.idEmployees AS IdEmployee, e.number AS Number, e.name AS Name, d.name AS DepName, e.rhEmployeeNumber AS RhEmployeeNumber,
-                       RIGHT('0' + CAST(SUM(t.numberOfHours) / 60 AS VARCHAR(10)), 2) + ':' + RIGHT('0' + CAST(SUM(t.numberOfHours) % 60 AS VARCHAR(2)), 2) AS TotalStr
+                       CASE WHEN SUM(t.numberOfHours) / 60 < 10 THEN '0' ELSE '' END + CAST(SUM(t.numberOfHours) / 60 AS VARCHAR(10)) + ':' + RIGHT('0' + CAST(SUM(t.numberOfHours) % 60 AS VARCHAR(2)), 2) AS TotalStr
                 FROM Training t, Employees e, Department d
                 WHERE t.deletedAt IS NULL AND e.deletedAt IS NULL AND d.deletedAt IS NULL
                       AND t.idEmployee = e.idEmployees AND e.idDepartment = d.idDepartment

@@ -111,5 +111,27 @@ namespace Program.Tests
             Assert.True(_dtos.AddEmployeeDto(employee));
             Assert.Contains(_dtos.GetEmployeeListDtoByUser(AppIdentifiers.idUsers, true, false, AppIdentifiers.idEmployee), e => e.Employee.IdEmployees == employee.IdEmployees);
         }
+
+        [Fact]
+        public void A_years_training_minutes_are_summed_into_hours_and_minutes_past_99_hours()
+        {
+            var employee = NewEmployee(NewDepartment("Training"), 7005, "Rita Reis");
+            foreach (var minutes in new[] { "6000", "30" })
+                Assert.True(_dtos.AddTrainingDto(new TrainingDto { IdEmployee = employee.IdEmployees, NumberOfHours = minutes, DateTraining = new DateTime(2024, 3, 4), Name = "Course" }));
+
+            Assert.Equal("100:30", Assert.Single(_dtos.GetTrainingAccumulatedByYear(new List<Guid> { employee.IdEmployees }, 2024)).TotalStr);
+        }
+
+        [Fact]
+        public void The_next_and_previous_visitor_skip_a_deleted_visitor()
+        {
+            var visitors = new[] { 7101, 7102, 7103 }.Select(number => new VisitorDto { Number = number, Name = "Visitor " + number, Enable = true }).ToList();
+            foreach (var visitor in visitors)
+                Assert.True(_dtos.AddVisitorDto(visitor));
+            Assert.True(_dtos.DeleteVisitorDto(visitors[1].IdVisitors));
+
+            Assert.Equal(visitors[2].IdVisitors, _dtos.GetNextVisitorId(7101));
+            Assert.Equal(visitors[0].IdVisitors, _dtos.GetPreviousVisitorId(7103));
+        }
     }
 }
