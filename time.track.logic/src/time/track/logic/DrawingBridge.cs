@@ -10,15 +10,13 @@ namespace time.track.logic
         /// </summary>
         /// <remarks>
         /// Apenas para compatibilidade com o formato OUC. Nunca usar os objetos que é devolvem para manipular imagens!
-        /// A implemeentação desta função liberta a stream intermédia a usada para fazer o passaem de bytes para .Net bitmap
-        /// usando esta abordagem é segura de uso e não vai sobrar lixo apesar de gerar warnignds do compilador
+        /// The intermediate stream is left open, as the image reads from it for as long as the image lives.
         ///</remarks>
         public static Image ToGacImageFromBytes(this byte[] bytes)
         {
             if (bytes == null || bytes.Length == 0)
                 return null;
-            using (var ms = new MemoryStream(bytes))
-                return Image.FromStream(ms);
+            return Image.FromStream(new MemoryStream(bytes));
         }
 
         /// <summary>
@@ -26,15 +24,13 @@ namespace time.track.logic
         /// </summary>
         /// <remarks>
         /// Apenas para compatibilidade com o formato OUC. Nunca usar os objetos que é devolvem para manipular imagens!
-        /// A implemeentação desta função liberta a stream intermédia a usada para fazer o passaem de bytes para .Net bitmap
-        /// usando esta abordagem é segura de uso e não vai sobrar lixo apesar de gerar warnignds do compilador
+        /// The intermediate stream is left open, as the image reads from it for as long as the image lives.
         ///</remarks>
         public static Bitmap ToCommonBitmap(byte[] bytes)
         {
             if (bytes == null || bytes.Length == 0)
                 return null;
-            using (var ms = new MemoryStream(bytes))
-                return new Bitmap(ms);
+            return new Bitmap(new MemoryStream(bytes));
         }
 
         /// <summary>
