@@ -217,6 +217,18 @@ namespace Program.Tests
             Assert.Equal(yesterday.GetEndDay(), _dtos.GetEmployeeAutomaticInOutDto(rule.IdEmployeesAutomaticInsOuts).LastRun);
             // with AutomaticRecalcData the day is recalculated at once
             Assert.Equal((yesterday.AddHours(9), yesterday.AddHours(18)), (Resume(employee, yesterday).M1, Resume(employee, yesterday).M2));
+
+            // A rule whose time is not a time of day fails the run, and the caller is told.
+            var unreadable = new EmployeeAutomaticInOutDto
+            {
+                IdEmployee = ScheduledEmployee(yesterday).IdEmployees, Active = true, AccordingToSchedule = 0, MovimentType = In, DaysToRepeat = "1234567",
+                BeginDate = yesterday, LastRun = yesterday.AddDays(-2), EndDate = yesterday.AddYears(1), RandomTime = SharedUtils.GetMinimunDate(), Time = "nine:00"
+            };
+            Assert.True(_dtos.AddEmployeeAutomaticInOutDto(unreadable));
+            Assert.False(logic.Core.CheckAutomaticInsOuts(unreadable.IdEmployee));
+            // Switched off, so that the service's cycle in other tests does not stop at it.
+            unreadable.Active = false;
+            Assert.True(_dtos.UpdateEmployeeAutomaticInOutDto(unreadable));
         }
 
         [Fact]

@@ -19,9 +19,8 @@ namespace time.track.logic
         /// <summary>
         /// Each stored schedule is advanced day by day from the day after LastRun up to now or its
         /// EndDate, whichever comes first. LastRun is then saved, so the next call resumes where
-        /// this one stopped. Any exception is only logged and the method always returns true, so
-        /// callers cannot detect a failed run. An exception also stops every employee after the one
-        /// that failed.
+        /// this one stopped. Any exception is logged and the method returns false. An exception also
+        /// stops every employee after the one that failed.
         /// </summary>
         public bool CheckAutomaticInsOuts(Guid? idEmployees = null)
         {
@@ -196,6 +195,7 @@ namespace time.track.logic
             catch (Exception ex)
             {
                 AppLog.Log.Error((_logic.UseCloud ? _logic.ClientId + " " : "") + "verifyAutomaticInsOuts error ", ex);
+                return false;
             }
             return true;
         }
