@@ -432,6 +432,19 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void A_rotation_gives_its_schedule_on_a_day_without_a_profile_also_to_a_disabled_employee()
+        {
+            var day = new DateTime(2024, 4, 12);
+            var schedule = NewSchedule();
+            var logic = LogicTests.OpenLogic(_db);
+            foreach (var employee in new[] { NewEmployee(), NewEmployee(enable: false) })
+            {
+                Assert.True(_dtos.AddScaleDto(new ScaleDto { Date = day, IdEmployees = employee.IdEmployees, IdSchedules = schedule.IdSchedules }));
+                Assert.Equal(schedule.IdSchedules, logic.Core.GetSchedulesDictionary(employee.IdEmployees, day, day)[day].IdSchedules);
+            }
+        }
+
+        [Fact]
         public void By_the_devices_in_and_out_state_an_exit_in_the_exit_window_is_stored_at_the_schedule_exit_only_with_fixed_hours()
         {
             var day = new DateTime(2024, 4, 11);

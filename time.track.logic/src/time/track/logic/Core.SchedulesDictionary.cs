@@ -230,14 +230,14 @@ namespace time.track.logic
         }
         private Dictionary<DateTime, ScheduleDto> BuildNormalSchedulesDictionary(Guid idEmployees, DateTime startDate, DateTime endDate, List<EmployeeProfileSchedulesDto>employeesProfilesSchedules, List<ScheduleChangeDto> scheduleChanges, List<ScheduleChangeRequestDto> scheduleChangeRequests, List<ScaleDto> scales, List<MovementDto>? movements)
         {
-            // With no profile, every day in the range defaults to the no-schedule identifier, so
-            // later layers always have keys to overwrite.
+            // With no profile row, every day in the range is unassigned (Guid.Empty), as the data
+            // layer gives days with no profile, so later layers always have keys to fill.
             var employeeProfileSchedules = employeesProfilesSchedules.Where(x => x.IdEmployees == idEmployees).FirstOrDefault();
             if (employeeProfileSchedules == null)
             {
                 employeeProfileSchedules = new EmployeeProfileSchedulesDto();
                 employeeProfileSchedules.IdEmployees = idEmployees;
-                employeeProfileSchedules.Schedule = Enumerable.Range(0, (endDate - startDate).Days + 1).ToDictionary(day => startDate.AddDays(day), day => AppIdentifiers.idSchedules);
+                employeeProfileSchedules.Schedule = Enumerable.Range(0, (endDate - startDate).Days + 1).ToDictionary(day => startDate.AddDays(day), day => Guid.Empty);
             }
             var employeeScheduleChanges = scheduleChanges.Where(x => x.IdEmployee == idEmployees).ToList();
             var employeeScheduleChangeRequests = scheduleChangeRequests.Where(x => x.IdEmployeesTarget1 == idEmployees || x.IdEmployeesTarget2 == idEmployees).ToList();
