@@ -520,6 +520,10 @@ namespace time.track.logic
 			string strCheckReasonsContingent = _logic.Core.CheckReasonsContingent(idEmployee.ToString(), employee.Number.ToString(), idReason.ToString(), startDate, endDate, consecutiveDays, absenceDto.IsNew, changingAbsence, absenceDto.IdAbsences.ToString());
 			if (strCheckReasonsContingent != "")
 			{
+				// The absence stays as it was, so the old reason's quota, released above, is
+				// counted again from the absences.
+				if (changingAbsence)
+					_logic.Core.RecalcEmployeeContingentValues(idEmployee, startDate, absenceDto.Reason);
 				return new ResultDto<List<AbsenceDto>>()
 				{
 					Success = false,
@@ -569,6 +573,11 @@ namespace time.track.logic
 			Core.DurationValidationResult durationResult = ValidateAbsenceDuration(reason, startDate, endDate, employee);
 			if (durationResult != null)
 			{
+				// Nothing is saved, so the quotas that the checks above charged or released are
+				// counted again from the absences.
+				_logic.Core.RecalcEmployeeContingentValues(idEmployee, startDate, idReason);
+				if (changingAbsence)
+					_logic.Core.RecalcEmployeeContingentValues(idEmployee, startDate, absenceDto.Reason);
 				return new ResultDto<List<AbsenceDto>>()
 				{
 					Success = false,
