@@ -291,6 +291,25 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void An_absence_over_two_separate_fixed_periods_is_stored_per_period_and_an_edit_changes_the_given_one()
+        {
+            var day = new DateTime(2024, 4, 15);
+            var schedule = NewSchedule(_dtos, new ScheduleDto { Name = "Fixed", Code = "F" + (++_number), Fixed1 = true, FixedStart1 = At(9), FixedStop1 = At(13), Fixed2 = true, FixedStart2 = At(14), FixedStop2 = At(18) });
+            var employee = ScheduledEmployee(day, schedule);
+            var reason = new ReasonDto { Name = "Split", Code = "SPL" + employee.Number, BackColor = "#00FF00", TextColor = "#000000", AdjustFixedPeriod = 1, SeparateFixedPeriod = 1 };
+            Assert.True(_dtos.AddReasonDto(reason));
+            var logic = LogicTests.OpenLogic(_db);
+            List<(int, int)> Stored() => _dtos.GetAbsencesWithReasonListDto(new List<Guid> { employee.IdEmployees }, day, day.GetEndDay()).Where(a => a.Reason.IdReasons == reason.IdReasons)
+                .Select(a => (a.Absence.StartDate.Hour, a.Absence.EndDate.Hour)).OrderBy(hours => hours).ToList();
+
+            logic.Core.ProcessAbsencesToDB(employee.IdEmployees, day.AddHours(9), day.AddHours(18), reason.IdReasons, "", true, true, Guid.Empty, false, "", true, true, out var created);
+            Assert.Equal(new[] { (9, 13), (14, 18) }, Stored());
+
+            logic.Core.ProcessAbsencesToDB(employee.IdEmployees, day.AddHours(10), day.AddHours(12), reason.IdReasons, "", true, false, created[0], false, "", true, true, out _);
+            Assert.Equal(new[] { (10, 12), (14, 18) }, Stored());
+        }
+
+        [Fact]
         public void A_vacation_request_is_submitted_as_the_pages_submit_it_and_uses_the_years_balance()
         {
             SetParameter(_dtos, "VacationsDays", 22);

@@ -273,9 +273,9 @@ namespace time.track.logic
                         if (schedule.Fixed1 && schedule.Fixed2)
                         {
                             // With two fixed periods and separation on, each period is saved as
-                            // its own absence, clipped to [s, e]. This path skips the daily cap,
-                            // the vacation balance check, the insert/update choice and the
-                            // approvals, and always inserts.
+                            // its own absence, clipped to [s, e]. This path skips the daily cap and
+                            // the vacation balance check. On an edit the first period saved updates
+                            // the given absence and a second one is inserted.
                             if (separateFixedPeriod)
                             {
                                 #region faz a justificação separada para cada periodo fixo de acordo com o horario do colaborador
@@ -297,13 +297,17 @@ namespace time.track.logic
                                     //Calculamos o tempo de trabalho para a justificação
                                     difTimeWork = CalculateAbsenceTime(schedule, date, startDateFixed, endDateFixed, breakTime);
 
-                                    var absence = AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
+                                    var absence = insert || myRet.Count > 0
+                                        ? AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath)
+                                        : UpdateAbsence(idAbsences, idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
 
                                     if (absence != null)
                                     {
                                         myRet.Add(absence);
                                         idAbsencesList.Add(absence.IdAbsences);
                                         RecalcEmployeeContingentValues(idEmployees, date, idReasons);
+                                        AddOrUpdateApprovals("absences", absence.IdAbsences.ToString(), idEmployeeToDoTheAction, idEmployees.ToString(), approved, isToApprove);
+                                        CheckTrackingRequests(absence.IdAbsences.ToString(), "absences", idEmployees.ToString(), approved, false, idEmployeeToDoTheAction);
                                     }
                                 }
 
@@ -320,13 +324,17 @@ namespace time.track.logic
                                     //Calculamos o tempo de trabalho para a justificação
                                     difTimeWork = CalculateAbsenceTime(schedule, date, startDateFixed, endDateFixed, breakTime);
 
-                                    var absence = AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
+                                    var absence = insert || myRet.Count > 0
+                                        ? AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath)
+                                        : UpdateAbsence(idAbsences, idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
 
                                     if (absence != null)
                                     {
                                         myRet.Add(absence);
                                         idAbsencesList.Add(absence.IdAbsences);
                                         RecalcEmployeeContingentValues(idEmployees, date, idReasons);
+                                        AddOrUpdateApprovals("absences", absence.IdAbsences.ToString(), idEmployeeToDoTheAction, idEmployees.ToString(), approved, isToApprove);
+                                        CheckTrackingRequests(absence.IdAbsences.ToString(), "absences", idEmployees.ToString(), approved, false, idEmployeeToDoTheAction);
                                     }
                                 }
 
