@@ -310,6 +310,40 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void A_change_of_an_absences_reason_refused_for_its_duration_leaves_both_reasons_quotas_as_they_were()
+        {
+            var day = new DateTime(2024, 4, 16);
+            var employee = ScheduledEmployee(day);
+            // A reason that needs a quota of ten hours in 2024.
+            (Guid reason, Guid quota) Quota(string code, int minDurationMinutes)
+            {
+                var contingent = new ContingentDto { Name = code };
+                Assert.True(_dtos.AddContingentDto(contingent));
+                Assert.True(_dtos.AddEmployeeContingentDto(new EmployeeContingentDto { IdContingent = contingent.IdContingent, IdEmployees = employee.IdEmployees, CalcValues = 1, FixedValue = 10, Period = 5, StartDate = new DateTime(2024, 1, 1), EndDate = new DateTime(2025, 1, 1) }));
+                var reason = new ReasonDto { Name = code, Code = code + employee.Number, BackColor = "#00FF00", TextColor = "#000000", NeedContingent = 1, MinDurationMinutes = minDurationMinutes };
+                Assert.True(_dtos.AddReasonDto(reason));
+                Assert.True(_dtos.AddReasonContingentDto(new ReasonContingentDto { IdReasons = reason.IdReasons, IdContingent = contingent.IdContingent }));
+                return (reason.IdReasons, contingent.IdContingent);
+            }
+            var training = Quota("TRN", 0);
+            var union = Quota("UNI", 180);
+            var logic = LogicTests.OpenLogic(_db);
+            // The quotas' values start the day before, as that day's recalculation makes them.
+            logic.Core.RecalcData(employee.IdEmployees, day.AddDays(-1), false);
+            double UsedHours(Guid quota) => Convert.ToDouble(logic.DbMethods.getEmployeeContingentValuesByDate(employee.IdEmployees.ToString(), day.AddHours(9)).Select($"idContingent = '{quota}'").Single()["usedHours"]);
+
+            var added = logic.Core.CheckAbsencesToAddOrEdit(null, employee.IdEmployees, day.AddHours(9), day.AddHours(11), training.reason, "", false, "", "");
+            Assert.True(added.Success, added.ErrorMessage);
+            Assert.Equal(2, UsedHours(training.quota));
+
+            var absence = _dtos.GetAbsenceDto(Assert.Single(added.Data).IdAbsences);
+            absence.IsNew = false;
+            var changed = logic.Core.CheckAbsencesToAddOrEdit(absence, employee.IdEmployees, day.AddHours(9), day.AddHours(11), union.reason, "", false, "", "");
+            Assert.Equal(ErrorType.NotHaveTheMinimumDurationToUseThisAbsenceReasonMinutes, changed.ErrorType);
+            Assert.Equal((2, 0), (UsedHours(training.quota), UsedHours(union.quota)));
+        }
+
+        [Fact]
         public void A_vacation_request_is_submitted_as_the_pages_submit_it_and_uses_the_years_balance()
         {
             SetParameter(_dtos, "VacationsDays", 22);
