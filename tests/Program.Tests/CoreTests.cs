@@ -517,6 +517,11 @@ namespace Program.Tests
             logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed = true;
             Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(18), Out) }, Punched((9, 0, 0), (18, 10, 1)));
             Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(13), BreakOut), (day.AddHours(18), Out) }, Punched((9, 0, 0), (13, 0, 1), (18, 10, 1)));
+            // An entry stored before the entry window, as a movement of a given type is stored.
+            var early = ScheduledEmployee(day, schedule);
+            Punch(logic, early, day, (8, 0, In));
+            Assert.True(logic.Core.NewMoviment(AppIdentifiers.idDevices.ToString(), 1, day.AddHours(18).AddMinutes(10), early.Number, 1, true, "0", false, 0));
+            Assert.Equal(new[] { (day.AddHours(8), In), (day.AddHours(18), Out) }, Movements(early, day).Select(m => (m.Date, m.MovimentType)));
 
             logic.Parameters.ParametersDto.ScheduleEntryAndExitHourFixed = false;
             Assert.Equal(new[] { (day.AddHours(9), In), (day.AddHours(18).AddMinutes(10), Out), (day.AddHours(18).AddMinutes(30), AppIdentifiers.idMovimentsTypeEntryExtraHours) },
