@@ -297,7 +297,7 @@ namespace time.track.logic
                                     //Calculamos o tempo de trabalho para a justificação
                                     difTimeWork = CalculateAbsenceTime(schedule, date, startDateFixed, endDateFixed, breakTime);
 
-                                    var absence = insert || myRet.Count > 0
+                                    var absence = insert || idAbsencesList.Count > 0
                                         ? AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath)
                                         : UpdateAbsence(idAbsences, idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
 
@@ -324,7 +324,7 @@ namespace time.track.logic
                                     //Calculamos o tempo de trabalho para a justificação
                                     difTimeWork = CalculateAbsenceTime(schedule, date, startDateFixed, endDateFixed, breakTime);
 
-                                    var absence = insert || myRet.Count > 0
+                                    var absence = insert || idAbsencesList.Count > 0
                                         ? AddAbsence(idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath)
                                         : UpdateAbsence(idAbsences, idEmployees, idReasons, date, startDateFixed, endDateFixed, difTimeWork, justification, approved, false, "", approvedBySuperior, absenceJustificationPath);
 

@@ -650,7 +650,16 @@ namespace time.track.logic
 			}
 			else
 			{
-				return ProcessSingleDayAbsence(absenceDto, idEmployee, startDate, endDate, idReason, comments, consecutiveDays, absenceJustificationPath, portalUrl, reason, employee, needApprove, isApproved, vacations, schedules, workResumes, startDate, endDate);
+				ResultDto<List<AbsenceDto>> dayResult = ProcessSingleDayAbsence(absenceDto, idEmployee, startDate, endDate, idReason, comments, consecutiveDays, absenceJustificationPath, portalUrl, reason, employee, needApprove, isApproved, vacations, schedules, workResumes, startDate, endDate);
+				// A refused day saves nothing, so the quotas that the checks above charged or
+				// released are counted again from the absences.
+				if (!dayResult.Success)
+				{
+					_logic.Core.RecalcEmployeeContingentValues(idEmployee, startDate, idReason);
+					if (changingAbsence)
+						_logic.Core.RecalcEmployeeContingentValues(idEmployee, startDate, absenceDto.Reason);
+				}
+				return dayResult;
 			}
 
 			// This point is reached only when a multi-day request created no absences and reported
