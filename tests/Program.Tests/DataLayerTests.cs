@@ -113,13 +113,14 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A_years_training_minutes_are_summed_into_hours_and_minutes_past_99_hours()
+        public void Training_minutes_are_summed_into_hours_and_minutes_past_99_hours_for_the_year_and_for_the_employees_export()
         {
             var employee = NewEmployee(NewDepartment("Training"), 7005, "Rita Reis");
             foreach (var minutes in new[] { "6000", "30" })
                 Assert.True(_dtos.AddTrainingDto(new TrainingDto { IdEmployee = employee.IdEmployees, NumberOfHours = minutes, DateTraining = new DateTime(2024, 3, 4), Name = "Course" }));
 
             Assert.Equal("100:30", Assert.Single(_dtos.GetTrainingAccumulatedByYear(new List<Guid> { employee.IdEmployees }, 2024)).TotalStr);
+            Assert.Equal("0100:30", Assert.Single(_dtos.GetEmployeesCustomExport(new List<Guid> { employee.IdEmployees })).Training);
         }
 
         [Fact]

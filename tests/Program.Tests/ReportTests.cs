@@ -97,8 +97,9 @@ namespace Program.Tests
             var employee = NewEmployee(month);
             var logic = LogicTests.OpenLogic(_db);
             WorkDay(logic, employee, month.AddDays(1), 19, 30);
+            var absent = NewEmployee(month);
 
-            var data = logic.ReportsManager.WorkResume.GetWorkingDaysReport(Selection(employee), month, month.AddDays(2));
+            var data = logic.ReportsManager.WorkResume.GetWorkingDaysReport(Selection(employee).Concat(Selection(absent)).ToList(), month, month.AddDays(2));
             var report = new EmployeesWorkHoursXtraReport(logic);
             report.AddData(data, month, month.AddDays(2), false);
             var byDepartment = new EmployeesWorkHoursWithDepartmentXtraReport(logic);
@@ -108,6 +109,12 @@ namespace Program.Tests
             {
                 Assert.Contains(Row(employee) + " | WE |  | ", text);
                 Assert.Contains("| 1 days | 1 days | 1 days", text);
+            }
+            // The worked day is blank in the next employee's row and has its column's colour.
+            foreach (var printed in new XtraReport[] { report, byDepartment })
+            {
+                var (header, value) = DayColours(printed, 2);
+                Assert.Equal(header, value);
             }
 
             Assert.Contains("Department:  Department " + employee.Number, Text(byDepartment));
@@ -150,8 +157,9 @@ namespace Program.Tests
             var logic = LogicTests.OpenLogic(_db);
             WorkDay(logic, employee, month.AddDays(1), 19, 30);
             WorkDay(logic, employee, month.AddDays(2), 18, 45);
+            var absent = NewEmployee(month);
 
-            var data = logic.ReportsManager.WorkResume.GetExtraHoursReport(Selection(employee), month, month.AddDays(2));
+            var data = logic.ReportsManager.WorkResume.GetExtraHoursReport(Selection(employee).Concat(Selection(absent)).ToList(), month, month.AddDays(2));
             var report = new EmployeesExtraHoursXtraReport(logic);
             report.AddData(data, month, month.AddDays(2), false);
             var byDepartment = new EmployeesExtraHoursWithDepartmentXtraReport(logic);
@@ -161,6 +169,12 @@ namespace Program.Tests
             {
                 Assert.Contains(Row(employee) + " | 1h30min | 0h45min | ", text);
                 Assert.Contains("| 2h15min", text);
+            }
+            // The days of extra hours are blank in the next employee's row and have their column's colour.
+            foreach (var printed in new XtraReport[] { report, byDepartment })
+            {
+                var (header, value) = DayColours(printed, 2);
+                Assert.Equal(header, value);
             }
         }
 
