@@ -499,6 +499,7 @@ namespace Reporting
             catch (Exception ex)
             {
                 AppLog.Log.Error("", ex);
+                throw;
             }
             return result;
         }
