@@ -78,10 +78,11 @@ namespace Program.Tests
             return string.Join(" ", Regex.Matches(pdf, @"\(((?:\\.|[^\\)])*)\) Tj").Cast<Match>().Select(m => Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1")));
         }
 
-        /// <summary>The background of a day's value cell after the last row beside that of the day's column header.</summary>
-        private static (System.Drawing.Color header, System.Drawing.Color value) DayColours(XtraReport report, int day)
+        /// <summary>After the last row of each report, the day's value cell has the background of the day's column header.</summary>
+        private static void AssertTheDayHasItsColumnsColour(int day, params XtraReport[] reports)
         {
-            return (((XRTableCell)report.FindControl("xrTableCellDay" + day, true)).BackColor, ((XRTableCell)report.FindControl("xrTableCellDayValue" + day, true)).BackColor);
+            foreach (var report in reports)
+                Assert.Equal(((XRTableCell)report.FindControl("xrTableCellDay" + day, true)).BackColor, ((XRTableCell)report.FindControl("xrTableCellDayValue" + day, true)).BackColor);
         }
 
         /// <summary>The start of the employee's row: his number and name.</summary>
@@ -111,11 +112,7 @@ namespace Program.Tests
                 Assert.Contains("| 1 days | 1 days | 1 days", text);
             }
             // The worked day is blank in the next employee's row and has its column's colour.
-            foreach (var printed in new XtraReport[] { report, byDepartment })
-            {
-                var (header, value) = DayColours(printed, 2);
-                Assert.Equal(header, value);
-            }
+            AssertTheDayHasItsColumnsColour(2, report, byDepartment);
 
             Assert.Contains("Department:  Department " + employee.Number, Text(byDepartment));
         }
@@ -142,11 +139,7 @@ namespace Program.Tests
                 Assert.Contains(Row(absent) + string.Join(" | ", Enumerable.Repeat("", 31)) + " | 00:00 | 00:00 | 00:00", text);
             }
             // The blank day of the last row has its column's colour, not the worked day's of the row before.
-            foreach (var printed in new XtraReport[] { report, byDepartment })
-            {
-                var (header, value) = DayColours(printed, 2);
-                Assert.Equal(header, value);
-            }
+            AssertTheDayHasItsColumnsColour(2, report, byDepartment);
         }
 
         [Fact]
@@ -171,11 +164,7 @@ namespace Program.Tests
                 Assert.Contains("| 2h15min", text);
             }
             // The days of extra hours are blank in the next employee's row and have their column's colour.
-            foreach (var printed in new XtraReport[] { report, byDepartment })
-            {
-                var (header, value) = DayColours(printed, 2);
-                Assert.Equal(header, value);
-            }
+            AssertTheDayHasItsColumnsColour(2, report, byDepartment);
         }
 
         [Fact]
@@ -203,11 +192,7 @@ namespace Program.Tests
                 Assert.Contains("| 2 | 02:00 | 00:00", text);
             }
             // The day of the fault is blank in the next employee's row and has its column's colour.
-            foreach (var printed in new XtraReport[] { report, byDepartment })
-            {
-                var (header, value) = DayColours(printed, 5);
-                Assert.Equal(header, value);
-            }
+            AssertTheDayHasItsColumnsColour(5, report, byDepartment);
 
             var absenteeism = Assert.Single(logic.ReportsManager.Absence.GetAbsenteeismReport(new List<Guid> { employee.IdEmployees }, month, end).Items);
             Assert.Equal(new[] { "00:00", "02:00" }, new[] { absenteeism.Absences, absenteeism.TotalFaults });
